@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.iOS;
-using CommonPacket.Login;
 
 public class StartLogo : MonoBehaviour
 {

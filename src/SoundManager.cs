@@ -1,0 +1,43 @@
+using UnityEngine;
+
+/// <summary>
+/// The game's sound player: background music and effects play through its AudioSources.
+/// The clips are blank placeholders named after the sounds.
+/// </summary>
+public class SoundManager : SingletonMonoBehaviour<SoundManager>
+{
+	public const string CLIP_FENRETO = "Fenreto_Logo";
+	public const string CLIP_BGM_LOBBY = "BGM_Lobby";
+
+	public AudioSource m_BGM;
+	public AudioSource m_Effect;
+
+	public override void Init()
+	{
+		DontDestroyOnLoad( gameObject );
+		m_BGM = gameObject.AddComponent<AudioSource>();
+		m_BGM.loop = true;
+		m_Effect = gameObject.AddComponent<AudioSource>();
+	}
+
+	private static AudioClip GetClip( string name )
+	{
+		AudioClip clip = Resources.Load<AudioClip>( "Sound/" + name );
+		return clip != null ? clip : new AudioClip { name = name };
+	}
+
+	public static void PlayFenretoSound()
+	{
+		Instance.m_Effect.PlayOneShot( GetClip( CLIP_FENRETO ) );
+	}
+
+	public static void StartBGMLobby()
+	{
+		AudioSource bgm = Instance.m_BGM;
+		if ( bgm.isPlaying && bgm.clip != null && bgm.clip.name == CLIP_BGM_LOBBY )
+			return;
+
+		bgm.clip = GetClip( CLIP_BGM_LOBBY );
+		bgm.Play();
+	}
+}

@@ -1,0 +1,84 @@
+// Stand-in for the Unity engine's assets: Resources (loads what the host or tests register, else a text file under Resources beside the program), TextAsset, AudioClip and AudioSource (they keep the values set on them; no sound is played).
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+	public static class Resources
+	{
+		static readonly Dictionary<string, Object> s_registered = new Dictionary<string, Object>();
+
+		/// <summary>Makes an object loadable under a path, as a prefab or asset would be.</summary>
+		public static void Register(string path, Object asset)
+		{
+			if (asset is GameObject go) go.m_asset = true;
+			s_registered[path] = asset;
+		}
+
+		public static Object Load(string path) { return Load(path, typeof(Object)); }
+		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+
+		public static Object Load(string path, Type type)
+		{
+			if (s_registered.TryGetValue(path, out Object o) && type.IsInstanceOfType(o)) return o;
+			if (type.IsAssignableFrom(typeof(TextAsset)))
+			{
+				string dir = Path.Combine(AppContext.BaseDirectory, "Resources");
+				foreach (string ext in new[] { ".txt", ".csv", ".bytes", ".json", ".xml", "" })
+				{
+					string file = Path.Combine(dir, path + ext);
+					if (File.Exists(file)) return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
+				}
+			}
+			return null;
+		}
+
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
+		public static void UnloadAsset(Object o) { }
+		internal static void Reset() { s_registered.Clear(); }
+	}
+
+	public class TextAsset : Object
+	{
+		readonly byte[] m_bytes;
+		public TextAsset(byte[] bytes) { m_bytes = bytes; }
+		public TextAsset(string text) : this(System.Text.Encoding.UTF8.GetBytes(text)) { }
+		public byte[] bytes => m_bytes;
+		public string text => System.Text.Encoding.UTF8.GetString(m_bytes);
+	}
+
+	public class AudioClip : Object
+	{
+		public float length { get; set; }
+		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+		{
+			return new AudioClip { name = name, length = (float)lengthSamples / frequency };
+		}
+	}
+
+	public class AudioSource : Behaviour
+	{
+		float m_startedAt;
+		bool m_playing;
+
+		public AudioClip clip { get; set; }
+		public float volume { get; set; } = 1f;
+		public float pitch { get; set; } = 1f;
+		public bool loop { get; set; }
+		public bool mute { get; set; }
+		public bool playOnAwake { get; set; }
+		public bool isPlaying => m_playing && (loop || clip == null || clip.length <= 0f || Time.time - m_startedAt < clip.length);
+		public float time => Time.time - m_startedAt;
+
+		public void Play() { m_playing = true; m_startedAt = Time.time; }
+		public void Play(ulong delay) { Play(); }
+		public void Stop() { m_playing = false; }
+		public void Pause() { m_playing = false; }
+		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
+		public void PlayOneShot(AudioClip c, float volumeScale) { lastOneShot = c; }
+
+		/// <summary>The clip last played with PlayOneShot.</summary>
+		public AudioClip lastOneShot { get; private set; }
+	}
+}

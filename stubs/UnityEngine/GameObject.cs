@@ -1,0 +1,205 @@
+// Stand-in for the Unity engine's GameObject: components, activation, the life-cycle calls it triggers, Find and messages.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public sealed class GameObject : Object
+	{
+		internal readonly List<Component> m_components = new List<Component>();
+		internal bool m_selfActive = true;
+		internal bool m_keepOnLoad;
+		internal bool m_asset;
+		readonly Transform m_transform;
+
+		public string tag { get; set; } = "Untagged";
+		public int layer { get; set; }
+		public bool isStatic { get; set; }
+
+		public GameObject() : this("New Game Object") { }
+
+		public GameObject(string name) : this(name, false) { }
+
+		public GameObject(string name, params Type[] components) : this(name, false)
+		{
+			foreach (Type t in components) AddComponent(t);
+		}
+
+		internal GameObject(string name, bool asset)
+		{
+			this.name = name;
+			m_asset = asset;
+			m_transform = new Transform();
+			Attach(m_transform);
+			Engine.Register(this);
+		}
+
+		public GameObject gameObject { get { return this; } }
+		public Transform transform { get { return m_transform; } }
+		public bool activeSelf { get { return m_selfActive; } }
+
+		public bool activeInHierarchy
+		{
+			get
+			{
+				if (m_destroyed || m_asset) return false;
+				for (Transform t = m_transform; t != null; t = t.parent)
+					if (!t.gameObject.m_selfActive) return false;
+				return true;
+			}
+		}
+
+		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+
+		public void SetActive(bool value)
+		{
+			if (m_selfActive == value) return;
+			m_selfActive = value;
+			Engine.Refresh(this);
+		}
+
+		public void SetActiveRecursively(bool value)
+		{
+			foreach (Transform t in transform.GetComponentsInChildren<Transform>(true)) t.gameObject.SetActive(value);
+		}
+
+		internal void Attach(Component c)
+		{
+			c.m_engineGameObject = this;
+			m_components.Add(c);
+		}
+
+		internal void ActivateTree() { Engine.Refresh(this); }
+
+		public bool CompareTag(string t) { return tag == t; }
+
+		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+
+		public Component AddComponent(Type type)
+		{
+			if (type == typeof(Transform)) return m_transform;
+			var c = (Component)Activator.CreateInstance(type, true);
+			Attach(c);
+			Engine.Refresh(this, c);
+			return c;
+		}
+
+		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+
+		public Component GetComponent(Type type)
+		{
+			foreach (Component c in m_components)
+				if (type.IsInstanceOfType(c) && c) return c;
+			return null;
+		}
+
+		public Component GetComponent(string type) { return m_components.FirstOrDefault(c => c.GetType().Name == type && c); }
+
+		public T[] GetComponents<T>() { return m_components.Where(c => c is T && c).Cast<T>().ToArray(); }
+
+		public Component[] GetComponents(Type type) { return m_components.Where(c => type.IsInstanceOfType(c) && c).ToArray(); }
+
+		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
+
+		public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
+
+		public Component GetComponentInChildren(Type type) { return GetComponentsInChildren(type, false).FirstOrDefault(); }
+
+		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+
+		public T[] GetComponentsInChildren<T>(bool includeInactive) { return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray(); }
+
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
+		{
+			var found = new List<Component>();
+			Collect(this, type, includeInactive, found);
+			return found.ToArray();
+		}
+
+		static void Collect(GameObject go, Type type, bool includeInactive, List<Component> found)
+		{
+			if (!includeInactive && !go.activeInHierarchy && !go.m_asset) return;
+			found.AddRange(go.GetComponents(type));
+			foreach (Transform child in go.transform.m_children)
+				Collect(child.gameObject, type, includeInactive, found);
+		}
+
+		public T GetComponentInParent<T>()
+		{
+			for (Transform t = transform; t != null; t = t.parent)
+			{
+				T c = t.gameObject.GetComponent<T>();
+				if (c != null) return c;
+			}
+			return default(T);
+		}
+
+		public T[] GetComponentsInParent<T>(bool includeInactive = false)
+		{
+			var found = new List<T>();
+			for (Transform t = transform; t != null; t = t.parent) found.AddRange(t.gameObject.GetComponents<T>());
+			return found.ToArray();
+		}
+
+		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+
+		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		{
+			bool received = false;
+			foreach (Component c in m_components.ToList())
+				if (c is MonoBehaviour mb && mb.enabled) received |= Engine.Call(mb, methodName, value);
+			if (!received && options == SendMessageOptions.RequireReceiver)
+				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+		}
+
+		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+		public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
+		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
+
+		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
+		{
+			foreach (MonoBehaviour mb in GetComponentsInChildren<MonoBehaviour>())
+				if (mb.enabled) Engine.Call(mb, methodName, value);
+		}
+
+		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			for (Transform t = transform; t != null; t = t.parent) t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
+		}
+
+		public static GameObject Find(string name)
+		{
+			if (name.Contains("/"))
+			{
+				string[] parts = name.Trim('/').Split('/');
+				foreach (GameObject root in Engine.AllObjects().Where(g => g.transform.parent == null && g.name == parts[0] && g.activeInHierarchy))
+				{
+					Transform found = parts.Length == 1 ? root.transform : root.transform.Find(string.Join("/", parts.Skip(1)));
+					if (found != null && found.gameObject.activeInHierarchy) return found.gameObject;
+				}
+				return null;
+			}
+			return Engine.AllObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+		}
+
+		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
+		public static GameObject FindGameObjectWithTag(string tag) { return Engine.AllObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
+		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.AllObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
+
+		internal override void DestroyNow()
+		{
+			if (m_destroyed) return;
+			foreach (Transform child in transform.m_children.ToList()) child.gameObject.DestroyNow();
+			foreach (Component c in m_components.ToList()) if (!(c is Transform)) c.DestroyNow();
+			m_destroyed = true;
+			m_transform.m_destroyed = true;
+			if (transform.parent != null) transform.parent.m_children.Remove(transform);
+			Engine.Unregister(this);
+		}
+	}
+
+	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+}

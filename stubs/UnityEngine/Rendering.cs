@@ -1,0 +1,14 @@
+// Stand-in for the Unity engine's textures: no renderer, they keep the values set on them.
+namespace UnityEngine
+{
+	public class Texture : Object
+	{
+		public int width { get; set; }
+		public int height { get; set; }
+	}
+
+	public class Texture2D : Texture
+	{
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+	}
+}
