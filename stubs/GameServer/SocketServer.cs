@@ -1,0 +1,111 @@
+// Plain stand-in for the game's socket servers (chat, PVP): a TCP listener on 127.0.0.1 that frames packets as the game's NetLib does (int32 LE length of the rest, int32 LE sub-id, UTF-8 message).
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+
+namespace GameServer
+{
+	public class SocketServer : IDisposable
+	{
+		readonly TcpListener m_listener;
+		readonly List<Peer> m_peers = new List<Peer>();
+
+		/// <summary>Called for each packet a client sends, on that client's thread.</summary>
+		public Action<Peer, int, string> OnPacket;
+
+		/// <summary>Called once a client's link closes.</summary>
+		public Action<Peer> OnClose;
+
+		public int Port { get; }
+		public string Endpoint => "127.0.0.1:" + Port;
+
+		public SocketServer(int port = 0)
+		{
+			m_listener = new TcpListener(IPAddress.Loopback, port);
+			m_listener.Start();
+			Port = ((IPEndPoint)m_listener.LocalEndpoint).Port;
+			new Thread(Accept) { IsBackground = true, Name = "GameServer.Socket" }.Start();
+		}
+
+		public Peer[] Peers { get { lock (m_peers) return m_peers.ToArray(); } }
+
+		void Accept()
+		{
+			while (true)
+			{
+				Socket socket;
+				try { socket = m_listener.AcceptSocket(); }
+				catch (Exception) { return; }
+				var peer = new Peer(socket);
+				lock (m_peers) m_peers.Add(peer);
+				new Thread(() => Receive(peer)) { IsBackground = true }.Start();
+			}
+		}
+
+		void Receive(Peer peer)
+		{
+			var header = new byte[8];
+			try
+			{
+				while (Read(peer.Socket, header, 8))
+				{
+					int length = BitConverter.ToInt32(header, 0), sub = BitConverter.ToInt32(header, 4);
+					var message = new byte[length - 4];
+					if (!Read(peer.Socket, message, message.Length)) break;
+					OnPacket?.Invoke(peer, sub, Encoding.UTF8.GetString(message));
+				}
+			}
+			catch (Exception) { }
+			peer.Close();
+			lock (m_peers) m_peers.Remove(peer);
+			OnClose?.Invoke(peer);
+		}
+
+		static bool Read(Socket socket, byte[] buffer, int count)
+		{
+			int read = 0;
+			while (read < count)
+			{
+				int n = socket.Receive(buffer, read, count - read, SocketFlags.None);
+				if (n <= 0) return false;
+				read += n;
+			}
+			return true;
+		}
+
+		public void Dispose()
+		{
+			m_listener.Stop();
+			foreach (Peer p in Peers) p.Close();
+		}
+	}
+
+	/// <summary>One connected client and what the server keeps of it.</summary>
+	public class Peer
+	{
+		readonly object m_lock = new object();
+		public Socket Socket { get; }
+		public Dictionary<string, object> State { get; } = new Dictionary<string, object>();
+		public Peer(Socket socket) { Socket = socket; }
+
+		public bool Send(int sub, string message)
+		{
+			byte[] body = Encoding.UTF8.GetBytes(message ?? "");
+			var frame = new byte[8 + body.Length];
+			BitConverter.TryWriteBytes(new Span<byte>(frame, 0, 4), 4 + body.Length);
+			BitConverter.TryWriteBytes(new Span<byte>(frame, 4, 4), sub);
+			Buffer.BlockCopy(body, 0, frame, 8, body.Length);
+			try { lock (m_lock) Socket.Send(frame); return true; }
+			catch (Exception) { return false; }
+		}
+
+		public void Close()
+		{
+			try { Socket.Shutdown(SocketShutdown.Both); } catch (Exception) { }
+			Socket.Close();
+		}
+	}
+}
