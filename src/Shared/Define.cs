@@ -157,6 +157,11 @@ namespace Shared
 		BODY,
 		CLUBSKIN,
 
-		MAX
+		MAX,
+
+		/// <summary>
+		/// The one-piece costume slot is the CLOTH slot; written after MAX so MAX stays 15.
+		/// </summary>
+		CLOTH_BODY = CLOTH,
 	}
 }

@@ -1,0 +1,10 @@
+namespace Shared
+{
+	public enum PVPMissionOperatorType
+	{
+		NONE = 0,
+		GREATEQ,
+		LESSSEQ,
+		EQUAL,
+	}
+}

@@ -1,0 +1,10 @@
+namespace Shared
+{
+	public enum eFieldLevel
+	{
+		NONE = 0,
+		EASY,
+		NORMAL,
+		HARD,
+	}
+}

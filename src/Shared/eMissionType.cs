@@ -1,0 +1,9 @@
+namespace Shared
+{
+	public enum eMissionType
+	{
+		DAILY = 0,
+		WEEKLY,
+		PROGRESS,
+	}
+}
