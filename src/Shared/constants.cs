@@ -3,6 +3,7 @@ namespace Shared
 	/// <summary>
 	/// Fixed game values shared by client and server.
 	/// </summary>
+#pragma warning disable CS8981 // the callers name it in lower case
 	public static class constants
 	{
 		public const int COIN_GOLD = 100;
