@@ -100,7 +100,7 @@ public class PacketManager : MonoBehaviour
 	// |----------------------------------------------------------------->
 	// | send message and wait response(need response function) :
 	// |----------------------------------------------------------------->
-	public void SendMsgAndWaitResponse(string postUrl, string message, ResponseFunc responseFunc, bool show_loading, bool goToLoginScene)
+	public void SendMsgAndWaitResponse(string postUrl, string message, ResponseFunc responseFunc, bool show_loading = true, bool goToLoginScene = true)
 	{
 		lastPostUrl = postUrl;
 		lastMessage = message;

@@ -6,4 +6,9 @@ using UnityEngine;
 public class Panel_MainSetting : MonoBehaviour
 {
 	public const string KEY_SETTING_LANGUAGE = "KEY_SETTING_LANGUAGE";
+
+	public void Hide()
+	{
+		gameObject.SetActive( false );
+	}
 }

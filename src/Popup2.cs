@@ -1,5 +1,4 @@
 using UnityEngine;
-using Defines;
 
 /// <summary>
 /// Confirm/cancel pop-up; each button plays the click sound, runs its callback if set, then removes

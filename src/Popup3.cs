@@ -1,5 +1,4 @@
 using UnityEngine;
-using Defines;
 
 /// <summary>
 /// Titled single-button pop-up that can show its content in either a normal or a large label.

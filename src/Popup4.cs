@@ -1,5 +1,4 @@
 using UnityEngine;
-using Defines;
 
 /// <summary>
 /// Same as Popup2 with an added title label.

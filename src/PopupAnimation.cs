@@ -1,5 +1,4 @@
 using UnityEngine;
-using Defines;
 
 /// <summary>
 /// Shows a pop-up by growing it from 0.1 scale to 1, with an optional blur sprite and start and end

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Shared.Packet;
 
 /// <summary>
 /// 팝업 Color
@@ -60,7 +59,7 @@ public class PopupManager : MonoBehaviour {
     /// <summary>
     /// 팝업타입1 보기
     /// </summary>
-    public static void ViewPopup1(string message,System.Action confirmCallBack,PopupColorType colorType = PopupColorType.Blue,bool foreceLoginMove = false)
+    public static void ViewPopup1(string message,System.Action confirmCallBack = null,PopupColorType colorType = PopupColorType.Blue,bool foreceLoginMove = false)
     {
         if (m_instance == null)
             return;

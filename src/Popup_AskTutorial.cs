@@ -1,5 +1,4 @@
 using UnityEngine;
-using Defines;
 
 /// <summary>
 /// Yes/no tutorial prompt; both buttons close the panel after the optional callback.

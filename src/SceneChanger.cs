@@ -193,7 +193,7 @@ public class SceneChanger : MonoBehaviour
 
                 if (Application.loadedLevelName == "Scene_InGameGlobal")
                 {
-                    if (CommonDataCenter.GameModeGlobal == GAME_MODE_GLOBAL.GAME_MODE_STAGE)
+                    if (CommonDataCenter.GameModeGlobal == Shared.eGameModeGlobal.STAGE)
                         OnBackKey_InGameGlobal_StageMode();
                     else
                         OnBackKey_InGameGlobal_PvpMode();
@@ -1034,7 +1034,7 @@ public class SceneChanger : MonoBehaviour
             JALMETEC_PACKET.SC_GetFriendInfoList responseFriendInfoListPacket = LitJson.JsonMapper.ToPacketObject<JALMETEC_PACKET.SC_GetFriendInfoList>(www.text, PacketManager.Instance.asy, PacketManager.Instance.compressCD, true);
             CommonDataCenter.m_FriendInfoList = responseFriendInfoListPacket;
 
-            if (responseFriendInfoListPacket.error_info.error_code != JALMETEC_PACKET.eERROR_CODE.SUCCESS)
+            if (responseFriendInfoListPacket.error_info.error_code != Shared.eErrorCode.SUCCESS)
             {
                 PacketManager.Instance.SendErrorReport(responseFriendInfoListPacket.error_info);
             }

@@ -8,11 +8,15 @@ public class UIWidget : MonoBehaviour
 	public int width { get; set; } = 100;
 	public int height { get; set; } = 100;
 	public int depth { get; set; }
+	public Pivot pivot { get; set; } = Pivot.Center;
+
+	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
 }
 
 public class UILabel : UIWidget
 {
 	public string text { get; set; } = "";
+	public int fontSize { get; set; } = 20;
 }
 
 public class UISprite : UIWidget

@@ -1,0 +1,83 @@
+using UnityEngine;
+
+/// <summary>
+/// The loading screens that live across scenes: the full loading panel shown while a scene
+/// changes, and the small busy indicator shown while requests wait (counted, so nested waits
+/// keep it up until the last one ends).
+/// </summary>
+public class LoadingPanelManager : MonoBehaviour
+{
+	static LoadingPanelManager s_instance;
+
+	public GameObject loadingPanel;
+	public GameObject loadingMini;
+
+	int m_loadingCount = 0;
+
+	static LoadingPanelManager Instance
+	{
+		get
+		{
+			if ( s_instance == null )
+			{
+				s_instance = FindObjectOfType<LoadingPanelManager>();
+				if ( s_instance == null )
+					s_instance = new GameObject( "LoadingPanelManager" ).AddComponent<LoadingPanelManager>();
+			}
+			return s_instance;
+		}
+	}
+
+	void Awake()
+	{
+		DontDestroyOnLoad( this );
+		loadingPanel = MakePanel( "Panel_Loading" );
+		loadingMini = MakePanel( "Panel_LoadingMini" );
+	}
+
+	GameObject MakePanel( string panelName )
+	{
+		GameObject go = new GameObject( panelName );
+		go.transform.SetParent( transform );
+		go.AddComponent<UIPanel>();
+		go.SetActive( false );
+		return go;
+	}
+
+	public static void Show()
+	{
+		Instance.loadingPanel.SetActive( true );
+	}
+
+	public static void Hide()
+	{
+		Instance.loadingPanel.SetActive( false );
+	}
+
+	public static void ShowLoadingMini()
+	{
+		Instance.m_loadingCount++;
+		Instance.loadingMini.SetActive( true );
+	}
+
+	public static void HideLoadingMini()
+	{
+		if ( Instance.m_loadingCount > 0 )
+			Instance.m_loadingCount--;
+		if ( Instance.m_loadingCount == 0 )
+			Instance.loadingMini.SetActive( false );
+	}
+
+	public static int GetLoadingCount()
+	{
+		return Instance.m_loadingCount;
+	}
+
+	/// <summary>Takes every loading screen down.</summary>
+	public static void Initialize()
+	{
+		Instance.m_loadingCount = 0;
+		Instance.loadingMini.SetActive( false );
+		Instance.loadingPanel.SetActive( false );
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// A pop-up that tweens in and out.
+/// </summary>
+public class PopupTweenAnimation : MonoBehaviour
+{
+	public void TweenHide()
+	{
+		gameObject.SetActive(false);
+	}
+}

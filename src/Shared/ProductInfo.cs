@@ -1,0 +1,12 @@
+namespace Shared
+{
+	/// <summary>
+	/// A store product as the server lists it.
+	/// </summary>
+	public class ProductInfo
+	{
+		public string productId = string.Empty;
+		public int itemIndex;
+		public int itemQty;
+	}
+}

@@ -1,0 +1,8 @@
+namespace Shared
+{
+	public enum eBillingVerifyType : byte
+	{
+		PURCHASE = 0,
+		RESTORE,
+	}
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps the game's timers: when the friend list was last refreshed.
+/// </summary>
+public class Time_Handler : SingletonMonoBehaviour<Time_Handler>
+{
+	/// <summary>Set when the friend list is to be fetched before a scene loads.</summary>
+	public bool m_is_new_frnd = false;
+
+	public float m_frndListTime = 0f;
+
+	public override void Init()
+	{
+		DontDestroyOnLoad( gameObject );
+	}
+
+	/// <summary>Starts the friend list timer over.</summary>
+	public void Init_FrndListtime()
+	{
+		m_frndListTime = Time.time;
+		m_is_new_frnd = false;
+	}
+}

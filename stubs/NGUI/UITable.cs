@@ -1,0 +1,19 @@
+// Stand-in for the NGUI kit's UITable: Reposition lays the active children out one under another.
+using UnityEngine;
+
+public class UITable : MonoBehaviour
+{
+	public float padding = 0f;
+
+	public void Reposition()
+	{
+		float y = 0f;
+		foreach (Transform child in transform)
+		{
+			if (!child.gameObject.activeSelf) continue;
+			child.localPosition = new Vector3(0f, y, 0f);
+			UIWidget widget = child.GetComponent<UIWidget>();
+			y -= (widget != null ? widget.height : 0) + padding;
+		}
+	}
+}
