@@ -10,6 +10,12 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return m_engineGameObject; } }
 		public Transform transform { get { return m_engineGameObject.transform; } }
+		public Animation animation { get { return GetComponent<Animation>(); } }
+		public Renderer renderer { get { return GetComponent<Renderer>(); } }
+		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
+		public Collider collider { get { return GetComponent<Collider>(); } }
+		public Camera camera { get { return GetComponent<Camera>(); } }
+		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public override string name { get { return m_engineGameObject != null ? m_engineGameObject.name : base.name; } set { if (m_engineGameObject != null) m_engineGameObject.name = value; else base.name = value; } }
 

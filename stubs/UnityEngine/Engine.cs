@@ -93,6 +93,7 @@ namespace UnityEngine
 			{
 				Time.BeginFixed();
 				foreach (MonoBehaviour mb in Live()) Call(mb, "FixedUpdate", null);
+				Rigidbody.StepAll();
 				FixedStep?.Invoke();
 				RunCoroutines(Coroutine.Phase.FixedUpdate);
 				Time.EndFixed();
