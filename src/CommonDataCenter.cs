@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// The game's shared state for the running session.
@@ -10,4 +11,68 @@ public static class CommonDataCenter
 	{
 		Localization.language = language;
 	}
+
+	public static Shared.UserInfo m_userInfo = null;
+
+	/// <summary>The items the player owns.</summary>
+	public static UserInventory m_Inventory = new UserInventory();
+
+	/// <summary>The character and its equipment as the server last gave it.</summary>
+	public static Shared.CharacterInstance m_currentCharacterInstance = new Shared.CharacterInstance();
+	public static Shared.CharacterCustomize m_characterCustomize = new Shared.CharacterCustomize();
+	static Shared.CharacterInstanceDetail m_characterDetail = null;
+
+	public static List<Shared.PremiumOwnedInfo> m_GlobalPremiumOwnList = new List<Shared.PremiumOwnedInfo>();
+	public static List<Shared.EventInfoBase> m_GlobalEventInfoList = new List<Shared.EventInfoBase>();
+
+	public static int GetEXP()
+	{
+		return m_userInfo.exp;
+	}
+
+	public static int GetLevel()
+	{
+		return m_userInfo.GetLevel();
+	}
+
+	public static Shared.CharacterInstanceDetail GetCharacterDetail()
+	{
+		return m_characterDetail;
+	}
+
+	/// <summary>Resolves the equipped slots into the items the character wears.</summary>
+	public static void SetCharacterDetailInstance( Shared.CharacterInstance instance )
+	{
+		m_currentCharacterInstance = instance;
+		Shared.CharacterInstanceDetail detail = new Shared.CharacterInstanceDetail();
+		if ( instance.club_skin.index != 0 )
+			detail.club_skin_instance = new Shared.Global_ClubSkinItemInstance { item_index = instance.club_skin.index, item_seq = instance.club_skin.seq };
+		foreach ( Shared.CharacterEquipSlot slot in new Shared.CharacterEquipSlot[] { instance.cloth_up, instance.cloth_down, instance.hand, instance.foot } )
+		{
+			if ( slot.index != 0 )
+				detail.costume_item_list.Add( new Shared.ItemInstance { item_index = slot.index, item_seq = slot.seq } );
+		}
+		m_characterDetail = detail;
+	}
+
+	/// <summary>The character's stats (power, mental, impact, control): the sum of what the worn costumes give.</summary>
+	public static int[] GetUserStats()
+	{
+		int[] stats = new int[4];
+		foreach ( Shared.ItemInstance worn in GetCharacterDetail().costume_item_list )
+		{
+			Shared.InventoryItem<Shared.Global_ClothesItemInfo, Shared.Global_ClothesItemInstance> item = m_Inventory.GetClothesItem( worn.item_seq );
+			if ( item == null || item.info == null )
+				continue;
+			stats[ 0 ] += item.info.power;
+			stats[ 1 ] += item.info.mental;
+			stats[ 2 ] += item.info.impact;
+			stats[ 3 ] += item.info.control;
+		}
+		return stats;
+	}
+
+	/// <summary>Sprite names of the grade icons by grade index, and of the level marks by level within a grade.</summary>
+	public static string[] gradeIconNames = new string[] { "grade_01", "grade_02", "grade_03" };
+	public static string[] gradeLevelNames = new string[] { "grade_lv_00", "grade_lv_01", "grade_lv_02", "grade_lv_03" };
 }

@@ -40,4 +40,24 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 		bgm.clip = GetClip( CLIP_BGM_LOBBY );
 		bgm.Play();
 	}
+
+	public static void StopBGMLobby()
+	{
+		AudioSource bgm = Instance.m_BGM;
+		if ( bgm.clip != null && bgm.clip.name == CLIP_BGM_LOBBY )
+			bgm.Stop();
+	}
+
+	/// <summary>Plays the effect after delay seconds.</summary>
+	public static void PlayEffectSound( eEffectSound sound, float delay = 0f )
+	{
+		Instance.StartCoroutine( Instance.PlayEffectAfter( GetClip( sound.ToString() ), delay ) );
+	}
+
+	System.Collections.IEnumerator PlayEffectAfter( AudioClip clip, float delay )
+	{
+		if ( delay > 0f )
+			yield return new WaitForSeconds( delay );
+		m_Effect.PlayOneShot( clip );
+	}
 }

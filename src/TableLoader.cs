@@ -35,6 +35,7 @@ public static class TableLoader
 			Global_PVPMissionTable.Instance,
 			Global_PvpHoleOutBonusTable.Instance,
 			Global_SellItemTable.Instance,
+			Global_ItemTable.Instance,
 		};
 	}
 

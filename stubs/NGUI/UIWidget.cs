@@ -8,15 +8,48 @@ public class UIWidget : MonoBehaviour
 	public int width { get; set; } = 100;
 	public int height { get; set; } = 100;
 	public int depth { get; set; }
+	public Pivot pivot { get; set; } = Pivot.Center;
+
+	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
 }
 
 public class UILabel : UIWidget
 {
 	public string text { get; set; } = "";
+
+	/// <summary>The [url=...] link under a world position: the label's text is laid out in one line over its width from its left edge.</summary>
+	public string GetUrlAtPosition(Vector3 worldPos)
+	{
+		string shown = System.Text.RegularExpressions.Regex.Replace(text, @"\[url=([^\]]*)\]|\[/url\]|\[[0-9a-fA-F]{6}\]|\[-\]|\[[bicsu]\]|\[/[bicsu]\]", m => m.Value.StartsWith("[url=") ? "\u0001" + m.Groups[1].Value + "\u0002" : m.Value == "[/url]" ? "\u0003" : "");
+		var plain = new System.Text.StringBuilder();
+		var urls = new System.Collections.Generic.List<string>();
+		string current = null;
+		for (int i = 0; i < shown.Length; i++)
+		{
+			if (shown[i] == '\u0001') { int end = shown.IndexOf('\u0002', i); current = shown.Substring(i + 1, end - i - 1); i = end; }
+			else if (shown[i] == '\u0003') current = null;
+			else { plain.Append(shown[i]); urls.Add(current); }
+		}
+		if (urls.Count == 0 || width <= 0) return null;
+		int index = Mathf.FloorToInt((worldPos.x - transform.position.x) / width * urls.Count);
+		return index >= 0 && index < urls.Count ? urls[index] : null;
+	}
+}
+
+public class UIBasicSprite : UIWidget
+{
+	public enum Type { Simple, Sliced, Tiled, Filled, Advanced }
+}
+
+public class UIAtlas : Object
+{
 }
 
 public class UISprite : UIWidget
 {
+	public UIBasicSprite.Type type { get; set; }
+	public UIAtlas atlas { get; set; }
+	public void MakePixelPerfect() { }
 	public string spriteName { get; set; } = "";
 }
 

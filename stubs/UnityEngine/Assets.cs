@@ -36,6 +36,18 @@ namespace UnityEngine
 
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
 		public static void UnloadAsset(Object o) { }
+
+		/// <summary>Every loaded object of the type, active or not (prefabs and assets left out).</summary>
+		public static T[] FindObjectsOfTypeAll<T>() where T : Object
+		{
+			var found = new List<T>();
+			foreach (GameObject go in Engine.AllObjects())
+			{
+				if (go is T g) found.Add(g);
+				foreach (Component c in go.m_components) if (c is T t) found.Add(t);
+			}
+			return found.ToArray();
+		}
 		internal static void Reset() { s_registered.Clear(); }
 	}
 

@@ -1,0 +1,9 @@
+namespace Shared
+{
+	/// <summary>
+	/// An owned costume item.
+	/// </summary>
+	public class Global_ClothesItemInstance : ItemInstance
+	{
+	}
+}

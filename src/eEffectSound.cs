@@ -1,0 +1,7 @@
+/// <summary>
+/// The effect sounds the game plays; the names are the clip names.
+/// </summary>
+public enum eEffectSound
+{
+	BASIC_BUTTON = 0,
+}

@@ -1,0 +1,29 @@
+// Stand-in for the NGUI kit's UIGrid, UISlider and UICamera: they hold their values; UIGrid lays its active children out in a row.
+using UnityEngine;
+
+public class UIGrid : MonoBehaviour
+{
+	public float cellWidth = 200f;
+	public float cellHeight = 200f;
+
+	public void Reposition()
+	{
+		int x = 0;
+		foreach (Transform child in transform)
+		{
+			if (!child.gameObject.activeSelf) continue;
+			child.localPosition = new Vector3(cellWidth * x++, 0f, 0f);
+		}
+	}
+}
+
+public class UISlider : MonoBehaviour
+{
+	public float value { get; set; }
+}
+
+public class UICamera : MonoBehaviour
+{
+	public static Vector3 lastWorldPosition;
+	public static Camera currentCamera;
+}

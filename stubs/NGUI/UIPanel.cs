@@ -1,0 +1,8 @@
+// Stand-in for the NGUI kit's UIPanel: the root of a panel of widgets; it holds its alpha and depth, nothing is drawn.
+using UnityEngine;
+
+public class UIPanel : MonoBehaviour
+{
+	public float alpha { get; set; } = 1f;
+	public int depth { get; set; }
+}
