@@ -1,16 +1,25 @@
 namespace Shared
 {
 	/// <summary>
-	/// The kinds of item and currency a player owns.
+	/// Kinds of item; an item's kind is its item_type_cd in Global_Item.txt.
 	/// </summary>
 	public enum eGlobal_ItemType
 	{
-		BALL = 0,
+		GOLD = 0,
+		CASH,
+		PLAY_TOKEN,
+		BUFF,
+		ENCHANT_STONE,
+		CLOTHE_PACK,
+		CLOTHES,
+		CLOTHES_DRAW,
+		CLUB_MATERIAL_DRAW,
+		RANDOM_BOX,
+		BEAUTY,
+		BALL,
+		CLUB_BAG,
 		BASE_CLUB,
 		CLUB_SKIN,
-		CLOTHES,
-		PLAY_TOKEN,
-		GOLD,
-		MAX,
+		MAX
 	}
 }
