@@ -16,6 +16,7 @@ public static class Scenes
 	/// <summary>Scene_Login: the launch logo, a StartLogo with its FenretoBI animation.</summary>
 	public static StartLogo BuildLogin()
 	{
+		BuildKeptObjects();
 		var root = new GameObject( "StartLogo" );
 		root.SetActive( false );
 		var logo = root.AddComponent<StartLogo>();
@@ -40,6 +41,56 @@ public static class Scenes
 
 		root.SetActive( true );
 		return logo;
+	}
+
+	/// <summary>The objects of Scene_Login that live on across scenes: the pop-up maker with its prefabs, and the social services.</summary>
+	public static PopupManager BuildKeptObjects()
+	{
+		if ( Social_Manager.Instance == null )
+			new GameObject( "Social_Manager" ).AddComponent<Social_Manager>();
+
+		var go = new GameObject( "PopupManager" );
+		go.SetActive( false );
+		var manager = go.AddComponent<PopupManager>();
+		manager.pfPopupType1 = Prefab<Popup1>( "PopupType1" );
+		manager.pfBluePopupType1 = Prefab<Popup1>( "BluePopupType1" );
+		manager.pfPopupType2 = Prefab<Popup2>( "PopupType2" );
+		manager.pfBluePopupType2 = Prefab<Popup2>( "BluePopupType2" );
+		manager.pfInvitePopup = Prefab<Popup_PVPInvite>( "InvitePopup" );
+		manager.pfNoticePopup = Prefab<Popup_Notice>( "NoticePopup" );
+		manager.pfInGameNotify = Prefab<Popup_InGameNotify>( "InGameNotify" );
+		manager.pfInGameNotifyTop = Prefab<Popup_InGameNotify>( "InGameNotifyTop" );
+		manager.pfEquipNotifyTop = Prefab<Popup_InGameNotify>( "EquipNotifyTop" );
+		manager.pfPopupUseGold = Prefab<Popup_UseGold>( "PopupUseGold" );
+		manager.pfPopupUseWealth = Prefab<Popup_UseWealth>( "PopupUseWealth" );
+		manager.pfPopupTextBox = Prefab<Popup_TextBox>( "PopupTextBox" );
+		manager.pfPopupChannelOption = Prefab<Popup_SelectChannelOption>( "PopupChannelOption" );
+		manager.pfPopupAgreeAlarm = Prefab<Popup_AgreeAlarm>( "PopupAgreeAlarm" );
+		manager.pfPopupAskTutorial = Prefab<Popup_AskTutorial>( "PopupAskTutorial" );
+		manager.pfPopupChallengeRecharge = Prefab<Popup_ChallengeRecharge>( "PopupChallengeRecharge" );
+		manager.pfPopupQuickBuy = Prefab<Popup_QuickBuy>( "PopupQuickBuy" );
+		manager.pfCommonBlindPanel = Prefab<UIPanel>( "CommonBlindPanel" );
+		go.SetActive( true );
+		return manager;
+	}
+
+	/// <summary>A prefab: a panel with the component, each of its widget fields a child widget.</summary>
+	static GameObject Prefab<T>( string name ) where T : Component
+	{
+		var go = new GameObject( name );
+		go.AddComponent<UIPanel>();
+		T component = go.GetComponent<T>() ?? go.AddComponent<T>();
+		foreach ( var field in typeof( T ).GetFields() )
+		{
+			if ( typeof( Component ).IsAssignableFrom( field.FieldType ) && field.FieldType != typeof( UIPanel ) )
+			{
+				var child = new GameObject( field.Name );
+				child.transform.SetParent( go.transform );
+				field.SetValue( component, child.AddComponent( field.FieldType ) );
+			}
+		}
+		Resources.Register( "Prefabs/" + name, go );
+		return go;
 	}
 
 	static T Widget<T>( GameObject parent, string name ) where T : Component

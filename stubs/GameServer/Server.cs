@@ -1,22 +1,50 @@
 // Plain stand-in for the game's servers: listens on 127.0.0.1 and answers the game's requests from a small in-memory player state.
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using JALMETEC_PACKET;
+using Shared;
 
 namespace GameServer
 {
-	public class Server : IDisposable
+	public partial class Server : IDisposable
 	{
 		readonly HttpListener m_http = new HttpListener();
 		Thread m_thread;
+
+		/// <summary>The request handlers by page ("DIR/Name.aspx"): each gets the request's message and returns the reply.</summary>
+		readonly Dictionary<string, Func<Request, SCPacket>> m_handlers = new Dictionary<string, Func<Request, SCPacket>>(StringComparer.OrdinalIgnoreCase);
+
+		/// <summary>The player's state.</summary>
+		public PlayerState Player { get; } = PlayerState.Load();
+
+		/// <summary>The status sent with every reply: 0 open, 1 maintenance (whitelisted players pass), 2 down.</summary>
+		public int ServerStatus { get; set; }
+
+		/// <summary>The client reports received, in order.</summary>
+		public List<CS_ClientReport> Reports { get; } = new List<CS_ClientReport>();
 
 		/// <summary>The HTTP port it listens on.</summary>
 		public int HttpPort { get; private set; }
 
 		/// <summary>The address the game's settings point at.</summary>
 		public string ServerAddress => "http://127.0.0.1:" + HttpPort + "/";
+
+		public Server()
+		{
+			HandleAccount();
+			Handle<CS_ClientReport>("SYSTEM/ClientReport.aspx", r => { lock (Reports) Reports.Add(r); return new SC_ClientReport(); });
+		}
+
+		/// <summary>Answers the page with the handler: the request is decoded as TRequest.</summary>
+		public void Handle<TRequest>(string page, Func<TRequest, SCPacket> handler)
+		{
+			m_handlers[page] = request => handler(LitJson.JsonMapper.ToPacketObject<TRequest>(request.message, Player.asy, request.compress, false));
+		}
 
 		/// <summary>Starts listening; port 0 takes a free one.</summary>
 		public void Start(int httpPort = 0)
@@ -48,13 +76,56 @@ namespace GameServer
 			}
 		}
 
+		/// <summary>A decoded request: the form's message and what its envelope says of it.</summary>
+		public class Request
+		{
+			public string message;
+			public bool compress;
+			public bool encrypted;
+		}
+
 		void Answer(HttpListenerContext context)
 		{
-			string path = context.Request.Url.AbsolutePath.Replace("//", "/");
-			byte[] body = Encoding.UTF8.GetBytes("unknown request " + path);
-			context.Response.StatusCode = 404;
+			string page = context.Request.Url.AbsolutePath.Replace("//", "/").TrimStart('/');
+			int status = 404;
+			string text = "unknown request " + page;
+			try
+			{
+				string form;
+				using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8)) form = reader.ReadToEnd();
+				var request = new Request { message = Field(form, "message") };
+				LitJson.JsonData envelope = LitJson.JsonMapper.ToObject(request.message);
+				request.compress = (int)envelope["z"] != 0;
+				request.encrypted = (int)envelope["e"] != 0;
+				Func<Request, SCPacket> handler;
+				if (m_handlers.TryGetValue(page, out handler))
+				{
+					SCPacket reply;
+					lock (Player) reply = handler(request);
+					text = PacketJsonMapper.Pack(reply.GetType().Name, LitJson.JsonMapper.ToJson(reply), request.encrypted ? Player.asy : "", request.compress, ServerStatus);
+					status = 200;
+				}
+			}
+			catch (Exception e)
+			{
+				status = 500;
+				text = e.Message;
+			}
+			byte[] body = Encoding.UTF8.GetBytes(text);
+			context.Response.StatusCode = status;
 			context.Response.OutputStream.Write(body, 0, body.Length);
 			context.Response.Close();
+		}
+
+		static string Field(string form, string name)
+		{
+			foreach (string pair in form.Split('&'))
+			{
+				int eq = pair.IndexOf('=');
+				if (eq > 0 && Uri.UnescapeDataString(pair.Substring(0, eq)) == name)
+					return Uri.UnescapeDataString(pair.Substring(eq + 1).Replace('+', ' '));
+			}
+			return string.Empty;
 		}
 
 		public void Dispose()

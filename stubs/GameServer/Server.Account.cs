@@ -1,0 +1,54 @@
+// Plain stand-in for the game's servers: the account, notice, billing and test mail requests of the login.
+using System;
+using JALMETEC_PACKET;
+using Shared;
+
+namespace GameServer
+{
+	public partial class Server
+	{
+		static readonly Random s_random = new Random();
+
+		void HandleAccount()
+		{
+			Handle<CS_Authentification>(PACKET_URL.AUTHENTIFICATION, r => new SC_Authentification(r.packet_sequence) { error_info = Error(r.fenretoPlayerID == Player.playerID ? eErrorCode.SUCCESS : eErrorCode.ERR_NOTEXIST_USERCODE) });
+			Handle<CS_Login>(PACKET_URL.LOGIN, Login);
+			Handle<CS_Logout>(PACKET_URL.LOGOUT, r => { Player.accessToken = 0; Player.asy = string.Empty; return new SC_Logout(r.packet_sequence); });
+			Handle<CS_NoticeList>(PACKET_URL.NOTICE_LIST, r => new SC_NoticeList(r.packet_sequence) { notices = Player.notices });
+			Handle<CS_QueryPreviousUserInfo>(PACKET_URL.QUERY_PREVIOUS_USER_INFO, r => r.player_id == Player.playerID
+				? new SC_QueryPreviousUserInfo(r.packet_sequence) { nickname = Player.gameNick, level = Player.level }
+				: new SC_QueryPreviousUserInfo(r.packet_sequence) { error_info = Error(eErrorCode.ERR_NOTEXIST_USERCODE) });
+			Handle<CS_SetRegisteredUser>(PACKET_URL.SET_REGISTERED_USER, r => { Player.isGuest = r.isGuest; return new SC_SetRegisteredUser(r.packet_sequence); });
+			Handle<CS_SecurityCheck>(PACKET_URL.SECURITY_CHECK, r => new SC_SecurityCheck(r.packet_sequence)
+				{ error_info = Error(string.IsNullOrEmpty(Player.apkHashCode) == false && r.apkHashCode == Player.apkHashCode ? eErrorCode.SUCCESS : eErrorCode.ERR_WRONG_PARAMS) });
+			Handle<CS_BillingInitialize>(PACKET_URL.BILLING_INITIALIZE, r => new SC_BillingInitialize(r.packet_sequence) { productId = r.m_ItemId, transactionId = Guid.NewGuid().ToString("N") });
+			// No store can be asked here, so no purchase is ever found paid.
+			Handle<CS_BillingVerify>(PACKET_URL.BILLING_VERIFY, r => new SC_BillingVerify(r.packet_sequence) { gold = Player.gold, error_info = Error(eErrorCode.ERR_BILLING_VERIFY_FAILED) });
+			Handle<CS_Test_Mail_Add>("MAIL/AddMailOne.aspx", r => { Player.mails.Add(r); return new SC_Test_Mail_Add(r.packet_sequence); });
+		}
+
+		SCPacket Login(CS_Login r)
+		{
+			if (r.fenretoPlayerID != Player.playerID)
+				return new SC_Login(r.packet_sequence) { error_info = Error(eErrorCode.ERR_NOTEXIST_USERCODE) };
+			Player.accessToken = s_random.NextInt64(1, long.MaxValue);
+			Player.sharedNode = 1;
+			Player.asy = Guid.NewGuid().ToString("N");
+			return new SC_Login(r.packet_sequence)
+			{
+				userCode = Player.userCode,
+				accountStatus = string.IsNullOrEmpty(Player.gameNick) ? AccountStatCode.NEW_ACCOUNT : AccountStatCode.NORMAL,
+				accessToken = Player.accessToken,
+				sharedNode = Player.sharedNode,
+				compressCD = (byte)(Player.compress ? 1 : 0),
+				isGuest = Player.isGuest,
+				asy = Player.asy,
+			};
+		}
+
+		static ErrorInfo Error(eErrorCode code)
+		{
+			return new ErrorInfo { error_code = code };
+		}
+	}
+}
