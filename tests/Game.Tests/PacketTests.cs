@@ -108,3 +108,120 @@ public class PacketTests : ServerTest
 		Assert.Equal( Server.Player.gold, verify.gold );
 	}
 }
+
+public class PacketFailureTests : ServerTest
+{
+	[Fact]
+	public void FailedRequestOffersRetriesThatResendThenGoesToLogin()
+	{
+		Localization.LoadCSV( System.Text.Encoding.UTF8.GetBytes( "KEY,English\nPOPUP1_1,Lost {0}: \nPOPUP1_2,Retry {0} ({1})\n" ) );
+		GameServerInfo.serverInfo.packetRetry = 2;
+		int port = Server.HttpPort;
+		Server.Dispose();
+
+		SC_Login reply = null;
+		string json = JsonMapper.ToPacketJson( new CS_Login { fenretoPlayerID = Server.Player.playerID }, "", false );
+		PacketManager.Instance.SendMsgAndWaitResponse( GameServerInfo.ServerAddress + PACKET_URL.LOGIN, json, www => OnLogin( www, r => reply = r ) );
+		Assert.True( Engine.RunUntil( () => Object.FindObjectOfType<Popup1>() != null, 30f ) );
+		Assert.Equal( "Retry 1 (P3)", TopPopup1().contentLabel.text );
+		Assert.True( Time.time >= 25f );
+
+		TopPopup1().OnButton_Confirm();
+		Engine.Step();
+		Assert.True( Engine.RunUntil( () => Object.FindObjectOfType<Popup1>() != null, 30f ) );
+		Assert.Equal( "Retry 2 (P3)", TopPopup1().contentLabel.text );
+
+		// The servers come back: the confirm resends the same request, and its reply is handled.
+		using ( var again = new GameServer.Server() )
+		{
+			again.Start( port );
+			TopPopup1().OnButton_Confirm();
+			Assert.True( Engine.RunUntil( () => reply != null, 5f ) );
+			Assert.Equal( again.Player.userCode, reply.userCode );
+			Assert.Equal( 1, PACKET_CONFIG.m_clientPacketSequence );
+		}
+	}
+
+	[Fact]
+	public void RetriesUsedUpLeadToTheLoginScene()
+	{
+		Localization.LoadCSV( System.Text.Encoding.UTF8.GetBytes( "KEY,English\nPOPUP1_1,Lost {0}: \nPOPUP1_2,Retry {0} ({1})\n" ) );
+		GameServerInfo.serverInfo.packetRetry = 1;
+		Application.internetReachability = NetworkReachability.NotReachable;
+		Application.LoadLevel( "Scene_MainGlobal" );
+		Engine.Step();
+
+		string json = JsonMapper.ToPacketJson( new CS_NoticeList(), "", false );
+		PacketManager.Instance.SendMsgAndWaitResponse( GameServerInfo.ServerAddress + PACKET_URL.NOTICE_LIST, json, Never );
+		Assert.Equal( "Retry 1 (P1)", TopPopup1().contentLabel.text );
+		TopPopup1().OnButton_Confirm();
+		Assert.Equal( "Lost P1: Never", TopPopup1().contentLabel.text );
+		TopPopup1().OnButton_Confirm();
+		Assert.True( Engine.RunUntil( () => Application.loadedLevelName == "Scene_Login", 5f ) );
+	}
+
+	static IEnumerator OnLogin( WWW www, System.Action<SC_Login> done )
+	{
+		yield return www;
+		done( JsonMapper.ToPacketObject<SC_Login>( www.text, "", false ) );
+	}
+
+	static IEnumerator Never( WWW www )
+	{
+		throw new System.InvalidOperationException( "no reply was expected" );
+	}
+}
+
+public class ReportAndServerCheckTests : ServerTest
+{
+	[Fact]
+	public void ErrorReportsCarryTheLastRequestReplyAndPage()
+	{
+		Login();
+		Send<SC_QueryPreviousUserInfo>( PACKET_URL.QUERY_PREVIOUS_USER_INFO, new CS_QueryPreviousUserInfo { player_id = "nobody" } );
+
+		PacketManager.Instance.SendErrorReport( new Shared.ErrorInfo { error_code = Shared.eErrorCode.ERR_MEMCACHED_ERROR } );
+		PacketManager.Instance.SendErrorReport( new Shared.ErrorInfo { error_code = Shared.eErrorCode.ERR_NOTEXIST_USERCODE, error_msg = "no such user" } );
+		PacketManager.Instance.SendCustomReport( new Shared.CustomReport { title = "bug", contents = "ball stuck" } );
+
+		Assert.Equal( 2, Server.Reports.Count );
+		CS_ClientReport report = Server.Reports[ 0 ];
+		Assert.Equal( Server.Player.playerID, report.playerid );
+		Assert.Equal( "CS_QueryPreviousUserInfo", report.packet_name );
+		Assert.Contains( "\"player_id\":\"nobody\"", report.cs_packet );
+		Assert.Contains( "\"error_code\":" + (int)Shared.eErrorCode.ERR_NOTEXIST_USERCODE, report.sc_packet );
+		Assert.Equal( GameServerInfo.ServerAddress + PACKET_URL.QUERY_PREVIOUS_USER_INFO, report.page_name );
+		Assert.Equal( "no such user", report.etc_comments );
+		Assert.Equal( "CS_ClientReport", Server.Reports[ 1 ].packet_name );
+		Assert.Contains( "ball stuck", Server.Reports[ 1 ].etc_comments );
+
+		GameServerInfo.serverInfo.useClientErrorReport = false;
+		PacketManager.Instance.SendErrorReport( "GAME/StartStage.aspx", "failed" );
+		Assert.Equal( 2, Server.Reports.Count );
+	}
+
+	[Fact]
+	public void MaintenanceSendsPlayersToLoginUnlessWhitelisted()
+	{
+		Localization.LoadCSV( System.Text.Encoding.UTF8.GetBytes( "KEY,English\nSERVER_DOWN_MESSAGE_KEY,Under maintenance\n" ) );
+		Application.LoadLevel( "Scene_MainGlobal" );
+		Login();
+
+		Server.ServerStatus = 1;
+		GameServerInfo.serverInfo.whitelist.Add( Server.Player.playerID );
+		Send<SC_NoticeList>( PACKET_URL.NOTICE_LIST, new CS_NoticeList() );
+		Assert.Null( TopPopup1() );
+
+		GameServerInfo.serverInfo.whitelist.Clear();
+		Send<SC_NoticeList>( PACKET_URL.NOTICE_LIST, new CS_NoticeList() );
+		Assert.Equal( "Under maintenance", TopPopup1().contentLabel.text );
+		TopPopup1().OnButton_Confirm();
+		Assert.True( Engine.RunUntil( () => Application.loadedLevelName == "Scene_Login", 5f ) );
+		Assert.Equal( 0, PacketManager.Instance.accessToken );
+
+		Server.ServerStatus = 2;
+		GameServerInfo.serverInfo.whitelist.Add( Server.Player.playerID );
+		Login();
+		Assert.Equal( "Under maintenance", TopPopup1().contentLabel.text );
+	}
+}
