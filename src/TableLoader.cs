@@ -30,11 +30,13 @@ public static class TableLoader
 			Global_ClothesDrawItemTable.Instance,
 			Global_ClothesItemDrawChanceTable.Instance,
 			Global_ClothesItemEnchantPatternTable.Instance,
+			Global_GameMissionTable.Instance,
 			Global_MapTable.Instance,
 			Global_PVPMapGroupTable.Instance,
 			Global_PVPMissionTable.Instance,
 			Global_PvpHoleOutBonusTable.Instance,
 			Global_SellItemTable.Instance,
+			ProgressMissionTable.Instance,
 			Global_ItemTable.Instance,
 		};
 	}

@@ -9,5 +9,8 @@ namespace Shared
 		public int progressCount;
 		public int isCleared;
 		public int isRewarded;
+		public int missionType;
+		public int missionStep;
+		public int missionStepMax;
 	}
 }

@@ -16,4 +16,12 @@ public class UITable : MonoBehaviour
 			y -= (widget != null ? widget.height : 0) + padding;
 		}
 	}
+
+	/// <summary>The children, inactive ones included, in their order.</summary>
+	public System.Collections.Generic.List<Transform> GetChildList()
+	{
+		var list = new System.Collections.Generic.List<Transform>();
+		foreach (Transform child in transform) list.Add(child);
+		return list;
+	}
 }

@@ -15,7 +15,26 @@ public class UIWidget : MonoBehaviour
 
 public class UILabel : UIWidget
 {
-	public string text { get; set; } = "";
+	public enum Effect { None, Shadow, Outline, Outline8 }
+	public enum Overflow { ShrinkContent, ClampContent, ResizeFreely, ResizeHeight }
+	public Effect effectStyle { get; set; }
+	public Vector2 effectDistance { get; set; } = Vector2.one;
+	public Overflow overflowMethod { get; set; }
+	string mText = "";
+
+	/// <summary>With ResizeHeight the height follows the text: a line of fontSize for each width's worth of characters (fontSize / 2 wide each).</summary>
+	public string text
+	{
+		get { return mText; }
+		set
+		{
+			mText = value ?? "";
+			if (overflowMethod != Overflow.ResizeHeight) return;
+			int lines = 0;
+			foreach (string line in mText.Split('\n')) lines += Mathf.Max(1, Mathf.CeilToInt(line.Length * fontSize / 2f / Mathf.Max(1, width)));
+			height = lines * fontSize;
+		}
+	}
 	public int fontSize { get; set; } = 20;
 
 	/// <summary>The [url=...] link under a world position: the label's text is laid out in one line over its width from its left edge.</summary>
