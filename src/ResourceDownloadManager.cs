@@ -100,7 +100,7 @@ public class ResourceDownloadManager : StateMachine<eResourceDownloadManagerStat
 		strStateMesage[ (int)eResourceDownloadManagerState.IMAGE		]	= Localization.Get("LOGIN_DESC_LOADING_IMAGE");
 		strStateMesage[ (int)eResourceDownloadManagerState.GROUND		]	= Localization.Get("LOGIN_DESC_LOADING_GROUND");
 		strStateMesage[ (int)eResourceDownloadManagerState.SOUND		]	= Localization.Get("LOGIN_DESC_LOADING_SOUND");
-        strStateMesage[ (int)eResourceDownloadManagerState.Compressed_SOUND ] = Localization.Get( "LOGIN_DESC_LOADING_SOUND" );
+        strStateMesage[ (int)eResourceDownloadManagerState.ANIMATION ] = Localization.Get( "LOGIN_DESC_LOADING_ANIMATION" );
 		strStateMesage[ (int)eResourceDownloadManagerState.END			]	= Localization.Get("LOGIN_DESC_LOADING_END");
 	}
 

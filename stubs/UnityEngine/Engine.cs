@@ -74,6 +74,9 @@ namespace UnityEngine
 			while (Time.unscaledTime < end - 1e-5f) Frame();
 		}
 
+		/// <summary>The player leaves (true) or comes back to (false) the app: OnApplicationPause on every live behaviour.</summary>
+		public static void Pause(bool paused) { foreach (MonoBehaviour mb in Live()) Call(mb, "OnApplicationPause", paused); }
+
 		static IEnumerable<MonoBehaviour> Live()
 		{
 			foreach (GameObject go in s_objects.ToList())

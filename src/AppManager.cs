@@ -1,0 +1,242 @@
+using System.Collections;
+using JALMETEC_PACKET;
+using Shared;
+using UnityEngine;
+
+/// <summary>
+/// The game's login driver, held by Scene_Login. After the launch logo it shows the update notice when the settings
+/// ask for an update and the terms on the first run, signs in through the platform's AppProcessor, logs in
+/// (CS_Authentification, CS_Login, CS_NoticeList), runs the resource patch and loads the lobby.
+/// </summary>
+public class AppManager : MonoBehaviour
+{
+	public const string KEY_AGREEMENT = "AGREEMENT_ACCEPTED";
+
+	public Panel_Agreement agreement;
+	public Panel_Notice notice;
+	public ResourceDownloadManager resourceDownload;
+
+	static AppManager s_instance;
+	readonly AppProcessor m_processor = new IOSAppProcessor();
+	eAppState m_state = eAppState.NONE;
+	bool m_newAccount;
+
+	public static AppManager Instance
+	{
+		get
+		{
+			if ( s_instance == null )
+			{
+				s_instance = FindObjectOfType<AppManager>();
+				if ( s_instance == null )
+					s_instance = new GameObject( "AppManager" ).AddComponent<AppManager>();
+			}
+			return s_instance;
+		}
+	}
+
+	public bool IsSignedGameCenter { get { return GameCenterManager.IsAuthenticated(); } }
+
+	void Awake()
+	{
+		s_instance = this;
+	}
+
+	void Start()
+	{
+		// Only the login scene's driver, which holds its panels, starts the login.
+		if ( resourceDownload != null )
+			SetState( eAppState.INIT );
+	}
+
+	/// <summary>Drops the login session, so the next login starts over.</summary>
+	public void Reset()
+	{
+		m_state = eAppState.NONE;
+		PacketManager packetManager = PacketManager.Instance;
+		packetManager.accessToken = 0;
+		packetManager.sharedNode = 0;
+		packetManager.asy = string.Empty;
+		packetManager.compressCD = false;
+		packetManager.isGuest = false;
+		packetManager.userCode.Set(0);
+	}
+
+	public eAppState GetState()
+	{
+		return m_state;
+	}
+
+	public void ConnectToChannel( NMChannel channel, System.Action OnSuccessedAction = null, System.Action<string> OnFailedAction = null )
+	{
+		m_processor.ConnectToChannel( channel, OnSuccessedAction, OnFailedAction );
+	}
+
+	public void DisconnectToChannel( NMChannel channel, System.Action OnSuccessedAction = null, System.Action<string> OnFailedAction = null )
+	{
+		m_processor.DisconnectToChannel( channel, OnSuccessedAction, OnFailedAction );
+	}
+
+	public void SetState( eAppState state )
+	{
+		m_state = state;
+		Debug.Log( "Login: " + state );
+		switch ( state )
+		{
+			case eAppState.UPDATE_NOTICE:
+				notice.SetContents( GameServerInfo.UpdateNotice, GameServerInfo.UpdateUrl, GameServerInfo.CurrentUpdateState == eClientUpdateState.FORCE_UPDATE, () => SetState( eAppState.AGREEMENT ) );
+				notice.show();
+				break;
+
+			case eAppState.AGREEMENT:
+				if ( DataManager.GetData_String( KEY_AGREEMENT ) == "1" )
+					SetState( eAppState.SIGNIN );
+				else
+					agreement.gameObject.SetActive( true );
+				break;
+
+			case eAppState.SIGNIN:
+				m_processor.Signin();
+				break;
+
+			case eAppState.SIGNIN_COMPLETE:
+				// The integrity SDK runs for the signed-in player before anything is sent to the servers.
+				m_processor.RunNmssSa( NMSession.GetInstance().GetPlayerID() );
+				m_processor.DetectAppIntgError();
+				SetState( eAppState.LOGIN );
+				break;
+
+			case eAppState.LOGIN:
+				m_processor.LoginWaitEnter();
+				CS_Authentification packet = new CS_Authentification();
+				packet.fenretoPlayerID = NMSession.GetInstance().GetPlayerID();
+				packet.fenretoGameToken = m_processor.GetCertValue( packet.fenretoPlayerID );
+				Send( PACKET_URL.AUTHENTIFICATION, packet, AuthentificationResponseFunc );
+				break;
+
+			case eAppState.LOGIN_COMPLETE:
+				Send( PACKET_URL.NOTICE_LIST, new CS_NoticeList(), NoticeListResponseFunc );
+				break;
+
+			case eAppState.COMPLETE:
+				SceneChanger.instance.LoadLevel( m_newAccount ? "Scene_CreateCharacterGlobal" : "Scene_MainGlobal" );
+				// CHAT: the chat connection starts with the lobby (ChatConnector, issue 6).
+				// ChatConnector.Instance.ConnectToRandomServer();
+				break;
+		}
+	}
+
+	void Update()
+	{
+		switch ( m_state )
+		{
+			case eAppState.INIT:
+				// The login goes on once the launch logo has gone.
+				if ( FindObjectOfType<StartLogo>() == null )
+					SetState( GameServerInfo.CurrentUpdateState == eClientUpdateState.UPDATE || GameServerInfo.CurrentUpdateState == eClientUpdateState.FORCE_UPDATE ? eAppState.UPDATE_NOTICE : eAppState.AGREEMENT );
+				break;
+
+			case eAppState.AGREEMENT:
+				// Panel_Agreement hides itself once both boxes are ticked; the choice is kept.
+				if ( !agreement.gameObject.activeSelf )
+				{
+					DataManager.PutData_String( KEY_AGREEMENT, "1" );
+					DataManager.Save();
+					SetState( eAppState.SIGNIN );
+				}
+				break;
+
+			case eAppState.RESOURCE:
+				if ( resourceDownload.GetState() == eResourceDownloadManagerState.READY )
+					resourceDownload.SendMessage( eResourceDownloadManagerMessage.RESOURCE_START );
+				else if ( resourceDownload.GetState() == eResourceDownloadManagerState.END )
+					SetState( eAppState.COMPLETE );
+				break;
+		}
+	}
+
+	/// <summary>A resource request failed: the patch stops and the player is told; confirming starts the login over.</summary>
+	public void OnResourceNetworkDisconnected()
+	{
+		if ( resourceDownload != null )
+			resourceDownload.SendMessage( eResourceDownloadManagerMessage.RESOURCE_NETWORK_DISCONNECTED );
+		PopupManager.ViewPopup1( Localization.Get( "LOGIN_MSG_NETWORK_DISCONNECTED" ), () => SceneChanger.instance.GoToLoginScene(), PopupColorType.Blue, true );
+	}
+
+	void Send( string page, CSPacket packet, PacketManager.ResponseFunc responseFunc )
+	{
+		string body = LitJson.JsonMapper.ToPacketJson( packet, PacketManager.Instance.asy, PacketManager.Instance.compressCD, true );
+		PacketManager.Instance.SendMsgAndWaitResponse( GameServerInfo.ServerAddress + page, body, responseFunc, true, true );
+	}
+
+	/// <summary>True when the reply is an error; the error is shown and the login stops there.</summary>
+	bool ShowError( ErrorInfo error_info )
+	{
+		if ( error_info.error_code == eErrorCode.ERR_SUCCEED )
+			return false;
+		PopupManager.ViewPopup1( Localization.Get( error_info.error_code.ToString() ), null, PopupColorType.Blue, false );
+		return true;
+	}
+
+	IEnumerator AuthentificationResponseFunc( WWW www )
+	{
+		yield return www;
+		SC_Authentification spacket = LitJson.JsonMapper.ToPacketObject<SC_Authentification>( www.text, PacketManager.Instance.asy, PacketManager.Instance.compressCD, true );
+		if ( ShowError( spacket.error_info ) )
+			yield break;
+
+		m_processor.Login();
+		CS_Login packet = new CS_Login();
+		packet.deviceTypeCD = (byte)Application.platform;
+		packet.timeZoneOffSetTick = System.TimeZoneInfo.Local.BaseUtcOffset.Ticks;
+		packet.fenretoPlayerID = NMSession.GetInstance().GetPlayerID();
+		packet.fenretoGameToken = m_processor.GetCertValue( packet.fenretoPlayerID );
+		packet.deviceName = SystemInfo.deviceModel;
+		packet.countryCode = NMSession.GetInstance().GetCountryCode();
+		Send( PACKET_URL.LOGIN, packet, LoginResponseFunc );
+	}
+
+	IEnumerator LoginResponseFunc( WWW www )
+	{
+		yield return www;
+		SC_Login spacket = LitJson.JsonMapper.ToPacketObject<SC_Login>( www.text, PacketManager.Instance.asy, PacketManager.Instance.compressCD, true );
+		if ( ShowError( spacket.error_info ) )
+			yield break;
+		if ( spacket.accountStatus == AccountStatCode.RESTRICTED )
+		{
+			PopupManager.ViewPopup1( string.Format( Localization.Get( "LOGIN_MSG_RESTRICTED_ACCOUNT" ), spacket.restrictReasonCD, spacket.restrictedExpireTime ), null, PopupColorType.Blue, false );
+			yield break;
+		}
+
+		PacketManager packetManager = PacketManager.Instance;
+		packetManager.accessToken = spacket.accessToken;
+		packetManager.sharedNode = spacket.sharedNode;
+		packetManager.cipherCD = spacket.cipherCD;
+		packetManager.compressCD = spacket.compressCD != 0;
+		packetManager.isGuest = spacket.isGuest;
+		packetManager.userCode.Set( spacket.userCode );
+		packetManager.asy = spacket.asy;
+		GameServerInfo.RecommendPvpServer = spacket.recommendPvpServer;
+		GameServerInfo.RecommendChatServer = spacket.recommendChatServer;
+		m_newAccount = spacket.accountStatus == AccountStatCode.NEW_ACCOUNT;
+		SetState( eAppState.LOGIN_COMPLETE );
+	}
+
+	IEnumerator NoticeListResponseFunc( WWW www )
+	{
+		yield return www;
+		SC_NoticeList spacket = LitJson.JsonMapper.ToPacketObject<SC_NoticeList>( www.text, PacketManager.Instance.asy, PacketManager.Instance.compressCD, true );
+		if ( ShowError( spacket.error_info ) )
+			yield break;
+		ShowNotice( spacket, 0 );
+	}
+
+	/// <summary>Shows the notices one after another, then starts the resource patch.</summary>
+	void ShowNotice( SC_NoticeList spacket, int i )
+	{
+		if ( i < spacket.notices.Count )
+			PopupManager.ViewLoginNotice( spacket.notices[ i ].title + "\n" + spacket.notices[ i ].contents, () => ShowNotice( spacket, i + 1 ) );
+		else
+			SetState( eAppState.RESOURCE );
+	}
+}

@@ -1,0 +1,9 @@
+namespace FenretoLog
+{
+	/// <summary>
+	/// BI log: the resource patch started.
+	/// </summary>
+	public class LOG_ACCOUNT_PATCHSTART
+	{
+	}
+}
