@@ -8,6 +8,8 @@ public static class CommonDataCenter
 {
 	/// <summary>True once a reply has passed validation in this session.</summary>
 	public static bool isWebConnect = false;
+	/// <summary>Set when a channel connect found the channel linked to another game account.</summary>
+	public static bool isChangedChannel = false;
 
 	/// <summary>How long each server request took.</summary>
 	public static List<Shared.PerfHistory> perfHistory = new List<Shared.PerfHistory>();

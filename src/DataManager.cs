@@ -20,4 +20,26 @@ public static class DataManager
 	{
 		PlayerPrefs.Save();
 	}
+
+	public static byte GetData_Byte( string key, byte def )
+	{
+		return (byte)PlayerPrefs.GetInt( key, def );
+	}
+
+	public static void PutData_Byte( string key, byte value )
+	{
+		PlayerPrefs.SetInt( key, value );
+	}
+
+	/// <summary>The folder the game keeps its downloads in, with or without a closing "/".</summary>
+	public static string GetSaveDirectory( bool endSlash )
+	{
+		return Application.persistentDataPath + ( endSlash ? "/" : string.Empty );
+	}
+
+	/// <summary>Whether a folder exists under the save folder.</summary>
+	public static bool ExistsDirectory( string path )
+	{
+		return System.IO.Directory.Exists( GetSaveDirectory( true ) + path );
+	}
 }

@@ -1,5 +1,5 @@
 /// <summary>
-/// Item indexes carry their kind in the digits above the hundred thousands (100001 a club, 200001 a ball, ...).
+/// Item indexes carry their kind in the digits above the hundred thousands (100001 a club, 200001 a ball, 300001 clothes, 500001 a beauty item, ...).
 /// </summary>
 public static class IndexSystem
 {
@@ -9,13 +9,13 @@ public static class IndexSystem
 		CLUB,
 		BALL,
 		EQUIP,
-		CLUBSET,
 		ITEM_CARD_PACK,
+		CLUBSET,
 	}
 
 	public static eIndexType GetType( int index )
 	{
 		int kind = index / 100000;
-		return ( kind > 0 && kind <= (int)eIndexType.ITEM_CARD_PACK ) ? (eIndexType)kind : eIndexType.NONE;
+		return ( kind > 0 && kind <= (int)eIndexType.CLUBSET ) ? (eIndexType)kind : eIndexType.NONE;
 	}
 }

@@ -11,6 +11,9 @@ public class LoadingPanelManager : MonoBehaviour
 
 	public GameObject loadingPanel;
 	public GameObject loadingMini;
+	public GameObject loadingTransparent;
+
+	readonly System.Collections.Generic.HashSet<string> m_transparentIDs = new System.Collections.Generic.HashSet<string>();
 
 	int m_loadingCount = 0;
 
@@ -33,6 +36,7 @@ public class LoadingPanelManager : MonoBehaviour
 		DontDestroyOnLoad( this );
 		loadingPanel = MakePanel( "Panel_Loading" );
 		loadingMini = MakePanel( "Panel_LoadingMini" );
+		loadingTransparent = MakePanel( "Panel_LoadingTransparent" );
 	}
 
 	GameObject MakePanel( string panelName )
@@ -79,5 +83,18 @@ public class LoadingPanelManager : MonoBehaviour
 		Instance.m_loadingCount = 0;
 		Instance.loadingMini.SetActive( false );
 		Instance.loadingPanel.SetActive( false );
+	}
+
+	/// <summary>A see-through panel that blocks touches while any caller (by id) waits.</summary>
+	public static void ShowTransparent( string id )
+	{
+		Instance.m_transparentIDs.Add( id );
+		Instance.loadingTransparent.SetActive( true );
+	}
+
+	public static void HideTransparent( string id )
+	{
+		Instance.m_transparentIDs.Remove( id );
+		Instance.loadingTransparent.SetActive( Instance.m_transparentIDs.Count > 0 );
 	}
 }

@@ -32,8 +32,8 @@ public class Panel_Agreement : MonoBehaviour
 			m_htmlToText = new HtmlToText();
 		}
 		// The two requests may finish in either order; each callback fills only its own label.
-		WebManager.EnqueueWebRequestCallback("http://help.portal.example/policy/privacy_agreement.asp?locale=ko", RightPolicyCallback, ErrorCallback, 1); // 개인정보, 오른쪽
-		WebManager.EnqueueWebRequestCallback("http://help.portal.example/policy/terms_of_service.asp?locale=ko", LeftPolicyCallback, ErrorCallback, 1); // 이용약관, 왼쪽
+		WebManager.EnqueueWebRequestCallback(GameServerInfo.HelpAddress + "policy/privacy_agreement.asp?locale=ko", RightPolicyCallback, ErrorCallback, 1); // 개인정보, 오른쪽
+		WebManager.EnqueueWebRequestCallback(GameServerInfo.HelpAddress + "policy/terms_of_service.asp?locale=ko", LeftPolicyCallback, ErrorCallback, 1); // 이용약관, 왼쪽
 	}
 	private void ErrorCallback(string str)
 	{

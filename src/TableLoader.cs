@@ -35,6 +35,10 @@ public static class TableLoader
 			Global_PVPMissionTable.Instance,
 			Global_PvpHoleOutBonusTable.Instance,
 			Global_SellItemTable.Instance,
+			Global_BeautyItemTable.Instance,
+			Global_ClothesItemTable.Instance,
+			CharacterTable.Instance,
+			ShopProductTable.Instance,
 		};
 	}
 

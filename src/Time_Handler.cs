@@ -21,4 +21,18 @@ public class Time_Handler : SingletonMonoBehaviour<Time_Handler>
 		m_frndListTime = Time.time;
 		m_is_new_frnd = false;
 	}
+
+	readonly System.Collections.Generic.Dictionary<string, System.Action<bool>> m_appPauseActions = new System.Collections.Generic.Dictionary<string, System.Action<bool>>();
+
+	/// <summary>Calls the action when the app is left (true) or resumed (false); a second one under the same key replaces the first.</summary>
+	public void AddAction_OnAppPause( string key, System.Action<bool> action )
+	{
+		m_appPauseActions[ key ] = action;
+	}
+
+	void OnApplicationPause( bool pauseStatus )
+	{
+		foreach ( System.Action<bool> action in new System.Collections.Generic.List<System.Action<bool>>( m_appPauseActions.Values ) )
+			action( pauseStatus );
+	}
 }

@@ -1,11 +1,12 @@
 namespace Shared
 {
 	/// <summary>
-	/// A beauty item and its model.
+	/// One row of Global_BeautyItem.txt: a skin's colour and shading factor.
 	/// </summary>
 	public class Global_BeautyItemInfo
 	{
 		public int item_index;
-		public string item_model = string.Empty;
+		public SkinColor skin_color = new SkinColor();
+		public float skin_factor;
 	}
 }

@@ -57,7 +57,13 @@ namespace Shared
 
 					Global_ClothesItemInfo info = new Global_ClothesItemInfo();
 					info.item_index = int.Parse(token[j++]);
-					info.item_model = token[j++];
+					info.item_name = token[j++];
+					info.attribute = int.Parse(token[j++]);
+					info.grade_cd = int.Parse(token[j++]);
+					info.power = int.Parse(token[j++]);
+					info.mental = int.Parse(token[j++]);
+					info.impact = int.Parse(token[j++]);
+					info.control = int.Parse(token[j++]);
 					if (m_infoDicMock.ContainsKey(info.item_index)) continue;
 					m_infoDicMock.Add(info.item_index, info);
 				}

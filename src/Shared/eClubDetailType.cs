@@ -1,16 +1,20 @@
 namespace Shared
 {
 	/// <summary>
-	/// The detailed kinds of clubs; MAX stands for "no particular kind".
+	/// The clubs of a set, by use; a base club's club_detail_kind_cd.
 	/// </summary>
 	public enum eClubDetailType
 	{
-		WEDGE_PITCHING = 4,
+		NONE = 0,
+		DRIVER,
+		WOOD,
+		IRON,
+		WEDGE_PITCHING,
 		WEDGE_APPROACH,
 		WEDGE_SAND,
 		WEDGE_LOB,
 		PUTT_LONG,
 		PUTT_SHORT,
-		MAX,
+		MAX
 	}
 }

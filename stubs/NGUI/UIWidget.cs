@@ -1,4 +1,4 @@
-// Stand-in for the NGUI kit's widgets: UIWidget, UILabel, UISprite and UITexture hold their state; nothing is drawn.
+// Stand-in for the NGUI kit's widgets: UIWidget, UILabel, UISprite, UITexture, UIToggle and UISlider (0 to 1) hold their state; nothing is drawn.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -27,4 +27,15 @@ public class UISprite : UIWidget
 public class UITexture : UIWidget
 {
 	public Texture mainTexture { get; set; }
+}
+
+public class UIToggle : MonoBehaviour
+{
+	public bool value { get; set; }
+}
+
+public class UISlider : MonoBehaviour
+{
+	float m_value;
+	public float value { get { return m_value; } set { m_value = Mathf.Clamp01(value); } }
 }
