@@ -2,14 +2,16 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Plays the Unity player's part: loads the first scene and runs frames, printing what a player would see and hear.
-/// Options: --language NAME sets the device language; --seconds N runs that long.
+/// Plays the Unity player's part: loads the first scene and runs frames, printing what a player would see and hear, and
+/// taps what a player must tap on the way to the lobby (the terms' boxes and OK, the login notices), printing each tap.
+/// It stops once the lobby has loaded or the app quits. Options: --language NAME sets the device language; --seconds N
+/// runs at most that long (60 by default).
 /// </summary>
 public static class Program
 {
 	public static int Main( string[] args )
 	{
-		float seconds = 5f;
+		float seconds = 60f;
 		for ( int i = 0; i + 1 < args.Length; i++ )
 		{
 			if ( args[ i ] == "--language" ) Application.systemLanguage = Enum.Parse<SystemLanguage>( args[ i + 1 ] );
@@ -22,7 +24,8 @@ public static class Program
 
 		var watcher = new Watcher();
 		Engine.FixedStep += watcher.Observe;
-		Engine.RunFor( seconds );
+		Engine.RunUntil( () => Application.loadedLevelName == Scenes.LOBBY || Application.quitRequested, seconds );
+		Engine.RunFor( 0.5f );
 		Console.WriteLine( string.Format( "{0:0.00}s: stopped", Time.time ) );
 		return 0;
 	}
@@ -30,7 +33,7 @@ public static class Program
 	/// <summary>Prints each change of what the player sees or hears.</summary>
 	class Watcher
 	{
-		string m_scene, m_sprite, m_language, m_bgm;
+		string m_scene, m_sprite, m_language, m_bgm, m_player, m_session, m_patch, m_popup;
 		float m_alpha = 1f;
 		bool m_logoShown;
 
@@ -55,8 +58,47 @@ public static class Program
 				m_logoShown = false;
 				Console.WriteLine( string.Format( "{0:0.00}s: logo hidden", Time.time ) );
 			}
+			AppManager driver = UnityEngine.Object.FindObjectOfType<AppManager>();
+			if ( driver != null )
+			{
+				if ( driver.notice.gameObject.activeSelf )
+					Report( ref m_popup, driver.notice.Text_Contents.text, "update notice" );
+				Panel_Agreement terms = driver.agreement;
+				if ( terms.gameObject.activeSelf && terms.Text_LeftPolicy.text != "" && terms.Text_RightPolicy.text != "" )
+				{
+					Console.WriteLine( string.Format( "{0:0.00}s: terms shown: {1} | {2}", Time.time, FirstLine( terms.Text_LeftPolicy.text ), FirstLine( terms.Text_RightPolicy.text ) ) );
+					Tap( "the terms' left box", terms.OnButton_CheckboxLeft );
+					Tap( "the terms' right box", terms.OnButton_CheckboxRight );
+					Tap( "the terms' OK", terms.OnButton_OK );
+				}
+				ResourceDownloadManager patch = driver.resourceDownload;
+				if ( patch.gameObject.activeSelf )
+					Report( ref m_patch, patch.Label_State.text + " " + patch.Label_DownloadPercent.text + string.Format( " [{0:0.00}]", patch.Slider_Percent.value ), "patch" );
+			}
+			Report( ref m_player, NMSession.GetInstance().GetPlayerID(), "signed in as" );
+			if ( PacketManager.Instance.accessToken != 0 )
+				Report( ref m_session, string.Format( "user {0}, guest {1}, compressed {2}", PacketManager.Instance.userCode.Get(), PacketManager.Instance.isGuest, PacketManager.Instance.compressCD ), "logged in" );
+			foreach ( Popup1 popup in UnityEngine.Object.FindObjectsOfType<Popup1>() )
+				Report( ref m_popup, popup.contentLabel.text, "popup" );
+			Popup_Notice loginNotice = UnityEngine.Object.FindObjectOfType<Popup_Notice>();
+			if ( loginNotice != null )
+			{
+				Report( ref m_popup, loginNotice.contentLabel.text.Replace( "\n", " / " ), "login notice" );
+				Tap( "the notice's OK", loginNotice.OnButton_Confirm );
+			}
 			if ( SoundManager.IsInit )
 				Report( ref m_bgm, SoundManager.Instance.m_BGM.isPlaying ? SoundManager.Instance.m_BGM.clip.name : null, "music playing" );
+		}
+
+		static string FirstLine( string text )
+		{
+			return text.Trim().Split( '\n' )[ 0 ];
+		}
+
+		static void Tap( string what, Action handler )
+		{
+			Console.WriteLine( string.Format( "{0:0.00}s: tap {1}", Time.time, what ) );
+			handler();
 		}
 
 		static void Report( ref string last, string now, string what )

@@ -6,11 +6,15 @@ using UnityEngine;
 public static class Scenes
 {
 	public const string LOGIN = "Scene_Login";
+	public const string EMPTY = "Scene_Empty";
+	public const string LOBBY = "Scene_MainGlobal";
 
 	/// <summary>Registers every scene the host knows with the engine.</summary>
 	public static void Register()
 	{
-		Engine.RegisterScene( LOGIN, () => BuildLogin() );
+		Engine.RegisterScene( LOGIN, () => { BuildLogin(); BuildLoginDriver(); } );
+		Engine.RegisterScene( EMPTY, () => { } );
+		Engine.RegisterScene( LOBBY, () => { } );
 	}
 
 	/// <summary>Scene_Login: the launch logo, a StartLogo with its FenretoBI animation.</summary>
@@ -41,6 +45,45 @@ public static class Scenes
 
 		root.SetActive( true );
 		return logo;
+	}
+
+	/// <summary>
+	/// The rest of Scene_Login: the login driver with the terms panel and the update notice (both hidden until it shows
+	/// them) and the resource download panel with its tip.
+	/// </summary>
+	public static AppManager BuildLoginDriver()
+	{
+		var driver = new GameObject( "AppManager" ).AddComponent<AppManager>();
+		driver.agreement = Panel<Panel_Agreement>( "Panel_Agreement", false );
+		driver.notice = Panel<Panel_Notice>( "Panel_Notice", false );
+		driver.resourceDownload = Panel<ResourceDownloadManager>( "Panel_ResourceDownload", true );
+		return driver;
+	}
+
+	/// <summary>A panel of the scene: the component, with a child for each of its widget fields (filled the same way).</summary>
+	static T Panel<T>( string name, bool active ) where T : Component
+	{
+		var go = new GameObject( name );
+		go.SetActive( false );
+		T component = go.AddComponent<T>();
+		FillFields( component );
+		go.SetActive( active );
+		return component;
+	}
+
+	static void FillFields( Component component )
+	{
+		foreach ( var field in component.GetType().GetFields() )
+		{
+			if ( typeof( Component ).IsAssignableFrom( field.FieldType ) && field.GetValue( component ) == null )
+			{
+				var child = new GameObject( field.Name );
+				child.transform.SetParent( component.transform );
+				Component value = child.AddComponent( field.FieldType );
+				field.SetValue( component, value );
+				FillFields( value );
+			}
+		}
 	}
 
 	/// <summary>The objects of Scene_Login that live on across scenes: the pop-up maker with its prefabs, and the social services.</summary>

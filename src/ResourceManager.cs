@@ -104,8 +104,14 @@ public class ResourceManager : MonoBehaviour
 				yield break;
 			}
 			response.data = www.bytes;
+			// The file is written off the main thread, which looks for the end of the write once a frame.
 			Directory.CreateDirectory( Path.GetDirectoryName( LocalPath( file ) ) );
-			File.WriteAllBytes( LocalPath( file ), response.data );
+			System.Threading.Tasks.Task write = File.WriteAllBytesAsync( LocalPath( file ), response.data );
+			do
+			{
+				m_progress[ file ] = 0.5f;
+				yield return null;
+			} while ( !write.IsCompleted );
 			if ( m_serverVersions != null && m_serverVersions.ContainsKey( file ) )
 			{
 				m_localVersions[ file ] = m_serverVersions[ file ];

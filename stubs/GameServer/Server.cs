@@ -87,6 +87,7 @@ namespace GameServer
 		void Answer(HttpListenerContext context)
 		{
 			string page = context.Request.Url.AbsolutePath.Replace("//", "/").TrimStart('/');
+			if (AnswerWeb(page, context)) return;
 			int status = 404;
 			string text = "unknown request " + page;
 			try
