@@ -465,13 +465,14 @@ public class ChatConnector : MonoBehaviour
             m_Connect = false;
             m_SocketException = true;
 
-            // A refused connection clears the saved endpoint so the next attempt does not return
-            // to it, and turns chat off when the zone has no servers left.
-            if (se.ErrorCode == (int)SocketError.ConnectionRefused)
+            // A refused connection clears the recommended chat server when it is the one refused,
+            // and the saved endpoint, so the next attempt does not return to it, and turns chat off
+            // when the zone has no servers left.
+            if (se.SocketErrorCode == SocketError.ConnectionRefused)
             {
-                if (GameServerInfo.RecommendPvpServer == m_ServerID)
+                if (GameServerInfo.RecommendChatServer == m_ServerID)
                 {
-                    GameServerInfo.RecommendPvpServer = string.Empty;
+                    GameServerInfo.RecommendChatServer = string.Empty;
                 }
 
                 if (m_LastestConnInfo.IsValid == true)

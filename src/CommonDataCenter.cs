@@ -14,6 +14,9 @@ public static class CommonDataCenter
 
 	public static Shared.UserInfo m_userInfo = null;
 
+	/// <summary>The language code the chat server is told.</summary>
+	public static string m_LangCd = string.Empty;
+
 	public static Shared.eGameModeGlobal GameModeGlobal = Shared.eGameModeGlobal.GLOBAL;
 
 	public static JALMETEC_PACKET.SC_GetFriendInfoList m_FriendInfoList = null;

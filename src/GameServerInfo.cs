@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 
 /// <summary>
@@ -34,5 +35,103 @@ public static class GameServerInfo
 		LitJson.JsonData settings = LitJson.JsonMapper.ToObject(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, SETTINGS_FILE)));
 		s_serverAddress = (string)settings["ServerAddress"];
 		s_serverInfo = LitJson.JsonMapper.ToObject<ServerInfo>(settings["serverInfo"].ToJson());
+		s_serviceZone = (string)settings["ServiceZone"];
+		s_recommendChatServer = (string)settings["RecommendChatServer"];
+		s_chatServers = LitJson.JsonMapper.ToObject<Dictionary<string, List<string>>>(settings["ChatServers"].ToJson());
+		s_dirtyChatServer = false;
+	}
+
+	static string s_serviceZone;
+	static string s_recommendChatServer;
+	static Dictionary<string, List<string>> s_chatServers;
+	static bool s_dirtyChatServer;
+
+	/// <summary>
+	/// The zone whose server lists the game uses.
+	/// </summary>
+	public static string GetServiceZone()
+	{
+		if (s_serverInfo == null) Load();
+		return s_serviceZone;
+	}
+
+	/// <summary>
+	/// The chat server the login recommends, "ip:port", or empty.
+	/// </summary>
+	public static string RecommendChatServer
+	{
+		get { if (s_serverInfo == null) Load(); return s_recommendChatServer; }
+		set { if (s_serverInfo == null) Load(); s_recommendChatServer = value; }
+	}
+
+	/// <summary>
+	/// The zone's chat servers, each "ip:port".
+	/// </summary>
+	public static string[] GetChatServerList(string zone)
+	{
+		return ChatServers(zone).ToArray();
+	}
+
+	public static bool IsChatExists(ServerConnectInfo info)
+	{
+		return info.IsValid && ChatServers(GetServiceZone()).Contains(info.IP + ":" + info.PORT);
+	}
+
+	/// <summary>
+	/// One of the service zone's chat servers, or the empty endpoint when it lists none.
+	/// </summary>
+	public static ServerConnectInfo GetRandomChatConnectInfo()
+	{
+		List<string> servers = ChatServers(GetServiceZone());
+		if (servers.Count == 0)
+			return ServerConnectInfo.nullObject;
+		return new ServerConnectInfo(servers[UnityEngine.Random.Range(0, servers.Count)]);
+	}
+
+	public static void RemoveChatEndpointFromList(string zone, string ip, int port)
+	{
+		ChatServers(zone).Remove(ip + ":" + port);
+	}
+
+	/// <summary>
+	/// Takes the running chat servers a keep-alive reply lists as the zone's list.
+	/// </summary>
+	public static void OverwriteChatEndpointList(string zone, List<Shared.ConnectedServerInfo> servers)
+	{
+		List<string> list = ChatServers(zone);
+		list.Clear();
+		foreach (Shared.ConnectedServerInfo server in servers)
+			list.Add(server.ip + ":" + server.port);
+		s_dirtyChatServer = true;
+	}
+
+	/// <summary>
+	/// True once the chat list was overwritten since the last clearing call.
+	/// </summary>
+	public static bool IsDirtyChatServer(bool clear)
+	{
+		bool dirty = s_dirtyChatServer;
+		if (clear)
+			s_dirtyChatServer = false;
+		return dirty;
+	}
+
+	/// <summary>
+	/// True when the zone's list of that kind no longer holds the server "ip:port".
+	/// </summary>
+	public static bool IsOffline(Shared.ServerType type, string zone, string serverID)
+	{
+		if (type == Shared.ServerType.CHAT)
+			return ChatServers(zone).Contains(serverID) == false;
+		return false;
+	}
+
+	static List<string> ChatServers(string zone)
+	{
+		if (s_serverInfo == null) Load();
+		List<string> list;
+		if (s_chatServers.TryGetValue(zone, out list) == false)
+			s_chatServers[zone] = list = new List<string>();
+		return list;
 	}
 }

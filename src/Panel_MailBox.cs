@@ -1165,7 +1165,7 @@ public class Panel_MailBox : MonoBehaviour
 		// Items with grade_cd 2 or higher are also announced through chat.
 		if (itemInfo.info.grade_cd >= 2)
 		{
-			ChatConnector.Instance.SendCS_UserNotify_Item(eNotifyType.ITEM_GAIN_REWARD, (eClothesGrade)itemInfo.info.grade_cd, itemInfo.info.item_name, 0);
+			ChatConnector.Instance.SendCS_UserNotify_Item(eNotifyType.ITEM_GAIN_REWARD, (eClothesGrade)itemInfo.info.grade_cd, itemInfo.info.item_name, 0, string.Empty, 0, 0, 9999);
 		}
 	}
 	#endregion

@@ -24,13 +24,14 @@ namespace NetLib
         }
 
         /// <summary>
-        /// Closes the link; the connection's disconnect handler runs only when notify is true.
+        /// Closes the link; the connection's disconnect handler runs, as for a close from the far end.
+        /// The socket is never reused.
         /// </summary>
-        public void Disconnect(bool notify)
+        public void Disconnect(bool reuseSocket)
         {
             if (this.m_Connection != null)
             {
-                this.m_Connection.Close(notify);
+                this.m_Connection.Close();
             }
         }
 

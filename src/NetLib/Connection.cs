@@ -73,7 +73,7 @@ namespace NetLib
             catch (Exception e)
             {
                 this.Notify("Send failed: " + e.Message, 2);
-                this.Close(true);
+                this.Close();
                 return false;
             }
         }
@@ -107,7 +107,7 @@ namespace NetLib
             {
                 this.Notify("Receive ended: " + e.Message, 1);
             }
-            this.Close(true);
+            this.Close();
         }
 
         private bool ReadExactly(byte[] buffer, int count)
@@ -125,11 +125,17 @@ namespace NetLib
             return true;
         }
 
-        internal void Close(bool notify)
+        internal void Close()
         {
             if (Interlocked.Exchange(ref this.m_Closed, 1) != 0)
             {
                 return;
+            }
+            // The close is reported before the link reads as dead, so a client that polls IsAlive
+            // already holds the report when it sees the link down.
+            if (this.m_OnDisconnected != null)
+            {
+                this.m_OnDisconnected();
             }
             this.m_Alive = false;
             try
@@ -140,10 +146,6 @@ namespace NetLib
             {
             }
             this.m_Socket.Close();
-            if (notify && this.m_OnDisconnected != null)
-            {
-                this.m_OnDisconnected();
-            }
         }
 
         private void Notify(string msg, int level)

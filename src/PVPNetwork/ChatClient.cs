@@ -60,7 +60,7 @@ namespace PVPNetwork
         /// Runs on the receive side and also when called directly by ChatConnector.OnDisconnected;
         /// the lock keeps Enqueue and Dequeue from interleaving.
         /// </summary>
-        protected override void ProcessPacket(Packet packet)
+        protected internal override void ProcessPacket(Packet packet)
         {
             lock (this.m_PacketQueue)
             {

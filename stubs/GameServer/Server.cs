@@ -28,6 +28,9 @@ namespace GameServer
 		/// <summary>The client reports received, in order.</summary>
 		public List<CS_ClientReport> Reports { get; } = new List<CS_ClientReport>();
 
+		/// <summary>The chat server: on HttpPort + 1 when a port is given, else a free one.</summary>
+		public ChatService Chat { get; private set; }
+
 		/// <summary>The HTTP port it listens on.</summary>
 		public int HttpPort { get; private set; }
 
@@ -54,6 +57,7 @@ namespace GameServer
 			m_http.Start();
 			m_thread = new Thread(Serve) { IsBackground = true, Name = "GameServer.Http" };
 			m_thread.Start();
+			Chat = new ChatService(httpPort != 0 ? HttpPort + 1 : 0);
 		}
 
 		public static int FreePort()
@@ -132,6 +136,7 @@ namespace GameServer
 		{
 			if (m_http.IsListening) m_http.Stop();
 			m_http.Close();
+			Chat?.Dispose();
 		}
 	}
 }
