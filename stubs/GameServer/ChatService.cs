@@ -41,6 +41,9 @@ namespace GameServer
 
 		Peer[] LoggedIn => m_socket.Peers.Where(p => p.State.ContainsKey("token")).ToArray();
 
+		/// <summary>The clients logged in now.</summary>
+		public int UserCount => LoggedIn.Length;
+
 		void OnPacket(Peer peer, int sub, string message)
 		{
 			lock (this) Handle(peer, sub, message);
@@ -53,7 +56,7 @@ namespace GameServer
 				case ChatPacket.SUB.CS_AuthentificationReq: Authenticate(peer, Read<CS_AuthentificationReq>(peer, message)); break;
 				case ChatPacket.SUB.CS_KeepAliveReq:
 					if (!peer.State.ContainsKey("token")) return;
-					var res = new SC_KeepAliveRes { userCount = LoggedIn.Length };
+					var res = new SC_KeepAliveRes { userCount = UserCount };
 					lock (s_running) res.serverInfo.AddRange(s_running.Select(s => new ConnectedServerInfo { ip = "127.0.0.1", port = s.m_socket.Port }));
 					Send(peer, ChatPacket.SUB.SC_KeepAliveRes, res);
 					break;

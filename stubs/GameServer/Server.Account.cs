@@ -34,6 +34,7 @@ namespace GameServer
 			Player.accessToken = s_random.NextInt64(1, long.MaxValue);
 			Player.sharedNode = 1;
 			Player.asy = Guid.NewGuid().ToString("N");
+			Chat.Users[Player.accessToken] = new ChatUser { Nick = Player.gameNick, Key = Player.asy, Compress = Player.compress };
 			return new SC_Login(r.packet_sequence)
 			{
 				userCode = Player.userCode,

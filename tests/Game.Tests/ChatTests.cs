@@ -11,26 +11,18 @@ using PVPNetwork;
 using UnityEngine;
 using Xunit;
 
-public class ChatTests : EngineTest
+public class ChatTests : ServerTest
 {
-	const long ALICE = 1001, BOB = 2002;
-	readonly Server server = new Server();
+	const long BOB = 2002;
 	readonly List<Packet> received = new List<Packet>();
 	int disconnects;
 
 	public ChatTests()
 	{
-		server.Start();
-		server.Chat.Users[ ALICE ] = new ChatUser { Nick = "Alice", Key = "alice-key", Compress = true };
-		server.Chat.Users[ BOB ] = new ChatUser { Nick = "Bob", Key = "bob-key" };
-		GameServerInfo.Load();
-		UseChatServers( server.Chat.Endpoint );
-		// What the login hands on: the session of Alice.
-		PacketManager.Instance.accessToken = ALICE;
-		PacketManager.Instance.asy = "alice-key";
-		PacketManager.Instance.compressCD = true;
-		CommonDataCenter.m_userInfo = new Shared.UserInfo { gameNick = "Alice" };
-		CommonDataCenter.m_LangCd = "en";
+		Login();
+		CommonDataCenter.m_userInfo = new Shared.UserInfo { gameNick = Server.Player.gameNick };
+		Server.Chat.Users[ BOB ] = new ChatUser { Nick = "Bob", Key = "bob-key" };
+		UseChatServers( Server.Chat.Endpoint );
 		ChatConnector.AddProcessCallBack( p => received.Add( p ) );
 		ChatConnector.AddDisconnectCallBack( () => disconnects++ );
 	}
@@ -38,7 +30,6 @@ public class ChatTests : EngineTest
 	public override void Dispose()
 	{
 		ChatConnector.Instance.Reset();
-		server.Dispose();
 		base.Dispose();
 	}
 
@@ -61,7 +52,7 @@ public class ChatTests : EngineTest
 		return true;
 	}
 
-	static ChatConnector Login()
+	static ChatConnector LogIn()
 	{
 		ChatConnector chat = ChatConnector.Instance;
 		chat.ConnectToRandomServer();
@@ -71,7 +62,7 @@ public class ChatTests : EngineTest
 
 	List<T> Received<T>( ChatPacket.SUB sub )
 	{
-		return received.Where( p => p.m_SUB == (int)sub ).Select( p => JsonMapper.ToPacketObject<T>( p.m_Message, "alice-key", true, false ) ).ToList();
+		return received.Where( p => p.m_SUB == (int)sub ).Select( p => JsonMapper.ToPacketObject<T>( p.m_Message, PacketManager.Instance.asy, PacketManager.Instance.compressCD, false ) ).ToList();
 	}
 
 	/// <summary>Bob on a second link, through the game's ChatClient and NetLib.</summary>
@@ -114,14 +105,14 @@ public class ChatTests : EngineTest
 		// A full server answers the login with a refusal; it is taken off the list and the other is used.
 		using ( var full = new ChatService( 0, 0 ) )
 		{
-			full.Users[ ALICE ] = server.Chat.Users[ ALICE ];
-			UseChatServers( full.Endpoint, server.Chat.Endpoint );
+			full.Users[ PacketManager.Instance.accessToken ] = Server.Chat.Users[ PacketManager.Instance.accessToken ];
+			UseChatServers( full.Endpoint, Server.Chat.Endpoint );
 			GameServerInfo.serverInfo.useRecommendChat = true;
 			GameServerInfo.RecommendChatServer = full.Endpoint;
 
-			ChatConnector chat = Login();
-			Assert.Equal( server.Chat.Endpoint, chat.m_ServerID );
-			Assert.Equal( new[] { server.Chat.Endpoint }, GameServerInfo.GetChatServerList( GameServerInfo.GetServiceZone() ) );
+			ChatConnector chat = LogIn();
+			Assert.Equal( Server.Chat.Endpoint, chat.m_ServerID );
+			Assert.Equal( new[] { Server.Chat.Endpoint }, GameServerInfo.GetChatServerList( GameServerInfo.GetServiceZone() ) );
 			Assert.False( GameServerInfo.serverInfo.useRecommendChat );
 			Assert.Equal( 1, chat.m_RecentlyChannelID );
 			Assert.True( ChatConnector.isConnected );
@@ -142,24 +133,24 @@ public class ChatTests : EngineTest
 	[Fact]
 	public void MainChatReachesEveryClientOfTheChannel()
 	{
-		ChatConnector chat = Login();
-		var bob = new Bob( server.Chat.Endpoint );
+		ChatConnector chat = LogIn();
+		var bob = new Bob( Server.Chat.Endpoint );
 
 		chat.SendMainChat( "hello from Alice" );
 		SC_BroadcastChatNotiAll atBob = bob.Read<SC_BroadcastChatNotiAll>( bob.Wait( ChatPacket.SUB.SC_BroadcastChatNotiAll ) );
-		Assert.Equal( "Alice", atBob.m_Nickname );
-		Assert.StartsWith( "[CHAT]\tAlice : hello from Alice\t", atBob.m_Message );
+		Assert.Equal( "Golfer", atBob.m_Nickname );
+		Assert.StartsWith( "[CHAT]\tGolfer : hello from Alice\t", atBob.m_Message );
 
 		bob.Send( ChatPacket.SUB.CS_SendChatReq, new CS_SendChatReq { m_Message = "hi Alice" } );
 		Assert.True( Pump( () => Received<SC_BroadcastChatNotiAll>( ChatPacket.SUB.SC_BroadcastChatNotiAll ).Count == 2 ) );
-		Assert.Equal( new[] { "Alice", "Bob" }, Received<SC_BroadcastChatNotiAll>( ChatPacket.SUB.SC_BroadcastChatNotiAll ).Select( b => b.m_Nickname ) );
+		Assert.Equal( new[] { "Golfer", "Bob" }, Received<SC_BroadcastChatNotiAll>( ChatPacket.SUB.SC_BroadcastChatNotiAll ).Select( b => b.m_Nickname ) );
 	}
 
 	[Fact]
 	public void AfterEnteringAChannelBroadcastsComeFromItOnly()
 	{
-		ChatConnector chat = Login();
-		var bob = new Bob( server.Chat.Endpoint );
+		ChatConnector chat = LogIn();
+		var bob = new Bob( Server.Chat.Endpoint );
 
 		chat.SendCS_EnterChannel( 7 );
 		Assert.True( Pump( () => Received<SC_EnterChannelRes>( ChatPacket.SUB.SC_EnterChannelRes ).Any( r => r.m_ChannelID == 7 ) ) );
@@ -168,7 +159,7 @@ public class ChatTests : EngineTest
 		Assert.NotNull( bob.Wait( ChatPacket.SUB.SC_BroadcastChatNotiAll ) );
 		chat.SendMainChat( "in channel 7" );
 		Assert.True( Pump( () => Received<SC_BroadcastChatNotiAll>( ChatPacket.SUB.SC_BroadcastChatNotiAll ).Count == 1 ) );
-		Assert.Equal( "Alice", Received<SC_BroadcastChatNotiAll>( ChatPacket.SUB.SC_BroadcastChatNotiAll )[ 0 ].m_Nickname );
+		Assert.Equal( "Golfer", Received<SC_BroadcastChatNotiAll>( ChatPacket.SUB.SC_BroadcastChatNotiAll )[ 0 ].m_Nickname );
 
 		bob.Send( ChatPacket.SUB.CS_EnterChannelReq, new CS_EnterChannelReq { m_ChannelID = 7 } );
 		Assert.NotNull( bob.Wait( ChatPacket.SUB.SC_EnterChannelRes ) );
@@ -180,30 +171,119 @@ public class ChatTests : EngineTest
 	[Fact]
 	public void KeepAliveTakesTheServerListAndSilenceDropsTheLink()
 	{
-		UseChatServers( server.Chat.Endpoint, "127.0.0.1:1" );
-		GameServerInfo.RecommendChatServer = server.Chat.Endpoint;
-		ChatConnector chat = Login();
+		UseChatServers( Server.Chat.Endpoint, "127.0.0.1:1" );
+		GameServerInfo.RecommendChatServer = Server.Chat.Endpoint;
+		ChatConnector chat = LogIn();
 		Engine.RunFor( 19.5f );
 		Assert.Empty( Received<SC_KeepAliveRes>( ChatPacket.SUB.SC_KeepAliveRes ) );
 		Assert.True( Pump( () => Received<SC_KeepAliveRes>( ChatPacket.SUB.SC_KeepAliveRes ).Count > 0 ) );
-		Assert.Equal( new[] { server.Chat.Endpoint }, GameServerInfo.GetChatServerList( GameServerInfo.GetServiceZone() ) );
+		Assert.Equal( new[] { Server.Chat.Endpoint }, GameServerInfo.GetChatServerList( GameServerInfo.GetServiceZone() ) );
 		Assert.True( chat.IsAlive );
 
 		// A server that logs in and then stays silent: at 40 s the link is dropped.
 		var links = new List<Peer>();
+		var closed = new List<Peer>();
 		using ( var silent = new SocketServer() )
 		{
+			silent.OnClose = peer => { lock ( closed ) closed.Add( peer ); };
 			silent.OnPacket = ( peer, sub, message ) =>
 			{
 				if ( sub != (int)ChatPacket.SUB.CS_AuthentificationReq ) return;
 				lock ( links ) links.Add( peer );
-				peer.Send( (int)ChatPacket.SUB.SC_AuthentificationRes, JsonMapper.ToPacketJson( new SC_AuthentificationRes { m_ErrorCode = eChatErrorCode.ERR_NONE }, "alice-key", true, false ) );
+				peer.Send( (int)ChatPacket.SUB.SC_AuthentificationRes, JsonMapper.ToPacketJson( new SC_AuthentificationRes { m_ErrorCode = eChatErrorCode.ERR_NONE }, "", false, false ) );
 			};
 			chat.ConnectToAnotherServer( "127.0.0.1", silent.Port, -1 );
 			Assert.True( Pump( () => chat.m_Initialized ) );
 			float loggedIn = Time.time;
-			Assert.True( Pump( () => !links[ 0 ].Socket.Connected || silent.Peers.Length == 0 || links.Count > 1 ) );
-			Assert.InRange( Time.time - loggedIn, 39.9f, 41f );
+			Engine.RunFor( 39.5f );
+			Assert.Single( links );
+			// Dropped at 40 s, and logged in again on the server it had.
+			Assert.True( Pump( () => links.Count > 1 ) );
+			Assert.InRange( Time.time - loggedIn, 39.9f, 40.5f );
+			Assert.True( Pump( () => closed.Contains( links[ 0 ] ) ) );
+		}
+	}
+
+	[Fact]
+	public void UserNotificationsReachTheOthersNoticesAndDuplicateLoginsShowTheirPopups()
+	{
+		ChatConnector chat = LogIn();
+		var bob = new Bob( Server.Chat.Endpoint );
+
+		chat.SendCS_UserNotify_Item( Shared.eNotifyType.ITEM_GAIN_REWARD, Shared.eClothesGrade.S_GRADE, "ITEM_NAME", 0, string.Empty, 0, 0, 9999 );
+		UserNotifyClass notify = bob.Read<SC_UserNotifyBroadCast>( bob.Wait( ChatPacket.SUB.SC_UserNotifyBroadCast ) ).userNotify;
+		Assert.Equal( "Golfer", notify.userName );
+		Assert.Equal( Shared.eNotifyType.ITEM_GAIN_REWARD, notify.notifyType );
+		Assert.Equal( "ITEM_NAME", notify.itemNameKey );
+		// Grades below 41 are not announced.
+		chat.SendCS_UserNotify_PvpGradeUp( 40 );
+		chat.SendCS_UserNotify_PvpGradeUp( 41 );
+		notify = bob.Read<SC_UserNotifyBroadCast>( bob.Wait( ChatPacket.SUB.SC_UserNotifyBroadCast ) ).userNotify;
+		Assert.Equal( Shared.eNotifyType.PVP_GRADE_UP, notify.notifyType );
+		Assert.Equal( 41, notify.pvpGradeKey );
+		// The sender gets none of its own: the chat it sends next is the first broadcast it reads.
+		chat.SendMainChat( "after the notices" );
+		Assert.True( Pump( () => Received<SC_BroadcastChatNotiAll>( ChatPacket.SUB.SC_BroadcastChatNotiAll ).Count == 1 ) );
+		Assert.DoesNotContain( received, p => p.m_SUB == (int)ChatPacket.SUB.SC_UserNotifyBroadCast );
+
+		Server.Chat.NotifyAll( "Maintenance at noon" );
+		Popup_InGameNotify notice = null;
+		Assert.True( Pump( () => ( notice = UnityEngine.Object.FindObjectOfType<Popup_InGameNotify>() ) != null ) );
+		Assert.Equal( "Maintenance at noon", notice.contentLabel.text );
+
+		// The same account logs in on another link.
+		new Bob( Server.Chat.Endpoint, PacketManager.Instance.accessToken );
+		Popup1 popup = null;
+		Assert.True( Pump( () => ( popup = UnityEngine.Object.FindObjectOfType<Popup1>() ) != null ) );
+		Assert.Equal( Localization.Get( "POPUP1_43" ), popup.contentLabel.text );
+		Assert.False( GameServerInfo.serverInfo.chatAvailable );
+		Assert.False( GameServerInfo.serverInfo.pvpAvailable );
+		popup.OnButton_Confirm();
+		Assert.True( Engine.RunUntil( () => Application.loadedLevelName == "Scene_Login", 10f ) );
+	}
+
+	[Fact]
+	public void QuitResetAndDisconnectCloseTheLinkAndReconnectingLogsInAgain()
+	{
+		using ( var other = new ChatService() )
+		{
+			other.Users[ PacketManager.Instance.accessToken ] = Server.Chat.Users[ PacketManager.Instance.accessToken ];
+			ChatConnector chat = LogIn();
+
+			chat.Quit();
+			Engine.Step();
+			Assert.False( ChatConnector.isConnected );
+			Assert.False( chat.m_Initialized );
+			Assert.Equal( 1, disconnects );
+			Assert.True( Pump( () => Server.Chat.UserCount == 0 ) );
+			Engine.Step( 10 );
+			Assert.False( chat.IsAlive );
+
+			string[] endpoint = other.Endpoint.Split( ':' );
+			chat.ConnectToAnotherServer( endpoint[ 0 ], int.Parse( endpoint[ 1 ] ), 3 );
+			Assert.True( Pump( () => chat.m_Initialized ) );
+			Assert.Equal( 3, chat.m_RecentlyChannelID );
+			Assert.Equal( other.Endpoint, chat.m_ServerID );
+
+			// Dropped on purpose, then taken up again on the same server and channel.
+			chat.Disconnect();
+			Assert.False( chat.IsAlive );
+			chat.ReconnectRecentlyServer();
+			Assert.True( Pump( () => chat.m_Initialized ) );
+			Assert.Equal( 3, chat.m_RecentlyChannelID );
+			Assert.Equal( 1, other.UserCount );
+
+			chat.Reset();
+			received.Clear();
+			Assert.Null( chat.m_ChatClient );
+			Assert.False( ChatConnector.isConnected );
+			Assert.True( Pump( () => other.UserCount == 0 ) );
+			// The callbacks went with the reset.
+			var fresh = new List<Packet>();
+			ChatConnector.AddProcessCallBack( p => fresh.Add( p ) );
+			LogIn().SendMainChat( "after the reset" );
+			Assert.True( Pump( () => fresh.Any( p => p.m_SUB == (int)ChatPacket.SUB.SC_BroadcastChatNotiAll ) ) );
+			Assert.Empty( received );
 		}
 	}
 }
