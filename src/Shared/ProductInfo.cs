@@ -6,7 +6,5 @@ namespace Shared
 	public class ProductInfo
 	{
 		public string productId = string.Empty;
-		public int itemIndex;
-		public int itemQty;
 	}
 }

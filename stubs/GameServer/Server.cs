@@ -91,15 +91,15 @@ namespace GameServer
 			string text = "unknown request " + page;
 			try
 			{
-				string form;
-				using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8)) form = reader.ReadToEnd();
-				var request = new Request { message = Field(form, "message") };
-				LitJson.JsonData envelope = LitJson.JsonMapper.ToObject(request.message);
-				request.compress = (int)envelope["z"] != 0;
-				request.encrypted = (int)envelope["e"] != 0;
 				Func<Request, SCPacket> handler;
 				if (m_handlers.TryGetValue(page, out handler))
 				{
+					string form;
+					using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8)) form = reader.ReadToEnd();
+					var request = new Request { message = Field(form, "message") };
+					LitJson.JsonData envelope = LitJson.JsonMapper.ToObject(request.message);
+					request.compress = (int)envelope["z"] != 0;
+					request.encrypted = (int)envelope["e"] != 0;
 					SCPacket reply;
 					lock (Player) reply = handler(request);
 					text = PacketJsonMapper.Pack(reply.GetType().Name, LitJson.JsonMapper.ToJson(reply), request.encrypted ? Player.asy : "", request.compress, ServerStatus);

@@ -106,6 +106,8 @@ public class PacketTests : ServerTest
 		var verify = Send<SC_BillingVerify>( PACKET_URL.BILLING_VERIFY, new CS_BillingVerify { purchases = "receipt" } );
 		Assert.Equal( Shared.eErrorCode.ERR_BILLING_VERIFY_FAILED, verify.error_info.error_code );
 		Assert.Equal( Server.Player.gold, verify.gold );
+		Assert.Equal( new[] { "receipt" }, verify.billingVerifyResults.failedTransactionIds );
+		Assert.Empty( verify.billingVerifyResults.verifiedTransactionIds );
 	}
 }
 
