@@ -107,7 +107,6 @@ public class ChatTests : ServerTest
 		{
 			full.Users[ PacketManager.Instance.accessToken ] = Server.Chat.Users[ PacketManager.Instance.accessToken ];
 			UseChatServers( full.Endpoint, Server.Chat.Endpoint );
-			GameServerInfo.serverInfo.useRecommendChat = true;
 			GameServerInfo.RecommendChatServer = full.Endpoint;
 
 			ChatConnector chat = LogIn();
@@ -116,15 +115,20 @@ public class ChatTests : ServerTest
 			Assert.False( GameServerInfo.serverInfo.useRecommendChat );
 			Assert.Equal( 1, chat.m_RecentlyChannelID );
 			Assert.True( ChatConnector.isConnected );
+
+			// The full server alone: once it is dropped, none is left to try.
+			chat.Disconnect();
+			Engine.Step();
+			UseChatServers( full.Endpoint );
+			chat.ConnectToRandomServer();
+			Assert.True( Pump( () => GameServerInfo.GetChatServerList( GameServerInfo.GetServiceZone() ).Length == 0 ) );
+			Assert.False( chat.IsAlive );
 		}
 
-		// With no server left, a refused connection turns chat off.
-		ChatConnector.Instance.Disconnect();
-		Engine.Step();
-		UseChatServers();
-		string closed = "127.0.0.1:" + Server.FreePort();
-		GameServerInfo.RecommendChatServer = closed;
-		ChatConnector.Instance.ConnectToAnotherServer( "127.0.0.1", int.Parse( closed.Split( ':' )[ 1 ] ), -1 );
+		// With none left, a refused connection turns chat off.
+		int closed = Server.FreePort();
+		GameServerInfo.RecommendChatServer = "127.0.0.1:" + closed;
+		ChatConnector.Instance.ConnectToAnotherServer( "127.0.0.1", closed, -1 );
 		Assert.False( ChatConnector.Instance.IsAlive );
 		Assert.Equal( string.Empty, GameServerInfo.RecommendChatServer );
 		Assert.False( GameServerInfo.serverInfo.chatAvailable );
@@ -136,10 +140,10 @@ public class ChatTests : ServerTest
 		ChatConnector chat = LogIn();
 		var bob = new Bob( Server.Chat.Endpoint );
 
-		chat.SendMainChat( "hello from Alice" );
+		chat.SendMainChat( "hello everyone" );
 		SC_BroadcastChatNotiAll atBob = bob.Read<SC_BroadcastChatNotiAll>( bob.Wait( ChatPacket.SUB.SC_BroadcastChatNotiAll ) );
 		Assert.Equal( "Golfer", atBob.m_Nickname );
-		Assert.StartsWith( "[CHAT]\tGolfer : hello from Alice\t", atBob.m_Message );
+		Assert.StartsWith( "[CHAT]\tGolfer : hello everyone\t", atBob.m_Message );
 
 		bob.Send( ChatPacket.SUB.CS_SendChatReq, new CS_SendChatReq { m_Message = "hi Alice" } );
 		Assert.True( Pump( () => Received<SC_BroadcastChatNotiAll>( ChatPacket.SUB.SC_BroadcastChatNotiAll ).Count == 2 ) );
