@@ -28,6 +28,9 @@ namespace GameServer
 		/// <summary>The client reports received, in order.</summary>
 		public List<CS_ClientReport> Reports { get; } = new List<CS_ClientReport>();
 
+		/// <summary>The chat server: on HttpPort + 1 when a port is given, else a free one.</summary>
+		public ChatService Chat { get; private set; }
+
 		/// <summary>The HTTP port it listens on.</summary>
 		public int HttpPort { get; private set; }
 
@@ -54,6 +57,7 @@ namespace GameServer
 			m_http.Start();
 			m_thread = new Thread(Serve) { IsBackground = true, Name = "GameServer.Http" };
 			m_thread.Start();
+			Chat = new ChatService(httpPort != 0 ? HttpPort + 1 : 0);
 		}
 
 		public static int FreePort()
@@ -92,15 +96,15 @@ namespace GameServer
 			string text = "unknown request " + page;
 			try
 			{
-				string form;
-				using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8)) form = reader.ReadToEnd();
-				var request = new Request { message = Field(form, "message") };
-				LitJson.JsonData envelope = LitJson.JsonMapper.ToObject(request.message);
-				request.compress = (int)envelope["z"] != 0;
-				request.encrypted = (int)envelope["e"] != 0;
 				Func<Request, SCPacket> handler;
 				if (m_handlers.TryGetValue(page, out handler))
 				{
+					string form;
+					using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8)) form = reader.ReadToEnd();
+					var request = new Request { message = Field(form, "message") };
+					LitJson.JsonData envelope = LitJson.JsonMapper.ToObject(request.message);
+					request.compress = (int)envelope["z"] != 0;
+					request.encrypted = (int)envelope["e"] != 0;
 					SCPacket reply;
 					lock (Player) reply = handler(request);
 					text = PacketJsonMapper.Pack(reply.GetType().Name, LitJson.JsonMapper.ToJson(reply), request.encrypted ? Player.asy : "", request.compress, ServerStatus);
@@ -133,6 +137,7 @@ namespace GameServer
 		{
 			if (m_http.IsListening) m_http.Stop();
 			m_http.Close();
+			Chat?.Dispose();
 		}
 	}
 }
