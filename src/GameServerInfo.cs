@@ -168,5 +168,4 @@ public static class GameServerInfo
 	/// The PVP and chat servers the login recommends, "ip:port", or empty.
 	/// </summary>
 	public static string RecommendPvpServer { get; set; }
-	public static string RecommendChatServer { get; set; }
 }

@@ -1,3 +1,4 @@
+using UnityEngine;
 using Shared;
 
 /// <summary>
@@ -17,13 +18,8 @@ public static class NSUtils
 	{
 		ItemInfo info = Global_ItemTable.GetItemInfo(itemIndex);
 		return info != null ? (eGlobal_ItemType)info.item_type_cd : eGlobal_ItemType.MAX;
-using UnityEngine;
+	}
 
-/// <summary>
-/// The game's small helpers.
-/// </summary>
-public static class NSUtils
-{
 	/// <summary>Logs the text in the colour and size of the console's rich text.</summary>
 	public static void Log(string text, eHTMLColor color, int size)
 	{
