@@ -116,4 +116,71 @@ public static class CommonDataCenter
 	/// <summary>Sprite names of the grade icons by grade index, and of the level marks by level within a grade.</summary>
 	public static string[] gradeIconNames = new string[] { "grade_01", "grade_02", "grade_03" };
 	public static string[] gradeLevelNames = new string[] { "grade_lv_00", "grade_lv_01", "grade_lv_02", "grade_lv_03" };
+
+	/// <summary>The player's money: game gold, gems (cash) and tee pegs.</summary>
+	static int m_gold = 0;
+	static short m_cash = 0;
+	static short m_teepeg = 0;
+
+	public static int GetGOLD() { return m_gold; }
+	public static void SetGOLD( int gold ) { m_gold = gold; }
+	public static short GetCASH() { return m_cash; }
+	public static void SetCASH( short cash ) { m_cash = cash; }
+	public static short GetTEEPEG() { return m_teepeg; }
+	public static void SetTEEPEG( short teepeg ) { m_teepeg = teepeg; }
+
+	/// <summary>The notices of the login, shown in the mailbox until read, and the mails waiting there (notices included).</summary>
+	public static List<Shared.NoticeInfo> m_NoticeList = new List<Shared.NoticeInfo>();
+	public static int mail_count = 0;
+
+	/// <summary>Set when the mailbox or the missions popup was opened by the event notices, which go on when it closes.</summary>
+	public static bool IsNeedToShowMailbox = false;
+	public static bool IsNeedToShowAchievement = false;
+
+	/// <summary>Values the BI logs carry: the top stage cleared, the last stage played and its result, the games played.</summary>
+	public static int m_slog_TopClear = 0;
+	public static int m_slog_RecentlyStage = 0;
+	public static string m_slog_RStageResult = string.Empty;
+	public static int m_slog_TotalPlayCnt = 0;
+
+	public static void SendPKGetUserClothesItemList( System.Action onLoaded ) { SendPKGetUserItemList( Shared.eGlobal_ItemType.CLOTHES, onLoaded ); }
+	public static void SendPKGetUserClothesDrawItemList() { SendPKGetUserItemList( Shared.eGlobal_ItemType.CLOTHES_DRAW, null ); }
+	public static void SendPKGetUserClothesPackItemList() { SendPKGetUserItemList( Shared.eGlobal_ItemType.CLOTHE_PACK, null ); }
+	public static void SendPKGetUserBeautyItemList() { SendPKGetUserItemList( Shared.eGlobal_ItemType.BEAUTY, null ); }
+	public static void SendPKGetUserBuffItemList() { SendPKGetUserItemList( Shared.eGlobal_ItemType.BUFF, null ); }
+	public static void SendPKGetUserBallItemList() { SendPKGetUserItemList( Shared.eGlobal_ItemType.BALL, null ); }
+	public static void SendPKGetUserBaseClubItemList() { SendPKGetUserItemList( Shared.eGlobal_ItemType.BASE_CLUB, null ); }
+	public static void SendPKGetUserClubSkinItemList() { SendPKGetUserItemList( Shared.eGlobal_ItemType.CLUB_SKIN, null ); }
+
+	/// <summary>Asks the server for the player's items of a kind; they replace that kind in m_Inventory, then onLoaded runs.</summary>
+	static void SendPKGetUserItemList( Shared.eGlobal_ItemType itemType, System.Action onLoaded )
+	{
+		JALMETEC_PACKET.CS_GetUserItemList spacket = new JALMETEC_PACKET.CS_GetUserItemList();
+		spacket.itemType = (byte)itemType;
+
+		string json = LitJson.JsonMapper.ToPacketJson( spacket, PacketManager.Instance.asy, PacketManager.Instance.compressCD );
+		PacketManager.Instance.SendMsgAndWaitResponse( GameServerInfo.ServerAddress + "ITEM/GetUserItemList.aspx", json, www => RECEIVE_USER_ITEM_LIST( www, itemType, onLoaded ), false );
+	}
+
+	static System.Collections.IEnumerator RECEIVE_USER_ITEM_LIST( WWW www, Shared.eGlobal_ItemType itemType, System.Action onLoaded )
+	{
+		yield return www;
+
+		if ( www.error != null )
+			yield break;
+
+		JALMETEC_PACKET.SC_GetUserItemList spacket = LitJson.JsonMapper.ToPacketObject<JALMETEC_PACKET.SC_GetUserItemList>( www.text, PacketManager.Instance.asy, PacketManager.Instance.compressCD );
+		if ( spacket == null )
+			yield break;
+
+		if ( spacket.error_info.error_code != Shared.eErrorCode.SUCCESS )
+		{
+			PacketManager.Instance.SendErrorReport( spacket.error_info );
+			yield break;
+		}
+
+		m_Inventory.SetItemList( itemType, spacket.items );
+		if ( onLoaded != null )
+			onLoaded();
+	}
 }

@@ -36,4 +36,83 @@ public class UserInventory
 	{
 		m_clothes[instance.item_seq] = new InventoryItem<Global_ClothesItemInfo, Global_ClothesItemInstance>(info, instance);
 	}
+
+	Dictionary<long, ItemInstance> m_enchantStones = new Dictionary<long, ItemInstance>();
+	Dictionary<long, InventoryItem<ItemInfo, ItemInstance>> m_clothesPacks = new Dictionary<long, InventoryItem<ItemInfo, ItemInstance>>();
+	Dictionary<int, InventoryItem<BuffItemInfo, ItemInstance>> m_buffs = new Dictionary<int, InventoryItem<BuffItemInfo, ItemInstance>>();
+	Dictionary<eGlobal_ItemType, List<ItemInstance>> m_itemLists = new Dictionary<eGlobal_ItemType, List<ItemInstance>>();
+
+	public ItemInstance GetEnchantStone(long itemSeq)
+	{
+		ItemInstance item;
+		return m_enchantStones.TryGetValue(itemSeq, out item) ? item : null;
+	}
+
+	public List<ItemInstance> GetEnchantStones()
+	{
+		return new List<ItemInstance>(m_enchantStones.Values);
+	}
+
+	/// <summary>With overwrite an owned stone of the same sequence is replaced, else it is kept.</summary>
+	public void AddEnchantStoneFromInstance(ItemInstance instance, bool overwrite)
+	{
+		if (overwrite || m_enchantStones.ContainsKey(instance.item_seq) == false)
+			m_enchantStones[instance.item_seq] = instance;
+	}
+
+	public InventoryItem<ItemInfo, ItemInstance> GetClothesPackItem(long itemSeq)
+	{
+		InventoryItem<ItemInfo, ItemInstance> item;
+		return m_clothesPacks.TryGetValue(itemSeq, out item) ? item : null;
+	}
+
+	public void AddClothesPackItemFromInstance(ItemInstance instance, bool overwrite)
+	{
+		if (overwrite || m_clothesPacks.ContainsKey(instance.item_seq) == false)
+			m_clothesPacks[instance.item_seq] = new InventoryItem<ItemInfo, ItemInstance>(Global_ItemTable.GetItemInfo(instance.item_index), instance);
+	}
+
+	/// <summary>Buffs are kept by item index: one instance per buff.</summary>
+	public InventoryItem<BuffItemInfo, ItemInstance> GetBuffItem(int itemIndex)
+	{
+		InventoryItem<BuffItemInfo, ItemInstance> item;
+		return m_buffs.TryGetValue(itemIndex, out item) ? item : null;
+	}
+
+	public void AddBuffItemFromInstance(ItemInstance instance, bool overwrite)
+	{
+		if (overwrite || m_buffs.ContainsKey(instance.item_index) == false)
+			m_buffs[instance.item_index] = new InventoryItem<BuffItemInfo, ItemInstance>(Global_BuffItemTable.GetBuffItemInfo(instance.item_index), instance);
+	}
+
+	/// <summary>Replaces the owned items of a kind with the list the server sent.</summary>
+	public void SetItemList(eGlobal_ItemType itemType, List<ItemInstance> items)
+	{
+		switch (itemType)
+		{
+		case eGlobal_ItemType.CLOTHES:
+			m_clothes.Clear();
+			foreach (ItemInstance item in items)
+				AddClothesItemFromInstance(Global_ClothesItemTable.GetItemInfo(item.item_index), new Global_ClothesItemInstance { item_index = item.item_index, item_seq = item.item_seq, remain_count = item.remain_count });
+			break;
+		case eGlobal_ItemType.BASE_CLUB:
+			m_baseClubs.Clear();
+			foreach (ItemInstance item in items)
+				AddBaseClubFromInstance(new Global_BaseClubItemInstance { item_index = item.item_index, item_seq = item.item_seq, remain_count = item.remain_count });
+			break;
+		case eGlobal_ItemType.CLOTHE_PACK:
+			m_clothesPacks.Clear();
+			foreach (ItemInstance item in items)
+				AddClothesPackItemFromInstance(item, true);
+			break;
+		case eGlobal_ItemType.BUFF:
+			m_buffs.Clear();
+			foreach (ItemInstance item in items)
+				AddBuffItemFromInstance(item, true);
+			break;
+		default:
+			m_itemLists[itemType] = items;
+			break;
+		}
+	}
 }

@@ -1,0 +1,14 @@
+using Shared;
+using System.Collections.Generic;
+
+namespace JALMETEC_PACKET
+{
+	/// <summary>
+	/// The items the player owns of the kind asked for.
+	/// </summary>
+	public class SC_GetUserItemList : SCPacket
+	{
+		public ErrorInfo error_info = new ErrorInfo();
+		public List<ItemInstance> items = new List<ItemInstance>();
+	}
+}
