@@ -37,6 +37,15 @@ public class AppManager : MonoBehaviour
 
 	public bool IsSignedGameCenter { get { return GameCenterManager.IsAuthenticated(); } }
 
+	/// <summary>Reports the cleared missions as done achievements to the signed-in Game Center.</summary>
+	public void ReportClearedAchievements( System.Collections.Generic.List<int> missionIDs )
+	{
+		if ( IsSignedGameCenter == false )
+			return;
+		foreach ( int id in missionIDs )
+			GameCenterManager.ReportAchievement( id.ToString(), 100.0 );
+	}
+
 	void Awake()
 	{
 		s_instance = this;

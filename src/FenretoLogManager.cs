@@ -23,4 +23,14 @@ public class FenretoLogManager : Singleton<FenretoLogManager>
 	{
 		Send( log );
 	}
+
+	public void SendLog_MAIL_MAILBOX( FenretoLog.LOG_MAIL_MAILBOX log )
+	{
+		Send( log );
+	}
+
+	public void SendLog_ITEM_ITEMLOTTERY( FenretoLog.LOG_ITEM_ITEMLOTTERY log )
+	{
+		Send( log );
+	}
 }

@@ -30,4 +30,47 @@ public static class NSUtils
 	{
 		Debug.Log(text);
 	}
+
+	/// <summary>The big type icon of an item: the icon of its kind.</summary>
+	public static string GetSpriteName_TypeIconBig(int itemIndex)
+	{
+		return "icon_big_" + GetItemTypeFromIndex(itemIndex).ToString().ToLower();
+	}
+
+	/// <summary>The enchant stones the player has left, all stacks together.</summary>
+	public static int GetRemainEnchantStoneCount()
+	{
+		int count = 0;
+		foreach (ItemInstance stone in CommonDataCenter.m_Inventory.GetEnchantStones())
+			count += stone.remain_count;
+		return count;
+	}
+
+	/// <summary>The grade a card pack (a clothes draw) gives: the first of its grades, 0 when it has none.</summary>
+	public static int GetCardPackGrade(int itemIndex)
+	{
+		Global_ClothesDrawItemInfo info = Global_ClothesDrawItemTable.GetItemInfo(itemIndex);
+		return info != null && info.list_grade.Count > 0 ? info.list_grade[0] : 0;
+	}
+
+	/// <summary>The name of a grade code, or the code itself when no grade has it.</summary>
+	public static string ToStringGradeCD(int gradeCode)
+	{
+		GradeRangeItem grade = BattleGradeRange.GetList().Find(x => x.gradeCode == gradeCode);
+		return grade != null ? Localization.Get(grade.gradeName) : gradeCode.ToString();
+	}
+
+	public static string GetChallengeLevelString(int level)
+	{
+		return Localization.Get("CHALLENGE_LEVEL_" + level);
+	}
+
+	/// <summary>A time left as "1d 02:03:04", or "02:03:04" under a day; a span already past shows as zero.</summary>
+	public static string ToStringTimeSpan(System.TimeSpan span)
+	{
+		if (span < System.TimeSpan.Zero)
+			span = System.TimeSpan.Zero;
+		string time = string.Format("{0:00}:{1:00}:{2:00}", span.Hours, span.Minutes, span.Seconds);
+		return span.Days > 0 ? string.Format("{0}d {1}", span.Days, time) : time;
+	}
 }

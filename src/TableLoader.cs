@@ -38,6 +38,7 @@ public static class TableLoader
 			Global_SellItemTable.Instance,
 			ProgressMissionTable.Instance,
 			Global_ItemTable.Instance,
+			Global_StageTable.Instance,
 			Global_BeautyItemTable.Instance,
 			Global_ClothesItemTable.Instance,
 			CharacterTable.Instance,

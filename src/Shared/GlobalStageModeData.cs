@@ -23,5 +23,13 @@ namespace Shared
 			int unit = (int)System.Math.Pow(10, (int)digit);
 			return gameIdx / unit * unit;
 		}
+
+		/// <summary>
+		/// The number a part holds in a game index, e.g. (12345, LICENSE) gives 2.
+		/// </summary>
+		public static int get_gameidx_number(int gameIdx, StageGameDigit digit)
+		{
+			return gameIdx / (int)System.Math.Pow(10, (int)digit) % 10;
+		}
 	}
 }

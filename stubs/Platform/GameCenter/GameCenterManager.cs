@@ -15,4 +15,12 @@ public static class GameCenterManager
 		s_authenticated = !string.IsNullOrEmpty(localPlayerID);
 		callback(s_authenticated);
 	}
+
+	/// <summary>The achievements reported by the signed-in player, with how far each is done (percent).</summary>
+	public static System.Collections.Generic.Dictionary<string, double> reportedAchievements = new System.Collections.Generic.Dictionary<string, double>();
+
+	public static void ReportAchievement(string achievementID, double percent)
+	{
+		if (s_authenticated) reportedAchievements[achievementID] = percent;
+	}
 }
