@@ -237,6 +237,7 @@ public class AppManager : MonoBehaviour
 		SC_NoticeList spacket = LitJson.JsonMapper.ToPacketObject<SC_NoticeList>( www.text, PacketManager.Instance.asy, PacketManager.Instance.compressCD, true );
 		if ( ShowError( spacket.error_info ) )
 			yield break;
+		CommonDataCenter.m_NoticeList = spacket.notices;
 		ShowNotice( spacket, 0 );
 	}
 

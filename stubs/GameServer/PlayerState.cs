@@ -17,7 +17,13 @@ namespace GameServer
 		/// <summary>The hash of the genuine package; the security check passes only on it, never on an empty one.</summary>
 		public string apkHashCode;
 		public List<Shared.NoticeInfo> notices = new List<Shared.NoticeInfo>();
-		public List<JALMETEC_PACKET.CS_Test_Mail_Add> mails = new List<JALMETEC_PACKET.CS_Test_Mail_Add>();
+		public List<Shared.MailInfo> mails = new List<Shared.MailInfo>();
+		public short cash;
+		public short teepeg;
+		public List<Shared.ItemInstance> items = new List<Shared.ItemInstance>();
+		public List<Shared.MissionDailyUserData> dailyMissions = new List<Shared.MissionDailyUserData>();
+		public List<Shared.MissionDailyUserData> weeklyMissions = new List<Shared.MissionDailyUserData>();
+		public List<Shared.MissionProgressUserData> progressMissions = new List<Shared.MissionProgressUserData>();
 
 		// The session, set at login.
 		public long accessToken;

@@ -24,7 +24,6 @@ namespace GameServer
 			Handle<CS_BillingInitialize>(PACKET_URL.BILLING_INITIALIZE, r => new SC_BillingInitialize(r.packet_sequence) { productId = r.m_ItemId, transactionId = Guid.NewGuid().ToString("N") });
 			// No store can be asked here, so no purchase is ever found paid.
 			Handle<CS_BillingVerify>(PACKET_URL.BILLING_VERIFY, r => new SC_BillingVerify(r.packet_sequence) { gold = Player.gold, error_info = Error(eErrorCode.ERR_BILLING_VERIFY_FAILED), billingVerifyResults = { failedTransactionIds = { r.purchases } } });
-			Handle<CS_Test_Mail_Add>("MAIL/AddMailOne.aspx", r => { Player.mails.Add(r); return new SC_Test_Mail_Add(r.packet_sequence); });
 		}
 
 		SCPacket Login(CS_Login r)

@@ -1,0 +1,288 @@
+using System.Collections.Generic;
+using System.Reflection;
+using Shared;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The objects of the lobby's panels, as the scene holds them.</summary>
+public static class LobbyUi
+{
+	/// <summary>A child of the parent with the component, its widget fields filled with child widgets.</summary>
+	public static T Child<T>( Component parent, string name ) where T : Component
+	{
+		var go = new GameObject( name );
+		go.transform.SetParent( parent.transform );
+		T component = go.AddComponent<T>();
+		Fill( component );
+		return component;
+	}
+
+	/// <summary>Each empty widget, button, table and object field gets a child of its own.</summary>
+	public static void Fill( Component component )
+	{
+		foreach ( FieldInfo field in component.GetType().GetFields() )
+		{
+			if ( field.GetValue( component ) != null )
+				continue;
+			if ( field.FieldType == typeof( GameObject ) )
+			{
+				var go = new GameObject( field.Name );
+				go.transform.SetParent( component.transform );
+				field.SetValue( component, go );
+			}
+			else if ( typeof( UIWidget ).IsAssignableFrom( field.FieldType ) || field.FieldType == typeof( UIButton ) || field.FieldType == typeof( UITable ) )
+				field.SetValue( component, ChildOf( component, field.Name, field.FieldType ) );
+		}
+	}
+
+	static Component ChildOf( Component parent, string name, System.Type type )
+	{
+		var go = new GameObject( name );
+		go.transform.SetParent( parent.transform );
+		return go.AddComponent( type );
+	}
+
+	/// <summary>A list: a scroll view holding the wrap content and its rows, each row with its cell component.</summary>
+	public static TWrap List<TWrap, TCell>( Component parent, int rows ) where TWrap : UIWrapContent where TCell : Component
+	{
+		var scroll = Child<UIScrollView>( parent, "ScrollView" );
+		var wrap = Child<TWrap>( scroll, "Wrap" );
+		for ( int i = 0; i < rows; ++i )
+			Child<TCell>( wrap, "Row" + i );
+		return wrap;
+	}
+
+	/// <summary>The open and close tweens of a popup, the scale one ending in the handler.</summary>
+	public static void Tweens( GameObject go, MonoBehaviour target, string onScaleFinished )
+	{
+		go.AddComponent<TweenAlpha>();
+		go.AddComponent<TweenScale>().onFinished.Add( new EventDelegate( target, onScaleFinished ) );
+	}
+
+	public static List<T> Active<T>( Component list ) where T : Component
+	{
+		return new List<T>( list.GetComponentsInChildren<T>() );
+	}
+}
+
+public class MailTests : ServerTest
+{
+	Panel_MailBox box;
+
+	public MailTests()
+	{
+		Login();
+		CommonDataCenter.m_userInfo = new UserInfo { gameNick = Server.Player.gameNick };
+		CommonDataCenter.m_Inventory = new UserInventory();
+		CommonDataCenter.SetGOLD( Server.Player.gold );
+		CommonDataCenter.SetCASH( Server.Player.cash );
+		CommonDataCenter.SetTEEPEG( Server.Player.teepeg );
+		CommonDataCenter.m_NoticeList = new List<NoticeInfo> { new NoticeInfo { seqNoticeID = 9001, contents = "The course is closed on Monday for the greens to be cut again." } };
+		new GameObject( "TopMenu" ).AddComponent<CommonTopMenuGlobal>();
+		BuildMailBox();
+	}
+
+	void BuildMailBox()
+	{
+		var go = new GameObject( "Panel_MailBox" );
+		go.SetActive( false );
+		go.AddComponent<UIPanel>();
+		box = go.AddComponent<Panel_MailBox>();
+		LobbyUi.Tweens( go, box, "FinishTweenScale" );
+		box.MailBox_Item = LobbyUi.Child<MailBoxItem>( box, "MailBoxItem" );
+		box.MailBox_Item.gameObject.SetActive( false );
+		box.WrapContent_MailBox = LobbyUi.List<UIWrapContent_MailBox, MailBoxItem>( box, 8 );
+		box.Tap_List = new UIButton[ 4 ];
+		box.Sprite_CategoryNewMail = new UISprite[ 4 ];
+		for ( int i = 0; i < 4; ++i )
+		{
+			box.Tap_List[ i ] = LobbyUi.Child<UIButton>( box, "Tap" + i );
+			box.Sprite_CategoryNewMail[ i ] = LobbyUi.Child<UISprite>( box, "New" + i );
+		}
+		box.RandomBox_Ef = new[] { new GameObject( "Ef0" ), new GameObject( "Ef1" ) };
+		box.RandomBox_Ef[ 0 ].SetActive( false );
+		box.RandomBox_Ef[ 1 ].SetActive( false );
+		LobbyUi.Fill( box );
+		box.Popup_RandomBox.SetActive( false );
+		box.Popup_ReceiveAll.SetActive( false );
+		LobbyUi.Tweens( box.Popup_ReceiveAll, box, "Receive_FinishTweenScale" );
+		box.WrapContent_MailAll = LobbyUi.List<UIWrapContent_MailAll, MailReceiveAllItem>( box.Popup_ReceiveAll.transform, 4 );
+
+		foreach ( string name in new[] { "Popup_RewardDetail", "Popup_CardPackResult" } )
+		{
+			var popup = new GameObject( name );
+			popup.SetActive( false );
+			popup.AddComponent<UIPanel>();
+			LobbyUi.Fill( popup.AddComponent( name == "Popup_RewardDetail" ? typeof( Popup_RewardDetail ) : typeof( Popup_CardPackResult ) ) );
+		}
+	}
+
+	void Open()
+	{
+		CommonDataCenter.mail_count = 0;
+		box.ShowMailBox();
+		Engine.RunUntil( () => CommonDataCenter.mail_count > 0, 5f );
+	}
+
+	List<MailBoxItem> Rows()
+	{
+		return LobbyUi.Active<MailBoxItem>( box.WrapContent_MailBox );
+	}
+
+	MailBoxItem Row( string title )
+	{
+		return Rows().Find( r => r.Label_Content.text.StartsWith( title ) );
+	}
+
+	/// <summary>OK on the row, then frames until the mail is gone from the server and the list is drawn again.</summary>
+	void Claim( MailBoxItem row, long seq )
+	{
+		row.OnBtn_OK();
+		Engine.RunUntil( () => Server.Player.mails.Exists( m => m.seqMailID == seq ) == false, 5f );
+		Engine.RunFor( 4f );
+	}
+
+	[Fact]
+	public void ShowMailBoxListsEachTabWithNewMarkersTakeAllAndAnExpandingNotice()
+	{
+		Open();
+
+		Assert.True( box.gameObject.activeSelf );
+		Assert.Equal( 11, CommonDataCenter.mail_count );
+		// The notice tab is made after the markers are set, so its marker shows from the next redraw on.
+		Assert.Equal( new[] { true, true, true, false }, System.Array.ConvertAll( box.Sprite_CategoryNewMail, m => m.gameObject.activeSelf ) );
+		Assert.StartsWith( "Costume Pick Ticket", Rows()[ 0 ].Label_Content.text );
+		Assert.Single( Rows() );
+		Assert.False( box.Btn_GetAll.gameObject.activeSelf );
+
+		box.OnBtn_TeeTap();
+		Assert.True( box.Sprite_CategoryNewMail[ 3 ].gameObject.activeSelf );
+		Assert.Equal( 2, Rows().Count );
+		Assert.Equal( "ALL_NAME_MAIL_TEE", Rows()[ 1 ].Label_Title.text );
+		Assert.True( box.Btn_GetAll.gameObject.activeSelf && box.Btn_GetAll.isEnabled );
+
+		box.OnBtn_GiftTap();
+		Assert.Equal( 7, Rows().Count );
+		Assert.Equal( "giftbox_02s", Row( "Random Box" ).Sprite_Icon.spriteName );
+		Assert.True( box.Btn_GetAll.isEnabled );
+
+		box.OnBtn_NoticeTap();
+		Assert.False( box.WrapContent_MailBox.gameObject.activeSelf );
+		Assert.False( box.Btn_GetAll.gameObject.activeSelf );
+		MailBoxItem notice = LobbyUi.Active<MailBoxItem>( box.Table_Notice )[ 0 ];
+		Assert.True( notice.Button_Arrow.gameObject.activeSelf );
+		Assert.Equal( 28, notice.Label_Content.height );
+		notice.OnBtn_Arrow();
+		Assert.Equal( 140, notice.Label_Content.height );
+		Assert.Equal( "message_02", notice.Button_Arrow.normalSprite );
+	}
+
+	[Fact]
+	public void ClaimingOneCreditsMoneyOrRefreshesTheInventoryAndShowsWhatCameIn()
+	{
+		Open();
+		box.OnBtn_GiftTap();
+
+		Claim( Row( "Gold" ), 104 );
+		Assert.Equal( 1500, CommonDataCenter.GetGOLD() );
+		Assert.Equal( 1500, Server.Player.gold );
+		Assert.Equal( 1500, CommonTopMenuGlobal.instance.Gold );
+		Assert.True( box.Popup_ReceiveAll.activeSelf );
+		Assert.Equal( "Gold X 500", LobbyUi.Active<MailReceiveAllItem>( box.WrapContent_MailAll )[ 0 ].Label_Item.text );
+		Assert.Equal( 6, Rows().Count );
+
+		Claim( Row( "Distance Ball" ), 109 );
+		var detail = PanelManager.GetPanel( "Popup_RewardDetail" ).GetComponent<Popup_RewardDetail>();
+		Assert.True( detail.gameObject.activeSelf );
+		Assert.Equal( "Distance Ball", detail.Label_Name.text );
+		Assert.Equal( 1, DataManager.GetData_Byte( Panel_MainLockerRoom.KEY_NEW_EQUIP_BALL, 0 ) );
+
+		Claim( Row( "Card Pack Costume" ), 110 );
+		var card = PanelManager.GetPanel( "Popup_CardPackResult" ).GetComponent<Popup_CardPackResult>();
+		Assert.True( card.gameObject.activeSelf );
+		Assert.Equal( "Card Pack Costume", card.Label_ItemName.text );
+		Assert.NotNull( CommonDataCenter.m_Inventory.GetClothesItem( card.m_cardInstance.item_seq ) );
+
+		Claim( Row( "Enchant Stone" ), 106 );
+		Assert.Equal( 2, NSUtils.GetRemainEnchantStoneCount() );
+		Assert.Equal( 3, Rows().Count );
+	}
+
+	[Fact]
+	public void ARandomBoxShowsItsEffectBeforeItsContentIsGranted()
+	{
+		Open();
+		box.OnBtn_GiftTap();
+		int before = CommonDataCenter.GetGOLD() + CommonDataCenter.GetTEEPEG();
+
+		Row( "Random Box" ).OnBtn_OK();
+		Engine.RunUntil( () => box.Popup_RandomBox.activeSelf, 5f );
+		Assert.True( box.RandomBox_Ef[ 0 ].activeSelf );
+		Assert.False( box.RandomBox_Ef[ 1 ].activeSelf );
+		Assert.Equal( before, CommonDataCenter.GetGOLD() + CommonDataCenter.GetTEEPEG() );
+
+		Engine.RunFor( 2.1f );
+		Assert.NotEqual( before, CommonDataCenter.GetGOLD() + CommonDataCenter.GetTEEPEG() );
+		Engine.RunFor( 1.1f );
+		Assert.False( box.Popup_RandomBox.activeSelf );
+		Assert.False( box.RandomBox_Ef[ 0 ].activeSelf );
+	}
+
+	[Fact]
+	public void TakeAllSumsTheRewardsPerItemShowsThemAndEmptiesTheTab()
+	{
+		Open();
+		box.OnBtn_TeeTap();
+		box.OnBtn_TakeAll();
+		Engine.RunUntil( () => box.Popup_ReceiveAll.activeSelf, 5f );
+		Engine.Step();
+
+		Assert.Equal( new[] { "Tee X 8" }, LobbyUi.Active<MailReceiveAllItem>( box.WrapContent_MailAll ).ConvertAll( r => r.Label_Item.text ) );
+		Assert.Equal( 13, CommonDataCenter.GetTEEPEG() );
+		Assert.Equal( 13, Server.Player.teepeg );
+		Assert.Empty( Rows() );
+		Assert.True( box.label_empty.gameObject.activeSelf );
+
+		box.OnBtn_ReceiveAllClose();
+		Engine.RunFor( 1.1f );
+		Assert.False( box.Popup_ReceiveAll.activeSelf );
+
+		box.OnBtn_GiftTap();
+		box.OnBtn_TakeAll();
+		Engine.RunUntil( () => box.Popup_ReceiveAll.activeSelf, 5f );
+		Engine.Step();
+		Assert.Equal( new[] { "Gold X 700", "Gem X 10", "Enchant Stone Lv1 X 2" }, LobbyUi.Active<MailReceiveAllItem>( box.WrapContent_MailAll ).ConvertAll( r => r.Label_Item.text ) );
+		Assert.Equal( 1700, CommonDataCenter.GetGOLD() );
+		Assert.Equal( 30, CommonDataCenter.GetCASH() );
+		Assert.Equal( 2, NSUtils.GetRemainEnchantStoneCount() );
+		Assert.Equal( 3, Rows().Count );
+		Assert.False( box.Btn_GetAll.isEnabled );
+	}
+
+	[Fact]
+	public void AReadNoticeStaysReadAcrossRunsAndTheTestMailIsAddedAndListed()
+	{
+		Open();
+		box.OnBtn_NoticeTap();
+		LobbyUi.Active<MailBoxItem>( box.Table_Notice )[ 0 ].OnBtn_OK();
+		Assert.Equal( 10, CommonDataCenter.mail_count );
+
+		Relaunch();
+		Scenes.BuildKeptObjects();
+		SceneChanger.instance.Initialize();
+		Login();
+		CommonDataCenter.m_NoticeList = new List<NoticeInfo> { new NoticeInfo { seqNoticeID = 9001 }, new NoticeInfo { seqNoticeID = 9002 } };
+		BuildMailBox();
+		Open();
+		Assert.Equal( 11, CommonDataCenter.mail_count );
+		box.OnBtn_NoticeTap();
+		Assert.Single( LobbyUi.Active<MailBoxItem>( box.Table_Notice ) );
+
+		box.SEND_MAILADD_PACKET();
+		Engine.RunUntil( () => CommonDataCenter.mail_count == 12, 5f );
+		Assert.Equal( 12, CommonDataCenter.mail_count );
+		Assert.Equal( 11, Server.Player.mails.Count );
+		box.OnBtn_GiftTap();
+		Assert.Equal( 8, Rows().Count );
+	}
+}
