@@ -36,13 +36,12 @@ public static class GameServerInfo
 		s_serverAddress = (string)settings["ServerAddress"];
 		s_serverInfo = LitJson.JsonMapper.ToObject<ServerInfo>(settings["serverInfo"].ToJson());
 		s_serviceZone = (string)settings["ServiceZone"];
-		s_recommendChatServer = (string)settings["RecommendChatServer"];
+		RecommendChatServer = (string)settings["RecommendChatServer"];
 		s_chatServers = LitJson.JsonMapper.ToObject<Dictionary<string, List<string>>>(settings["ChatServers"].ToJson());
 		s_dirtyChatServer = false;
 	}
 
 	static string s_serviceZone;
-	static string s_recommendChatServer;
 	static Dictionary<string, List<string>> s_chatServers;
 	static bool s_dirtyChatServer;
 
@@ -58,11 +57,7 @@ public static class GameServerInfo
 	/// <summary>
 	/// The chat server the login recommends, "ip:port", or empty.
 	/// </summary>
-	public static string RecommendChatServer
-	{
-		get { if (s_serverInfo == null) Load(); return s_recommendChatServer; }
-		set { if (s_serverInfo == null) Load(); s_recommendChatServer = value; }
-	}
+	public static string RecommendChatServer { get; set; }
 
 	/// <summary>
 	/// The zone's chat servers, each "ip:port".

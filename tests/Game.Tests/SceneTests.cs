@@ -101,7 +101,10 @@ public class SceneTests : EngineTest
 	public void BackKeyInTheLobbyClosesPanelsAndPopupsThenAsksToQuit()
 	{
 		SceneChanger changer = SceneChanger.instance;
-		ChatConnector.Instance.m_Connect = true;
+		using var chatServer = new GameServer.ChatService();
+		chatServer.Users[ PacketManager.Instance.accessToken ] = new GameServer.ChatUser();
+		ChatConnector.Instance.ConnectToAnotherServer( "127.0.0.1", int.Parse( chatServer.Endpoint.Split( ':' )[ 1 ] ), -1 );
+		Assert.True( ChatConnector.Instance.IsAlive );
 		var mailBox = new GameObject( "Panel_MailBox" );
 		mailBox.AddComponent<UIPanel>();
 		PopupManager.ViewPopup1( "message" );
@@ -123,7 +126,7 @@ public class SceneTests : EngineTest
 		Assert.False( Application.quitRequested );
 		quit.OnButton_Confirm();
 		Assert.True( Application.quitRequested );
-		Assert.False( ChatConnector.Instance.m_Connect );
+		Assert.False( ChatConnector.Instance.IsAlive );
 	}
 
 	[Fact]
