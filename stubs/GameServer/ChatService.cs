@@ -51,22 +51,21 @@ namespace GameServer
 
 		void Handle(Peer peer, int sub, string message)
 		{
+			// Only the login is taken from a client not logged in.
+			if (sub != (int)ChatPacket.SUB.CS_AuthentificationReq && !peer.State.ContainsKey("token")) return;
 			switch ((ChatPacket.SUB)sub)
 			{
 				case ChatPacket.SUB.CS_AuthentificationReq: Authenticate(peer, Read<CS_AuthentificationReq>(peer, message)); break;
 				case ChatPacket.SUB.CS_KeepAliveReq:
-					if (!peer.State.ContainsKey("token")) return;
 					var res = new SC_KeepAliveRes { userCount = UserCount };
 					lock (s_running) res.serverInfo.AddRange(s_running.Select(s => new ConnectedServerInfo { ip = "127.0.0.1", port = s.m_socket.Port }));
 					Send(peer, ChatPacket.SUB.SC_KeepAliveRes, res);
 					break;
 				case ChatPacket.SUB.CS_EnterChannelReq:
-					if (!peer.State.ContainsKey("token")) return;
 					peer.State["channel"] = Read<CS_EnterChannelReq>(peer, message).m_ChannelID;
 					Send(peer, ChatPacket.SUB.SC_EnterChannelRes, new SC_EnterChannelRes { m_ChannelID = (int)peer.State["channel"], m_ErrorCode = eChatErrorCode.ERR_NONE });
 					break;
 				case ChatPacket.SUB.CS_SendChatReq:
-					if (!peer.State.ContainsKey("token")) return;
 					string nick = User(peer).Nick;
 					int channel = (int)peer.State["channel"];
 					Send(peer, ChatPacket.SUB.SC_SendChatRes, new SC_SendChatRes { m_ErrorCode = eChatErrorCode.ERR_NONE });
@@ -75,7 +74,6 @@ namespace GameServer
 						SendPlain(p, ChatPacket.SUB.SC_BroadcastChatNotiAll, chat);
 					break;
 				case ChatPacket.SUB.CS_UserNotify:
-					if (!peer.State.ContainsKey("token")) return;
 					var notify = new SC_UserNotifyBroadCast { userNotify = Read<CS_UserNotify>(peer, message).userNotify };
 					foreach (Peer p in LoggedIn.Where(p => p != peer))
 						SendPlain(p, ChatPacket.SUB.SC_UserNotifyBroadCast, notify);
