@@ -59,12 +59,10 @@ public class ResourceManager : MonoBehaviour
 		if ( m_serverVersions == null )
 		{
 			WWW www = new WWW( GameServerInfo.CdnAddress + "resource/" + VERSION_FILE );
+			// Without the CDN's list nothing can be found out of date: the loss is reported once.
+			m_serverVersions = ReadVersions( www.error == null ? www.text : string.Empty );
 			if ( www.error != null )
-			{
 				AppManager.Instance.OnResourceNetworkDisconnected();
-				return true;
-			}
-			m_serverVersions = ReadVersions( www.text );
 			m_localVersions = ReadVersions( File.Exists( LocalPath( VERSION_FILE ) ) ? File.ReadAllText( LocalPath( VERSION_FILE ) ) : string.Empty );
 		}
 		string server, local;

@@ -16,6 +16,9 @@ namespace GameServer
 		public int gold;
 		/// <summary>The hash of the genuine package; the security check passes only on it, never on an empty one.</summary>
 		public string apkHashCode;
+		/// <summary>Why the account is restricted (0: it isn't) and until when.</summary>
+		public byte restrictReasonCD;
+		public DateTime restrictedExpireTime;
 		public List<Shared.NoticeInfo> notices = new List<Shared.NoticeInfo>();
 		public List<JALMETEC_PACKET.CS_Test_Mail_Add> mails = new List<JALMETEC_PACKET.CS_Test_Mail_Add>();
 

@@ -31,6 +31,8 @@ namespace GameServer
 		{
 			if (r.fenretoPlayerID != Player.playerID)
 				return new SC_Login(r.packet_sequence) { error_info = Error(eErrorCode.ERR_NOTEXIST_USERCODE) };
+			if (Player.restrictReasonCD != 0)
+				return new SC_Login(r.packet_sequence) { accountStatus = AccountStatCode.RESTRICTED, restrictReasonCD = Player.restrictReasonCD, restrictedExpireTime = Player.restrictedExpireTime };
 			Player.accessToken = s_random.NextInt64(1, long.MaxValue);
 			Player.sharedNode = 1;
 			Player.asy = Guid.NewGuid().ToString("N");
