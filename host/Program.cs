@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Plays the Unity player's part: loads the first scene and runs frames, printing what a player would see and hear, and
-/// taps what a player must tap on the way to the lobby (the terms' boxes and OK, the login notices), printing each tap.
+/// taps what a player must tap on the way to the lobby (the terms' boxes and OK), printing each tap.
 /// It stops once the lobby has loaded or the app quits. Options: --language NAME sets the device language; --seconds N
 /// runs at most that long (60 by default).
 /// </summary>
@@ -80,12 +80,6 @@ public static class Program
 				Report( ref m_session, string.Format( "user {0}, guest {1}, compressed {2}", PacketManager.Instance.userCode.Get(), PacketManager.Instance.isGuest, PacketManager.Instance.compressCD ), "logged in" );
 			foreach ( Popup1 popup in UnityEngine.Object.FindObjectsOfType<Popup1>() )
 				Report( ref m_popup, popup.contentLabel.text, "popup" );
-			Popup_Notice loginNotice = UnityEngine.Object.FindObjectOfType<Popup_Notice>();
-			if ( loginNotice != null )
-			{
-				Report( ref m_popup, loginNotice.contentLabel.text.Replace( "\n", " / " ), "login notice" );
-				Tap( "the notice's OK", loginNotice.OnButton_Confirm );
-			}
 			if ( SoundManager.IsInit )
 				Report( ref m_bgm, SoundManager.Instance.m_BGM.isPlaying ? SoundManager.Instance.m_BGM.clip.name : null, "music playing" );
 		}

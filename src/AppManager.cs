@@ -6,7 +6,7 @@ using UnityEngine;
 /// <summary>
 /// The game's login driver, held by Scene_Login. After the launch logo it shows the update notice when the settings
 /// ask for an update and the terms on the first run, signs in through the platform's AppProcessor, logs in
-/// (CS_Authentification, CS_Login, CS_NoticeList), runs the resource patch and loads the lobby.
+/// (CS_Authentification, CS_Login, then CS_NoticeList for the mailbox), runs the resource patch and loads the lobby.
 /// </summary>
 public class AppManager : MonoBehaviour
 {
@@ -120,7 +120,7 @@ public class AppManager : MonoBehaviour
 
 			case eAppState.COMPLETE:
 				SceneChanger.instance.LoadLevel( m_newAccount ? "Scene_CreateCharacterGlobal" : "Scene_MainGlobal" );
-				// CHAT: the chat connection starts with the lobby (ChatConnector, issue 6).
+				// CHAT (issue 6): the chat connection starts with the lobby; ChatConnector is not in this branch's build yet.
 				// ChatConnector.Instance.ConnectToRandomServer();
 				break;
 		}
@@ -228,15 +228,8 @@ public class AppManager : MonoBehaviour
 		SC_NoticeList spacket = LitJson.JsonMapper.ToPacketObject<SC_NoticeList>( www.text, PacketManager.Instance.asy, PacketManager.Instance.compressCD, true );
 		if ( ShowError( spacket.error_info ) )
 			yield break;
-		ShowNotice( spacket, 0 );
-	}
-
-	/// <summary>Shows the notices one after another, then starts the resource patch.</summary>
-	void ShowNotice( SC_NoticeList spacket, int i )
-	{
-		if ( i < spacket.notices.Count )
-			PopupManager.ViewLoginNotice( spacket.notices[ i ].title + "\n" + spacket.notices[ i ].contents, () => ShowNotice( spacket, i + 1 ) );
-		else
-			SetState( eAppState.RESOURCE );
+		// The notices are kept for the mailbox.
+		CommonDataCenter.m_NoticeList = spacket.notices;
+		SetState( eAppState.RESOURCE );
 	}
 }

@@ -10,6 +10,8 @@ public static class CommonDataCenter
 	public static bool isWebConnect = false;
 	/// <summary>Set when a channel connect found the channel linked to another game account.</summary>
 	public static bool isChangedChannel = false;
+	/// <summary>The notices of the login's notice list, shown in the mailbox.</summary>
+	public static List<Shared.NoticeInfo> m_NoticeList = new List<Shared.NoticeInfo>();
 
 	/// <summary>How long each server request took.</summary>
 	public static List<Shared.PerfHistory> perfHistory = new List<Shared.PerfHistory>();

@@ -88,7 +88,6 @@ public class LoginTests : ServerTest
 	[Fact]
 	public void SignInAndLoginSetTheSessionFromSC_Login()
 	{
-		Server.Player.notices.Clear();
 		AppManager driver = Driver();
 		Assert.True( Engine.RunUntil( () => driver.GetState() == eAppState.RESOURCE, 5f ) );
 
@@ -101,6 +100,7 @@ public class LoginTests : ServerTest
 		Assert.Equal( Server.Player.userCode, pm.userCode.Get() );
 		Assert.Equal( Server.Player.isGuest, pm.isGuest );
 		Assert.Equal( Server.Player.compress, pm.compressCD );
+		Assert.Equal( Server.Player.notices.Select( n => n.contents ), CommonDataCenter.m_NoticeList.Select( n => n.contents ) );
 	}
 
 	[Fact]
@@ -125,7 +125,6 @@ public class LoginTests : ServerTest
 	[Fact]
 	public void ResourcePatchDownloadsWhatIsOutOfDateWithProgressExtractsTheImagesAndEnds()
 	{
-		Server.Player.notices.Clear();
 		AppManager driver = Driver();
 		ResourceDownloadManager patch = driver.resourceDownload;
 		var labels = new List<string>();
@@ -151,7 +150,6 @@ public class LoginTests : ServerTest
 	[Fact]
 	public void ALostNetworkDuringThePatchShowsItsMessage()
 	{
-		Server.Player.notices.Clear();
 		GameServerInfo.CdnAddress = "http://127.0.0.1:" + GameServer.Server.FreePort() + "/cdn/";
 		AppManager driver = Driver();
 		Engine.RunFor( 2f );
@@ -178,8 +176,6 @@ public class LoginTests : ServerTest
 					driver.agreement.OnButton_CheckboxRight();
 					driver.agreement.OnButton_OK();
 				}
-				Popup_Notice notice = Object.FindObjectOfType<Popup_Notice>();
-				if ( notice != null ) notice.OnButton_Confirm();
 				return Application.loadedLevelName == Scenes.LOBBY;
 			}, 30f ) );
 			Assert.Equal( run == 0, termsShown );
@@ -192,7 +188,6 @@ public class LoginTests : ServerTest
 	[Fact]
 	public void ChannelsConnectAndDisconnectWithTheirCallbacks()
 	{
-		Server.Player.notices.Clear();
 		AppManager driver = Driver();
 		Assert.True( Engine.RunUntil( () => driver.GetState() == eAppState.RESOURCE, 5f ) );
 		var results = new List<string>();
