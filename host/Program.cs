@@ -33,7 +33,7 @@ public static class Program
 	/// <summary>Prints each change of what the player sees or hears.</summary>
 	class Watcher
 	{
-		string m_scene, m_sprite, m_language, m_bgm, m_player, m_session, m_patch, m_popup;
+		string m_scene, m_sprite, m_language, m_bgm, m_player, m_session, m_patch, m_popup, m_chat;
 		float m_alpha = 1f;
 		bool m_logoShown;
 
@@ -80,6 +80,8 @@ public static class Program
 				Report( ref m_session, string.Format( "user {0}, guest {1}, compressed {2}", PacketManager.Instance.userCode.Get(), PacketManager.Instance.isGuest, PacketManager.Instance.compressCD ), "logged in" );
 			foreach ( Popup1 popup in UnityEngine.Object.FindObjectsOfType<Popup1>() )
 				Report( ref m_popup, popup.contentLabel.text, "popup" );
+			if ( ChatConnector.Instance.IsAlive )
+				Report( ref m_chat, ChatConnector.Instance.m_Initialized ? "logged in" : "connected", "chat" );
 			if ( SoundManager.IsInit )
 				Report( ref m_bgm, SoundManager.Instance.m_BGM.isPlaying ? SoundManager.Instance.m_BGM.clip.name : null, "music playing" );
 		}
