@@ -1,10 +1,18 @@
 using UnityEngine;
 
 /// <summary>
-/// Keeps the game's timers: when the friend list was last refreshed.
+/// The server's clock and the game's timers: when the friend list was last refreshed.
 /// </summary>
 public class Time_Handler : SingletonMonoBehaviour<Time_Handler>
 {
+	/// <summary>The server's time less the device's, as the server last told it.</summary>
+	public static System.TimeSpan serverTimeOffset = System.TimeSpan.Zero;
+
+	public static System.DateTime ServerTime
+	{
+		get { return System.DateTime.Now + serverTimeOffset; }
+	}
+
 	/// <summary>Set when the friend list is to be fetched before a scene loads.</summary>
 	public bool m_is_new_frnd = false;
 
@@ -20,19 +28,5 @@ public class Time_Handler : SingletonMonoBehaviour<Time_Handler>
 	{
 		m_frndListTime = Time.time;
 		m_is_new_frnd = false;
-/// The server's clock and the game's timers.
-/// </summary>
-public class Time_Handler : SingletonMonoBehaviour<Time_Handler>
-{
-	/// <summary>The server's time less the device's, as the server last told it.</summary>
-	public static System.TimeSpan serverTimeOffset = System.TimeSpan.Zero;
-
-	public static System.DateTime ServerTime
-	{
-		get { return System.DateTime.Now + serverTimeOffset; }
-	}
-
-	public override void Init()
-	{
 	}
 }

@@ -1,0 +1,8 @@
+/// <summary>
+/// What a mission slot shows.
+/// </summary>
+public enum eMissionSlotState
+{
+	EMPTY,
+	MISSION,
+}
