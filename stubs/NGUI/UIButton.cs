@@ -2,11 +2,21 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class UIButton : MonoBehaviour
+public class UIButton : UIButtonColor
 {
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 	public string normalSprite { get; set; } = "";
 	public bool isEnabled { get; set; } = true;
 
 	void OnClick() { if (isEnabled) EventDelegate.Execute(onClick); }
+}
+
+public class UIButtonColor : MonoBehaviour
+{
+	public enum State { Normal, Hover, Pressed, Disabled }
+
+	public Color defaultColor { get; set; } = Color.white;
+	public State state { get; private set; }
+
+	public void SetState(State state, bool immediate) { this.state = state; }
 }
