@@ -36,6 +36,7 @@ public static class TableLoader
 			Global_PvpHoleOutBonusTable.Instance,
 			Global_SellItemTable.Instance,
 			Global_ItemTable.Instance,
+			Global_BeautyItemTable.Instance,
 		};
 	}
 

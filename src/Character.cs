@@ -1,0 +1,68 @@
+using UnityEngine;
+using Shared;
+
+/// <summary>
+/// The player's 3D character: its skin and body, its face and its named animation clips (the
+/// clip of an eAnimation is named after it).
+/// </summary>
+public class Character : FaceMaker.Character
+{
+	public Color skinColor = Color.white;
+	public float skinFactor = 0f;
+	public int characterIndex;
+	public int bodyIndex;
+
+	private eAnimation m_currentAnimation = eAnimation.LOBBY_IDLE_1;
+
+	public MainChar MainChar
+	{
+		get { return GetComponent<MainChar>(); }
+	}
+
+	public void SetSkinColor(Color color)
+	{
+		skinColor = color;
+	}
+
+	public void SetFactor(float factor)
+	{
+		skinFactor = factor;
+	}
+
+	public void SetBody(int character, int body)
+	{
+		characterIndex = character;
+		bodyIndex = body;
+	}
+
+	public void SetAnimation(int layer, eAnimation anim)
+	{
+		PlayAnimation(anim, false);
+	}
+
+	public eAnimation GetCurrentAnimation()
+	{
+		return m_currentAnimation;
+	}
+
+	public void PlayAnimation(eAnimation anim, bool crossFade)
+	{
+		m_currentAnimation = anim;
+		if (crossFade)
+			GetComponent<Animation>().CrossFade(anim.ToString());
+		else
+			GetComponent<Animation>().Play(anim.ToString());
+	}
+
+	public void CrossFadeAnimation(eAnimation anim)
+	{
+		PlayAnimation(anim, true);
+	}
+
+	/// <summary>The length in seconds of the clip of the current animation.</summary>
+	public float GetAnimationLength()
+	{
+		AnimationState state = GetComponent<Animation>()[m_currentAnimation.ToString()];
+		return state != null ? state.length : 0f;
+	}
+}

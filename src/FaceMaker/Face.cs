@@ -1,0 +1,11 @@
+namespace FaceMaker
+{
+	/// <summary>
+	/// The character's facial expressions.
+	/// </summary>
+	public enum Face
+	{
+		NORMAL = 0,
+		SMILE,
+	}
+}
