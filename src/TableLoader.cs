@@ -37,6 +37,7 @@ public static class TableLoader
 			Global_SellItemTable.Instance,
 			Global_ItemTable.Instance,
 			Global_StageTable.Instance,
+			Global_BeautyItemTable.Instance,
 		};
 	}
 
