@@ -1,20 +1,3 @@
-using UnityEngine;
-
-/// <summary>
-/// Holds the player's loaded character models across scenes.
-/// </summary>
-public class CharacterManager : SingletonMonoBehaviour<CharacterManager>
-{
-	public override void Init()
-	{
-		DontDestroyOnLoad( gameObject );
-	}
-
-	/// <summary>Drops the loaded characters.</summary>
-	public static void Clear()
-	{
-		if ( IsInit )
-			Destroy( Instance.gameObject );
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -119,22 +102,11 @@ public class CharacterManager : SingletonMonoBehaviour<CharacterManager>
 			character.gameObject.SetActive(isActive);
 	}
 
-	/// <summary>Forgets the character and the clubs.</summary>
+	/// <summary>Drops the loaded characters.</summary>
 	public static void Clear()
 	{
-		if (!IsInit)
-			return;
-		CharacterManager manager = Instance;
-		if (manager.m_character != null)
-			Destroy(manager.m_character.gameObject);
-		foreach (GameObject club in manager.m_clubs.Values)
-		{
-			if (club != null)
-				Destroy(club);
-		}
-		manager.m_character = null;
-		manager.m_clubs.Clear();
-		manager.isAnimationSetting = false;
+		if ( IsInit )
+			Destroy( Instance.gameObject );
 	}
 
 	/// <summary>Gives the character its animation clips, then calls onLoaded.</summary>
