@@ -111,4 +111,71 @@ public static class CommonDataCenter
 	/// <summary>Sprite names of the grade icons by grade index, and of the level marks by level within a grade.</summary>
 	public static string[] gradeIconNames = new string[] { "grade_01", "grade_02", "grade_03" };
 	public static string[] gradeLevelNames = new string[] { "grade_lv_00", "grade_lv_01", "grade_lv_02", "grade_lv_03" };
+
+	/// <summary>The player's stage progress, and the licence of the stage last started (0 once the stage map has shown its return).</summary>
+	public static Shared.GlobalStageModeData m_GlobalStageModeData = new Shared.GlobalStageModeData();
+	public static int m_licence_idx = 0;
+
+	/// <summary>Counts and flags behind the new-item badges of the lobby and the stage map.</summary>
+	public static int mail_count = 0;
+	public static int achivement_complete_count = 0;
+	public static bool isNewShop = false;
+	public static bool isPopupPackageMissionFailed = false;
+
+	/// <summary>The player's play tokens (tee pegs), gold and cash.</summary>
+	static int m_teepeg = 0;
+	static int m_gold = 0;
+	static short m_cash = 0;
+	public static int GetTEEPEG() { return m_teepeg; }
+	public static void SetTEEPEG( int teepeg ) { m_teepeg = teepeg; }
+	public static int GetGOLD() { return m_gold; }
+	public static void SetGOLD( int gold ) { m_gold = gold; }
+	public static int GetCASH() { return m_cash; }
+	public static void SetCASH( short cash ) { m_cash = cash; }
+
+	/// <summary>The game about to be played, as its start request set it: mode, bots per map and the players' order, wind and events.</summary>
+	public static Shared.eGameMode GameMode = Shared.eGameMode.StageModeGame;
+	public static List<List<PVPServer.RoomUserInfo>> m_BotDataList = new List<List<PVPServer.RoomUserInfo>>();
+	public static List<int> m_PlayerOrder = new List<int>();
+	public static bool isEditingBotData = false;
+	public static bool m_IsVsModeSkip = false;
+	public static Shared.GameEnvironment game_environment = new Shared.GameEnvironment();
+	public static ProgressGameInfo m_progressGameInfo = new ProgressGameInfo();
+	public static ProgressHoleScore m_progressHoleScore = new ProgressHoleScore();
+	public static StageModeData m_StageModeData = new StageModeData();
+	public static LastShotInfo m_LastShotInfo = new LastShotInfo();
+
+	/// <summary>What the game start log reports of the player's stage play.</summary>
+	public static int m_slog_TopClear = 0;
+	public static int m_slog_RecentlyStage = 0;
+	public static string m_slog_RStageResult = string.Empty;
+	public static int m_slog_TotalPlayCnt = 0;
+	public static int m_slog_EquipSkin = 0;
+	public static SlogCount m_slog_GetStoneLv1 = new SlogCount();
+	public static long m_slog_GameSeq = 0;
+
+	/// <summary>The running ticket sale of the kind, or null.</summary>
+	public static Shared.EventInfoTicketSale GetTicketEvent( Shared.TicketSaleType type )
+	{
+		foreach ( Shared.EventInfoBase info in m_GlobalEventInfoList )
+		{
+			Shared.EventInfoTicketSale sale = info as Shared.EventInfoTicketSale;
+			if ( sale != null && sale.m_SaleType == type )
+				return sale;
+		}
+		return null;
+	}
+
+	/// <summary>The stage clear events of the steps of a licence.</summary>
+	public static List<Shared.EventInfoStageClear> FindStageEventByLicenseIndex( int licenseIndex )
+	{
+		List<Shared.EventInfoStageClear> list = new List<Shared.EventInfoStageClear>();
+		foreach ( Shared.EventInfoBase info in m_GlobalEventInfoList )
+		{
+			Shared.EventInfoStageClear clear = info as Shared.EventInfoStageClear;
+			if ( clear != null && Shared.GlobalStageModeData.transfer_gameidx( clear.m_StepIndex, Shared.GlobalStageModeData.StageGameDigit.LICENSE ) == licenseIndex )
+				list.Add( clear );
+		}
+		return list;
+	}
 }

@@ -20,4 +20,23 @@ public static class DataManager
 	{
 		PlayerPrefs.Save();
 	}
+
+	/// <summary>Returns def when nothing is stored under the key.</summary>
+	public static byte GetData_Byte( string key, byte def )
+	{
+		return (byte)PlayerPrefs.GetInt( key, def );
+	}
+
+	public static void PutData_Byte( string key, byte value )
+	{
+		PlayerPrefs.SetInt( key, value );
+	}
+
+	/// <summary>Reads a file kept under the persistent data folder; false when it is not there.</summary>
+	public static bool LoadFile( string path, out byte[] data, bool isEncrypted )
+	{
+		string fullPath = System.IO.Path.Combine( Application.persistentDataPath, path );
+		data = System.IO.File.Exists( fullPath ) ? System.IO.File.ReadAllBytes( fullPath ) : null;
+		return data != null;
+	}
 }

@@ -18,4 +18,10 @@ public static class NSUtils
 		ItemInfo info = Global_ItemTable.GetItemInfo(itemIndex);
 		return info != null ? (eGlobal_ItemType)info.item_type_cd : eGlobal_ItemType.MAX;
 	}
+
+	/// <summary>The big type icon of an item: the icon of its kind.</summary>
+	public static string GetSpriteName_TypeIconBig(int itemIndex)
+	{
+		return "icon_big_" + GetItemTypeFromIndex(itemIndex).ToString().ToLower();
+	}
 }

@@ -22,4 +22,9 @@ public class Popup_ResourceDownload : MonoBehaviour
 	{
 		gameObject.SetActive(false);
 	}
+
+	public void Activate()
+	{
+		gameObject.SetActive(true);
+	}
 }

@@ -60,4 +60,20 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 			yield return new WaitForSeconds( delay );
 		m_Effect.PlayOneShot( clip );
 	}
+
+	public const string CLIP_BGM_STAGE_MAIN = "BGM_StageMain";
+
+	public static void StartBGMStageMain()
+	{
+		AudioSource bgm = Instance.m_BGM;
+		bgm.clip = GetClip( CLIP_BGM_STAGE_MAIN );
+		bgm.Play();
+	}
+
+	public static void StopBGMStageMain()
+	{
+		AudioSource bgm = Instance.m_BGM;
+		if ( bgm.clip != null && bgm.clip.name == CLIP_BGM_STAGE_MAIN )
+			bgm.Stop();
+	}
 }

@@ -37,6 +37,9 @@ public static class TableLoader
 			Global_SellItemTable.Instance,
 			Global_ItemTable.Instance,
 			Global_StageTable.Instance,
+			ProgressMissionTable.Instance,
+			Global_ClothesItemTable.Instance,
+			Global_ClubSkinItemTable.Instance,
 			Global_BeautyItemTable.Instance,
 		};
 	}

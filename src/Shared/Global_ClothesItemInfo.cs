@@ -13,5 +13,7 @@ namespace Shared
 		public int mental;
 		public int impact;
 		public int control;
+		public byte clothes_type_cd;
+		public byte is_base_clothes;
 	}
 }

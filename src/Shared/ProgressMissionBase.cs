@@ -13,5 +13,9 @@ namespace Shared
 		public int rewardItemIdx;
 		public int rewardItemQty;
 		public int dispPriority;
+		public int mission_group;
+		public int mission_type;
+		public int step;
+		public int need_level;
 	}
 }

@@ -12,6 +12,8 @@ namespace Shared
 		public string gameNick = string.Empty;
 		public int exp;
 		public int caddieCode;
+		/// <summary>The random box reward picked in the last game; 0 for none.</summary>
+		public int picked_random_box;
 		public GolfTournament golfTournament = new GolfTournament();
 
 		public int GetLevel()

@@ -51,6 +51,7 @@ public class UISprite : UIWidget
 	public UIBasicSprite.Type type { get; set; }
 	public UIAtlas atlas { get; set; }
 	public void MakePixelPerfect() { }
+	public float fillAmount { get; set; } = 1f;
 	public string spriteName { get; set; } = "";
 }
 

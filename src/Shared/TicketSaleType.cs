@@ -1,0 +1,10 @@
+namespace Shared
+{
+	/// <summary>
+	/// What a ticket sale event makes cheaper.
+	/// </summary>
+	public enum TicketSaleType
+	{
+		CHALLENGE = 0,
+	}
+}

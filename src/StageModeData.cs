@@ -1,0 +1,7 @@
+/// <summary>
+/// Where the stage game being played is.
+/// </summary>
+public class StageModeData
+{
+	public byte current_hole_idx;
+}
