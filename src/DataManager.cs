@@ -39,4 +39,16 @@ public static class DataManager
 		data = System.IO.File.Exists( fullPath ) ? System.IO.File.ReadAllBytes( fullPath ) : null;
 		return data != null;
 	}
+
+	/// <summary>The folder the game keeps its downloads in, with or without a closing "/".</summary>
+	public static string GetSaveDirectory( bool endSlash )
+	{
+		return Application.persistentDataPath + ( endSlash ? "/" : string.Empty );
+	}
+
+	/// <summary>Whether a folder exists under the save folder.</summary>
+	public static bool ExistsDirectory( string path )
+	{
+		return System.IO.Directory.Exists( GetSaveDirectory( true ) + path );
+	}
 }

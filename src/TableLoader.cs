@@ -41,6 +41,8 @@ public static class TableLoader
 			Global_ClothesItemTable.Instance,
 			Global_ClubSkinItemTable.Instance,
 			Global_BeautyItemTable.Instance,
+			CharacterTable.Instance,
+			ShopProductTable.Instance,
 		};
 	}
 
