@@ -43,4 +43,14 @@ public class CDNImageDrawer : MonoBehaviour
 		texture.depth = depth;
 		return obj;
 	}
+
+	public enum eStageImageDrawerType { BACKGROUND }
+
+	/// <summary>A stage picture under parent, in the given colour.</summary>
+	public GameObject MakeStageImageObject(string imgName, eStageImageDrawerType drawerType, GameObject parent, Color color, int depth)
+	{
+		GameObject obj = MakeImageObject(imgName, parent, depth);
+		obj.GetComponent<UITexture>().color = color;
+		return obj;
+	}
 }

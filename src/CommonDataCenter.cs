@@ -88,7 +88,7 @@ public static class CommonDataCenter
 		foreach ( Shared.CharacterEquipSlot slot in new Shared.CharacterEquipSlot[] { instance.cloth_up, instance.cloth_down, instance.hand, instance.foot } )
 		{
 			if ( slot.index != 0 )
-				detail.costume_item_list.Add( new Shared.ItemInstance { item_index = slot.index, item_seq = slot.seq } );
+				detail.costume_item_list.Add( new Shared.Global_ClothesItemInstance { item_index = slot.index, item_seq = slot.seq } );
 		}
 		m_characterDetail = detail;
 	}

@@ -434,9 +434,9 @@ public class Panel_SelectStep : MonoBehaviour
         {
             for (int i = 0; i < step_info.missions.Count; i++)
             {
-                Global_StageMission mission = step_info.missions[i];
-                if (mission.isClear)
-                    acquiredStarNum += mission.star; 
+                Global_StageMission step_mission = step_info.missions[i];
+                if (step_mission.isClear)
+                    acquiredStarNum += step_mission.star; 
             }
         }
 

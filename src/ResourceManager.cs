@@ -149,4 +149,10 @@ public class ResourceManager : MonoBehaviour
 	public static float GetCharAnimationProgress( string name ) { return Progress( name ); }
 	public static float GetImageProgress( string name ) { return Progress( "image/" + name ); }
 	public static float GetZipFileProgress( string name ) { return Progress( name + ".zip" ); }
+
+	/// <summary>Whether a resource file already held is the version the CDN lists.</summary>
+	public static bool IsVersionMatched( byte[] file, string name, eResourceGroup group, bool isEncrypted )
+	{
+		return RequestVersionMatch( name, group );
+	}
 }

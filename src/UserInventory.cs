@@ -36,4 +36,27 @@ public class UserInventory
 	{
 		m_clothes[instance.item_seq] = new InventoryItem<Global_ClothesItemInfo, Global_ClothesItemInstance>(info, instance);
 	}
+
+	Dictionary<long, InventoryItem<Global_ClubSkinItemInfo, Global_ClubSkinItemInstance>> m_clubSkins = new Dictionary<long, InventoryItem<Global_ClubSkinItemInfo, Global_ClubSkinItemInstance>>();
+
+	public List<long> GetPlayerClubSkins()
+	{
+		return new List<long>(m_clubSkins.Keys);
+	}
+
+	public InventoryItem<Global_ClubSkinItemInfo, Global_ClubSkinItemInstance> GetClubSkin(long itemSeq)
+	{
+		InventoryItem<Global_ClubSkinItemInfo, Global_ClubSkinItemInstance> item;
+		return m_clubSkins.TryGetValue(itemSeq, out item) ? item : null;
+	}
+
+	public void AddClubSkinFromInstance(Global_ClubSkinItemInstance instance)
+	{
+		m_clubSkins[instance.item_seq] = new InventoryItem<Global_ClubSkinItemInfo, Global_ClubSkinItemInstance>(Global_ClubSkinItemTable.GetInfo(instance.item_index), instance);
+	}
+
+	public List<long> GetPlayerClothesItems()
+	{
+		return new List<long>(m_clothes.Keys);
+	}
 }

@@ -8,6 +8,6 @@ namespace Shared
 	public class CharacterInstanceDetail
 	{
 		public ItemInstance club_skin_instance;
-		public List<ItemInstance> costume_item_list = new List<ItemInstance>();
+		public List<Global_ClothesItemInstance> costume_item_list = new List<Global_ClothesItemInstance>();
 	}
 }

@@ -6,6 +6,7 @@ namespace Shared
 	public class NoticeInfo
 	{
 		public long seqNoticeID;
+		public string title = string.Empty;
 		public string contents = string.Empty;
 		public System.DateTime publishEndTime = System.DateTime.MaxValue;
 	}

@@ -17,11 +17,6 @@ public class UIGrid : MonoBehaviour
 	}
 }
 
-public class UISlider : MonoBehaviour
-{
-	public float value { get; set; }
-}
-
 public class UICamera : MonoBehaviour
 {
 	public static Vector3 lastWorldPosition;
