@@ -9,11 +9,10 @@ public class RadioButton : MonoBehaviour
 	public UIButton[] buttons = new UIButton[0];
 
 	/// <summary>
-	/// Takes the buttons under this object as the group.
+	/// Takes the buttons under this object into the group.
 	/// </summary>
 	public void InitButtons()
 	{
-		buttons = new UIButton[0];
 		foreach (UIButton button in GetComponentsInChildren<UIButton>(true))
 		{
 			AddButton(button);
@@ -22,6 +21,8 @@ public class RadioButton : MonoBehaviour
 
 	public void AddButton(UIButton button)
 	{
+		if (System.Array.IndexOf(buttons, button) >= 0) return;
+
 		System.Array.Resize(ref buttons, buttons.Length + 1);
 		buttons[buttons.Length - 1] = button;
 		EventDelegate.Add(button.onClick, () => SelectButton(button));

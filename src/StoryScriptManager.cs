@@ -20,6 +20,13 @@ public class StoryScriptManager : SingletonMonoBehaviour<StoryScriptManager>
 
 	public override void Init()
 	{
+		if (Text_Story == null)
+		{
+			Text_Story = new GameObject("Text_Story").AddComponent<UILabel>();
+			Text_Story.transform.parent = transform;
+			Text_Story.gameObject.SetActive(false);
+		}
+
 		string path = Path.Combine(Application.dataPath, "Data", "StoryScript.txt");
 		if (!File.Exists(path)) return;
 

@@ -21,6 +21,16 @@ namespace GameServer
 		public DateTime restrictedExpireTime;
 		public List<Shared.NoticeInfo> notices = new List<Shared.NoticeInfo>();
 		public List<JALMETEC_PACKET.CS_Test_Mail_Add> mails = new List<JALMETEC_PACKET.CS_Test_Mail_Add>();
+		/// <summary>The stage mode: play tokens, stars, the steps cleared, the licences whose all-clear reward was taken,
+		/// the skills a stage gives, the bots it is played against, and the last game's number.</summary>
+		public int teepeg;
+		public int star;
+		public List<int> clearedSteps = new List<int>();
+		public List<int> allClearRewards = new List<int>();
+		public int stageSkillCount;
+		public List<int> stageBots = new List<int>();
+		public long gameSeq;
+		public List<Shared.MissionProgressUserData> progressMissions = new List<Shared.MissionProgressUserData>();
 
 		// The session, set at login.
 		public long accessToken;

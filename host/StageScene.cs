@@ -1,0 +1,116 @@
+using UnityEngine;
+
+/// <summary>
+/// Builds Scene_GameChoice, the stage map, as the Unity player would load it: the map with its licence node and line
+/// prefabs, the step panel of a licence with its step button prefab, and the panels and popups the two open.
+/// </summary>
+public static class StageScene
+{
+	public const string NAME = "Scene_GameChoice";
+
+	public static StageGlobal_Main Build()
+	{
+		Panel<Panel_ChallengeModeLevel>( "Panel_ChallengeModeLevel" );
+		Panel<Popup_License>( "Popup_License" );
+		Panel<Popup_GetLicense>( "Popup_GetLicense" );
+		Panel<Popup_ResourceDownload>( "Panel_ResourceDownload" );
+		Panel<Panel_TotalHelp>( "Panel_TotalHelp" );
+		Panel<Panel_MailBox>( "Panel_MailBox" );
+		Panel<Panel_AchievementList>( "Panel_Achievement" );
+		Panel<Panel_ClubSkinChange>( "Panel_ClubSkinChange" );
+		Panel<Popup_ShopNew>( "Popup_ShopNew" );
+		Panel<UIPanel>( "Panel_ChallengeMode" );
+		new GameObject( "StoryScriptManager" ).AddComponent<StoryScriptManager>();
+
+		// The step panel: its step button prefab is a button that drags the strip's camera.
+		var stepGo = new GameObject( "Panel_ClassicMode" );
+		stepGo.SetActive( false );
+		stepGo.AddComponent<UIPanel>();
+		var step = stepGo.AddComponent<Panel_SelectStep>();
+		var stepButton = Prefab( "Btn_Step" );
+		Fill( stepButton.AddComponent<Btn_Step>() );
+		stepButton.AddComponent<UIButton>();
+		stepButton.AddComponent<UIDragCamera>();
+		step.Btn_Step = stepButton;
+		step.Obj_ViewCamera = Child( stepGo, "Obj_ViewCamera" );
+		step.Obj_ViewCamera.AddComponent<UIDraggableCamera>();
+		Fill( step );
+		step.Mission.MissionSlot = Slots<MissionSlot>( step.Mission.gameObject, 3 );
+		step.MissionSlot = step.Mission.MissionSlot;
+		step.PopUp_InputBotSeq.Input_BotSeq = Slots<UIInput>( step.PopUp_InputBotSeq.gameObject, 3 );
+		step.PopUp_InputBotSeq.gameObject.SetActive( false );
+
+		// The map: a licence node prefab whose picture is a button, and the line prefab joining the nodes.
+		var mainGo = new GameObject( "Panel_StageGlobal_Main" );
+		mainGo.SetActive( false );
+		mainGo.AddComponent<UIPanel>();
+		var main = mainGo.AddComponent<StageGlobal_Main>();
+		var holeGo = Prefab( "Hole_Item" );
+		var hole = holeGo.AddComponent<StageGlobal_HoleItemNew>();
+		hole.sprite_HoleImg = Child( holeGo, "sprite_HoleImg" ).AddComponent<UISprite>();
+		hole.sprite_HoleImg.gameObject.AddComponent<UIButton>();
+		hole.sprite_HoleImg.gameObject.AddComponent<BoxCollider>();
+		Fill( hole );
+		hole.tween_position.enabled = false;
+		main.Hole_Item = hole;
+		Fill( main );
+		mainGo.SetActive( true );
+		return main;
+	}
+
+	/// <summary>A panel of the scene, hidden until it is shown, with its widgets.</summary>
+	static T Panel<T>( string name ) where T : Component
+	{
+		var go = new GameObject( name );
+		go.SetActive( false );
+		if ( typeof( T ) != typeof( UIPanel ) )
+			go.AddComponent<UIPanel>();
+		T component = go.AddComponent<T>();
+		Fill( component );
+		return component;
+	}
+
+	/// <summary>Gives each empty public widget, component or object field of the component a child of its own, filled the same way.</summary>
+	static void Fill( Component component )
+	{
+		foreach ( var field in component.GetType().GetFields() )
+		{
+			if ( field.IsStatic || field.GetValue( component ) != null )
+				continue;
+			if ( field.FieldType == typeof( GameObject ) )
+				field.SetValue( component, Child( component.gameObject, field.Name ) );
+			else if ( typeof( Component ).IsAssignableFrom( field.FieldType ) )
+			{
+				Component value = Child( component.gameObject, field.Name ).AddComponent( field.FieldType );
+				field.SetValue( component, value );
+				Fill( value );
+			}
+		}
+	}
+
+	/// <summary>A prefab: an object kept out of the scene, that the scene's objects clone.</summary>
+	static GameObject Prefab( string name )
+	{
+		var go = new GameObject( name );
+		Resources.Register( "Prefabs/" + name, go );
+		return go;
+	}
+
+	static GameObject Child( GameObject parent, string name )
+	{
+		var go = new GameObject( name );
+		go.transform.SetParent( parent.transform );
+		return go;
+	}
+
+	static T[] Slots<T>( GameObject parent, int count ) where T : Component
+	{
+		var slots = new T[ count ];
+		for ( int i = 0; i < count; i++ )
+		{
+			slots[ i ] = Child( parent, typeof( T ).Name + i ).AddComponent<T>();
+			Fill( slots[ i ] );
+		}
+		return slots;
+	}
+}
