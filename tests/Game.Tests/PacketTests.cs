@@ -1,0 +1,227 @@
+using System.Collections;
+using JALMETEC_PACKET;
+using LitJson;
+using UnityEngine;
+using Xunit;
+
+/// <summary>A test with the servers stand-in on a free port, the settings pointed at it, and the kept objects of Scene_Login.</summary>
+public abstract class ServerTest : EngineTest
+{
+	protected readonly GameServer.Server Server = new GameServer.Server();
+
+	protected ServerTest()
+	{
+		Server.Start();
+		GameServerInfo.Load();
+		GameServerInfo.ServerAddress = Server.ServerAddress;
+		CommonDataCenter.Clear();
+		NMSession.GetInstance().playerID = Server.Player.playerID;
+		Scenes.BuildKeptObjects();
+		SceneChanger.instance.Initialize();
+	}
+
+	public override void Dispose()
+	{
+		Server.Dispose();
+		base.Dispose();
+	}
+
+	/// <summary>Sends a request as the game's code does and runs frames until its reply is decoded.</summary>
+	protected T Send<T>( string page, CSPacket packet, bool secure = true ) where T : class
+	{
+		T reply = null;
+		PacketManager pm = PacketManager.Instance;
+		string json = JsonMapper.ToPacketJson( packet, secure ? pm.asy : "", secure && pm.compressCD );
+		pm.SendMsgAndWaitResponse( GameServerInfo.ServerAddress + page, json, www => Decode<T>( www, r => reply = r ) );
+		Engine.RunUntil( () => reply != null, 5f );
+		return reply;
+	}
+
+	static IEnumerator Decode<T>( WWW www, System.Action<T> done )
+	{
+		yield return www;
+		done( JsonMapper.ToPacketObject<T>( www.text, PacketManager.Instance.asy, PacketManager.Instance.compressCD ) );
+	}
+
+	protected SC_Login Login()
+	{
+		var login = Send<SC_Login>( PACKET_URL.LOGIN, new CS_Login { fenretoPlayerID = Server.Player.playerID }, false );
+		PacketManager pm = PacketManager.Instance;
+		pm.accessToken = login.accessToken;
+		pm.sharedNode = login.sharedNode;
+		pm.compressCD = login.compressCD != 0;
+		pm.asy = login.asy;
+		return login;
+	}
+
+	protected Popup1 TopPopup1()
+	{
+		Engine.Step();
+		return Object.FindObjectOfType<Popup1>();
+	}
+}
+
+public class PacketTests : ServerTest
+{
+	[Fact]
+	public void RequestsReachTheServerAndRepliesComeBackDecodedInEveryEnvelope()
+	{
+		SC_Login login = Login();
+		Assert.Equal( 1, PACKET_CONFIG.m_clientPacketSequence );
+		Assert.Equal( Server.Player.asy, login.asy );
+		Assert.NotEqual( 0, login.accessToken );
+		Assert.True( PacketManager.Instance.compressCD );
+
+		// Compressed and encrypted with the session key, both ways.
+		var notices = Send<SC_NoticeList>( PACKET_URL.NOTICE_LIST, new CS_NoticeList() );
+		Assert.Equal( 2, PACKET_CONFIG.m_clientPacketSequence );
+		Assert.Equal( "Welcome to the course.", notices.notices[ 0 ].contents );
+		Assert.Contains( "\"e\":1", JsonMapper.ToPacketJson( new CS_NoticeList(), login.asy, true ) );
+
+		var registered = Send<SC_SetRegisteredUser>( PACKET_URL.SET_REGISTERED_USER, new CS_SetRegisteredUser { isGuest = false } );
+		Assert.Equal( Shared.eErrorCode.SUCCESS, registered.error_info.error_code );
+		Assert.False( Server.Player.isGuest );
+		Assert.Equal( 3, CommonDataCenter.perfHistory.Count );
+		Assert.Equal( "SetRegisteredUser.aspx", CommonDataCenter.perfHistory[ 2 ].pname );
+	}
+
+	[Fact]
+	public void EnvelopeSaysForItselfWhatApplies()
+	{
+		var packet = new CS_QueryPreviousUserInfo { player_id = "someone" };
+		foreach ( bool compress in new[] { false, true } )
+			foreach ( string key in new[] { "", "session-key" } )
+			{
+				string message = JsonMapper.ToPacketJson( packet, key, compress );
+				Assert.Equal( "someone", JsonMapper.ToPacketObject<CS_QueryPreviousUserInfo>( message, key, !compress ).player_id );
+			}
+		Assert.Throws<System.Security.Cryptography.CryptographicException>( () => JsonMapper.ToPacketObject<SC_Login>( JsonMapper.ToPacketJson( packet, "session-key", false ), "other-key", false ) );
+		Assert.ThrowsAny<System.Exception>( () => JsonMapper.ToPacketObject<SC_Login>( "<html>error</html>", "", false ) );
+	}
+
+	[Fact]
+	public void BillingVerifyAlwaysAnswersUnpaid()
+	{
+		Login();
+		var verify = Send<SC_BillingVerify>( PACKET_URL.BILLING_VERIFY, new CS_BillingVerify { purchases = "receipt" } );
+		Assert.Equal( Shared.eErrorCode.ERR_BILLING_VERIFY_FAILED, verify.error_info.error_code );
+		Assert.Equal( Server.Player.gold, verify.gold );
+	}
+}
+
+public class PacketFailureTests : ServerTest
+{
+	[Fact]
+	public void FailedRequestOffersRetriesThatResendThenGoesToLogin()
+	{
+		Localization.LoadCSV( System.Text.Encoding.UTF8.GetBytes( "KEY,English\nPOPUP1_1,Lost {0}: \nPOPUP1_2,Retry {0} ({1})\n" ) );
+		GameServerInfo.serverInfo.packetRetry = 2;
+		int port = Server.HttpPort;
+		Server.Dispose();
+
+		SC_Login reply = null;
+		string json = JsonMapper.ToPacketJson( new CS_Login { fenretoPlayerID = Server.Player.playerID }, "", false );
+		PacketManager.Instance.SendMsgAndWaitResponse( GameServerInfo.ServerAddress + PACKET_URL.LOGIN, json, www => OnLogin( www, r => reply = r ) );
+		Assert.True( Engine.RunUntil( () => Object.FindObjectOfType<Popup1>() != null, 30f ) );
+		Assert.Equal( "Retry 1 (P3)", TopPopup1().contentLabel.text );
+		Assert.True( Time.time >= 25f );
+
+		TopPopup1().OnButton_Confirm();
+		Engine.Step();
+		Assert.True( Engine.RunUntil( () => Object.FindObjectOfType<Popup1>() != null, 30f ) );
+		Assert.Equal( "Retry 2 (P3)", TopPopup1().contentLabel.text );
+
+		// The servers come back: the confirm resends the same request, and its reply is handled.
+		using ( var again = new GameServer.Server() )
+		{
+			again.Start( port );
+			TopPopup1().OnButton_Confirm();
+			Assert.True( Engine.RunUntil( () => reply != null, 5f ) );
+			Assert.Equal( again.Player.userCode, reply.userCode );
+			Assert.Equal( 1, PACKET_CONFIG.m_clientPacketSequence );
+		}
+	}
+
+	[Fact]
+	public void RetriesUsedUpLeadToTheLoginScene()
+	{
+		Localization.LoadCSV( System.Text.Encoding.UTF8.GetBytes( "KEY,English\nPOPUP1_1,Lost {0}: \nPOPUP1_2,Retry {0} ({1})\n" ) );
+		GameServerInfo.serverInfo.packetRetry = 1;
+		Application.internetReachability = NetworkReachability.NotReachable;
+		Application.LoadLevel( "Scene_MainGlobal" );
+		Engine.Step();
+
+		string json = JsonMapper.ToPacketJson( new CS_NoticeList(), "", false );
+		PacketManager.Instance.SendMsgAndWaitResponse( GameServerInfo.ServerAddress + PACKET_URL.NOTICE_LIST, json, Never );
+		Assert.Equal( "Retry 1 (P1)", TopPopup1().contentLabel.text );
+		TopPopup1().OnButton_Confirm();
+		Assert.Equal( "Lost P1: Never", TopPopup1().contentLabel.text );
+		TopPopup1().OnButton_Confirm();
+		Assert.True( Engine.RunUntil( () => Application.loadedLevelName == "Scene_Login", 5f ) );
+	}
+
+	static IEnumerator OnLogin( WWW www, System.Action<SC_Login> done )
+	{
+		yield return www;
+		done( JsonMapper.ToPacketObject<SC_Login>( www.text, "", false ) );
+	}
+
+	static IEnumerator Never( WWW www )
+	{
+		throw new System.InvalidOperationException( "no reply was expected" );
+	}
+}
+
+public class ReportAndServerCheckTests : ServerTest
+{
+	[Fact]
+	public void ErrorReportsCarryTheLastRequestReplyAndPage()
+	{
+		Login();
+		Send<SC_QueryPreviousUserInfo>( PACKET_URL.QUERY_PREVIOUS_USER_INFO, new CS_QueryPreviousUserInfo { player_id = "nobody" } );
+
+		PacketManager.Instance.SendErrorReport( new Shared.ErrorInfo { error_code = Shared.eErrorCode.ERR_MEMCACHED_ERROR } );
+		PacketManager.Instance.SendErrorReport( new Shared.ErrorInfo { error_code = Shared.eErrorCode.ERR_NOTEXIST_USERCODE, error_msg = "no such user" } );
+		PacketManager.Instance.SendCustomReport( new Shared.CustomReport { title = "bug", contents = "ball stuck" } );
+
+		Assert.Equal( 2, Server.Reports.Count );
+		CS_ClientReport report = Server.Reports[ 0 ];
+		Assert.Equal( Server.Player.playerID, report.playerid );
+		Assert.Equal( "CS_QueryPreviousUserInfo", report.packet_name );
+		Assert.Contains( "\"player_id\":\"nobody\"", report.cs_packet );
+		Assert.Contains( "\"error_code\":" + (int)Shared.eErrorCode.ERR_NOTEXIST_USERCODE, report.sc_packet );
+		Assert.Equal( GameServerInfo.ServerAddress + PACKET_URL.QUERY_PREVIOUS_USER_INFO, report.page_name );
+		Assert.Equal( "no such user", report.etc_comments );
+		Assert.Equal( "CS_ClientReport", Server.Reports[ 1 ].packet_name );
+		Assert.Contains( "ball stuck", Server.Reports[ 1 ].etc_comments );
+
+		GameServerInfo.serverInfo.useClientErrorReport = false;
+		PacketManager.Instance.SendErrorReport( "GAME/StartStage.aspx", "failed" );
+		Assert.Equal( 2, Server.Reports.Count );
+	}
+
+	[Fact]
+	public void MaintenanceSendsPlayersToLoginUnlessWhitelisted()
+	{
+		Localization.LoadCSV( System.Text.Encoding.UTF8.GetBytes( "KEY,English\nSERVER_DOWN_MESSAGE_KEY,Under maintenance\n" ) );
+		Application.LoadLevel( "Scene_MainGlobal" );
+		Login();
+
+		Server.ServerStatus = 1;
+		GameServerInfo.serverInfo.whitelist.Add( Server.Player.playerID );
+		Send<SC_NoticeList>( PACKET_URL.NOTICE_LIST, new CS_NoticeList() );
+		Assert.Null( TopPopup1() );
+
+		GameServerInfo.serverInfo.whitelist.Clear();
+		Send<SC_NoticeList>( PACKET_URL.NOTICE_LIST, new CS_NoticeList() );
+		Assert.Equal( "Under maintenance", TopPopup1().contentLabel.text );
+		TopPopup1().OnButton_Confirm();
+		Assert.True( Engine.RunUntil( () => Application.loadedLevelName == "Scene_Login", 5f ) );
+		Assert.Equal( 0, PacketManager.Instance.accessToken );
+
+		Server.ServerStatus = 2;
+		GameServerInfo.serverInfo.whitelist.Add( Server.Player.playerID );
+		Login();
+		Assert.Equal( "Under maintenance", TopPopup1().contentLabel.text );
+	}
+}
