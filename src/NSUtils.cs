@@ -1,10 +1,22 @@
+using UnityEngine;
 using Shared;
 
 /// <summary>
-/// Small helpers shared by the game's screens.
+/// The game's small helpers.
 /// </summary>
 public static class NSUtils
 {
+	/// <summary>Logs the text in the colour and size of the console's rich text.</summary>
+	public static void Log(string text, eHTMLColor color, int size)
+	{
+		Debug.Log(string.Format("<color={0}><size={1}>{2}</size></color>", color, size, text));
+	}
+
+	public static void LOOOG(string text)
+	{
+		Debug.Log(text);
+	}
+
 	/// <summary>The grade of a prize money as { grade index (grade code / 10 - 1), level within the grade }.</summary>
 	public static int[] GetGrade(int prizeMoney)
 	{
