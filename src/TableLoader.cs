@@ -37,6 +37,9 @@ public static class TableLoader
 			Global_SellItemTable.Instance,
 			Global_ItemTable.Instance,
 			Global_BeautyItemTable.Instance,
+			Global_ClothesItemTable.Instance,
+			CharacterTable.Instance,
+			ShopProductTable.Instance,
 		};
 	}
 

@@ -32,8 +32,8 @@ public class UserInventory
 		return m_clothes.TryGetValue(itemSeq, out item) ? item : null;
 	}
 
-	public void AddClothesItemFromInstance(Global_ClothesItemInfo info, Global_ClothesItemInstance instance)
+	public void AddClothesItemFromInstance(Global_ClothesItemInstance instance)
 	{
-		m_clothes[instance.item_seq] = new InventoryItem<Global_ClothesItemInfo, Global_ClothesItemInstance>(info, instance);
+		m_clothes[instance.item_seq] = new InventoryItem<Global_ClothesItemInfo, Global_ClothesItemInstance>(Global_ClothesItemTable.GetItemInfo(instance.item_index), instance);
 	}
 }
