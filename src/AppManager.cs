@@ -37,6 +37,8 @@ public class AppManager : MonoBehaviour
 
 	public bool IsSignedGameCenter { get { return GameCenterManager.IsAuthenticated(); } }
 
+	public bool IsSignedGooglePlay { get { return GooglePlayManager.Instance.IsSigned; } }
+
 	void Awake()
 	{
 		s_instance = this;
@@ -238,5 +240,43 @@ public class AppManager : MonoBehaviour
 			PopupManager.ViewLoginNotice( spacket.notices[ i ].title + "\n" + spacket.notices[ i ].contents, () => ShowNotice( spacket, i + 1 ) );
 		else
 			SetState( eAppState.RESOURCE );
+	}
+
+	/// <summary>The guest has linked a channel: the server keeps the account as a registered one.</summary>
+	public void SetUserRegistered()
+	{
+		PacketManager.Instance.isGuest = false;
+		CS_SetRegisteredUser request = new CS_SetRegisteredUser();
+		request.isGuest = false;
+		string json = LitJson.JsonMapper.ToPacketJson( request, PacketManager.Instance.asy, PacketManager.Instance.compressCD, true );
+		PacketManager.Instance.SendMsgAndWaitResponse( GameServerInfo.ServerAddress + PACKET_URL.SET_REGISTERED_USER, json, SetRegisteredUserResponse, false, false );
+	}
+
+	IEnumerator SetRegisteredUserResponse( WWW www )
+	{
+		yield return www;
+		if ( www.error == null )
+		{
+			SC_SetRegisteredUser spacket = LitJson.JsonMapper.ToPacketObject<SC_SetRegisteredUser>( www.text, PacketManager.Instance.asy, PacketManager.Instance.compressCD, true );
+			if ( spacket.error_info.error_code != eErrorCode.SUCCESS )
+				PacketManager.Instance.SendErrorReport( spacket.error_info );
+		}
+	}
+
+	/// <summary>The game has no Google Play achievements of its own to report: signed in, the screen can open at once.</summary>
+	public void RefreshProgress_Achievement( System.Action<bool> onFinished )
+	{
+		onFinished( IsSignedGooglePlay );
+	}
+
+	/// <summary>Reports the player's prize money to its leaderboard, then calls onFinished with the result.</summary>
+	public void RefreshProgress_Leaderboard( System.Action<bool> onFinished )
+	{
+		if ( IsSignedGooglePlay == false )
+		{
+			onFinished( false );
+			return;
+		}
+		GooglePlayManager.Instance.ReportScore( CommonDataCenter.m_userInfo.golfTournament.prizeMoney, golfg.GPGSIDs.leaderboard_prizemoney, onFinished );
 	}
 }

@@ -115,4 +115,40 @@ public static class CommonDataCenter
 	{
 		return type.ToString();
 	}
+
+	/// <summary>The lobby's state kept between its visits: badges, counts and what opens on entry.</summary>
+	public static int appointGameIndex = 0;
+	public static int mail_count = 0;
+	public static int achivement_complete_count = 0;
+	public static bool isNewEvent = false;
+	public static bool isNewShop = false;
+	public static bool isPopupPackageMainEntered = false;
+	public static bool IsNeedToShowMailbox = false;
+	public static bool IsNeedToShowAchievement = false;
+	public static JALMETEC_PACKET.SC_SocialAttendance m_SocialAttendance = null;
+	public static bool is_SocialAttendancePass = false;
+
+	/// <summary>The store review: done once, asked after enough games.</summary>
+	public static bool m_alreadyDidReview = false;
+	public static int m_playGameCount = 0;
+
+	/// <summary>The lobby chat's lines, newest last.</summary>
+	public static List<string> m_ChatList = new List<string>();
+
+	public static void ClearChatList()
+	{
+		m_ChatList.Clear();
+	}
+
+	/// <summary>A game that was left unfinished and is to be gone on with when the lobby opens.</summary>
+	public static Shared.eTransitSceneType m_TransitSceneType = Shared.eTransitSceneType.NONE;
+
+	/// <summary>Goes on with the unfinished game, once: its scene is loaded.</summary>
+	public static void TransitScene()
+	{
+		if ( m_TransitSceneType == Shared.eTransitSceneType.NONE || m_TransitSceneType == Shared.eTransitSceneType.MAIN_LOBBY )
+			return;
+		m_TransitSceneType = Shared.eTransitSceneType.NONE;
+		SceneChanger.instance.LoadLevel( "Scene_InGameGlobal" );
+	}
 }

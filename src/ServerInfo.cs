@@ -10,6 +10,7 @@ public class ServerInfo
 	public int packetTimeOut = 15;
 	public bool pvpAvailable = true;
 	public bool chatAvailable = true;
+	public bool useReview = false;
 	public bool useRecommendChat = true;
 	public bool useClientErrorReport = true;
 	public List<string> whitelist = new List<string>();

@@ -16,4 +16,12 @@ public static class SoundBundle
 	{
 		s_bundle = bundle;
 	}
+
+	/// <summary>The caddie whose voice the character speaks in.</summary>
+	public static int characterSoundCode = 0;
+
+	public static void SetCharacterSoundBundle( int caddieCode )
+	{
+		characterSoundCode = caddieCode;
+	}
 }

@@ -60,4 +60,11 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 			yield return new WaitForSeconds( delay );
 		m_Effect.PlayOneShot( clip );
 	}
+
+	/// <summary>Plays the voice line in the voice of the character's caddie after delay seconds.</summary>
+	public static void PlayCharacterVoiceSound( eCharacterVoiceSound voice, float delay )
+	{
+		string name = string.Format( "Voice_{0}_{1}", SoundBundle.characterSoundCode, voice );
+		Instance.StartCoroutine( Instance.PlayEffectAfter( GetClip( name ), delay ) );
+	}
 }

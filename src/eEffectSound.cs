@@ -4,4 +4,7 @@
 public enum eEffectSound
 {
 	BASIC_BUTTON = 0,
+	BUTTON_GAMESTART,
+	BUTTON_GAMESTART_SWING,
+	SEARCH_PVP,
 }

@@ -1,0 +1,9 @@
+/// <summary>
+/// The store platform the game runs on; NONE in the editor and on desktops.
+/// </summary>
+public enum ePlatform
+{
+	NONE = 0,
+	APPLE,
+	GOOGLE,
+}
