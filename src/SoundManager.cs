@@ -67,4 +67,20 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 		string name = string.Format( "Voice_{0}_{1}", SoundBundle.characterSoundCode, voice );
 		Instance.StartCoroutine( Instance.PlayEffectAfter( GetClip( name ), delay ) );
 	}
+
+	public const string CLIP_BGM_STAGE_MAIN = "BGM_StageMain";
+
+	public static void StartBGMStageMain()
+	{
+		AudioSource bgm = Instance.m_BGM;
+		bgm.clip = GetClip( CLIP_BGM_STAGE_MAIN );
+		bgm.Play();
+	}
+
+	public static void StopBGMStageMain()
+	{
+		AudioSource bgm = Instance.m_BGM;
+		if ( bgm.clip != null && bgm.clip.name == CLIP_BGM_STAGE_MAIN )
+			bgm.Stop();
+	}
 }

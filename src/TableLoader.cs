@@ -36,8 +36,11 @@ public static class TableLoader
 			Global_PvpHoleOutBonusTable.Instance,
 			Global_SellItemTable.Instance,
 			Global_ItemTable.Instance,
-			Global_BeautyItemTable.Instance,
+			Global_StageTable.Instance,
+			ProgressMissionTable.Instance,
 			Global_ClothesItemTable.Instance,
+			Global_ClubSkinItemTable.Instance,
+			Global_BeautyItemTable.Instance,
 			CharacterTable.Instance,
 			ShopProductTable.Instance,
 		};
