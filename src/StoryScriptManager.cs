@@ -89,4 +89,10 @@ public class StoryScriptManager : SingletonMonoBehaviour<StoryScriptManager>
 		if (callback != null)
 			callback();
 	}
+
+	/// <summary>The developers' story view: the story label is shown to be checked.</summary>
+	public void ShowEditUI()
+	{
+		Text_Story.gameObject.SetActive(true);
+	}
 }

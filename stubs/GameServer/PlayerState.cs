@@ -21,6 +21,12 @@ namespace GameServer
 		public DateTime restrictedExpireTime;
 		public List<Shared.NoticeInfo> notices = new List<Shared.NoticeInfo>();
 		public List<JALMETEC_PACKET.CS_Test_Mail_Add> mails = new List<JALMETEC_PACKET.CS_Test_Mail_Add>();
+		/// <summary>The attendance group (eUserAttendanceType), the days attended this month and the last one.</summary>
+		public byte attendanceUserType;
+		public byte attendanceCount;
+		public DateTime lastAttendanceDay;
+		/// <summary>Missions completed and not yet rewarded.</summary>
+		public int missionCompleteCount;
 
 		// The session, set at login.
 		public long accessToken;

@@ -40,6 +40,7 @@ namespace GameServer
 		public Server()
 		{
 			HandleAccount();
+			HandleLobby();
 			Handle<CS_ClientReport>("SYSTEM/ClientReport.aspx", r => { lock (Reports) Reports.Add(r); return new SC_ClientReport(); });
 		}
 
