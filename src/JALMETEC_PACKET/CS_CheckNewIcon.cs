@@ -1,7 +1,7 @@
 namespace JALMETEC_PACKET
 {
 	/// <summary>
-	/// Asks for the counts behind the new mail and achievement badges; it carries no fields of its own.
+	/// Asks for the lobby's badge counts: mails waiting and missions completed.
 	/// </summary>
 	public class CS_CheckNewIcon : CSPacket
 	{

@@ -31,6 +31,12 @@ namespace GameServer
 		public List<int> stageBots = new List<int>();
 		public long gameSeq;
 		public List<Shared.MissionProgressUserData> progressMissions = new List<Shared.MissionProgressUserData>();
+		/// <summary>The attendance group (eUserAttendanceType), the days attended this month and the last one.</summary>
+		public byte attendanceUserType;
+		public byte attendanceCount;
+		public DateTime lastAttendanceDay;
+		/// <summary>Missions completed and not yet rewarded.</summary>
+		public int missionCompleteCount;
 
 		// The session, set at login.
 		public long accessToken;

@@ -1,4 +1,4 @@
-// Plain stand-in for the game's servers: the stage mode's requests (start a step, the all-clear reward) and the badge and progress mission counts of the lobby screens.
+// Plain stand-in for the game's servers: the stage mode's requests (start a step, the all-clear reward) and the player's progress missions.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,11 +14,6 @@ namespace GameServer
 		{
 			Handle<CS_StartStageGlobal>("GAME/StartStage.aspx", StartStage);
 			Handle<CS_GiveLicenceAllClearReward>("GAME/GiveLicenceAllClearReward.aspx", GiveLicenceAllClearReward);
-			Handle<CS_CheckNewIcon>("LOBBY/CheckNewIcon.aspx", r => new SC_CheckNewIcon
-			{
-				mailCount = Player.mails.Count,
-				missionCompleteCount = Player.progressMissions.Count(m => m.isCleared > 0 && m.isRewarded == 0),
-			});
 			Handle<CS_ProgressMissionInfoGet>("MISSION/ProgressMissionInfoGet.aspx", r => new SC_ProgressMissionInfoGet { m_ProgressMissionList = Player.progressMissions });
 		}
 

@@ -22,7 +22,7 @@ public class StageTests : ServerTest
 		Clear( 11010, 1101001 );
 		Clear( 11020 );
 		CommonDataCenter.SetCharacterDetailInstance( new CharacterInstance { club_skin = { index = 150001, seq = 1 }, cloth_up = { index = 300001, seq = 2 } } );
-		CommonDataCenter.m_Inventory.AddClothesItemFromInstance( Global_ClothesItemTable.GetItemInfo( 300001 ), new Global_ClothesItemInstance { item_index = 300001, item_seq = 2 } );
+		CommonDataCenter.m_Inventory.AddClothesItemFromInstance( new Global_ClothesItemInstance { item_index = 300001, item_seq = 2 } );
 	}
 
 	/// <summary>Takes step 11020 back out of the player's record: it is the licence's step to play, 11030 is locked.</summary>
@@ -77,6 +77,7 @@ public class StageTests : ServerTest
 	public void TheMapShowsEachLicenceByItsConditionsWithProgressBadgesAndRewards()
 	{
 		Server.Player.mails.Add( new CS_Test_Mail_Add() );
+		Server.Player.missionCompleteCount = 1;
 		CommonDataCenter.m_GlobalEventInfoList.Add( new EventInfoStageClear { m_StepIndex = 11010 } );
 		StageGlobal_Main map = OpenMap();
 		Assert.Equal( 4, UnityEngine.Object.FindObjectsOfType<StageGlobal_HoleItemNew>().Count( h => h.Get_LicenseInfo() != null ) );
