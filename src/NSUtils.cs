@@ -1,4 +1,5 @@
 using UnityEngine;
+using Shared;
 
 /// <summary>
 /// The game's small helpers.
@@ -14,5 +15,25 @@ public static class NSUtils
 	public static void LOOOG(string text)
 	{
 		Debug.Log(text);
+	}
+
+	/// <summary>The grade of a prize money as { grade index (grade code / 10 - 1), level within the grade }.</summary>
+	public static int[] GetGrade(int prizeMoney)
+	{
+		GradeRangeItem grade = BattleGradeRange.GetGradeByPrizeMoney(prizeMoney);
+		return new int[] { grade.gradeCode / 10 - 1, grade.gradeLevel };
+	}
+
+	/// <summary>An item's kind from the item table; MAX for an unknown item.</summary>
+	public static eGlobal_ItemType GetItemTypeFromIndex(int itemIndex)
+	{
+		ItemInfo info = Global_ItemTable.GetItemInfo(itemIndex);
+		return info != null ? (eGlobal_ItemType)info.item_type_cd : eGlobal_ItemType.MAX;
+	}
+
+	/// <summary>The big type icon of an item: the icon of its kind.</summary>
+	public static string GetSpriteName_TypeIconBig(int itemIndex)
+	{
+		return "icon_big_" + GetItemTypeFromIndex(itemIndex).ToString().ToLower();
 	}
 }

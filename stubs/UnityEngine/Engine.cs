@@ -96,6 +96,7 @@ namespace UnityEngine
 			{
 				Time.BeginFixed();
 				foreach (MonoBehaviour mb in Live()) Call(mb, "FixedUpdate", null);
+				Rigidbody.StepAll();
 				FixedStep?.Invoke();
 				RunCoroutines(Coroutine.Phase.FixedUpdate);
 				Time.EndFixed();
