@@ -6,7 +6,7 @@ using UnityEngine;
 /// <summary>
 /// The game's login driver, held by Scene_Login. After the launch logo it shows the update notice when the settings
 /// ask for an update and the terms on the first run, signs in through the platform's AppProcessor, logs in
-/// (CS_Authentification, CS_Login, CS_NoticeList), runs the resource patch and loads the lobby.
+/// (CS_Authentification, CS_Login, then CS_NoticeList for the mailbox), runs the resource patch and loads the lobby.
 /// </summary>
 public class AppManager : MonoBehaviour
 {
@@ -45,6 +45,8 @@ public class AppManager : MonoBehaviour
 		foreach ( int id in missionIDs )
 			GameCenterManager.ReportAchievement( id.ToString(), 100.0 );
 	}
+
+	public bool IsSignedGooglePlay { get { return GooglePlayManager.Instance.IsSigned; } }
 
 	void Awake()
 	{
@@ -129,8 +131,7 @@ public class AppManager : MonoBehaviour
 
 			case eAppState.COMPLETE:
 				SceneChanger.instance.LoadLevel( m_newAccount ? "Scene_CreateCharacterGlobal" : "Scene_MainGlobal" );
-				// CHAT: the chat connection starts with the lobby (ChatConnector, issue 6).
-				// ChatConnector.Instance.ConnectToRandomServer();
+				ChatConnector.Instance.ConnectToRandomServer();
 				break;
 		}
 	}
@@ -237,16 +238,46 @@ public class AppManager : MonoBehaviour
 		SC_NoticeList spacket = LitJson.JsonMapper.ToPacketObject<SC_NoticeList>( www.text, PacketManager.Instance.asy, PacketManager.Instance.compressCD, true );
 		if ( ShowError( spacket.error_info ) )
 			yield break;
+		// The notices are kept for the mailbox.
 		CommonDataCenter.m_NoticeList = spacket.notices;
-		ShowNotice( spacket, 0 );
+		SetState( eAppState.RESOURCE );
 	}
 
-	/// <summary>Shows the notices one after another, then starts the resource patch.</summary>
-	void ShowNotice( SC_NoticeList spacket, int i )
+	/// <summary>The guest has linked a channel: the server keeps the account as a registered one.</summary>
+	public void SetUserRegistered()
 	{
-		if ( i < spacket.notices.Count )
-			PopupManager.ViewLoginNotice( spacket.notices[ i ].title + "\n" + spacket.notices[ i ].contents, () => ShowNotice( spacket, i + 1 ) );
-		else
-			SetState( eAppState.RESOURCE );
+		PacketManager.Instance.isGuest = false;
+		CS_SetRegisteredUser request = new CS_SetRegisteredUser();
+		request.isGuest = false;
+		string json = LitJson.JsonMapper.ToPacketJson( request, PacketManager.Instance.asy, PacketManager.Instance.compressCD, true );
+		PacketManager.Instance.SendMsgAndWaitResponse( GameServerInfo.ServerAddress + PACKET_URL.SET_REGISTERED_USER, json, SetRegisteredUserResponse, false, false );
+	}
+
+	IEnumerator SetRegisteredUserResponse( WWW www )
+	{
+		yield return www;
+		if ( www.error == null )
+		{
+			SC_SetRegisteredUser spacket = LitJson.JsonMapper.ToPacketObject<SC_SetRegisteredUser>( www.text, PacketManager.Instance.asy, PacketManager.Instance.compressCD, true );
+			if ( spacket.error_info.error_code != eErrorCode.SUCCESS )
+				PacketManager.Instance.SendErrorReport( spacket.error_info );
+		}
+	}
+
+	/// <summary>The game has no Google Play achievements of its own to report: signed in, the screen can open at once.</summary>
+	public void RefreshProgress_Achievement( System.Action<bool> onFinished )
+	{
+		onFinished( IsSignedGooglePlay );
+	}
+
+	/// <summary>Reports the player's prize money to its leaderboard, then calls onFinished with the result.</summary>
+	public void RefreshProgress_Leaderboard( System.Action<bool> onFinished )
+	{
+		if ( IsSignedGooglePlay == false )
+		{
+			onFinished( false );
+			return;
+		}
+		GooglePlayManager.Instance.ReportScore( CommonDataCenter.m_userInfo.golfTournament.prizeMoney, golfg.GPGSIDs.leaderboard_prizemoney, onFinished );
 	}
 }

@@ -24,6 +24,11 @@ public class FenretoLogManager : Singleton<FenretoLogManager>
 		Send( log );
 	}
 
+	public void SendLog_GAME_GAMESTART( FenretoLog.LOG_GAME_GAMESTART log )
+	{
+		Send( log );
+	}
+
 	public void SendLog_MAIL_MAILBOX( FenretoLog.LOG_MAIL_MAILBOX log )
 	{
 		Send( log );

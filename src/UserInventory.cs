@@ -32,9 +32,32 @@ public class UserInventory
 		return m_clothes.TryGetValue(itemSeq, out item) ? item : null;
 	}
 
-	public void AddClothesItemFromInstance(Global_ClothesItemInfo info, Global_ClothesItemInstance instance)
+	public void AddClothesItemFromInstance(Global_ClothesItemInstance instance)
 	{
-		m_clothes[instance.item_seq] = new InventoryItem<Global_ClothesItemInfo, Global_ClothesItemInstance>(info, instance);
+		m_clothes[instance.item_seq] = new InventoryItem<Global_ClothesItemInfo, Global_ClothesItemInstance>(Global_ClothesItemTable.GetItemInfo(instance.item_index), instance);
+	}
+
+	Dictionary<long, InventoryItem<Global_ClubSkinItemInfo, Global_ClubSkinItemInstance>> m_clubSkins = new Dictionary<long, InventoryItem<Global_ClubSkinItemInfo, Global_ClubSkinItemInstance>>();
+
+	public List<long> GetPlayerClubSkins()
+	{
+		return new List<long>(m_clubSkins.Keys);
+	}
+
+	public InventoryItem<Global_ClubSkinItemInfo, Global_ClubSkinItemInstance> GetClubSkin(long itemSeq)
+	{
+		InventoryItem<Global_ClubSkinItemInfo, Global_ClubSkinItemInstance> item;
+		return m_clubSkins.TryGetValue(itemSeq, out item) ? item : null;
+	}
+
+	public void AddClubSkinFromInstance(Global_ClubSkinItemInstance instance)
+	{
+		m_clubSkins[instance.item_seq] = new InventoryItem<Global_ClubSkinItemInfo, Global_ClubSkinItemInstance>(Global_ClubSkinItemTable.GetInfo(instance.item_index), instance);
+	}
+
+	public List<long> GetPlayerClothesItems()
+	{
+		return new List<long>(m_clothes.Keys);
 	}
 
 	Dictionary<long, ItemInstance> m_enchantStones = new Dictionary<long, ItemInstance>();
@@ -93,12 +116,17 @@ public class UserInventory
 		case eGlobal_ItemType.CLOTHES:
 			m_clothes.Clear();
 			foreach (ItemInstance item in items)
-				AddClothesItemFromInstance(Global_ClothesItemTable.GetItemInfo(item.item_index), new Global_ClothesItemInstance { item_index = item.item_index, item_seq = item.item_seq, remain_count = item.remain_count });
+				AddClothesItemFromInstance(new Global_ClothesItemInstance { item_index = item.item_index, item_seq = item.item_seq, remain_count = item.remain_count });
 			break;
 		case eGlobal_ItemType.BASE_CLUB:
 			m_baseClubs.Clear();
 			foreach (ItemInstance item in items)
 				AddBaseClubFromInstance(new Global_BaseClubItemInstance { item_index = item.item_index, item_seq = item.item_seq, remain_count = item.remain_count });
+			break;
+		case eGlobal_ItemType.CLUB_SKIN:
+			m_clubSkins.Clear();
+			foreach (ItemInstance item in items)
+				AddClubSkinFromInstance(new Global_ClubSkinItemInstance { item_index = item.item_index, item_seq = item.item_seq, remain_count = item.remain_count });
 			break;
 		case eGlobal_ItemType.CLOTHE_PACK:
 			m_clothesPacks.Clear();

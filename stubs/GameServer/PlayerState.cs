@@ -16,14 +16,31 @@ namespace GameServer
 		public int gold;
 		/// <summary>The hash of the genuine package; the security check passes only on it, never on an empty one.</summary>
 		public string apkHashCode;
+		/// <summary>Why the account is restricted (0: it isn't) and until when.</summary>
+		public byte restrictReasonCD;
+		public DateTime restrictedExpireTime;
 		public List<Shared.NoticeInfo> notices = new List<Shared.NoticeInfo>();
 		public List<Shared.MailInfo> mails = new List<Shared.MailInfo>();
+		/// <summary>The stage mode: play tokens, stars, the steps cleared, the licences whose all-clear reward was taken,
+		/// the skills a stage gives, the bots it is played against, and the last game's number.</summary>
+		public int teepeg;
+		public int star;
+		public List<int> clearedSteps = new List<int>();
+		public List<int> allClearRewards = new List<int>();
+		public int stageSkillCount;
+		public List<int> stageBots = new List<int>();
+		public long gameSeq;
+		public List<Shared.MissionProgressUserData> progressMissions = new List<Shared.MissionProgressUserData>();
+		/// <summary>The attendance group (eUserAttendanceType), the days attended this month and the last one.</summary>
+		public byte attendanceUserType;
+		public byte attendanceCount;
+		public DateTime lastAttendanceDay;
+		/// <summary>Missions completed and not yet rewarded.</summary>
+		public int missionCompleteCount;
 		public short cash;
-		public short teepeg;
 		public List<Shared.ItemInstance> items = new List<Shared.ItemInstance>();
 		public List<Shared.MissionDailyUserData> dailyMissions = new List<Shared.MissionDailyUserData>();
 		public List<Shared.MissionDailyUserData> weeklyMissions = new List<Shared.MissionDailyUserData>();
-		public List<Shared.MissionProgressUserData> progressMissions = new List<Shared.MissionProgressUserData>();
 
 		// The session, set at login.
 		public long accessToken;

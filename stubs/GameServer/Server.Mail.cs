@@ -1,4 +1,4 @@
-// Plain stand-in for the game's servers: the mailbox, the missions and the player's item lists, answered from the player's state.
+// Plain stand-in for the game's servers: the mailbox, the daily and weekly missions and the player's item lists, answered from the player's state.
 using System;
 using System.Collections.Generic;
 using JALMETEC_PACKET;
@@ -33,7 +33,6 @@ namespace GameServer
 				daily = Player.dailyMissions,
 				weekly = Player.weeklyMissions,
 			});
-			Handle<CS_ProgressMissionInfoGet>("MISSION/ProgressMissionInfoGet.aspx", r => new SC_ProgressMissionInfoGet { packet_sequence = r.packet_sequence, m_ProgressMissionList = Player.progressMissions });
 		}
 
 		/// <summary>Removes the mail and grants what it holds; a random box grants one of its contents.</summary>
@@ -97,7 +96,7 @@ namespace GameServer
 			{
 			case eGlobal_ItemType.GOLD: Player.gold += qty; return 0;
 			case eGlobal_ItemType.CASH: Player.cash += (short)qty; return 0;
-			case eGlobal_ItemType.PLAY_TOKEN: Player.teepeg += (short)qty; return 0;
+			case eGlobal_ItemType.PLAY_TOKEN: Player.teepeg += qty; return 0;
 			}
 			ItemInstance item = null;
 			if (type == eGlobal_ItemType.BUFF || type == eGlobal_ItemType.ENCHANT_STONE || type == eGlobal_ItemType.CLOTHE_PACK)

@@ -40,6 +40,8 @@ namespace GameServer
 		public Server()
 		{
 			HandleAccount();
+			HandleStage();
+			HandleLobby();
 			HandleMail();
 			Handle<CS_ClientReport>("SYSTEM/ClientReport.aspx", r => { lock (Reports) Reports.Add(r); return new SC_ClientReport(); });
 		}

@@ -1,64 +1,10 @@
 using System.Collections.Generic;
-using System.Reflection;
 using Shared;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The objects of the lobby's panels, as the scene holds them.</summary>
 public static class LobbyUi
 {
-	/// <summary>A child of the parent with the component, its widget fields filled with child widgets.</summary>
-	public static T Child<T>( Component parent, string name ) where T : Component
-	{
-		var go = new GameObject( name );
-		go.transform.SetParent( parent.transform );
-		T component = go.AddComponent<T>();
-		Fill( component );
-		return component;
-	}
-
-	/// <summary>Each empty widget, button, table and object field gets a child of its own.</summary>
-	public static void Fill( Component component )
-	{
-		foreach ( FieldInfo field in component.GetType().GetFields() )
-		{
-			if ( field.GetValue( component ) != null )
-				continue;
-			if ( field.FieldType == typeof( GameObject ) )
-			{
-				var go = new GameObject( field.Name );
-				go.transform.SetParent( component.transform );
-				field.SetValue( component, go );
-			}
-			else if ( typeof( UIWidget ).IsAssignableFrom( field.FieldType ) || field.FieldType == typeof( UIButton ) || field.FieldType == typeof( UITable ) )
-				field.SetValue( component, ChildOf( component, field.Name, field.FieldType ) );
-		}
-	}
-
-	static Component ChildOf( Component parent, string name, System.Type type )
-	{
-		var go = new GameObject( name );
-		go.transform.SetParent( parent.transform );
-		return go.AddComponent( type );
-	}
-
-	/// <summary>A list: a scroll view holding the wrap content and its rows, each row with its cell component.</summary>
-	public static TWrap List<TWrap, TCell>( Component parent, int rows ) where TWrap : UIWrapContent where TCell : Component
-	{
-		var scroll = Child<UIScrollView>( parent, "ScrollView" );
-		var wrap = Child<TWrap>( scroll, "Wrap" );
-		for ( int i = 0; i < rows; ++i )
-			Child<TCell>( wrap, "Row" + i );
-		return wrap;
-	}
-
-	/// <summary>The open and close tweens of a popup, the scale one ending in the handler.</summary>
-	public static void Tweens( GameObject go, MonoBehaviour target, string onScaleFinished )
-	{
-		go.AddComponent<TweenAlpha>();
-		go.AddComponent<TweenScale>().onFinished.Add( new EventDelegate( target, onScaleFinished ) );
-	}
-
 	public static List<T> Active<T>( Component list ) where T : Component
 	{
 		return new List<T>( list.GetComponentsInChildren<T>() );
@@ -84,37 +30,8 @@ public class MailTests : ServerTest
 
 	void BuildMailBox()
 	{
-		var go = new GameObject( "Panel_MailBox" );
-		go.SetActive( false );
-		go.AddComponent<UIPanel>();
-		box = go.AddComponent<Panel_MailBox>();
-		LobbyUi.Tweens( go, box, "FinishTweenScale" );
-		box.MailBox_Item = LobbyUi.Child<MailBoxItem>( box, "MailBoxItem" );
-		box.MailBox_Item.gameObject.SetActive( false );
-		box.WrapContent_MailBox = LobbyUi.List<UIWrapContent_MailBox, MailBoxItem>( box, 8 );
-		box.Tap_List = new UIButton[ 4 ];
-		box.Sprite_CategoryNewMail = new UISprite[ 4 ];
-		for ( int i = 0; i < 4; ++i )
-		{
-			box.Tap_List[ i ] = LobbyUi.Child<UIButton>( box, "Tap" + i );
-			box.Sprite_CategoryNewMail[ i ] = LobbyUi.Child<UISprite>( box, "New" + i );
-		}
-		box.RandomBox_Ef = new[] { new GameObject( "Ef0" ), new GameObject( "Ef1" ) };
-		box.RandomBox_Ef[ 0 ].SetActive( false );
-		box.RandomBox_Ef[ 1 ].SetActive( false );
-		LobbyUi.Fill( box );
-		box.Popup_RandomBox.SetActive( false );
-		box.Popup_ReceiveAll.SetActive( false );
-		LobbyUi.Tweens( box.Popup_ReceiveAll, box, "Receive_FinishTweenScale" );
-		box.WrapContent_MailAll = LobbyUi.List<UIWrapContent_MailAll, MailReceiveAllItem>( box.Popup_ReceiveAll.transform, 4 );
-
-		foreach ( string name in new[] { "Popup_RewardDetail", "Popup_CardPackResult" } )
-		{
-			var popup = new GameObject( name );
-			popup.SetActive( false );
-			popup.AddComponent<UIPanel>();
-			LobbyUi.Fill( popup.AddComponent( name == "Popup_RewardDetail" ? typeof( Popup_RewardDetail ) : typeof( Popup_CardPackResult ) ) );
-		}
+		box = MailPanels.MailBox();
+		MailPanels.RewardPopups();
 	}
 
 	void Open()

@@ -10,15 +10,7 @@ public class MissionTests : ServerTest
 	public MissionTests()
 	{
 		Login();
-		var go = new GameObject( "Panel_Achievement" );
-		go.SetActive( false );
-		go.AddComponent<UIPanel>();
-		popup = go.AddComponent<Panel_AchievementList>();
-		LobbyUi.Tweens( go, popup, "FinishTweenScale" );
-		popup.WrapContent_Achievement = LobbyUi.List<UIWrapContent_Achievement, UIWrapContentCell_Achievement>( popup, 2 );
-		popup.RadioButton_Category = LobbyUi.Child<RadioButton>( popup, "Category" );
-		popup.RadioButton_Category.buttons = new[] { LobbyUi.Child<UIButton>( popup, "Daily" ), LobbyUi.Child<UIButton>( popup, "Weekly" ), LobbyUi.Child<UIButton>( popup, "Progress" ) };
-		LobbyUi.Fill( popup );
+		popup = MailPanels.AchievementList();
 	}
 
 	List<int> Shown()
@@ -53,16 +45,15 @@ public class MissionTests : ServerTest
 		Assert.Equal( new List<int> { 201, 202 }, Shown() );
 		Assert.Matches( @"^(\dd )?\d\d:\d\d:\d\d MAIN_FRIENDS_DESC_TIME_LEFT$", popup.Label_RemainTime.text );
 
-		// Progress: the cleared mission waiting for its reward comes first; the rewarded first step
-		// gives way to the next step.
+		// Progress: the player's cleared mission waiting for its reward, then the first steps not yet started.
 		popup.OnClick_ProgressMButton();
-		Assert.Equal( new List<int> { 2001, 1002 }, Shown() );
+		Assert.Equal( new List<int> { 1001, 2001 }, Shown() );
 		Engine.RunFor( 1.1f );
 		Assert.Equal( "SHOP_ALL_TITLE_NONE", popup.Label_RemainTime.text );
-		Assert.True( popup.isProgressMissionCleared( 2001 ) );
-		Assert.False( popup.isProgressMissionRewarded( 2001 ) );
-		Assert.False( popup.isProgressMissionCleared( 1002 ) );
-		Assert.False( popup.isProgressMissionCleared( 1001 ) );
+		Assert.True( popup.isProgressMissionCleared( 1001 ) );
+		Assert.False( popup.isProgressMissionRewarded( 1001 ) );
+		Assert.False( popup.isProgressMissionCleared( 2001 ) );
+		Assert.False( popup.isProgressMissionCleared( 3001 ) );
 
 		popup.OnClick_CloseButton();
 		Engine.RunFor( 1.1f );
@@ -75,7 +66,7 @@ public class MissionTests : ServerTest
 		Open( 3001 );
 
 		Assert.Equal( eMissionType.PROGRESS, popup.listType );
-		Assert.Equal( new List<int> { 1002, 3001 }, Shown() );
+		Assert.Equal( new List<int> { 2001, 3001 }, Shown() );
 		Assert.Equal( UIButtonColor.State.Disabled, popup.RadioButton_Category.buttons[ 2 ].state );
 	}
 }
