@@ -11,12 +11,6 @@ public static class DataManager
 		return PlayerPrefs.HasKey( key ) ? PlayerPrefs.GetString( key ) : null;
 	}
 
-	/// <summary>Returns def when nothing is stored under the key.</summary>
-	public static string GetData_String( string key, string def )
-	{
-		return PlayerPrefs.HasKey( key ) ? PlayerPrefs.GetString( key ) : def;
-	}
-
 	public static void PutData_String( string key, string value )
 	{
 		PlayerPrefs.SetString( key, value );

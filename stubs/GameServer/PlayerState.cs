@@ -37,6 +37,7 @@ namespace GameServer
 		public DateTime lastAttendanceDay;
 		/// <summary>Missions completed and not yet rewarded.</summary>
 		public int missionCompleteCount;
+		/// <summary>The gems, the items owned (by sequence), and the daily and weekly missions.</summary>
 		public short cash;
 		public List<Shared.ItemInstance> items = new List<Shared.ItemInstance>();
 		public List<Shared.MissionDailyUserData> dailyMissions = new List<Shared.MissionDailyUserData>();
