@@ -39,6 +39,7 @@ public static class TableLoader
 			Global_ClothesItemTable.Instance,
 			CharacterTable.Instance,
 			ShopProductTable.Instance,
+			Global_ItemTable.Instance,
 		};
 	}
 
