@@ -11,6 +11,8 @@ public class Character : FaceMaker.Character
 	public float skinFactor = 0f;
 	public int characterIndex;
 	public int bodyIndex;
+	public int character_code;
+	public float transparency = 1f;
 
 	private eAnimation m_currentAnimation = eAnimation.LOBBY_IDLE_1;
 
@@ -45,7 +47,7 @@ public class Character : FaceMaker.Character
 		return m_currentAnimation;
 	}
 
-	public void PlayAnimation(eAnimation anim, bool crossFade)
+	public void PlayAnimation(eAnimation anim, bool crossFade = true)
 	{
 		m_currentAnimation = anim;
 		if (crossFade)
@@ -64,5 +66,41 @@ public class Character : FaceMaker.Character
 	{
 		AnimationState state = GetComponent<Animation>()[m_currentAnimation.ToString()];
 		return state != null ? state.length : 0f;
+	}
+
+	public void PlayAnimationWithOffset(eAnimation anim, float offset)
+	{
+		PlayAnimation(anim, false);
+		GetComponent<Animation>()[anim.ToString()].time = offset;
+	}
+
+	/// <summary>The swing: back-swing while the gauge rises, down-swing and hit, or back to the address.</summary>
+	public void PlayShotAnimation(ShotState state)
+	{
+		switch (state)
+		{
+			case ShotState.SHOT_INCREASING:
+				GetComponent<Animation>().Stop();
+				break;
+			case ShotState.SHOT_DEINCREASING:
+			case ShotState.SHOT_PLAY:
+				PlayAnimation(GameManager.selected_club != null && GameManager.selected_club.model_type == eClubModelType.WEDGE ? eAnimation.SHOT_APPROACH : eAnimation.SHOT_DRIVE, false);
+				break;
+			case ShotState.SHOT_CANCEL:
+				PlayAnimation(eAnimation.SHOT_IDLE_DRIVE_1);
+				break;
+		}
+	}
+
+	/// <summary>The character fades (while a putt is aimed) and comes back.</summary>
+	public void SetTransparency(float alpha)
+	{
+		transparency = alpha;
+		foreach (Renderer r in GetComponentsInChildren<Renderer>())
+		{
+			Color c = r.material.color;
+			c.a = alpha;
+			r.material.color = c;
+		}
 	}
 }

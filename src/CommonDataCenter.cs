@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using Shared;
 
 /// <summary>
 /// The game's shared state for the running session.
@@ -113,4 +114,69 @@ public static class CommonDataCenter
 	/// <summary>Sprite names of the grade icons by grade index, and of the level marks by level within a grade.</summary>
 	public static string[] gradeIconNames = new string[] { "grade_01", "grade_02", "grade_03" };
 	public static string[] gradeLevelNames = new string[] { "grade_lv_00", "grade_lv_01", "grade_lv_02", "grade_lv_03" };
+	// The game in play: what the stage start leaves for the in-game scene, and what the game keeps.
+	public static GlobalStageModeData m_GlobalStageModeData = new GlobalStageModeData();
+	public static GameDataProvider Provider = new GameDataProvider();
+	public static GameEnvironment game_environment = new GameEnvironment();
+	public static ShotProgress_Secure m_progressGameInfo = new ShotProgress_Secure();
+	public static ProgressHoleScore m_progressHoleScore = new ProgressHoleScore();
+	public static bool m_shot_progressed = true;
+	public static eGameMode GameMode = eGameMode.StageModeGame;
+	public static BattleGameType m_BattleGameType = BattleGameType.MATCH;
+	public static List<PVPUserInfoUI_Item> m_PVPUserInfoUI_ItemList = new List<PVPUserInfoUI_Item>();
+	public static List<int> m_PlayerOrder = new List<int>();
+	public static SortedDictionary<int, int> m_PVPPrevGradeList = new SortedDictionary<int, int>();
+	public static List<List<RoomUserInfo>> m_BotDataList = new List<List<RoomUserInfo>>();
+	public static List<GenericItemInfo> new_reward = new List<GenericItemInfo>();
+	public static AbilityData abilityData = new AbilityData();
+	public static bool isEditingBotData = false;
+	public static string DistanceUnit = "m";
+	public static int m_slog_TopClear, m_slog_RecentlyStage, m_slog_TotalPlayCnt, m_slog_GameRank, m_slog_EquipSkin;
+	public static string m_slog_RStageResult = string.Empty;
+	public static List<int> m_slog_GetStoneLv1 = new List<int>();
+
+	/// <summary>The bonus of that kind the player has now (equipment, events and skills in use).</summary>
+	public static float GetBonusVars( eEnchantBonusType type )
+	{
+		return abilityData.GetBonus( type );
+	}
+
+	public static float GetAbility( eAbility ability )
+	{
+		return abilityData.GetStat( ability );
+	}
+
+	public static void AddAbility( AbilityHelper.AbilityValue value )
+	{
+		abilityData.Add( value );
+	}
+
+	public static void RemoveAbility( AbilityHelper.AbilityValue value )
+	{
+		abilityData.Remove( value );
+	}
+
+	/// <summary>The events of the step (the clear rewards of a stage event).</summary>
+	public static List<EventInfoStageClear> FindStageEventByStepIndex( int step )
+	{
+		return m_StageEventList.FindAll( e => e.m_StepIndex == step );
+	}
+	public static List<EventInfoStageClear> m_StageEventList = new List<EventInfoStageClear>();
+
+	public static bool isNewShop = false;
+	public static MainData m_Main = new MainData();
+
+	public static void SetEXP( int exp )
+	{
+		m_userInfo.exp = exp;
+	}
+
+	// The player's tee pegs, gold and cash, as the server last gave them.
+	static int s_teepeg, s_gold, s_cash;
+	public static int GetTEEPEG() { return s_teepeg; }
+	public static int GetGOLD() { return s_gold; }
+	public static int GetCASH() { return s_cash; }
+	public static void SetTEEPEG( int value ) { s_teepeg = value; }
+	public static void SetGOLD( int value ) { s_gold = value; }
+	public static void SetCASH( int value ) { s_cash = value; }
 }

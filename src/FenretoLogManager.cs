@@ -19,6 +19,11 @@ public class FenretoLogManager : Singleton<FenretoLogManager>
 		Send( log );
 	}
 
+	public void SendLog_GAME_GAMEEND( FenretoLog.LOG_GAME_GAMEEND log )
+	{
+		Send( log );
+	}
+
 	public void SendLog_ACCOUNT_PATCH_END( FenretoLog.LOG_ACCOUNT_PATCHEND log )
 	{
 		Send( log );

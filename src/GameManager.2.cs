@@ -1,12 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections;
-using NetDataContact;
-using NetDataContact.BATTLE;
-using GAME;
 using LitJson;
-using DA_Error;
-using NetDataError;
 
 public partial class GameManager : StateMachine<InGameState, InGameMessage>
 {
@@ -241,7 +236,7 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
     private void OnEnter_SHOT_STEP_3()
     {
         // Auto-played games skip the whole shot send and replay.
-        if (AutoGameManager.Instance.GetAutoGameType() != eAutoGameType_Frist3LevelGame.None)
+        if (AutoGameManager.Instance.GetAutoGameType() != eAutoGameType.NONE)
         {
             return;
         }
@@ -257,7 +252,7 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
             Shared.ShotProgress shot_info_origin = new Shared.ShotProgress();
             ShotProgress_Secure.SecureToOrigin(CommonDataCenter.m_progressGameInfo);
 
-            var doshot_result = new PacketData.JALMETEC_PACKET.SC_DoShot();
+            var doshot_result = new JALMETEC_PACKET.SC_DoShot();
             doshot_result.error_info.error_code = Shared.eErrorCode.ERR_SUCCEED;
             doshot_result.shot_angle = shot_info_origin.shot_angle;
             doshot_result.power_gauge_amount = shot_info_origin.power_gauge_amount;
@@ -333,7 +328,7 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 
         PacketResult[2] = 0;
 
-        PacketData.JALMETEC_PACKET.CS_DoShot packetDoShot = new PacketData.JALMETEC_PACKET.CS_DoShot();
+        JALMETEC_PACKET.CS_DoShot packetDoShot = new JALMETEC_PACKET.CS_DoShot();
         packetDoShot.hole_number = (byte)CommonDataCenter.Provider.CurrentHoleOrder;
         packetDoShot.shot_number = CommonDataCenter.m_progressHoleScore.shot_number;
         packetDoShot.shot_ground = ground;
@@ -410,7 +405,7 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
         {
             isShotSend = false;
 
-            var responseDoShotPacket = LitJson.JsonMapper.ToPacketObject<PacketData.JALMETEC_PACKET.SC_DoShot>(www.text, PacketManager.Instance.asy, PacketManager.Instance.compressCD, true);
+            var responseDoShotPacket = LitJson.JsonMapper.ToPacketObject<JALMETEC_PACKET.SC_DoShot>(www.text, PacketManager.Instance.asy, PacketManager.Instance.compressCD, true);
 
             if (responseDoShotPacket != null)
             {
@@ -440,7 +435,7 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
     /// Copies the server-confirmed shot into ShotInfo and signals SHOT_STEP_3 through
     /// PacketResult[3]: 1 for success, -1 for failure.
     /// </summary>
-    private void ProcessDoShot(PacketData.JALMETEC_PACKET.SC_DoShot packet)
+    private void ProcessDoShot(JALMETEC_PACKET.SC_DoShot packet)
     {
         Time_Handler.Instance.m_isSendDoShot = false;
         Time_Handler.Instance.m_isDoShotResponseSucceed = true;

@@ -1,14 +1,618 @@
-/// <summary>
-/// The part of the in-game manager that the rest of the game reaches it by.
-/// </summary>
-public partial class GameManager
-{
-	public static GameManager instance = null;
+using UnityEngine;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Shared;
+using LitJson;
 
-	public InGameUIGlobal InGameUI = null;
+/// <summary>
+/// GameManager's fields, its state and message tables, the setup of the hole (INIT, GAME_SETTING),
+/// the end of a shot (FLYING_END, SHOT_RESULT), the other player's shot scene, the retire, and the
+/// helpers the other parts call.
+/// </summary>
+public partial class GameManager : StateMachine<InGameState, InGameMessage>
+{
+	const float PUTT_ROTATE_AMOUNT = 3.0f;
+	const float ROTATE_ACCEL = 3.0f;
+	const float TEE_SHOT_CLUB_MAX = 1.0f;
+
+	public static GameManager instance;
+	public static ShotPredictor shotPredictor;
+	public static Club selected_club;
+	public static eClubDetailType selected_club_kind_detail;
+	public static int select_club_group;
+	public static Vector3 shot_start_pos;
+	public static Vector3 recommended_dest;
+	public static float shot_max_distance;
+	public static eShotLandType shot_land_type;
+	public static eShotResultType shot_result;
+	public static int skill_gauge_value;
+	public static int used_skill_idx;
+	public static int used_buff_idx;
+	public static int shot_count;
+	public static byte shot_number;
+	public static int hole_index;
+	public static float gauge_full_time = 1.0f;
+	public static bool on_replay_loading_panel;
+	public static CourseInfo course_info;
+
+	public static ShotProgress shot_info { get { return instance.ShotInfo; } }
+	public static float current_angle { get { return instance.ShotInfo.shot_angle; } }
+
+	// The scene's objects.
+	public InGameUIGlobal InGameUI;
+	public ShotPredictor ShotPredictor;
+	public CameraManager CameraManager;
+	public PuttingGrid PuttingGrid;
+	public PuttingBallPredictor PuttingBallPredictor;
+	public HoleCupEffect HoleCupEffect;
+	public HoleGuideCone holeGuideCone;
+	public PvpUserEffectManager pvpUserEffectManager;
+	public Ball ball;
+	public Character character;
+	public MainChar mainChar;
+	public GameObject eventObject;
+	public GameObject splash_EF;
+	public GameObject warnningEffect;
+	public ParticleEffectManager backspinLineEF;
+	public ParticleEffectManager digdugLineEF;
+	public ParticleEffectManager blackholeRingEF;
+	public Material[] BallTrailMat = new Material[4];
+	public string m_ThemeSound = "BGM_InGame";
+
+	public ShotProgress ShotInfo = new ShotProgress();
+	public InGameUserMeta userData;
+	public List<InGameUserMeta> pvpUserData = new List<InGameUserMeta>();
+	public int[] PacketResult = new int[6];
+	public IInGameProcessor m_Processor;
+	public HoleScoreList score_list_before_this_hole = new HoleScoreList();
+	public bool isRunAutoPutting;
+	public bool isPuttingGuide;
+	public bool isVsMode;
+
+	Action[] m_InGameMsgFunc;
+	Dictionary<InGameState, Action> m_OnEnterFunc;
+	Dictionary<InGameState, Action> m_OnExitFunc;
+	Dictionary<InGameState, Action> m_OnUpdateFunc;
+
+	FaceMaker.Face face;
+	List<Vector3> pointList = new List<Vector3>();
+	Vector3 shot_direction;
+	Vector3 normal_avg;
+	Vector3 bone_putter_position, bone_putter_eulerAngle, bone_putter_scale;
+	string _nextScene;
+	int gameIndex;
+	int hole_number;
+	int mapinfo_par;
+	int target_score;
+	int target_number;
+	int voiceState;
+	int niceshot_state;
+	int niceshot_flying_state;
+	byte cur_pvp_user_order;
+	byte cur_pvp_user_max_order;
+	int cur_pvp_scene_shot_max_count;
+	eAnimation hit_anim;
+	float hit_timing;
+	float timing_value;
+	float state_update_time;
+	public float shot_max_distance_full;
+	float m_rotate_amount;
+	float m_deincreasing_time;
+	float saveDistance;
+	float fElapsedTime_SLOMO;
+	bool is_perfect_shot;
+	bool is_in_green;
+	bool is_start_green;
+	bool is_order_draw_pass;
+	bool is_pvp_intro_end;
+	bool is_my_current_hole_end;
+	bool is_character_enter;
+	bool bPVPUpdateCheck;
+	bool bRewindFlag;
+	bool bCoinLoaded;
+	bool bShotPosCheatMode;
+	bool isDoCheatEnable;
+	bool isShotSend;
+	bool isShotNotiRecv;
+	bool puttCancelFlag;
+	bool puttingGridFlag;
+	bool is_rotbtn_pressed;
+	bool m_is_left;
+	public bool m_drag_pressed;
+	bool m_is_rotating;
+	bool m_is_shot_update;
+	bool m_is_in_mapview;
+	bool m_ball_ready;
+	bool m_topview_Putt;
+	bool isSlowMo;
+	bool startSlowMo;
+	bool bIsPastShotPutt;
+	bool bIsHoleInEffectNeeded;
+	bool genEventEffect;
+
+	Vector3 RecommendedDestination { set { recommended_dest = value; } }
+	eShotLandType ShotLandType { set { shot_land_type = value; } }
 
 	public static InGameUIGlobal GetInGameUI()
 	{
-		return InGameUIGlobal.instance;
+		return instance.InGameUI;
 	}
+
+	public static void SendMessageStatic(InGameMessage message)
+	{
+		instance.SendMessage(message);
+	}
+
+	/// <summary>The ability of the player's equipment of that kind (the abilities the skills add included).</summary>
+	public static float myAbility(eAbility ability)
+	{
+		return CommonDataCenter.GetAbility(ability);
+	}
+
+	/// <summary>Fills the state and message tables, then enters the first state.</summary>
+	public void Initialize(InGameState state, bool isReplay)
+	{
+		instance = this;
+		shotPredictor = ShotPredictor;
+		on_replay_loading_panel = isReplay;
+
+		m_InGameMsgFunc = new Action[(int)InGameMessage.MAX];
+		m_InGameMsgFunc[(int)InGameMessage.ON_PRESS_BTN_ROTATE_LEFT] = () => OnPressBtn_Rotate(true);
+		m_InGameMsgFunc[(int)InGameMessage.ON_RELEASE_BTN_ROTATE_LEFT] = () => OnReleaseBtn_Rotate(true);
+		m_InGameMsgFunc[(int)InGameMessage.ON_PRESS_BTN_ROTATE_RIGHT] = () => OnPressBtn_Rotate(false);
+		m_InGameMsgFunc[(int)InGameMessage.ON_RELEASE_BTN_ROTATE_RIGHT] = () => OnReleaseBtn_Rotate(false);
+		m_InGameMsgFunc[(int)InGameMessage.ON_BTN_SHOT_CANCEL] = OnBtn_ShotCancel;
+		m_InGameMsgFunc[(int)InGameMessage.ON_ITEM_OR_SKILL_USED] = OnItemOrSkillUsed;
+
+		m_OnEnterFunc = new Dictionary<InGameState, Action>();
+		m_OnExitFunc = new Dictionary<InGameState, Action>();
+		m_OnUpdateFunc = new Dictionary<InGameState, Action>();
+		// Every handler is found by its name, OnEnter_/OnUpdate_/OnExit_ followed by the state.
+		foreach (InGameState s in Enum.GetValues(typeof(InGameState)))
+		{
+			AddHandler(m_OnEnterFunc, "OnEnter_", s);
+			AddHandler(m_OnUpdateFunc, "OnUpdate_", s);
+			AddHandler(m_OnExitFunc, "OnExit_", s);
+		}
+
+		Initialize(state);
+	}
+
+	void AddHandler(Dictionary<InGameState, Action> table, string prefix, InGameState state)
+	{
+		System.Reflection.MethodInfo m = typeof(GameManager).GetMethod(prefix + state, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public, null, Type.EmptyTypes, null);
+		if (m != null)
+			table[state] = (Action)Delegate.CreateDelegate(typeof(Action), this, m);
+	}
+
+	void OnDestroy()
+	{
+		if (instance == this)
+			instance = null;
+	}
+
+	#region INIT, GAME_SETTING
+
+	/// <summary>
+	/// Sets the hole up from the map table and from the game data the stage start left: the course,
+	/// the par, the shot's start and number, the wind, the club and the flying objects.
+	/// </summary>
+	private void OnEnter_INIT()
+	{
+		gameIndex = CommonDataCenter.m_GlobalStageModeData.game_idx;
+		GlobalMapInfo map = CommonDataCenter.Provider.CurrentMapInfo();
+		course_info = new CourseInfo(CommonDataCenter.Provider.GetMapIndices());
+		hole_index = hole_number = CommonDataCenter.Provider.CurrentHoleOrder;
+		mapinfo_par = map.par;
+
+		Ground.Init(map);
+		Flying_ItemManager.Init(map.index);
+
+		// The stored game info and this shot share the start, the wind and the skills.
+		ShotInfo = ShotProgress_Secure.SecureToOrigin(CommonDataCenter.m_progressGameInfo);
+		ShotInfo.shot_init = CommonDataCenter.m_progressGameInfo.shot_init;
+		ShotInfo.is_shot = 0;
+		shot_number = Math.Max((byte)1, CommonDataCenter.m_progressHoleScore.shot_number);
+		shot_count = shot_number - 1;
+		CommonDataCenter.m_progressHoleScore.shot_number = shot_number;
+		ShotInit init = ShotInfo.shot_init;
+		shot_start_pos = (init.start_x == 0f && init.start_z == 0f) ? Ground.TEE_POSITION : Ground.IntersectPoint(init.start_x, init.start_z);
+		SetShotStart(shot_start_pos);
+		is_in_green = is_start_green = Ground.IsInGreen(shot_start_pos);
+
+		userData = new InGameUserMeta { slotNum = 0, currentOrder = 1, isMe = true, character = character, mainChar = mainChar, ball = ball };
+		pvpUserData.Clear();
+		pvpUserData.Add(userData);
+
+		MissionDataCenter.InitMissionInfo(gameIndex);
+		InGameUI.ClubChanger.SelectTool((byte)(is_start_green ? eClubDetailType.PUTT_LONG : eClubDetailType.DRIVER), false);
+		PacketResult = new int[6];
+		SetState(InGameState.GAME_SETTING);
+	}
+
+	private void OnEnter_GAME_SETTING()
+	{
+		ball.gameObject.SetActive(false);
+		SoundManager.StartBGM(m_ThemeSound);
+	}
+
+	/// <summary>The objects of the hole are in place one frame after the setting; the intro follows.</summary>
+	private void OnUpdate_GAME_SETTING()
+	{
+		SetState((CommonDataCenter.GameModeGlobal == eGameModeGlobal.PVP || isVsMode) ? InGameState.INTRO_PVP : InGameState.INTRO);
+	}
+
+	#endregion
+
+	#region FLYING_END, SHOT_RESULT
+
+	/// <summary>The ball rests: its lie is the shot's result, which is shown and sent.</summary>
+	private void OnEnter_FLYING_END()
+	{
+		ball.rigidbody.Sleep();
+		eShotResultType result;
+		switch (ball.GetGroundTag())
+		{
+			case "Rough": result = eShotResultType.ROUGH; break;
+			case "Bunker": result = eShotResultType.BUNKER; break;
+			case "Green": result = eShotResultType.GREEN; break;
+			case "OB": result = eShotResultType.OB; break;
+			case "WaterHazard": result = eShotResultType.WATER_HAZARD; break;
+			default: result = eShotResultType.FAIRWAY; break;
+		}
+		if (NSUtils.GetDistance2D(Ball.GetBallPos(), Ground.HOLECUP_POSITION) < Ball.HOLE_RADIUS)
+			result = eShotResultType.HOLE_IN;
+
+		shot_result = result;
+		ShotInfo.shot_result = (byte)result;
+		switch (result)
+		{
+			case eShotResultType.BUNKER: ShotLandType = eShotLandType.BUNKER; break;
+			case eShotResultType.FAIRWAY: ShotLandType = eShotLandType.FAIRWAY; break;
+			case eShotResultType.GREEN: ShotLandType = eShotLandType.GREEN; break;
+			case eShotResultType.ROUGH: ShotLandType = eShotLandType.ROUGH; break;
+		}
+		InGameUI.OnMsg_ShotResult(result);
+
+		Flying_ItemManager.CheckTargetPoint_All();
+		SendPK_CS_SHOT_RESULT(Ball.GetBallPos(), result, Flying_ItemManager.GetEatList(), isDoCheatEnable);
+		isDoCheatEnable = false;
+	}
+
+	private void OnUpdate_FLYING_END()
+	{
+		if (PacketResult[4] != 0 && GetElapsedTimeInState() >= 1.0f)
+			SetState(InGameState.SHOT_RESULT);
+	}
+
+	/// <summary>
+	/// After the result: a holed ball ends the hole (the next hole of the step, or the stage's end);
+	/// otherwise the next shot starts where the ball lies, or again from the last start after OB or water.
+	/// </summary>
+	private void OnEnter_SHOT_RESULT()
+	{
+		PacketResult[4] = 0;
+		EffectGenerator.DestroyAllEffect();
+		InGameUI.HideAllUI();
+
+		if (shot_result == eShotResultType.HOLE_IN)
+		{
+			score_list_before_this_hole.SetScore(hole_number, shot_number);
+			InGameUI.OnMsg_HoleEnd(shot_number, mapinfo_par);
+			return;
+		}
+
+		if (shot_result != eShotResultType.OB && shot_result != eShotResultType.WATER_HAZARD)
+			SetShotStart(Ball.GetBallPos());
+		++shot_number;
+		++shot_count;
+		CommonDataCenter.m_progressHoleScore.shot_number = shot_number;
+		ShotInfo.shot_init.shot_number = shot_number;
+		ShotInfo.shot_init.used_skill_idx = 0;
+		ShotInfo.is_shot = 0;
+		is_in_green = Ground.IsInGreen(shot_start_pos);
+		InGameUI.ClubChanger.SelectTool((byte)(is_in_green ? eClubDetailType.PUTT_LONG : eClubDetailType.DRIVER), false);
+	}
+
+	private void OnUpdate_SHOT_RESULT()
+	{
+		if (GetElapsedTimeInState() < 2.0f)
+			return;
+
+		if (shot_result != eShotResultType.HOLE_IN)
+		{
+			SetState(is_in_green ? InGameState.READY_TO_PUTT : InGameState.READY_TO_SHOT);
+			return;
+		}
+
+		if (PacketResult[2] == 0)
+		{
+			PacketResult[2] = 1;
+			if (CommonDataCenter.Provider.FinishHoleCount + 1 < CommonDataCenter.Provider.TotalHoleCount)
+				NextHole();
+			else
+				SendPK_CS_END_STAGE_GAME(m_lastShotResult);
+		}
+	}
+
+	/// <summary>The next map of the step: the scene loads again with the next hole's data.</summary>
+	void NextHole()
+	{
+		++CommonDataCenter.Provider.FinishHoleCount;
+		++CommonDataCenter.m_GlobalStageModeData.maplist_idx;
+		CommonDataCenter.m_progressHoleScore.Reset(CommonDataCenter.m_GlobalStageModeData.maplist_idx);
+		CommonDataCenter.m_progressGameInfo.shot_init.start_x = CommonDataCenter.m_progressGameInfo.shot_init.start_y = CommonDataCenter.m_progressGameInfo.shot_init.start_z = 0f;
+		CommonDataCenter.m_progressGameInfo.shot_init.shot_number = 1;
+		SceneChanger.instance.LoadLevel("Scene_InGameGlobal");
+	}
+
+	void SetShotStart(Vector3 pos)
+	{
+		shot_start_pos = pos;
+		ShotInfo.shot_init.start_x = pos.x;
+		ShotInfo.shot_init.start_y = pos.y;
+		ShotInfo.shot_init.start_z = pos.z;
+	}
+
+	#endregion
+
+	#region PVP_USER_SHOT_SCENE, RETIRE
+
+	/// <summary>Another player's shot: it is replayed from the shot notice the server sent.</summary>
+	private void OnEnter_PVP_USER_SHOT_SCENE()
+	{
+		InGameUserMeta user = GetUserData(cur_pvp_user_order, true);
+		PVPUserInfoUI_Item item = CommonDataCenter.m_PVPUserInfoUI_ItemList.Find(x => x.slotNum == user.slotNum);
+		SC_UserShotResultNotify shot = item.shotResultNotifyQueue.FindLast(x => x.holenum == CommonDataCenter.Provider.CurrentHoleOrder);
+		if (shot != null && user.ball != null)
+		{
+			user.SetMetaActive(true);
+			user.ball.transform.position = TypeCast.Cast(shot.epos);
+		}
+		InGameUI.HideAllUI();
+	}
+
+	private void OnUpdate_PVP_USER_SHOT_SCENE()
+	{
+		if (GetElapsedTimeInState() < 2.0f)
+			return;
+		if (cur_pvp_user_order < cur_pvp_user_max_order)
+		{
+			++cur_pvp_user_order;
+			if (!GetUserData(cur_pvp_user_order, true).isMe)
+			{
+				SetState(InGameState.PVP_USER_SHOT_SCENE);
+				return;
+			}
+		}
+		SetState(is_start_green ? InGameState.READY_TO_PUTT : InGameState.READY_TO_SHOT);
+	}
+
+	private void OnExit_PVP_USER_SHOT_SCENE()
+	{
+	}
+
+	/// <summary>The player gives the game up: the retire is sent and its reply leaves the game.</summary>
+	private void OnEnter_RETIRE()
+	{
+		InGameUI.HideAllUI();
+		JALMETEC_PACKET.CS_RetireStageGame packet = new JALMETEC_PACKET.CS_RetireStageGame();
+		packet.game_idx = gameIndex;
+		string json = JsonMapper.ToPacketJson(packet, PacketManager.Instance.asy, PacketManager.Instance.compressCD, true);
+		PacketManager.Instance.SendMsgAndWaitResponse(GameServerInfo.ServerAddress + JALMETEC_PACKET.PACKET_URL.RETIRE_STAGE_GAME, json, RetireHoleResponseFunc, false, true);
+	}
+
+	#endregion
+
+	#region Packets
+
+	JALMETEC_PACKET.SC_StageModeShotResult m_lastShotResult;
+
+	/// <summary>Sends where the ball came to rest, its lie and the coins it took; the reply updates the missions.</summary>
+	public void SendPK_CS_SHOT_RESULT(Vector3 pos, eShotResultType result, List<int> eatList, bool isCheat)
+	{
+		PacketResult[4] = 0;
+		JALMETEC_PACKET.CS_StageShotResult packet = new JALMETEC_PACKET.CS_StageShotResult();
+		packet.hole_number = (byte)CommonDataCenter.Provider.CurrentHoleOrder;
+		packet.shot_number = shot_number;
+		packet.shot_result = (byte)result;
+		packet.end_x = pos.x;
+		packet.end_y = pos.y;
+		packet.end_z = pos.z;
+		packet.eat_coins = eatList;
+		packet.is_cheat = (byte)(isCheat ? 1 : 0);
+		string json = JsonMapper.ToPacketJson(packet, PacketManager.Instance.asy, PacketManager.Instance.compressCD, true);
+		PacketManager.Instance.SendMsgAndWaitResponse(GameServerInfo.ServerAddress + JALMETEC_PACKET.PACKET_URL.STAGE_SHOT_RESULT, json, ShotResultResponseFunc, false, true);
+	}
+
+	IEnumerator ShotResultResponseFunc(WWW www)
+	{
+		yield return www;
+		if (www.error != null)
+			yield break;
+
+		JALMETEC_PACKET.SC_StageModeShotResult packet = JsonMapper.ToPacketObject<JALMETEC_PACKET.SC_StageModeShotResult>(www.text, PacketManager.Instance.asy, PacketManager.Instance.compressCD, true);
+		if (packet.error_info.error_code != eErrorCode.ERR_SUCCEED)
+		{
+			PacketManager.Instance.SendErrorReport(packet.error_info);
+			PacketResult[4] = -1;
+			yield break;
+		}
+		m_lastShotResult = packet;
+		MissionDataCenter.UpdateMissionProgress(packet.missionProgress);
+		InGameUI.SetMissionProgress();
+		PacketResult[4] = packet.mission_complete ? 2 : 1;
+	}
+
+	/// <summary>Ends the stage: the server sums the holes and the missions, and the result screen shows it.</summary>
+	public void SendPK_CS_END_STAGE_GAME(JALMETEC_PACKET.SC_StageModeShotResult shotResult, List<RoomUserInfo> botData = null)
+	{
+		JALMETEC_PACKET.CS_EndStageGame packet = new JALMETEC_PACKET.CS_EndStageGame();
+		packet.game_idx = gameIndex;
+		packet.botData = botData;
+		string json = JsonMapper.ToPacketJson(packet, PacketManager.Instance.asy, PacketManager.Instance.compressCD, true);
+		PacketManager.Instance.SendMsgAndWaitResponse(GameServerInfo.ServerAddress + JALMETEC_PACKET.PACKET_URL.END_STAGE_GAME, json, EndStageGameResponseFunc, false, true);
+	}
+
+	IEnumerator EndStageGameResponseFunc(WWW www)
+	{
+		yield return www;
+		if (www.error != null)
+			yield break;
+
+		JALMETEC_PACKET.SC_StageModeShotResult packet = JsonMapper.ToPacketObject<JALMETEC_PACKET.SC_StageModeShotResult>(www.text, PacketManager.Instance.asy, PacketManager.Instance.compressCD, true);
+		if (packet.error_info.error_code != eErrorCode.ERR_SUCCEED)
+		{
+			PacketManager.Instance.SendErrorReport(packet.error_info);
+			yield break;
+		}
+		CommonDataCenter.m_shot_progressed = true;
+		UIPanel panel = PanelManager.GetPanel("InGameUI_StageResult");
+		panel.gameObject.SetActive(true);
+		InGameUI_StageResult result = panel.GetComponent<InGameUI_StageResult>();
+		result.SetData(packet);
+		result.InitStageResult();
+	}
+
+	#endregion
+
+	#region Helpers
+
+	/// <summary>A player's data, by turn order (byOrder) or by slot.</summary>
+	public InGameUserMeta GetUserData(int key, bool byOrder)
+	{
+		return pvpUserData.Find(x => (byOrder ? x.currentOrder : x.slotNum) == key);
+	}
+
+	/// <summary>The shot's camera and swing from the confirmed shot: perfect, nice or plain.</summary>
+	private InGameState DecideShotCamState()
+	{
+		ShotInfo.is_shot = 1;
+		is_perfect_shot = ShotInfo.is_perfect_shot == 1;
+		timing_value = ShotInfo.timing_value;
+		if (selected_club.model_type == eClubModelType.PUTTER)
+			return InGameState.BEFORE_PUTT_ROLLING;
+		if (is_perfect_shot)
+			return InGameState.PERFECT_SHOT;
+		if (NSUtils.IsNiceShotTiming(timing_value) && shot_land_type == eShotLandType.TEESHOT)
+			return InGameState.NICESHOT_STOP;
+		return InGameState.BEFORE_FLYING;
+	}
+
+	/// <summary>Turns the character, the ball and the aim to the shot angle.</summary>
+	public static void SetReadyToShotAngle()
+	{
+		GameManager gm = instance;
+		Quaternion rot = Quaternion.Euler(0f, current_angle * Mathf.Rad2Deg, 0f);
+		gm.shot_direction = NSUtils.CalcLandingPosFromDistance(Vector3.zero, 1f, current_angle);
+		if (gm.character != null)
+		{
+			gm.character.transform.position = shot_start_pos + NSUtils.RotateVectorYAxis(new Vector3(-0.6f, 0f, 0f), current_angle);
+			gm.character.transform.rotation = rot;
+		}
+		if (gm.ball != null)
+			gm.ball.transform.rotation = rot;
+		if (shotPredictor != null && shotPredictor.gameObject.activeSelf)
+			shotPredictor.UpdatePredictor();
+	}
+
+	private bool UpdateReturnCheck()
+	{
+		return false;
+	}
+
+	private void ArrangementMoveUpdate()
+	{
+		PvpCharacterArrangement(false, shot_start_pos);
+	}
+
+	/// <summary>The other players stand back from the one who shoots.</summary>
+	private void PvpCharacterArrangement(bool isInit, Vector3 pos)
+	{
+		int n = 0;
+		foreach (InGameUserMeta user in pvpUserData)
+		{
+			if (user.isMe || user.character == null)
+				continue;
+			++n;
+			user.character.transform.position = pos + NSUtils.RotateVectorYAxis(new Vector3(-2f * n, 0f, 3f), current_angle);
+		}
+	}
+
+	private void RepositionClub(GameObject x = null)
+	{
+		if (mainChar != null)
+			mainChar.RepositionClub();
+	}
+
+	/// <summary>The stage's events are skills the course imposes: each adds its bonus once, with its banner.</summary>
+	private void Activate_Skill(ref List<int> events)
+	{
+		if (events == null)
+			return;
+		foreach (int skill in events)
+		{
+			Global_SkillInfo info = Global_SkillTable.GetInfo(skill)[0];
+			CommonDataCenter.AddAbility(new AbilityHelper.AbilityBonus((eEnchantBonusType)info.option_cd, info.option_value));
+			InGameUIGlobal.instance.SkillProductionStart(skill, info.skill_lv);
+		}
+		events = null;
+	}
+
+	private void OnPressBtn_Rotate(bool isLeft)
+	{
+		m_is_left = isLeft;
+		m_drag_pressed = true;
+		is_rotbtn_pressed = true;
+		m_rotate_amount = 0f;
+	}
+
+	private void OnReleaseBtn_Rotate(bool isLeft)
+	{
+		m_drag_pressed = false;
+		is_rotbtn_pressed = false;
+		m_rotate_amount = 0f;
+	}
+
+	private void OnBtn_ShotCancel()
+	{
+		InGameState state = GetState();
+		if (state == InGameState.SHOT_STEP_2)
+		{
+			character.PlayShotAnimation(ShotState.SHOT_CANCEL);
+			SetState(InGameState.SHOT_STEP_1);
+		}
+		else if (state == InGameState.PUTT_STEP_2)
+		{
+			puttCancelFlag = true;
+			SetState(InGameState.PUTT_STEP_1);
+		}
+	}
+
+	private void OnItemOrSkillUsed()
+	{
+		InGameUI.ShotGauge.UpdateShotGaugeValue();
+		ShotPredictor.SetLandingArea(0, false);
+	}
+
+	/// <summary>The cheat panel's values, when set, are used for this shot and reported with its result.</summary>
+	private void DoCheat()
+	{
+		if (CheatWorld.is_cheat && !isDoCheatEnable)
+			isDoCheatEnable = true;
+	}
+
+	/// <summary>Auto-play: the shot was sent by AutoGameManager; wait for its reply.</summary>
+	public void AutoShot()
+	{
+		SetState(InGameState.SHOT_STEP_3);
+	}
+
+	public void AutoPutt()
+	{
+		SetState(InGameState.PUTT_STEP_3);
+	}
+
+	#endregion
 }

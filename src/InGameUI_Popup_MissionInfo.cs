@@ -44,7 +44,7 @@ public class InGameUI_Popup_MissionInfo : MonoBehaviour {
 	/// </summary>
 	public void InitPopup()
 	{
-        if (CommonDataCenter.GameModeGlobal != GameMode.SINGLE) return;
+        if (CommonDataCenter.GameModeGlobal != Shared.eGameModeGlobal.STAGE) return;
 
         int stepNum = CommonDataCenter.m_GlobalStageModeData.game_idx;
         StageStepInfo stepInfo = Global_StageTable.Instance.GetStepInfo(stepNum);

@@ -58,6 +58,17 @@ public class LoadingPanelManager : MonoBehaviour
 		Instance.loadingPanel.SetActive( false );
 	}
 
+	/// <summary>The loading screen with a game tip, while the hole is set up.</summary>
+	public static void ShowLoadingTip()
+	{
+		Show();
+	}
+
+	public static void HideLoadingTip()
+	{
+		Hide();
+	}
+
 	public static void ShowLoadingMini()
 	{
 		Instance.m_loadingCount++;

@@ -33,4 +33,39 @@ public class MainChar : MonoBehaviour
 			return new Vector3(0.8f, 0.8f, 0.8f);
 		return Vector3.one;
 	}
+
+	public GameObject clubEffect;
+	public GameObject clubTrailEffect;
+	public eClubDetailType toolType;
+
+	/// <summary>The selected club in hand ('isEnter': for the entrance).</summary>
+	public void ActiveTool(bool isEnter)
+	{
+		ActiveTool(GameManager.selected_club_kind_detail, isEnter);
+	}
+
+	public void ActiveTool(eClubDetailType type, bool isEnter)
+	{
+		toolType = type;
+		if (putter_bone != null)
+			putter_bone.gameObject.SetActive(true);
+	}
+
+	public void DeactiveTool()
+	{
+		if (putter_bone != null)
+			putter_bone.gameObject.SetActive(false);
+	}
+
+	public void ActiveClubEffect(bool active)
+	{
+		if (clubEffect != null)
+			clubEffect.SetActive(active);
+	}
+
+	public void ActiveClubTrailEffect(bool active)
+	{
+		if (clubTrailEffect != null)
+			clubTrailEffect.SetActive(active);
+	}
 }

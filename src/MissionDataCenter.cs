@@ -49,7 +49,7 @@ public class MissionDataCenter : MonoBehaviour
     {
         // Only stage mode has step missions. In other modes the previous mission state is left
         // untouched.
-        if (CommonDataCenter.GameModeGlobal != GAME_MODE.STAGE) return;
+        if (CommonDataCenter.GameModeGlobal != eGameModeGlobal.STAGE) return;
 
         StageStepInfo StageStepData = Global_StageTable.Instance.GetStepInfo(stepIndex);
         if (StageStepData == null)

@@ -1,3 +1,4 @@
+using UnityEngine;
 using Shared;
 
 /// <summary>
@@ -17,5 +18,73 @@ public static class NSUtils
 	{
 		ItemInfo info = Global_ItemTable.GetItemInfo(itemIndex);
 		return info != null ? (eGlobal_ItemType)info.item_type_cd : eGlobal_ItemType.MAX;
+	}
+
+	public const float NICE_SHOT_TIMING = 1.0f;
+
+	public static float GetDistance(Vector3 a, Vector3 b)
+	{
+		return (a - b).magnitude;
+	}
+
+	/// <summary>The distance over the ground (x, z).</summary>
+	public static float GetDistance2D(Vector3 a, Vector3 b)
+	{
+		return new Vector2(a.x - b.x, a.z - b.z).magnitude;
+	}
+
+	/// <summary>How much higher a is than b.</summary>
+	public static float GetHeight2D(Vector3 a, Vector3 b)
+	{
+		return a.y - b.y;
+	}
+
+	/// <summary>v turned by 'angle' radians about the y axis, the way the shot angle turns.</summary>
+	public static Vector3 RotateVectorYAxis(Vector3 v, float angle)
+	{
+		float c = Mathf.Cos(angle), s = Mathf.Sin(angle);
+		return new Vector3(v.x * c - v.z * s, v.y, v.x * s + v.z * c);
+	}
+
+	/// <summary>
+	/// The point 'distance' from center along the shot angle. The angle is atan2(dz, dx) + π/2, so the
+	/// direction is (sin a, 0, -cos a): an angle of π/2 points along +x.
+	/// </summary>
+	public static Vector3 CalcLandingPosFromDistance(Vector3 center, float distance, float angle)
+	{
+		return center + new Vector3(Mathf.Sin(angle), 0f, -Mathf.Cos(angle)) * distance;
+	}
+
+	/// <summary>The seconds from the start of a swing clip to the club meeting the ball.</summary>
+	public static float GetAnimationHitTiming(eAnimation anim, int character_code)
+	{
+		switch (anim)
+		{
+			case eAnimation.SHOT_PUTTING_1:
+			case eAnimation.SHOT_PUTTING_2:
+			case eAnimation.SHOT_PUTTING_3:
+				return 0.6f;
+			case eAnimation.SHOT_APPROACH:
+			case eAnimation.SHOT_APPROACH_2:
+				return 0.8f;
+			default:
+				return 1.0f;
+		}
+	}
+
+	/// <summary>Within the nice-shot zone (|timing| ≤ 1; beyond it the ball is mis-hit).</summary>
+	public static bool IsNiceShotTiming(float timing)
+	{
+		return Mathf.Abs(timing) <= NICE_SHOT_TIMING;
+	}
+
+	public static string ToStringHoleResultType(eHoleResultType type)
+	{
+		return Localization.Get("HOLE_RESULT_" + type.ToString().ToUpper());
+	}
+
+	public static int GetRemainEnchantStoneCount()
+	{
+		return 0;
 	}
 }

@@ -37,6 +37,12 @@ public static class PanelManager
 		return null;
 	}
 
+	/// <summary>Registers a panel already in the scene under the name.</summary>
+	public static void SetPanel( UIPanel panel, string panelName )
+	{
+		s_panels[ panelName ] = panel;
+	}
+
 	public static void ShowPanel( string panelName, bool show )
 	{
 		UIPanel panel = GetPanel( panelName );

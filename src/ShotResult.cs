@@ -61,7 +61,7 @@ public class ShotResult : MonoBehaviour
 			if (isFirstGreen)
 			{
 				// In a stage mode putting mission, even the first green skips the info message.
-				if (CommonDataCenter.GameModeGlobal == Shared.eGameMode.StageModeGame && StageModeProcessor.IsPuttingMission())
+				if (CommonDataCenter.GameMode == Shared.eGameMode.StageModeGame && StageModeProcessor.IsPuttingMission())
 				{
 					showInfo = false;
 				}

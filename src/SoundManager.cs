@@ -60,4 +60,69 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 			yield return new WaitForSeconds( delay );
 		m_Effect.PlayOneShot( clip );
 	}
+
+	// The loops playing, by sound.
+	private readonly System.Collections.Generic.Dictionary<eEffectSound, AudioSource> m_loops = new System.Collections.Generic.Dictionary<eEffectSound, AudioSource>();
+
+	public static void PlayEffectSoundLoop( eEffectSound sound )
+	{
+		PlayEffectSoundLoop( sound, 0f, false );
+	}
+
+	public static void PlayEffectSoundLoop( eEffectSound sound, float delay, bool restart )
+	{
+		AudioSource source;
+		if ( !Instance.m_loops.TryGetValue( sound, out source ) )
+		{
+			source = Instance.gameObject.AddComponent<AudioSource>();
+			source.loop = true;
+			source.clip = GetClip( sound.ToString() );
+			Instance.m_loops[sound] = source;
+		}
+		if ( restart || !source.isPlaying )
+			source.Play();
+	}
+
+	public static void StopEffectSoundLoop( eEffectSound sound )
+	{
+		AudioSource source;
+		if ( Instance.m_loops.TryGetValue( sound, out source ) )
+			source.Stop();
+	}
+
+	public static void StopEffectSoundLoopFadeOut( eEffectSound sound )
+	{
+		StopEffectSoundLoop( sound );
+	}
+
+	public static void PlayCharacterVoiceSound( eCharacterVoiceSound voice, float delay )
+	{
+		Instance.m_Effect.PlayOneShot( GetClip( "Voice_" + voice ) );
+	}
+
+	public static void StartBGM( string name )
+	{
+		AudioSource bgm = Instance.m_BGM;
+		bgm.clip = GetClip( name );
+		bgm.Play();
+	}
+
+	public static void StopBGM()
+	{
+		Instance.m_BGM.Stop();
+	}
+
+	public static void StopBGMFadeOut()
+	{
+		StopBGM();
+	}
+
+	/// <summary>Forgets the scene's loops.</summary>
+	public static void InitSoundList()
+	{
+		foreach ( AudioSource source in Instance.m_loops.Values )
+			if ( source )
+				source.Stop();
+		Instance.m_loops.Clear();
+	}
 }

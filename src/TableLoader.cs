@@ -40,6 +40,9 @@ public static class TableLoader
 			CharacterTable.Instance,
 			ShopProductTable.Instance,
 			Global_ItemTable.Instance,
+			Global_StageTable.Instance,
+			Global_SkillTable.Instance,
+			Global_InGameStatVarsTable.Instance,
 		};
 	}
 

@@ -10,6 +10,10 @@ public class Time_Handler : SingletonMonoBehaviour<Time_Handler>
 
 	public float m_frndListTime = 0f;
 
+	/// <summary>A shot is sent and its reply awaited; the reply came well.</summary>
+	public bool m_isSendDoShot = false;
+	public bool m_isDoShotResponseSucceed = false;
+
 	/// <summary>The server's time less the device's, as the server last told it.</summary>
 	public static System.TimeSpan serverTimeOffset = System.TimeSpan.Zero;
 

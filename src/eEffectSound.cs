@@ -1,7 +1,34 @@
 /// <summary>
-/// The effect sounds the game plays; the names are the clip names.
+/// The effect sounds, by name (their clips are named after them).
 /// </summary>
 public enum eEffectSound
 {
 	BASIC_BUTTON = 0,
+	SELECT_CLUB_MENU,
+	SHOW_EXTEND_MENU,
+	HIDE_EXTEND_MENU,
+	POWER_GAUGE_UP,
+	POWER_GAUGE_DOWN,
+	SHOT_BUTTON_START,
+	EXP_GAUGE_UP,
+	LEVEL_UP,
+	SHOT_DRIVE,
+	SHOT_DRIVE_PERFECT,
+	SHOT_WOOD,
+	SHOT_IRON,
+	SHOT_WEDGE,
+	SHOT_BUNKER,
+	SHOT_PUTTING,
+	FLYING_BALL_NORMAL,
+	FLYING_BALL_NICE,
+	FLYING_BALL_PERFECT,
+	HOLE_IN,
+	NICE_SHOT,
+	PERFECT_SHOT,
+	STAGE_PUDDING,
+	LIMIT_RANDING_AREA,
+	TOUCH_RANDING_AREA,
+	GREEN_BEFORE_BIRDIE_LOOP,
+	STAGE_HIT_TARGET_GOOD,
+	STAGE_HIT_TARGET_NORMAL,
 }

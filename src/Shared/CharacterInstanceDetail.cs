@@ -7,7 +7,9 @@ namespace Shared
 	/// </summary>
 	public class CharacterInstanceDetail
 	{
-		public ItemInstance club_skin_instance;
+		public Global_ClubSkinItemInstance club_skin_instance;
+		public ItemInstance ball_instance = new ItemInstance();
+		public ItemInstance base_club_instance = new ItemInstance();
 		public List<ItemInstance> costume_item_list = new List<ItemInstance>();
 	}
 }

@@ -11,6 +11,7 @@ namespace Shared
 
 		public string gameNick = string.Empty;
 		public int exp;
+		public int picked_random_box;
 		public int caddieCode;
 		public GolfTournament golfTournament = new GolfTournament();
 

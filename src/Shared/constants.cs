@@ -9,5 +9,7 @@ namespace Shared
 		public const int COIN_GOLD = 100;
 		public const int COIN_SILVER = 50;
 		public const int COIN_BRONZE = 10;
+		public const int MAX_HOLE_SINGLE_GAME = 9;
+		public const int SKILL_GAUGE_MAX_AMOUNT = 100;
 	}
 }

@@ -1,20 +1,20 @@
 namespace Shared
 {
 	/// <summary>
-	/// The clubs of a set, by use; a base club's club_detail_kind_cd.
+	/// The detailed kinds of clubs; MAX stands for "no particular kind".
 	/// </summary>
 	public enum eClubDetailType
 	{
-		NONE = 0,
-		DRIVER,
+		DRIVER = 0,
 		WOOD,
-		IRON,
-		WEDGE_PITCHING,
+		IRON_LONG,
+		IRON_SHORT,
+		WEDGE_PITCHING = 4,
 		WEDGE_APPROACH,
 		WEDGE_SAND,
 		WEDGE_LOB,
 		PUTT_LONG,
 		PUTT_SHORT,
-		MAX
+		MAX,
 	}
 }

@@ -5,6 +5,20 @@ public class UIGrid : MonoBehaviour
 {
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
+	public bool repositionNow;
+
+	public System.Collections.Generic.List<Transform> GetChildList()
+	{
+		var list = new System.Collections.Generic.List<Transform>();
+		foreach (Transform child in transform)
+			if (child.gameObject.activeSelf) list.Add(child);
+		return list;
+	}
+
+	void Update()
+	{
+		if (repositionNow) { repositionNow = false; Reposition(); }
+	}
 
 	public void Reposition()
 	{

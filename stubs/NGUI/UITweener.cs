@@ -6,7 +6,7 @@ public abstract class UITweener : MonoBehaviour
 {
 	public float duration = 1f;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
-	public float tweenFactor { get; private set; }
+	public float tweenFactor { get; set; }
 	bool mForward = true;
 
 	public void PlayForward() { Play(true); }
@@ -45,4 +45,10 @@ public class TweenAlpha : UITweener
 {
 	public float from, to = 1f;
 	protected override void Sample(float f) { UIWidget w = GetComponent<UIWidget>(); if (w != null) w.alpha = Mathf.Lerp(from, to, f); }
+}
+
+public class TweenRotation : UITweener
+{
+	public Vector3 from, to;
+	protected override void Sample(float f) { transform.localEulerAngles = Vector3.Lerp(from, to, f); }
 }

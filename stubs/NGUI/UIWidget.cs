@@ -52,6 +52,7 @@ public class UISprite : UIWidget
 	public UIAtlas atlas { get; set; }
 	public void MakePixelPerfect() { }
 	public string spriteName { get; set; } = "";
+	public float fillAmount { get; set; } = 1f;
 }
 
 public class UITexture : UIWidget

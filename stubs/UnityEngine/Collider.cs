@@ -11,6 +11,7 @@ namespace UnityEngine
 
 		public bool enabled { get { return m_enabled; } set { m_enabled = value; } }
 		public bool isTrigger { get; set; }
+		public PhysicMaterial material = new PhysicMaterial();
 		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 
 		protected Collider() { s_all.Add(this); }
@@ -32,6 +33,13 @@ namespace UnityEngine
 			scale = d.magnitude;
 			return new Ray(o, d);
 		}
+	}
+
+	/// <summary>How a surface meets a body: the share of the speed into it kept on a bounce, and its friction (a rolling body slows by friction × g).</summary>
+	public class PhysicMaterial
+	{
+		public float bounciness = 0.4f;
+		public float dynamicFriction = 0.3f;
 	}
 
 	public class BoxCollider : Collider

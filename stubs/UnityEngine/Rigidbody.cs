@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Rigidbody: integrates velocity with gravity each fixed step, meets the colliders (bounce past the bounce threshold, rolling friction), and sleeps when it rests.
+// Stand-in for the Unity engine's Rigidbody: integrates velocity with gravity each fixed step, meets the colliders (bounce past the bounce threshold, friction of the surface), and sleeps when it rests.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -19,9 +19,7 @@ namespace UnityEngine
 		public float drag;
 		public float angularDrag = 0.05f;
 		public Vector3 angularVelocity;
-		/// <summary>Share of the speed into a surface kept on a bounce, and the deceleration (m/s²) of rolling on it.</summary>
-		public float bounciness = 0.4f, rollingFriction = 1.2f;
-		public float sleepVelocity = 0.08f;
+		public float sleepVelocity = 0.05f;
 
 		public Vector3 velocity { get { return m_velocity; } set { m_velocity = value; if (value != Vector3.zero) WakeUp(); } }
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
@@ -49,31 +47,45 @@ namespace UnityEngine
 		void Step(float dt)
 		{
 			Collider own = GetComponent<Collider>();
+			bool solid = own == null || !own.isTrigger;
 			float radius = own is SphereCollider s ? s.radius * Mathf.Abs(transform.lossyScale.x) : 0f;
 			if (useGravity) m_velocity += Physics.gravity * dt;
 			m_velocity *= Mathf.Clamp01(1f - drag * dt);
-			Vector3 move = m_velocity * dt;
-			Vector3 p = transform.position;
-			bool contact = false;
-			if (own == null || !own.isTrigger)
+			Vector3 p = transform.position, move = m_velocity * dt;
+			if (solid && move.sqrMagnitude > 1e-14f)
 			{
-				Vector3 dir = move.sqrMagnitude > 1e-12f ? move.normalized : Physics.gravity.normalized;
-				RaycastHit hit = Physics.Cast(new Ray(p, dir), move.magnitude + radius + 0.001f, Physics.DefaultRaycastLayers, own, true).FirstOrDefault();
-				if (hit.collider != null)
+				// The sweep: the first surface met along this step's move; the body stops on it and bounces or slides.
+				RaycastHit hit = Physics.Cast(new Ray(p, move), move.magnitude + radius, Physics.DefaultRaycastLayers, own, true).FirstOrDefault();
+				if (hit.collider != null && Vector3.Dot(m_velocity, hit.normal) < 0f)
 				{
-					contact = true;
 					Vector3 vn = Vector3.Project(m_velocity, hit.normal), vt = m_velocity - vn;
-					if (Vector3.Dot(vn, hit.normal) < 0f)
-						vn = vn.magnitude > Physics.bounceThreshold ? -vn * bounciness : Vector3.zero;
-					float speed = vt.magnitude, slow = rollingFriction * dt;
-					vt = speed > slow ? vt * (1f - slow / speed) : Vector3.zero;
+					PhysicMaterial m = hit.collider.material;
+					float impact = vn.magnitude;
+					vn = impact > Physics.bounceThreshold ? -vn * m.bounciness : Vector3.zero;
+					float loss = m.dynamicFriction * (1f + m.bounciness) * impact, speed = vt.magnitude;
+					if (impact > Physics.bounceThreshold) vt = speed > loss ? vt * (1f - loss / speed) : Vector3.zero;
 					m_velocity = vn + vt;
-					float along = Mathf.Max(0f, hit.distance - radius);
-					p = p + dir * along + hit.normal * 0.0005f;
-					move = m_velocity * dt - Vector3.Project(m_velocity * dt, hit.normal) * (Vector3.Dot(m_velocity, hit.normal) < 0f ? 1f : 0f);
+					p = hit.point + hit.normal * radius;
+					move = Vector3.zero;
 				}
 			}
-			transform.position = p + move;
+			p += move;
+			bool contact = false;
+			if (solid)
+			{
+				// The contact: a surface just under the body holds it and slows its rolling by friction × g.
+				Vector3 down = Physics.gravity.sqrMagnitude > 0f ? Physics.gravity.normalized : Vector3.down;
+				RaycastHit ground = Physics.Cast(new Ray(p - down * 0.01f, down), radius + 0.02f, Physics.DefaultRaycastLayers, own, true).FirstOrDefault();
+				if (ground.collider != null)
+				{
+					contact = true;
+					p = ground.point + ground.normal * radius;
+					if (Vector3.Dot(m_velocity, ground.normal) < 0f) m_velocity -= Vector3.Project(m_velocity, ground.normal);
+					float speed = m_velocity.magnitude, slow = ground.collider.material.dynamicFriction * Physics.gravity.magnitude * dt;
+					m_velocity = speed > slow ? m_velocity * (1f - slow / speed) : Vector3.zero;
+				}
+			}
+			transform.position = p;
 			if (contact && m_velocity.magnitude < sleepVelocity) { if (++m_restFrames >= 3) Sleep(); }
 			else m_restFrames = 0;
 		}

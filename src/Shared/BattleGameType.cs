@@ -1,0 +1,12 @@
+namespace Shared
+{
+	/// <summary>
+	/// The kinds of match.
+	/// </summary>
+	public enum BattleGameType
+	{
+		UNKNOWN,
+		MATCH,
+		SOCIAL,
+	}
+}

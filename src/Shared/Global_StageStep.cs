@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+
+namespace Shared
+{
+	/// <summary>
+	/// The player's record of a step he has played.
+	/// </summary>
+	public class Global_StageStep
+	{
+		public int index;
+		public bool isClear;
+		public List<Global_StageMission> missions = new List<Global_StageMission>();
+	}
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// The states of the ball.
+/// </summary>
+public enum eBallState
+{
+	None,
+	ReadyToShot,
+	ReadyToPut,
+	Fly,
+	Fake_Fly,
+	Put_Rolling,
+}
