@@ -37,6 +37,13 @@ public class AppManager : MonoBehaviour
 
 	public bool IsSignedGameCenter { get { return GameCenterManager.IsAuthenticated(); } }
 
+	/// <summary>Counts the achievements a reply says were cleared, for the achievements badge.</summary>
+	public void ReportClearedAchievements( System.Collections.Generic.List<int> clearedMissions )
+	{
+		if ( clearedMissions != null )
+			CommonDataCenter.achivement_complete_count += clearedMissions.Count;
+	}
+
 	void Awake()
 	{
 		s_instance = this;
@@ -122,6 +129,7 @@ public class AppManager : MonoBehaviour
 				SceneChanger.instance.LoadLevel( m_newAccount ? "Scene_CreateCharacterGlobal" : "Scene_MainGlobal" );
 				// CHAT: the chat connection starts with the lobby (ChatConnector, issue 6).
 				// ChatConnector.Instance.ConnectToRandomServer();
+				PVPConnector.Instance.ConnectToRandomServer();
 				break;
 		}
 	}

@@ -136,7 +136,7 @@ public static class CommonDataCenter
 	public static string DistanceUnit = "m";
 	public static int m_slog_TopClear, m_slog_RecentlyStage, m_slog_TotalPlayCnt, m_slog_GameRank, m_slog_EquipSkin;
 	public static string m_slog_RStageResult = string.Empty;
-	public static List<int> m_slog_GetStoneLv1 = new List<int>();
+	public static SlogCount m_slog_GetStoneLv1 = new SlogCount();
 
 	/// <summary>The bonus of that kind the player has now (equipment, events and skills in use).</summary>
 	public static float GetBonusVars( eEnchantBonusType type )
@@ -182,4 +182,40 @@ public static class CommonDataCenter
 	public static void SetTEEPEG( int value ) { s_teepeg = value; }
 	public static void SetGOLD( int value ) { s_gold = value; }
 	public static void SetCASH( int value ) { s_cash = value; }
+
+	// The PVP link's room and game.
+	public static string m_ConnectedServerIP = string.Empty;
+	public static long m_ConnectedRoomIndex, m_ConnectedGameIndex, m_PVPRoomIndex;
+	public static PVPModeData m_PVPModeData = new PVPModeData();
+	public static PVPServer.SC_EndGameNotiAll m_PVPEndGame = null;
+	public static PVPServer.eRoomGameState m_PVPState = PVPServer.eRoomGameState.READY;
+	public static bool m_IsFriendlyInvite, m_IsReconnect, m_IsGetResultInGame;
+	public static int m_PVPLimitTime, m_TotalHoleCount;
+	public static System.DateTime m_PVPLimitDateTime;
+	public static List<Shared.RoomUserInfo> m_PVPBotDataCachingList = new List<Shared.RoomUserInfo>();
+	public static TransitSceneData m_TransitSceneData = new TransitSceneData();
+	public static LastShotInfo m_LastShotInfo = new LastShotInfo();
+	/// <summary>The player's end-hole records (PVPServer.SC_UserEndHoleNotiAll) of the running PVP game.</summary>
+	public static System.Collections.ArrayList arrMyEndHoleScore = new System.Collections.ArrayList();
+	public static long m_slog_GameSeq;
+	/// <summary>The key of the profile image URLs the servers send encrypted.</summary>
+	public static string m_infoAsy = string.Empty;
+	/// <summary>Server-wide brag notices waiting to be shown at the top.</summary>
+	public static Queue<string> notifyQueue = new Queue<string>();
+	public static int achivement_complete_count = 0;
+
+	/// <summary>The PVP packets of a running game that nothing else handles, for the game to read.</summary>
+	public static Queue<NetLib.Packet> m_PvpPacketQueue = new Queue<NetLib.Packet>();
+
+	public static void PvpPacketProcessFunc( NetLib.Packet packet )
+	{
+		m_PvpPacketQueue.Enqueue( packet );
+	}
+
+	/// <summary>Goes (back) to the PVP lobby.</summary>
+	public static void TransitScenePVPMode()
+	{
+		GameModeGlobal = Shared.eGameModeGlobal.PVP;
+		SceneChanger.instance.LoadLevel( "Scene_PVPMainGlobal" );
+	}
 }

@@ -28,4 +28,9 @@ public class FenretoLogManager : Singleton<FenretoLogManager>
 	{
 		Send( log );
 	}
+
+	public void SendLog_GAME_GAMESTART( FenretoLog.LOG_GAME_GAMESTART log )
+	{
+		Send( log );
+	}
 }

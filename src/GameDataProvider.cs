@@ -16,6 +16,8 @@ public class GameDataProvider
 
 	public List<int> GetMapIndices()
 	{
+		if (CommonDataCenter.GameModeGlobal == eGameModeGlobal.PVP)
+			return m_MapIndices;
 		return Step.baseInfo.map;
 	}
 
@@ -31,6 +33,27 @@ public class GameDataProvider
 
 	public int GetThemeCode()
 	{
+		if (CommonDataCenter.GameModeGlobal == eGameModeGlobal.PVP)
+			return m_ThemeCode;
 		return CurrentMapInfo().themeCode;
+	}
+
+	// A PVP game's maps and theme, as its room or start notice gives them.
+	List<int> m_MapIndices = new List<int>();
+	int m_ThemeCode;
+
+	public void SetMapIndices(List<int> mapIndices)
+	{
+		m_MapIndices = mapIndices;
+	}
+
+	public void SetThemeCode(int themeCode)
+	{
+		m_ThemeCode = themeCode;
+	}
+
+	public void SetThemeCodeIndex(int themeCode)
+	{
+		SetThemeCode(themeCode);
 	}
 }

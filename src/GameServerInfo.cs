@@ -39,6 +39,9 @@ public static class GameServerInfo
 		RecommendChatServer = (string)settings["RecommendChatServer"];
 		s_chatServers = LitJson.JsonMapper.ToObject<Dictionary<string, List<string>>>(settings["ChatServers"].ToJson());
 		s_dirtyChatServer = false;
+		s_recommendPvpServer = (string)settings["RecommendPvpServer"];
+		s_pvpServers = LitJson.JsonMapper.ToObject<Dictionary<string, List<string>>>(settings["PvpServers"].ToJson());
+		s_dirtyPvpServer = false;
 	}
 
 	static string s_serviceZone;
@@ -118,7 +121,7 @@ public static class GameServerInfo
 	{
 		if (type == Shared.ServerType.CHAT)
 			return ChatServers(zone).Contains(serverID) == false;
-		return false;
+		return PvpServers(zone).Contains(serverID) == false;
 	}
 
 	static List<string> ChatServers(string zone)
@@ -162,5 +165,73 @@ public static class GameServerInfo
 	/// <summary>
 	/// The PVP and chat servers the login recommends, "ip:port", or empty.
 	/// </summary>
-	public static string RecommendPvpServer { get; set; }
+
+	static string s_recommendPvpServer;
+	static Dictionary<string, List<string>> s_pvpServers;
+	static bool s_dirtyPvpServer;
+
+	/// <summary>
+	/// The PVP server the login recommends, "ip:port", or empty.
+	/// </summary>
+	public static string RecommendPvpServer
+	{
+		get { if (s_serverInfo == null) Load(); return s_recommendPvpServer; }
+		set { if (s_serverInfo == null) Load(); s_recommendPvpServer = value; }
+	}
+
+	public static bool IsPVPExists(ServerConnectInfo info)
+	{
+		return info.IsValid && PvpServers(GetServiceZone()).Contains(info.IP + ":" + info.PORT);
+	}
+
+	/// <summary>
+	/// One of the service zone's PVP servers, or the empty endpoint when it lists none.
+	/// </summary>
+	public static ServerConnectInfo GetRandomPVPConnectInfo()
+	{
+		List<string> servers = PvpServers(GetServiceZone());
+		if (servers.Count == 0)
+			return ServerConnectInfo.nullObject;
+		return new ServerConnectInfo(servers[UnityEngine.Random.Range(0, servers.Count)]);
+	}
+
+	public static void RemovePvpEndpontFromList(string zone, string ip, int port)
+	{
+		PvpServers(zone).Remove(ip + ":" + port);
+	}
+
+	/// <summary>
+	/// Takes the running PVP servers a keep-alive reply lists as the zone's list.
+	/// </summary>
+	public static void OverwritePvpEndpointList(string zone, List<Shared.ConnectedServerInfo> servers)
+	{
+		List<string> list = PvpServers(zone);
+		list.Clear();
+		foreach (Shared.ConnectedServerInfo server in servers)
+			list.Add(server.ip + ":" + server.port);
+		s_dirtyPvpServer = true;
+	}
+
+	/// <summary>
+	/// True once the PVP list was overwritten since the last clearing call.
+	/// </summary>
+	public static bool IsDirtyPVPServer(bool clear)
+	{
+		bool dirty = s_dirtyPvpServer;
+		if (clear)
+			s_dirtyPvpServer = false;
+		return dirty;
+	}
+
+	/// <summary>
+	/// The zone's PVP servers, each "ip:port".
+	/// </summary>
+	public static List<string> PvpServers(string zone)
+	{
+		if (s_serverInfo == null) Load();
+		List<string> list;
+		if (s_pvpServers.TryGetValue(zone, out list) == false)
+			s_pvpServers[zone] = list = new List<string>();
+		return list;
+	}
 }

@@ -98,4 +98,16 @@ public static class NSUtils
 	{
 		return 0;
 	}
+
+	/// <summary>The name of a PVP grade code, as the notices show it.</summary>
+	public static string ToStringGradeCD(int gradeCD)
+	{
+		return Localization.Get("PVP_GRADE_" + gradeCD);
+	}
+
+	/// <summary>The full name of a clothes grade, as the notices show it.</summary>
+	public static string GetClothesGradeFullName(eClothesGrade grade)
+	{
+		return Localization.Get("CLOTHES_" + grade);
+	}
 }

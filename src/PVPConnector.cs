@@ -1448,6 +1448,7 @@ public class PVPConnector : MonoBehaviour, PVPNetwork.PacketSeqAllocator
         catch (Exception)
         {
             m_Connect = false;
+            return;
         }
 
         // The client is built with the connection already open. The handlers are attached before

@@ -11,6 +11,7 @@ public class ServerInfo
 	public bool pvpAvailable = true;
 	public bool chatAvailable = true;
 	public bool useRecommendChat = true;
+	public bool useRecommendPVP = true;
 	public bool useClientErrorReport = true;
 	public List<string> whitelist = new List<string>();
 }

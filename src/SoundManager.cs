@@ -125,4 +125,13 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 				source.Stop();
 		Instance.m_loops.Clear();
 	}
+
+	public const string CLIP_BGM_STAGE_MAIN = "BGM_StageMain";
+
+	public static void StopBGMStageMain()
+	{
+		AudioSource bgm = Instance.m_BGM;
+		if ( bgm.clip != null && bgm.clip.name == CLIP_BGM_STAGE_MAIN )
+			bgm.Stop();
+	}
 }

@@ -47,4 +47,40 @@ public class Time_Handler : SingletonMonoBehaviour<Time_Handler>
 		foreach ( System.Action<bool> action in new System.Collections.Generic.List<System.Action<bool>>( m_appPauseActions.Values ) )
 			action( pauseStatus );
 	}
+
+	/// <summary>The tee pegs refill one at a time, every TEEPEG_CHARGE_SECONDS of server time, up to TEEPEG_MAX.</summary>
+	public const int TEEPEG_MAX = 20;
+	public const float TEEPEG_CHARGE_SECONDS = 600f;
+	/// <summary>When the tee peg being refilled started to charge; MinValue while they are full.</summary>
+	public System.DateTime m_teepegChargeStart = System.DateTime.MinValue;
+
+	public int get_Teepeg_Max()
+	{
+		return TEEPEG_MAX;
+	}
+
+	/// <summary>Seconds until the next tee peg comes; 0 while they are full.</summary>
+	public float get_Teepeg_Remaintime()
+	{
+		if ( m_teepegChargeStart == System.DateTime.MinValue )
+			return 0f;
+		return Mathf.Max( 0f, TEEPEG_CHARGE_SECONDS - (float)( ServerTime - m_teepegChargeStart ).TotalSeconds );
+	}
+
+	void Update()
+	{
+		if ( CommonDataCenter.GetTEEPEG() >= TEEPEG_MAX )
+		{
+			m_teepegChargeStart = System.DateTime.MinValue;
+			return;
+		}
+		if ( m_teepegChargeStart == System.DateTime.MinValue )
+			m_teepegChargeStart = ServerTime;
+		if ( get_Teepeg_Remaintime() <= 0f )
+		{
+			m_teepegChargeStart = m_teepegChargeStart.AddSeconds( TEEPEG_CHARGE_SECONDS );
+			CommonDataCenter.SetTEEPEG( CommonDataCenter.GetTEEPEG() + 1 );
+			CommonTopMenuGlobal.UpdateTopMenu();
+		}
+	}
 }

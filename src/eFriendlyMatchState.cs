@@ -3,7 +3,8 @@
 /// </summary>
 public enum eFriendlyMatchState
 {
-	None = 0,
+	Nothing = 0,
 	WithFriends,
 	WithChallengers,
+	MatchInfo,
 }

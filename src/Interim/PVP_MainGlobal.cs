@@ -20,4 +20,15 @@ public class PVP_MainGlobal : MonoBehaviour
 	{
 		SceneChanger.instance.LoadBeforeScene();
 	}
+
+	public eFriendlyMatchState m_FriendlyState = eFriendlyMatchState.Nothing;
+
+	/// <summary>Shows the friendly match room (with friends or challengers) or the lobby again.</summary>
+	public void CallBack_Friendly(bool show, eFriendlyMatchState state)
+	{
+		m_FriendlyState = state;
+		PanelManager.ShowPanel("PVP_FriendlyMatch", show);
+		if (show && PVP_FriendlyMatch.instance != null)
+			PVP_FriendlyMatch.instance.SetMatchState(state);
+	}
 }

@@ -7,5 +7,6 @@ namespace Shared
 	{
 		public int prizeMoney;
 		public int[] playcount = new int[2];
+		public int consecutive;
 	}
 }

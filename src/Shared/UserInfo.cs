@@ -14,6 +14,7 @@ namespace Shared
 		public int picked_random_box;
 		public int caddieCode;
 		public GolfTournament golfTournament = new GolfTournament();
+		public int rankPoint;
 
 		public int GetLevel()
 		{

@@ -1,0 +1,9 @@
+namespace PVPServer
+{
+	/// <summary>
+	/// Keep-alive; the reply lists the running PVP servers.
+	/// </summary>
+	public class CS_KeepAliveReq : CS_PVPPacket
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace PVPServer
+{
+	/// <summary>
+	/// Leaves the ranked match queue.
+	/// </summary>
+	public class CS_MatchCancelReq : CS_PVPPacket
+	{
+	}
+}

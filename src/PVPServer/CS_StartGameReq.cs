@@ -1,0 +1,9 @@
+namespace PVPServer
+{
+	/// <summary>
+	/// The master starts the room's game.
+	/// </summary>
+	public class CS_StartGameReq : CS_PVPPacket
+	{
+	}
+}
