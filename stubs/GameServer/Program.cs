@@ -14,7 +14,7 @@ namespace GameServer
 			using (var server = new Server())
 			{
 				server.Start(port);
-				Console.WriteLine("Game servers stand-in listening on " + server.ServerAddress + ", chat on " + server.Chat.Endpoint);
+				Console.WriteLine("Game servers stand-in listening on " + server.ServerAddress + ", chat on " + server.Chat.Endpoint + ", PVP on " + server.Pvp.Endpoint);
 				var quit = new ManualResetEvent(false);
 				Console.CancelKeyPress += (s, e) => { e.Cancel = true; quit.Set(); };
 				quit.WaitOne();

@@ -35,6 +35,7 @@ namespace GameServer
 			Player.sharedNode = 1;
 			Player.asy = Guid.NewGuid().ToString("N");
 			Chat.Users[Player.accessToken] = new ChatUser { Nick = Player.gameNick, Key = Player.asy, Compress = Player.compress };
+			PvpService.Users[Player.accessToken] = new PvpUser { Nick = Player.gameNick, Key = Player.asy, Compress = Player.compress, UserCode = Player.userCode, Cash = Player.cash, Gold = Player.gold, Tee = Player.teepeg };
 			return new SC_Login(r.packet_sequence)
 			{
 				userCode = Player.userCode,

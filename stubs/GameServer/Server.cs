@@ -31,6 +31,9 @@ namespace GameServer
 		/// <summary>The chat server: on HttpPort + 1 when a port is given, else a free one.</summary>
 		public ChatService Chat { get; private set; }
 
+		/// <summary>The PVP server: on HttpPort + 2 when a port is given, else a free one.</summary>
+		public PvpService Pvp { get; private set; }
+
 		/// <summary>The HTTP port it listens on.</summary>
 		public int HttpPort { get; private set; }
 
@@ -58,6 +61,7 @@ namespace GameServer
 			m_thread = new Thread(Serve) { IsBackground = true, Name = "GameServer.Http" };
 			m_thread.Start();
 			Chat = new ChatService(httpPort != 0 ? HttpPort + 1 : 0);
+			Pvp = new PvpService(httpPort != 0 ? HttpPort + 2 : 0);
 		}
 
 		public static int FreePort()
@@ -138,6 +142,7 @@ namespace GameServer
 			if (m_http.IsListening) m_http.Stop();
 			m_http.Close();
 			Chat?.Dispose();
+			Pvp?.Dispose();
 		}
 	}
 }

@@ -1,0 +1,531 @@
+// Plain stand-in for the game's PVP server: battle login by access token, keep-alive with the server list, rooms, invites between clients (also across servers), a ranked match queue whose matches bots fill up, game start, shot relay, end-game results, reconnect to a running game and operator notices, in the game's own packet envelope.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using LitJson;
+using PVPServer;
+using Shared;
+
+namespace GameServer
+{
+	public class PvpService : IDisposable
+	{
+		public const int MATCH_SIZE = 2;
+		public const int MATCH_FEE_GOLD = 100;
+		public const int GAME_TIME_MINS = 10;
+		public const int WIN_PRIZE = 100;
+		static readonly int[] s_mapPool = { 1001, 1002, 1003 };
+		static readonly List<PvpService> s_running = new List<PvpService>();
+		static readonly object s_lock = new object();
+		static readonly Random s_random = new Random();
+		static long s_nextRoom, s_nextGame;
+
+		/// <summary>Logged-in accounts by access token, known to every PVP server; the login adds to it.</summary>
+		public static readonly ConcurrentDictionary<long, PvpUser> Users = new ConcurrentDictionary<long, PvpUser>();
+
+		readonly SocketServer m_socket;
+		readonly List<PvpRoom> m_rooms = new List<PvpRoom>();
+		readonly List<KeyValuePair<Peer, int>> m_matchQueue = new List<KeyValuePair<Peer, int>>();
+
+		/// <summary>How long a match entrance waits for other players, and how long a made match waits before its game starts.</summary>
+		public TimeSpan MatchWait = TimeSpan.FromSeconds(3);
+		public TimeSpan GameStartWait = TimeSpan.FromSeconds(3);
+
+		/// <summary>The sub-ids of the requests received, in order.</summary>
+		public readonly List<ePVPCommand> Received = new List<ePVPCommand>();
+
+		public int Port => m_socket.Port;
+		public string Endpoint => m_socket.Endpoint;
+
+		/// <summary>Listens on 127.0.0.1 (port 0 = free).</summary>
+		public PvpService(int port = 0)
+		{
+			m_socket = new SocketServer(port);
+			m_socket.OnPacket = (peer, sub, message) => { lock (s_lock) Handle(peer, (ePVPCommand)sub, message); };
+			m_socket.OnClose = peer => { lock (s_lock) Closed(peer); };
+			lock (s_running) s_running.Add(this);
+		}
+
+		public PvpRoom[] Rooms { get { lock (s_lock) return m_rooms.ToArray(); } }
+		public int Waiting { get { lock (s_lock) return m_matchQueue.Count; } }
+
+		static Peer[] LoggedIn(PvpService service) => service.m_socket.Peers.Where(p => p.State.ContainsKey("token")).ToArray();
+
+		static PvpUser User(Peer peer)
+		{
+			PvpUser user;
+			Users.TryGetValue((long)peer.State["token"], out user);
+			return user;
+		}
+
+		void Handle(Peer peer, ePVPCommand command, string message)
+		{
+			Received.Add(command);
+			if (command == ePVPCommand.PVPCMD_LOGIN_REQ)
+			{
+				Login(peer, JsonMapper.ToPacketObject<CS_BattleLoginReq>(message, "", false, false));
+				return;
+			}
+			if (!peer.State.ContainsKey("token"))
+				return;
+			PvpUser user = User(peer);
+			PvpRoom room = m_rooms.FirstOrDefault(r => r.SlotOf(peer) >= 0);
+			switch (command)
+			{
+				case ePVPCommand.PVPCMD_KEEP_ALIVE_REQ:
+					var alive = new SC_KeepAliveRes();
+					lock (s_running) alive.m_ServerList.AddRange(s_running.Select(s => new ConnectedServerInfo { ip = "127.0.0.1", port = s.Port }));
+					Send(peer, ePVPCommand.PVPCMD_KEEP_ALIVE_RES, alive);
+					break;
+				case ePVPCommand.PVPCMD_RECONNECT_REQ: Reconnect(peer, Read<CS_BattleReconnectReq>(peer, message)); break;
+				case ePVPCommand.PVPCMD_DISCONNECT_REQ:
+					Send(peer, ePVPCommand.PVPCMD_DISCONNECT_RES, new SC_PVPResult());
+					peer.Close();
+					break;
+				case ePVPCommand.PVPCMD_CREATE_ROOM_REQ:
+					if (room != null)
+						Leave(room, peer, false);
+					room = new PvpRoom { Id = ++s_nextRoom };
+					room.Slots[0] = Member(peer);
+					m_rooms.Add(room);
+					Send(peer, ePVPCommand.PVPCMD_CREATE_ROOM_RES, new SC_CreateRoomRes { m_SeqRoomID = room.Id });
+					SendRoomInfo(room, peer);
+					break;
+				case ePVPCommand.PVPCMD_JOIN_ROOM_REQ: Join(peer, Read<CS_JoinRoomReq>(peer, message)); break;
+				case ePVPCommand.PVPCMD_FRIEND_INVITE_REQ: Invite(peer, room, Read<CS_FriendInviteReq>(peer, message)); break;
+				case ePVPCommand.PVPCMD_INVITE_REJECT_REQ:
+					Send(peer, ePVPCommand.PVPCMD_INVITE_REJECT_RES, new SC_PVPResult());
+					if (peer.State.ContainsKey("invite"))
+					{
+						var invite = (Tuple<Peer, int>)peer.State["invite"];
+						peer.State.Remove("invite");
+						Send(invite.Item1, ePVPCommand.PVPCMD_FRIEND_INVITE_RES, new SC_FriendInviteRes { m_ErrorCode = ePVPErrorCode.ERR_INVITE_REJECTED, m_ReqSlotNum = invite.Item2, m_FriendNickname = user.Nick });
+					}
+					break;
+				case ePVPCommand.PVPCMD_LEAVE_ROOM_REQ:
+					if (room == null)
+						Send(peer, ePVPCommand.PVPCMD_LEAVE_ROOM_RES, new SC_LeaveRoomRes { m_ErrorCode = ePVPErrorCode.ERR_STATE_NOT_ALLOW });
+					else
+						Leave(room, peer, true);
+					break;
+				case ePVPCommand.PVPCMD_KICK_USER_REQ:
+					int kicked = Read<CS_KickUserReq>(peer, message).m_SlotNum;
+					if (room == null || room.Master != room.SlotOf(peer) || kicked < 0 || kicked >= PvpRoom.SLOTS || room.Slots[kicked] == null || kicked == room.Master)
+					{
+						Send(peer, ePVPCommand.PVPCMD_KICK_USER_RES, new SC_PVPResult { m_ErrorCode = room == null || room.Master != room.SlotOf(peer) ? ePVPErrorCode.ERR_ROOM_NOTMASTER : ePVPErrorCode.ERR_INCORRECT_PARAM });
+						break;
+					}
+					Send(peer, ePVPCommand.PVPCMD_KICK_USER_RES, new SC_PVPResult());
+					SendRoom(room, ePVPCommand.PVPCMD_KICK_USER_NOTI, new SC_KickUserNotiAll { m_SlotNum = kicked });
+					room.Slots[kicked] = null;
+					break;
+				case ePVPCommand.PVPCMD_READY_GAME_REQ:
+					if (room == null || room.Playing)
+					{
+						Send(peer, ePVPCommand.PVPCMD_READY_GAME_RES, new SC_PVPResult { m_ErrorCode = ePVPErrorCode.ERR_STATE_NOT_ALLOW });
+						break;
+					}
+					PvpMember me = room.Slots[room.SlotOf(peer)];
+					me.Ready = !me.Ready;
+					Send(peer, ePVPCommand.PVPCMD_READY_GAME_RES, new SC_PVPResult());
+					SendRoom(room, ePVPCommand.PVPCMD_READY_GAME_NOTI, new SC_ReadyGameNotiAll { m_IsReady = me.Ready, m_SlotNum = room.SlotOf(peer) });
+					break;
+				case ePVPCommand.PVPCMD_CHANGE_ROOM_INFO_REQ:
+					var change = Read<CS_ChangeRoomInfoReq>(peer, message);
+					ePVPErrorCode changeError = room == null || room.Master != room.SlotOf(peer) ? ePVPErrorCode.ERR_ROOM_NOTMASTER
+						: room.Playing ? ePVPErrorCode.ERR_ROOM_ALREADY_STARTGAME
+						: change.m_HoleCount != 1 && change.m_HoleCount != 3 && change.m_HoleCount != 9 ? ePVPErrorCode.ERR_INCORRECT_PARAM : ePVPErrorCode.NO_ERROR;
+					Send(peer, ePVPCommand.PVPCMD_CHANGE_ROOM_INFO_RES, new SC_ChangeRoomInfoRes { m_ErrorCode = changeError });
+					if (changeError != ePVPErrorCode.NO_ERROR)
+						break;
+					room.Theme = change.m_Theme;
+					room.HoleCount = change.m_HoleCount;
+					SendRoom(room, ePVPCommand.PVPCMD_CHANGE_ROOM_INFO_NOTI, new SC_ChangeRoomInfoNotiAll { m_Theme = room.Theme, m_HoleCount = room.HoleCount });
+					break;
+				case ePVPCommand.PVPCMD_ROOM_CHAT_REQ:
+					string chat = Read<CS_RoomChatReq>(peer, message).m_Message;
+					if (room == null)
+						Send(peer, ePVPCommand.PVPCMD_ROOM_CHAT_NOTI, new SC_RoomChatNotiAll { m_ErrorCode = ePVPErrorCode.ERR_STATE_NOT_ALLOW });
+					else
+						SendRoom(room, ePVPCommand.PVPCMD_ROOM_CHAT_NOTI, new SC_RoomChatNotiAll { m_Message = chat, m_ChatUserCode = user.UserCode });
+					break;
+				case ePVPCommand.PVPCMD_START_GAME_REQ:
+					ePVPErrorCode startError = room == null || room.Master != room.SlotOf(peer) ? ePVPErrorCode.ERR_ROOM_NOTMASTER
+						: room.Playing ? ePVPErrorCode.ERR_ROOM_ALREADY_STARTGAME
+						: room.Members.Count() < 2 ? ePVPErrorCode.ERR_ROOM_EMPTY
+						: room.Members.Any(m => m.Peer != peer && !m.Ready) ? ePVPErrorCode.ERR_ROOM_NOT_ALLREADYUSER
+						: room.Humans.Any(m => m.User.Tee < 1) ? ePVPErrorCode.ERR_GAME_NOT_ENOUGH_TEE : ePVPErrorCode.NO_ERROR;
+					Send(peer, ePVPCommand.PVPCMD_START_GAME_RES, new SC_StartGameRes { m_ErrorCode = startError });
+					if (startError == ePVPErrorCode.NO_ERROR)
+						StartGame(room);
+					break;
+				case ePVPCommand.PVPCMD_MATCH_ENTRANCE_REQ:
+					var entrance = Read<CS_MatchEntranceReq>(peer, message);
+					ePVPErrorCode entranceError = room != null || m_matchQueue.Any(w => w.Key == peer) ? ePVPErrorCode.ERR_STATE_NOT_ALLOW
+						: user.Tee < 1 ? ePVPErrorCode.ERR_GAME_NOT_ENOUGH_TEE
+						: user.Gold < MATCH_FEE_GOLD ? ePVPErrorCode.ERR_GAME_NOT_ENOUGH_GOLD : ePVPErrorCode.NO_ERROR;
+					Send(peer, ePVPCommand.PVPCMD_MATCH_ENTRANCE_RES, new SC_MatchEntranceRes { m_ErrorCode = entranceError });
+					if (entranceError != ePVPErrorCode.NO_ERROR)
+						break;
+					m_matchQueue.Add(new KeyValuePair<Peer, int>(peer, entrance.m_HoleCount));
+					After(MatchWait, () => MakeMatch(peer));
+					break;
+				case ePVPCommand.PVPCMD_MATCH_CANCEL_REQ:
+					bool waiting = m_matchQueue.RemoveAll(w => w.Key == peer) > 0;
+					Send(peer, ePVPCommand.PVPCMD_MATCH_CANCEL_RES, new SC_MatchCancelRes { m_ErrorCode = waiting ? ePVPErrorCode.NO_ERROR : ePVPErrorCode.ERR_ROOM_ISSUED_GAME_FAILED });
+					break;
+				case ePVPCommand.PVPCMD_USER_SHOT_RESULT_REQ: Shot(peer, room, Read<CS_UserShotResultReq>(peer, message)); break;
+				case ePVPCommand.PVPCMD_RETIRE_GAME_REQ:
+					Send(peer, ePVPCommand.PVPCMD_RETIRE_GAME_RES, new SC_PVPResult { m_ErrorCode = room != null && room.Playing ? ePVPErrorCode.NO_ERROR : ePVPErrorCode.ERR_STATE_NOT_ALLOW });
+					if (room != null && room.Playing)
+					{
+						room.Slots[room.SlotOf(peer)].Finished = true;
+						EndGameIfOver(room);
+					}
+					break;
+			}
+		}
+
+		void Login(Peer peer, CS_BattleLoginReq req)
+		{
+			if (!Users.ContainsKey(req.m_AccessToken))
+			{
+				peer.Send((int)ePVPCommand.PVPCMD_LOGIN_RES, JsonMapper.ToPacketJson(new SC_BattleLoginRes { m_ErrorCode = ePVPErrorCode.ERR_CONN_REFUSE_FAILED }, "", false, false));
+				return;
+			}
+			// The same account on an older link, of any PVP server: that one is told and closed.
+			PvpService[] services;
+			lock (s_running) services = s_running.ToArray();
+			foreach (Peer old in services.SelectMany(LoggedIn).Where(p => p != peer && (long)p.State["token"] == req.m_AccessToken))
+			{
+				Send(old, ePVPCommand.PVPCMD_LOGIN_NOTI, new SC_BattleLoginNoti { m_ErrorCode = ePVPErrorCode.ERR_LOGIN_DUPPLICATED });
+				old.State.Remove("token");
+				old.Close();
+			}
+			peer.State["token"] = req.m_AccessToken;
+			Send(peer, ePVPCommand.PVPCMD_LOGIN_RES, new SC_BattleLoginRes());
+		}
+
+		PvpMember Member(Peer peer)
+		{
+			return new PvpMember { Peer = peer, Token = (long)peer.State["token"], User = User(peer) };
+		}
+
+		void Join(Peer peer, CS_JoinRoomReq req)
+		{
+			peer.State.Remove("invite");
+			PvpRoom room = m_rooms.FirstOrDefault(r => r.Id == req.m_SeqRoomID);
+			int slot = room == null ? -1 : req.m_SlotNum >= 0 && req.m_SlotNum < PvpRoom.SLOTS && room.Slots[req.m_SlotNum] == null ? req.m_SlotNum : Array.IndexOf(room.Slots, null);
+			ePVPErrorCode error = room == null ? ePVPErrorCode.ERR_STATE_NOT_ALLOW : room.Playing ? ePVPErrorCode.ERR_ROOM_ALREADY_STARTGAME : slot < 0 ? ePVPErrorCode.ERR_ROOM_PLAYERFULL : ePVPErrorCode.NO_ERROR;
+			Send(peer, ePVPCommand.PVPCMD_JOIN_ROOM_RES, new SC_JoinRoomRes { m_ErrorCode = error });
+			if (error != ePVPErrorCode.NO_ERROR)
+				return;
+			PvpMember member = Member(peer);
+			SendRoom(room, ePVPCommand.PVPCMD_JOIN_ROOM_NOTI, new SC_JoinUserNotiAll { m_SlotNum = slot, m_UserCode = member.UserCode, m_Nickname = member.Nick, m_PrizeMoney = member.User.PrizeMoney });
+			room.Slots[slot] = member;
+			SendRoomInfo(room, peer);
+		}
+
+		void Invite(Peer peer, PvpRoom room, CS_FriendInviteReq req)
+		{
+			PvpService[] services;
+			lock (s_running) services = s_running.ToArray();
+			PvpService service = services.FirstOrDefault(s => LoggedIn(s).Any(p => User(p).Nick == req.m_FriendNickname));
+			if (room == null || service == null || req.m_SlotNum < 0 || req.m_SlotNum >= PvpRoom.SLOTS)
+			{
+				Send(peer, ePVPCommand.PVPCMD_FRIEND_INVITE_RES, new SC_FriendInviteRes { m_ErrorCode = room == null ? ePVPErrorCode.ERR_STATE_NOT_ALLOW : ePVPErrorCode.ERR_USER_NOT_FOUND, m_ReqSlotNum = req.m_SlotNum, m_FriendNickname = req.m_FriendNickname });
+				return;
+			}
+			Peer friend = LoggedIn(service).First(p => User(p).Nick == req.m_FriendNickname);
+			friend.State["invite"] = Tuple.Create(peer, req.m_SlotNum);
+			Send(peer, ePVPCommand.PVPCMD_FRIEND_INVITE_RES, new SC_FriendInviteRes { m_ReqSlotNum = req.m_SlotNum, m_FriendNickname = req.m_FriendNickname });
+			foreach (PvpMember m in room.Humans.Where(m => m.Peer != peer && m.Peer != null))
+				Send(m.Peer, ePVPCommand.PVPCMD_FRIEND_INVITE_NOTI_EVENT, new SC_FriendInviteNotiAll { m_InviteSlotNum = req.m_SlotNum });
+			Send(friend, ePVPCommand.PVPCMD_FRIEND_INVITE_NOTI, new SC_FriendInviteNoti
+			{
+				m_HostNickname = User(peer).Nick,
+				m_ServerIP = service == this ? "" : "127.0.0.1",
+				m_ServerPort = service == this ? 0 : Port,
+				m_InviteRoomNum = room.Id,
+				m_InviteSlotIndex = req.m_SlotNum,
+			});
+		}
+
+		/// <summary>Takes the player out of the room; the rest are told, and a new master named when the master left.</summary>
+		void Leave(PvpRoom room, Peer peer, bool answer)
+		{
+			int slot = room.SlotOf(peer);
+			PvpMember member = room.Slots[slot];
+			room.Slots[slot] = null;
+			if (answer)
+				Send(peer, ePVPCommand.PVPCMD_LEAVE_ROOM_RES, new SC_LeaveRoomRes { m_LeaveType = PVPLeaveRoomType.ExplicitReq });
+			if (!room.Humans.Any())
+			{
+				m_rooms.Remove(room);
+				return;
+			}
+			SendRoom(room, ePVPCommand.PVPCMD_LEAVE_ROOM_NOTI, new SC_LeaveUserNotiAll { m_UserCode = member.UserCode, m_SlotNum = slot });
+			if (slot == room.Master)
+			{
+				room.Master = Array.FindIndex(room.Slots, m => m != null && m.Bot == null);
+				room.Slots[room.Master].Ready = false;
+				SendRoom(room, ePVPCommand.PVPCMD_CHANGE_MASTER_NOTI, new SC_ChangeMasterNotiAll { m_NewMasterSlot = room.Master, m_NewMasterUserCode = room.Slots[room.Master].UserCode });
+			}
+		}
+
+		/// <summary>Makes a match of everyone waiting with the same hole count, once the first of them has waited MatchWait; bots fill the empty seats.</summary>
+		void MakeMatch(Peer first)
+		{
+			int holes = m_matchQueue.Where(w => w.Key == first).Select(w => w.Value).FirstOrDefault();
+			List<Peer> players = m_matchQueue.Where(w => w.Value == holes).Select(w => w.Key).Take(PvpRoom.SLOTS).ToList();
+			if (!players.Contains(first))
+				return;
+			m_matchQueue.RemoveAll(w => players.Contains(w.Key));
+			var room = new PvpRoom { Id = ++s_nextRoom, Type = BattleGameType.MATCH, HoleCount = holes };
+			for (int i = 0; i < players.Count; i++)
+				room.Slots[i] = Member(players[i]);
+			for (int i = players.Count; i < MATCH_SIZE; i++)
+				room.Slots[i] = new PvpMember { Bot = BotOf(i, holes) };
+			m_rooms.Add(room);
+			Prepare(room);
+			foreach (PvpMember m in room.Humans)
+			{
+				m.User.Gold -= MATCH_FEE_GOLD;
+				var notice = new SC_StartMatchNoti { m_Assets = new List<int> { m.User.Cash, m.User.Gold, m.User.Tee } };
+				Fill(room, m.Peer, notice.m_MapIDs, notice.m_Players, notice.m_PlayerOrder);
+				notice.m_SeqRoomID = room.Id;
+				notice.m_SeqGameID = room.GameId;
+				notice.m_GameType = room.Type;
+				notice.m_PlayMode = eGameMode.PvpModeGame;
+				notice.m_HoleCount = room.HoleCount;
+				notice.m_GameTime = GAME_TIME_MINS;
+				notice.m_Theme = room.Theme;
+				notice.m_Wind = room.Wind;
+				Send(m.Peer, ePVPCommand.PVPCMD_MATCH_START_NOTI, notice);
+			}
+			After(GameStartWait, () => { if (m_rooms.Contains(room) && room.Humans.Any()) StartGame(room, false); });
+		}
+
+		static Shared.RoomUserInfo BotOf(int slot, int holes)
+		{
+			var bot = new Shared.RoomUserInfo { slotnum = slot, ucode = -1 - slot, nick = "Bot" + slot, bot = true, countryCode = "US", sumscore = s_random.Next(-1, 3), prizemoney = 0 };
+			for (int h = 0; h < holes; h++)
+				bot.shots.Add(new SC_UserShotResultNotify { holenum = h, shotcnt = 4, ground = eShotResultType.HOLE_IN });
+			bot.sumshotcount = holes * 4 + bot.sumscore;
+			return bot;
+		}
+
+		/// <summary>Deals the game's maps, wind and player order, and charges each player a tee.</summary>
+		void Prepare(PvpRoom room)
+		{
+			room.GameId = ++s_nextGame;
+			room.Maps = Enumerable.Range(0, room.HoleCount).Select(i => s_mapPool[(i + s_random.Next(s_mapPool.Length)) % s_mapPool.Length]).ToList();
+			room.Wind = new GameEnvironment { wind_dir = (byte)s_random.Next(8), wind_speed = s_random.Next(0, 50) / 10f };
+			room.Order = room.Members.Select(m => Array.IndexOf(room.Slots, m)).OrderBy(_ => s_random.Next()).ToList();
+			foreach (PvpMember m in room.Members)
+			{
+				m.Finished = m.Bot != null;
+				m.Score = m.Bot != null ? m.Bot.sumscore : 0;
+				m.Shots = m.Bot != null ? m.Bot.sumshotcount : 0;
+				m.Holes = m.Bot != null ? room.HoleCount : 0;
+				m.Started = DateTime.Now;
+				if (m.Bot == null)
+					m.User.Tee--;
+			}
+		}
+
+		void Fill(PvpRoom room, Peer to, List<int> maps, List<Shared.RoomUserInfo> players, List<int> order)
+		{
+			maps.AddRange(room.Maps);
+			order.AddRange(room.Order);
+			players.AddRange(room.Members.Select(m => InfoOf(room, m, to)));
+		}
+
+		static Shared.RoomUserInfo InfoOf(PvpRoom room, PvpMember m, Peer to)
+		{
+			int slot = Array.IndexOf(room.Slots, m);
+			if (m.Bot != null)
+			{
+				m.Bot.slotnum = slot;
+				return m.Bot;
+			}
+			return new Shared.RoomUserInfo { slotnum = slot, ucode = m.UserCode, nick = m.Nick, prizemoney = m.User.PrizeMoney, ready = m.Ready, onplay = room.Playing, self = m.Peer == to, countryCode = "US", usableSkillCount = 1 };
+		}
+
+		void StartGame(PvpRoom room, bool prepare = true)
+		{
+			if (prepare)
+				Prepare(room);
+			room.Playing = true;
+			var assets = room.Humans.ToDictionary(m => m.UserCode.ToString(), m => new List<int> { m.User.Cash, m.User.Gold, m.User.Tee });
+			foreach (PvpMember m in room.Humans.Where(m => m.Peer != null))
+			{
+				var notice = new SC_StartGameNotiAll { m_Assets = assets, m_SeqRoomID = room.Id, m_SeqGameID = room.GameId, m_GameType = room.Type, m_PlayMode = eGameMode.PvpModeGame, m_HoleCount = room.HoleCount, m_GameTime = GAME_TIME_MINS, m_Theme = room.Theme, m_Wind = room.Wind };
+				Fill(room, m.Peer, notice.m_MapIDs, notice.m_Players, notice.m_PlayerOrder);
+				Send(m.Peer, ePVPCommand.PVPCMD_START_GAME_NOTI, notice);
+			}
+		}
+
+		void Shot(Peer peer, PvpRoom room, CS_UserShotResultReq req)
+		{
+			if (room == null || !room.Playing)
+			{
+				Send(peer, ePVPCommand.PVPCMD_USER_SHOT_RESULT_RES, new SC_PVPResult { m_ErrorCode = ePVPErrorCode.ERR_STATE_NOT_ALLOW });
+				return;
+			}
+			PvpMember me = room.Slots[room.SlotOf(peer)];
+			me.Shots++;
+			Send(peer, ePVPCommand.PVPCMD_USER_SHOT_RESULT_RES, new SC_PVPResult());
+			var notice = new SC_UserShotResultNotify { holenum = me.Holes, shotcnt = me.Shots, clubIndex = req.m_ClubIndex, ballIndex = req.m_BallIndex, groundbefore = req.m_BeforeGroundType, ground = req.m_GroundType, spos = req.m_StartPos, epos = req.m_EndPos };
+			foreach (PvpMember m in room.Humans.Where(m => m.Peer != null && m.Peer != peer))
+				Send(m.Peer, ePVPCommand.PVPCMD_USER_SHOT_RESULT_NOTI, notice);
+			if (req.m_GroundType == eShotResultType.HOLE_IN)
+				me.Holes++;
+			if (req.m_EndGame == 1)
+			{
+				me.Finished = true;
+				me.Score = req.m_ShotScores.Sum();
+				EndGameIfOver(room);
+			}
+		}
+
+		/// <summary>Once every player finished or gave up, each is told the results: the best score wins the prize.</summary>
+		void EndGameIfOver(PvpRoom room)
+		{
+			if (room.Members.Any(m => !m.Finished))
+				return;
+			PvpMember winner = room.Members.OrderBy(m => m.Score).First();
+			var results = new List<UserGameResult>();
+			foreach (PvpMember m in room.Members)
+			{
+				if (m.Bot == null)
+				{
+					m.User.Plays++;
+					m.User.Consecutive = m == winner ? m.User.Consecutive + 1 : 0;
+					m.User.Wins += m == winner ? 1 : 0;
+					m.User.PrizeMoney += m == winner ? WIN_PRIZE : 0;
+				}
+				results.Add(new UserGameResult
+				{
+					m_UserNick = m.Nick,
+					m_UserCode = m.UserCode,
+					m_TotalPlayingTimeSecs = (int)(DateTime.Now - m.Started).TotalSeconds,
+					m_PlayHoleCount = m.Holes,
+					m_PrizeMoney = m.Bot == null ? m.User.PrizeMoney : 0,
+					m_PlayStatistics = m.Bot == null ? new[] { m.User.Plays, m.User.Wins } : new int[2],
+					m_Consecutive = m.Bot == null ? m.User.Consecutive : 0,
+				});
+			}
+			room.Playing = false;
+			foreach (PvpMember m in room.Members)
+				m.Ready = false;
+			SendRoom(room, ePVPCommand.PVPCMD_END_GAME_NOTI, new SC_EndGameNotiAll { m_ListGameResults = results });
+			if (room.Type == BattleGameType.MATCH)
+				m_rooms.Remove(room);
+		}
+
+		void Reconnect(Peer peer, CS_BattleReconnectReq req)
+		{
+			PvpRoom room = m_rooms.FirstOrDefault(r => r.Id == req.m_SeqRoomID && r.GameId == req.m_SeqGameID && r.Playing);
+			PvpMember me = room?.Humans.FirstOrDefault(m => m.Token == (long)peer.State["token"]);
+			if (me == null)
+			{
+				Send(peer, ePVPCommand.PVPCMD_RECONNECT_RES, new SC_BattleReconnectRes { m_ErrorCode = ePVPErrorCode.ERR_STATE_NOT_ALLOW });
+				return;
+			}
+			me.Peer = peer;
+			var res = new SC_BattleReconnectRes { m_GameType = room.Type, m_GameTime = GAME_TIME_MINS, m_Theme = room.Theme, m_HoleCount = room.HoleCount, m_FinishHoleCount = me.Holes, m_SumShotCount = me.Shots, m_SumShotScore = me.Score, m_MapIDs = room.Maps, m_GameState = eRoomGameState.GAME };
+			res.m_HoleScore = new int[room.HoleCount + 1];
+			res.m_ShotCount = new int[room.HoleCount + 1];
+			foreach (PvpMember m in room.Members)
+			{
+				Shared.RoomUserInfo info = InfoOf(room, m, peer);
+				res.m_MemberList.Add(new PVPUserInfoUI_Item { slotNum = info.slotnum, userCode = info.ucode, userNickname = info.nick, bot = info.bot, self = info.self, score = new List<int>(new int[room.HoleCount]), count = new List<int>(new int[room.HoleCount]) });
+			}
+			Send(peer, ePVPCommand.PVPCMD_RECONNECT_RES, res);
+		}
+
+		void Closed(Peer peer)
+		{
+			m_matchQueue.RemoveAll(w => w.Key == peer);
+			PvpRoom room = m_rooms.FirstOrDefault(r => r.SlotOf(peer) >= 0);
+			if (room == null)
+				return;
+			// A player of a running game keeps his seat for a reconnect.
+			if (room.Playing)
+				room.Slots[room.SlotOf(peer)].Peer = null;
+			else
+				Leave(room, peer, false);
+		}
+
+		void SendRoomInfo(PvpRoom room, Peer to)
+		{
+			var info = new SC_RoomInfoRes { m_SeqRoomID = room.Id, m_Theme = room.Theme, m_MasterSlot = room.Master, m_GameType = room.Type };
+			Fill(room, to, info.m_MapIDs, info.m_Players, new List<int>());
+			Send(to, ePVPCommand.PVPCMD_ROOM_INFO_RES, info);
+		}
+
+		void SendRoom(PvpRoom room, ePVPCommand command, object packet)
+		{
+			foreach (PvpMember m in room.Humans.Where(m => m.Peer != null))
+				Send(m.Peer, command, packet);
+		}
+
+		/// <summary>An operator's notice to every logged-in player: a localization key and its parameters.</summary>
+		public void NotifyAll(IngameNotifyType type, string messageKey, params string[] parameters)
+		{
+			lock (s_lock)
+				foreach (Peer p in LoggedIn(this))
+					Send(p, ePVPCommand.PVPCMD_INGAME_NOTI, new SC_IngameNotiAll { m_Type = type, m_NotiMessageKey = messageKey, m_Params = parameters.ToList() });
+		}
+
+		/// <summary>An operator's broadcast to every logged-in player, sent plain.</summary>
+		public void Broadcast(NotifyBroadcastContents contents)
+		{
+			lock (s_lock)
+				foreach (Peer p in LoggedIn(this))
+					p.Send((int)ePVPCommand.PVPCMD_NOTIFY_BROADCAST, JsonMapper.ToPacketJson(new SC_NotifyBroadcast { m_Contents = contents }, "", false, false));
+		}
+
+		/// <summary>The operator puts a player out: he is told so.</summary>
+		public void KickByOperator(string nick)
+		{
+			lock (s_lock)
+				foreach (Peer p in LoggedIn(this).Where(p => User(p).Nick == nick))
+					p.Send((int)ePVPCommand.PVPCMD_KICK_USER_BY_OP_NOTI, "");
+		}
+
+		/// <summary>Drops every link, as a network failure would.</summary>
+		public void DropLinks()
+		{
+			foreach (Peer p in m_socket.Peers)
+				p.Close();
+		}
+
+		void After(TimeSpan wait, Action action)
+		{
+			Timer timer = null;
+			timer = new Timer(_ => { lock (s_lock) action(); timer?.Dispose(); }, null, wait, Timeout.InfiniteTimeSpan);
+		}
+
+		T Read<T>(Peer peer, string message)
+		{
+			PvpUser user = User(peer);
+			return JsonMapper.ToPacketObject<T>(message, user.Key, user.Compress, false);
+		}
+
+		static void Send(Peer peer, ePVPCommand command, object packet)
+		{
+			PvpUser user = User(peer);
+			peer.Send((int)command, JsonMapper.ToPacketJson(packet, user.Key, user.Compress, false));
+		}
+
+		public void Dispose()
+		{
+			lock (s_running) s_running.Remove(this);
+			m_socket.Dispose();
+		}
+	}
+}
