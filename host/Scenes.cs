@@ -14,7 +14,7 @@ public static class Scenes
 	{
 		Engine.RegisterScene( LOGIN, () => { BuildLogin(); BuildLoginDriver(); } );
 		Engine.RegisterScene( EMPTY, () => { } );
-		Engine.RegisterScene( LOBBY, () => { } );
+		Engine.RegisterScene( LOBBY, () => { BuildTopMenu(); } );
 	}
 
 	/// <summary>Scene_Login: the launch logo, a StartLogo with its FenretoBI animation.</summary>
@@ -141,5 +141,33 @@ public static class Scenes
 		var go = new GameObject( name );
 		go.transform.SetParent( parent.transform );
 		return go.AddComponent<T>();
+	}
+
+	/// <summary>
+	/// The top menu of most scenes: gold, gems and tee pegs with their get and spend effects, the tee refill countdown, the
+	/// buy buttons, and the cash shop they open (hidden).
+	/// </summary>
+	public static CommonTopMenuGlobal BuildTopMenu()
+	{
+		var shop = new GameObject( "CashShopPopup" );
+		shop.AddComponent<UIPanel>();
+		shop.AddComponent<Panel_CashShop>();
+		shop.AddComponent<TweenScale>();
+		shop.SetActive( false );
+
+		var go = new GameObject( "CommonTopMenuGlobal" );
+		go.SetActive( false );
+		var menu = go.AddComponent<CommonTopMenuGlobal>();
+		menu.TimeNumParent = Widget<UISprite>( go, "TimeNumParent" ).gameObject;
+		menu.Text_Teepeg = Widget<UILabel>( go, "Text_Teepeg" );
+		menu.Text_Teepeg_RemainTime = Widget<UILabel>( go, "Text_Teepeg_RemainTime" );
+		menu.Text_Gem = Widget<UILabel>( go, "Text_Gem" );
+		menu.Text_Gold = Widget<UILabel>( go, "Text_Gold" );
+		string[] kinds = { "Teepeg", "Gem", "Gold" };
+		menu.Get_Effect = System.Array.ConvertAll( kinds, k => Widget<UISprite>( go, "Get_" + k ).gameObject );
+		menu.Sell_Effect = System.Array.ConvertAll( kinds, k => Widget<UISprite>( go, "Sell_" + k ).gameObject );
+		menu.buttonColliders = System.Array.ConvertAll( kinds, k => Widget<BoxCollider>( go, "Button_" + k ) );
+		go.SetActive( true );
+		return menu;
 	}
 }

@@ -38,6 +38,11 @@ public static class CommonDataCenter
 		m_userInfo = null;
 		GameModeGlobal = Shared.eGameModeGlobal.GLOBAL;
 		m_FriendInfoList = null;
+		m_ConnectedServerIP = string.Empty;
+		m_PVPRoomIndex = 0;
+		m_PVPEndGame = null;
+		m_IsFriendlyInvite = false;
+		notifyQueue.Clear();
 	}
 
 	/// <summary>Tells whether the raw text of a reply is a packet envelope at all.</summary>

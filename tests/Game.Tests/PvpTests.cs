@@ -1,0 +1,332 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Net.Sockets;
+using GameServer;
+using LitJson;
+using NetLib;
+using PVPNetwork;
+using PVPServer;
+using Shared;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class PvpTests : ServerTest
+{
+	const long BOB = 3003;
+	readonly PVPConnector pvp;
+
+	public PvpTests()
+	{
+		Login();
+		Localization.LoadCSV( System.Text.Encoding.UTF8.GetBytes( "KEY,English\nPOPUP1_44,You were put out by the operator.\nPVP_NOTI_FINISH_HOLE,{0} finished hole {1}.\nNOTICE_EVENT,Event {0} starts at {1}.\n" ) );
+		CommonDataCenter.m_userInfo = new UserInfo { gameNick = Server.Player.gameNick };
+		CommonDataCenter.SetTEEPEG( Server.Player.teepeg );
+		CommonDataCenter.SetGOLD( Server.Player.gold );
+		PvpService.Users[ BOB ] = new PvpUser { Nick = "Bob", UserCode = 2002, Key = PacketManager.Instance.asy, Compress = PacketManager.Instance.compressCD, Tee = 5, Gold = 1000 };
+		UsePvpServers( Server.Pvp.Endpoint );
+		GameServerInfo.LogAddress = Server.ServerAddress + "log/";
+		Server.Pvp.MatchWait = Server.Pvp.GameStartWait = TimeSpan.FromSeconds( 1.5 );
+		Engine.RegisterScene( "Scene_PVPMainGlobal", () =>
+		{
+			Scenes.BuildTopMenu();
+			var room = new GameObject( "PVP_FriendlyMatch" );
+			room.AddComponent<UIPanel>();
+			room.AddComponent<PVP_FriendlyMatch>();
+			room.SetActive( false );
+			new GameObject( "PVP_MainGlobal" ).AddComponent<PVP_MainGlobal>();
+		} );
+		pvp = PVPConnector.Instance;
+	}
+
+	public override void Dispose()
+	{
+		PVPConnector.Instance.Reset();
+		base.Dispose();
+	}
+
+	static void UsePvpServers( params string[] endpoints )
+	{
+		GameServerInfo.OverwritePvpEndpointList( GameServerInfo.GetServiceZone(), endpoints.Select( e => new ConnectedServerInfo { ip = "127.0.0.1", port = int.Parse( e.Split( ':' )[ 1 ] ) } ).ToList() );
+		GameServerInfo.IsDirtyPVPServer( true );
+	}
+
+	/// <summary>Runs frames until the condition holds, giving the socket threads real time; false after 10 s.</summary>
+	static bool Pump( Func<bool> condition )
+	{
+		var watch = Stopwatch.StartNew();
+		while ( !condition() )
+		{
+			if ( watch.Elapsed.TotalSeconds > 10 ) return false;
+			Engine.Step();
+			System.Threading.Thread.Sleep( 1 );
+		}
+		return true;
+	}
+
+	void LogIn()
+	{
+		pvp.ConnectToRandomServer();
+		Assert.True( Pump( () => pvp.m_Initialized ) );
+	}
+
+	static void Arrive( string scene )
+	{
+		Assert.True( Pump( () => Application.loadedLevelName == scene && !Application.isLoadingLevel ) );
+	}
+
+	/// <summary>Bob on a second link, through the game's PVPClient and NetLib.</summary>
+	class Bob : PacketSeqAllocator
+	{
+		public readonly PVPClient client = new PVPClient();
+		readonly List<Packet> packets = new List<Packet>();
+		long seq;
+
+		public Bob( string endpoint )
+		{
+			var socket = new Socket( AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp );
+			socket.Connect( "127.0.0.1", int.Parse( endpoint.Split( ':' )[ 1 ] ) );
+			client.SetSeqAllocator( this );
+			client.SetConnection( new Connection( socket, client, null, null ) );
+			client.Listen();
+			client.SendCS_Init( BOB, 1 );
+			Assert.Equal( ePVPErrorCode.NO_ERROR, Wait<SC_BattleLoginRes>( ePVPCommand.PVPCMD_LOGIN_RES ).m_ErrorCode );
+		}
+
+		public long GetPacketSeq() { return ++seq; }
+
+		public T Wait<T>( ePVPCommand command )
+		{
+			Packet found = null;
+			Assert.True( Pump( () =>
+			{
+				for ( Packet p = client.GetPacketFromQueue(); p != null; p = client.GetPacketFromQueue() ) packets.Add( p );
+				found = packets.FirstOrDefault( p => p.m_SUB == (int)command );
+				packets.Remove( found );
+				return found != null;
+			} ) );
+			return JsonMapper.ToPacketObject<T>( found.m_Message, PacketManager.Instance.asy, PacketManager.Instance.compressCD, false );
+		}
+	}
+
+	[Fact]
+	public void LoginHeartbeatReconnectWithResendAndOperatorKick()
+	{
+		LogIn();
+		Assert.Equal( Server.Pvp.Endpoint, pvp.m_ServerID );
+		Assert.True( PVPConnector.isConnected );
+
+		// The link is lost before the room request is answered: the new link sends it again.
+		pvp.SendCreateRoom();
+		pvp.Disconnect();
+		Assert.True( Pump( () => pvp.m_Initialized && CommonDataCenter.m_PVPRoomIndex != 0 ) );
+		Assert.Equal( 2, Server.Pvp.Received.Count( c => c == ePVPCommand.PVPCMD_CREATE_ROOM_REQ ) );
+		Assert.Equal( CommonDataCenter.m_PVPRoomIndex, Server.Pvp.Rooms.Single().Id );
+
+		// After 20 s without a handled packet a keep-alive goes out; its reply brings the running servers.
+		using ( var other = new PvpService() )
+		{
+			Assert.True( Pump( () => GameServerInfo.PvpServers( GameServerInfo.GetServiceZone() ).Contains( other.Endpoint ) ) );
+			Assert.Contains( Server.Pvp.Endpoint, GameServerInfo.PvpServers( GameServerInfo.GetServiceZone() ) );
+			Assert.Contains( ePVPCommand.PVPCMD_KEEP_ALIVE_REQ, Server.Pvp.Received );
+		}
+
+		// The operator puts the player out: a popup, then the login scene.
+		Server.Pvp.KickByOperator( Server.Player.gameNick );
+		Assert.True( Pump( () => Object.FindObjectOfType<Popup1>() != null ) );
+		Assert.Equal( "You were put out by the operator.", Object.FindObjectOfType<Popup1>().contentLabel.text );
+		Object.FindObjectOfType<Popup1>().OnButton_Confirm();
+		Arrive( "Scene_Login" );
+		Assert.False( pvp.IsAlive );
+	}
+
+	[Fact]
+	public void AConnectThatFailsLeavesTheLinkDown()
+	{
+		// No socket can take this port: the connect throws, and no client is made on the socket.
+		UsePvpServers( "127.0.0.1:70000" );
+		pvp.ConnectToRandomServer();
+		Assert.False( pvp.m_Connect );
+		Assert.Null( pvp.m_PVPClient );
+	}
+
+	[Fact]
+	public void RankedMatchFillsTheGameWithABotAndStartsIt()
+	{
+		Application.LoadLevel( "Scene_PVPMainGlobal" );
+		Engine.Step( 2 );
+		LogIn();
+
+		// Not enough tees, then not enough gold: the popup's button opens the shop at that tab.
+		PvpUser me = PvpService.Users[ PacketManager.Instance.accessToken ];
+		me.Tee = 0;
+		Assert.True( pvp.SendMatchEntrance( 3 ) );
+		Assert.True( Pump( () => Object.FindObjectOfType<Popup2>() != null ) );
+		Object.FindObjectOfType<Popup2>().OnButton_Confirm();
+		Engine.Step();
+		Assert.Equal( eGlobal_ItemType.PLAY_TOKEN, Object.FindObjectOfType<Panel_CashShop>().m_CurrentTab );
+		me.Tee = 20;
+		me.Gold = 0;
+		pvp.SendMatchEntrance( 3 );
+		Assert.True( Pump( () => Object.FindObjectOfType<Popup2>() != null ) );
+		Object.FindObjectOfType<Popup2>().OnButton_Confirm();
+		Assert.Equal( eGlobal_ItemType.GOLD, Object.FindObjectOfType<Panel_CashShop>().m_CurrentTab );
+		me.Gold = 1000;
+
+		// Cancel leaves the queue.
+		pvp.SendMatchEntrance( 3 );
+		Assert.True( Pump( () => Server.Pvp.Waiting == 1 ) );
+		pvp.SendMatchCancel();
+		Assert.True( Pump( () => Server.Pvp.Waiting == 0 && Server.Pvp.Received.Contains( ePVPCommand.PVPCMD_MATCH_CANCEL_REQ ) ) );
+
+		pvp.SendMatchEntrance( 3 );
+		Assert.True( Pump( () => CommonDataCenter.m_PVPUserInfoUI_ItemList.Count == 2 ) );
+		PvpRoom room = Server.Pvp.Rooms.Single();
+		List<PVPUserInfoUI_Item> players = CommonDataCenter.m_PVPUserInfoUI_ItemList;
+		Assert.True( players[ 0 ].self && players[ 0 ].userNickname == Server.Player.gameNick );
+		Assert.True( players[ 1 ].bot && players[ 1 ].game_clear );
+		Assert.Equal( 3, players[ 1 ].shotResultNotifyQueue.Count );
+		Assert.Equal( room.Maps, CommonDataCenter.Provider.GetMapIndices() );
+		Assert.Equal( room.Theme, CommonDataCenter.Provider.GetThemeCode() );
+		Assert.Equal( room.Wind.wind_speed, CommonDataCenter.m_progressGameInfo.shot_init.wind_speed );
+		Assert.Equal( room.Order, CommonDataCenter.m_PlayerOrder );
+		Assert.Equal( eFriendlyMatchState.WithChallengers, PVP_FriendlyMatch.instance.GetMatchState() );
+		Assert.Equal( 19, CommonDataCenter.GetTEEPEG() );
+		Assert.Equal( 900, CommonDataCenter.GetGOLD() );
+		Assert.Equal( room.GameId, CommonDataCenter.m_PVPModeData.gameIndex );
+
+		Arrive( "Scene_InGameGlobal" );
+		Assert.Equal( eGameModeGlobal.PVP, CommonDataCenter.GameModeGlobal );
+		Assert.Equal( pvp.m_ServerID, CommonDataCenter.m_ConnectedServerIP );
+	}
+
+	[Fact]
+	public void FriendlyRoomInviteRejectJoinReadyChangeChatKickAndLeave()
+	{
+		Application.LoadLevel( "Scene_PVPMainGlobal" );
+		Engine.Step( 2 );
+		LogIn();
+		pvp.SendCreateRoom();
+		PVP_FriendlyMatch room = PVP_FriendlyMatch.instance;
+		Assert.True( Pump( () => room.isMeAndMaster ) );
+		Assert.Equal( eFriendlyMatchState.WithFriends, room.GetMatchState() );
+
+		// An invite Bob turns down: the host's slot tells why.
+		var bob = new Bob( Server.Pvp.Endpoint );
+		pvp.SendFriendInvite( "Bob", 1 );
+		Assert.True( Pump( () => room.m_InviteNicknames[ 1 ] == "Bob" ) );
+		SC_FriendInviteNoti invite = bob.Wait<SC_FriendInviteNoti>( ePVPCommand.PVPCMD_FRIEND_INVITE_NOTI );
+		Assert.Equal( Server.Player.gameNick, invite.m_HostNickname );
+		Assert.Equal( "", invite.m_ServerIP );
+		bob.client.SendCS_InviteReject();
+		Assert.True( Pump( () => room.m_InviteErrors[ 1 ] == "Bob: ERR_INVITE_REJECTED" ) );
+
+		// Invited again, he joins the slot and gets ready.
+		pvp.SendFriendInvite( "Bob", 1 );
+		invite = bob.Wait<SC_FriendInviteNoti>( ePVPCommand.PVPCMD_FRIEND_INVITE_NOTI );
+		bob.client.SendCS_JoinRoom( invite.m_InviteRoomNum, invite.m_InviteSlotIndex );
+		Assert.Equal( 2, bob.Wait<SC_RoomInfoRes>( ePVPCommand.PVPCMD_ROOM_INFO_RES ).m_Players.Count );
+		Assert.True( Pump( () => room.m_Slots[ 1 ] != null && room.m_Slots[ 1 ].userNickname == "Bob" ) );
+		Assert.Null( room.m_InviteNicknames[ 1 ] );
+		Assert.Equal( 2, CommonDataCenter.m_PVPUserInfoUI_ItemList.Count );
+		bob.client.SendCS_ReadyGame();
+		Assert.True( Pump( () => room.m_Slots[ 1 ].is_ready ) );
+
+		// Only the master changes the room.
+		pvp.SendChangeRoomInfo( 1, 9 );
+		Assert.True( Pump( () => room.m_HoleCount == 9 ) );
+		Assert.Equal( 9, bob.Wait<SC_ChangeRoomInfoNotiAll>( ePVPCommand.PVPCMD_CHANGE_ROOM_INFO_NOTI ).m_HoleCount );
+		bob.client.SendCS_ChangeRoomInfo( 1, 3 );
+		Assert.Equal( ePVPErrorCode.ERR_ROOM_NOTMASTER, bob.Wait<SC_ChangeRoomInfoRes>( ePVPCommand.PVPCMD_CHANGE_ROOM_INFO_RES ).m_ErrorCode );
+
+		// Room chat reaches everyone in the room.
+		pvp.SendChat( "[CHAT]\t hello" );
+		Assert.True( Pump( () => room.m_ChatList.Contains( "Golfer > hello" ) ) );
+		Assert.Equal( "[CHAT]\t hello", bob.Wait<SC_RoomChatNotiAll>( ePVPCommand.PVPCMD_ROOM_CHAT_NOTI ).m_Message );
+		bob.client.SendCS_SendChat( "[CHAT]\t hi" );
+		Assert.True( Pump( () => room.m_ChatList.Contains( "Bob > hi" ) ) );
+
+		// The master kicks Bob, then leaves.
+		pvp.SendKickUser( 1 );
+		Assert.True( Pump( () => room.m_Slots[ 1 ] == null ) );
+		Assert.Equal( 1, bob.Wait<SC_KickUserNotiAll>( ePVPCommand.PVPCMD_KICK_USER_NOTI ).m_SlotNum );
+		Assert.Single( CommonDataCenter.m_PVPUserInfoUI_ItemList );
+		pvp.SendLeaveRoom();
+		Assert.True( Pump( () => CommonDataCenter.m_PVPUserInfoUI_ItemList.Count == 0 && !pvp.m_RoomCreate ) );
+		Assert.False( PanelManager.PanelVisible( "PVP_FriendlyMatch" ) );
+		Assert.Empty( Server.Pvp.Rooms );
+	}
+
+	[Fact]
+	public void AnInviteShowsThePopupAndAcceptJoinsOnTheHostsServer()
+	{
+		Scenes.BuildTopMenu();
+		LogIn();
+		using ( var other = new PvpService() )
+		{
+			var bob = new Bob( other.Endpoint );
+			bob.client.SendCS_CreateRoom();
+			long roomId = bob.Wait<SC_CreateRoomRes>( ePVPCommand.PVPCMD_CREATE_ROOM_RES ).m_SeqRoomID;
+
+			// Turned down: the host is told.
+			bob.client.SendCS_FriendInvite( Server.Player.gameNick, 2 );
+			Assert.True( Pump( () => Object.FindObjectOfType<Popup_PVPInvite>() != null ) );
+			Assert.Equal( "Bob", Object.FindObjectOfType<Popup_PVPInvite>().nicknameLabel.text );
+			Object.FindObjectOfType<Popup_PVPInvite>().OnButton_Deny();
+			SC_FriendInviteRes res;
+			do res = bob.Wait<SC_FriendInviteRes>( ePVPCommand.PVPCMD_FRIEND_INVITE_RES ); while ( res.m_ErrorCode == ePVPErrorCode.NO_ERROR );
+			Assert.Equal( ePVPErrorCode.ERR_INVITE_REJECTED, res.m_ErrorCode );
+			Engine.Step( 2 );
+
+			// Accepted: the player moves to Bob's server and into his room.
+			bob.client.SendCS_FriendInvite( Server.Player.gameNick, 2 );
+			Assert.True( Pump( () => Object.FindObjectOfType<Popup_PVPInvite>() != null ) );
+			Object.FindObjectOfType<Popup_PVPInvite>().OnButton_Accept();
+			Assert.True( Pump( () => CommonDataCenter.m_PVPUserInfoUI_ItemList.Count == 2 ) );
+			Assert.Equal( other.Endpoint, pvp.m_ServerID );
+			Assert.Equal( roomId, CommonDataCenter.m_PVPRoomIndex );
+			PVPUserInfoUI_Item host = CommonDataCenter.m_PVPUserInfoUI_ItemList.Single( i => i.is_master );
+			Assert.Equal( "Bob", host.userNickname );
+			Assert.Equal( 2, CommonDataCenter.m_PVPUserInfoUI_ItemList.Single( i => i.self ).slotNum );
+			Assert.True( CommonDataCenter.m_IsFriendlyInvite );
+			Arrive( "Scene_PVPMainGlobal" );
+			Assert.Equal( "Golfer", bob.Wait<SC_JoinUserNotiAll>( ePVPCommand.PVPCMD_JOIN_ROOM_NOTI ).m_Nickname );
+			pvp.Reset();
+		}
+	}
+
+	[Fact]
+	public void GameEndResultsAreKeptAndNoticesShowOnTopAndInTheLobbyChat()
+	{
+		Application.LoadLevel( "Scene_PVPMainGlobal" );
+		Engine.Step( 2 );
+		LogIn();
+		Server.Pvp.MatchWait = Server.Pvp.GameStartWait = TimeSpan.FromSeconds( 0.1 );
+		pvp.SendMatchEntrance( 1 );
+		Arrive( "Scene_InGameGlobal" );
+
+		// The player's last shot ends his game; the bot has finished already, so the results come.
+		pvp.SendUserShotResult( Vector3.zero, Vector3.one, eShotResultType.GREEN, eShotResultType.HOLE_IN, eShotType.NORMALSHOT, 0, 0, 0, 0, 0, 0, 0, 1, new List<int> { -5 }, false );
+		Assert.True( Pump( () => CommonDataCenter.m_PVPEndGame != null ) );
+		Assert.True( CommonDataCenter.m_IsGetResultInGame );
+		Assert.Equal( 2, CommonDataCenter.m_PVPEndGame.m_ListGameResults.Count );
+		Assert.Equal( PvpService.WIN_PRIZE, CommonDataCenter.m_userInfo.rankPoint );
+		Assert.Equal( new[] { 1, 1 }, CommonDataCenter.m_userInfo.golfTournament.playcount );
+		Assert.Equal( 1, CommonDataCenter.m_userInfo.golfTournament.consecutive );
+		Assert.Equal( 1, CommonDataCenter.m_PVPUserInfoUI_ItemList.Single( i => i.self ).playHoleCount );
+
+		// An operator's notice shows on top and in the lobby chat; a broadcast waits until it has gone.
+		var lobbyChat = new GameObject( "Main_LobbyChat" );
+		lobbyChat.AddComponent<UIPanel>();
+		Panel_LobbyChat chat = lobbyChat.AddComponent<Panel_LobbyChat>();
+		Server.Pvp.NotifyAll( IngameNotifyType.FINISH_HOLE, "PVP_NOTI_FINISH_HOLE", "Bob", "3" );
+		Assert.True( Pump( () => Object.FindObjectOfType<Popup_InGameNotify>() != null ) );
+		Assert.Equal( "Bob finished hole 3.", Object.FindObjectOfType<Popup_InGameNotify>().contentLabel.text );
+		Assert.Equal( new KeyValuePair<eChatMsgType, string>( eChatMsgType.SYSTEM, "Bob finished hole 3." ), chat.m_ChatList.Single() );
+		Server.Pvp.Broadcast( new NotifyBroadcastContents { acceptCountry = "ALL", notifyType = 2, localizationKey = "NOTICE_EVENT", contents = "Gold.noon" } );
+		Assert.True( Pump( () => chat.m_ChatList.Count == 2 ) );
+		Assert.Equal( "Event Gold starts at noon.", Object.FindObjectOfType<Popup_InGameNotify>().contentLabel.text );
+	}
+}
