@@ -347,7 +347,7 @@ public class CommonTopMenuGlobal : MonoBehaviour
       // formats as "02:05".
       if (m_teepeg < full_teepeg_number)
       {
-         Text_Teepeg_RemainTime.text = string.Format("[FFFFFF]{0:00}:{1:00}", (int)(RemainTime / 60), RemainTime % 60f);
+         Text_Teepeg_RemainTime.text = string.Format("[FFFFFF]{0:00}:{1:00}", (int)(RemainTime / 60), (int)(RemainTime % 60f));
       }
       else
       {

@@ -329,4 +329,25 @@ public class PvpTests : ServerTest
 		Assert.True( Pump( () => chat.m_ChatList.Count == 2 ) );
 		Assert.Equal( "Event Gold starts at noon.", Object.FindObjectOfType<Popup_InGameNotify>().contentLabel.text );
 	}
+
+	[Fact]
+	public void ALostLinkInAGameRejoinsItOnTheSameServer()
+	{
+		Application.LoadLevel( "Scene_PVPMainGlobal" );
+		Engine.Step( 2 );
+		LogIn();
+		Server.Pvp.MatchWait = Server.Pvp.GameStartWait = TimeSpan.FromSeconds( 0.1 );
+		pvp.SendMatchEntrance( 1 );
+		Arrive( "Scene_InGameGlobal" );
+		CommonDataCenter.GameMode = eGameMode.PvpModeGame;
+		CommonDataCenter.m_PVPUserInfoUI_ItemList.Clear();
+
+		Server.Pvp.DropLinks();
+		Assert.True( Pump( () => CommonDataCenter.m_IsReconnect ) );
+		Assert.Equal( Server.Pvp.Endpoint, pvp.m_ServerID );
+		Assert.Equal( PVPServer.eRoomGameState.GAME, CommonDataCenter.m_PVPState );
+		Assert.Equal( new[] { Server.Player.gameNick, "Bot1" }, CommonDataCenter.m_PVPUserInfoUI_ItemList.Select( i => i.userNickname ) );
+		Assert.Equal( Server.Pvp.Rooms.Single().Maps, CommonDataCenter.Provider.GetMapIndices() );
+		Assert.Equal( "Scene_InGameGlobal", Application.loadedLevelName );
+	}
 }
