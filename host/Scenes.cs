@@ -11,6 +11,7 @@ public static class Scenes
 	public static void Register()
 	{
 		Engine.RegisterScene( LOGIN, () => BuildLogin() );
+		Engine.RegisterScene( InGameScene.NAME, () => InGameScene.Build() );
 	}
 
 	/// <summary>Scene_Login: the launch logo, a StartLogo with its FenretoBI animation.</summary>

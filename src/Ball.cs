@@ -70,7 +70,6 @@ public class Ball : StateMachine<eBallState, eBallMessage>
 
 	protected override void OnEnter(eBallState state)
 	{
-		Shared.ShotProgress shot = GameManager.shot_info;
 		switch (state)
 		{
 			case eBallState.ReadyToShot:
@@ -83,6 +82,7 @@ public class Ball : StateMachine<eBallState, eBallMessage>
 			case eBallState.Fly:
 			case eBallState.Fake_Fly:
 				// The carry on flat ground for the launch angle: d = v² sin(2θ) / g.
+				Shared.ShotProgress shot = GameManager.shot_info;
 				float theta = (GameManager.selected_club != null ? GameManager.selected_club.shot_vangle : 34f) * Mathf.Deg2Rad;
 				float speed = Mathf.Sqrt(Mathf.Abs(Physics.gravity.y) * shot.decided_shot_distance / Mathf.Sin(2f * theta));
 				Launch(shot.shot_angle, speed * Mathf.Cos(theta), speed * Mathf.Sin(theta));
@@ -91,7 +91,7 @@ public class Ball : StateMachine<eBallState, eBallMessage>
 				// A roll that stops after the decided distance under the surface's friction: v² = 2 a d.
 				RaycastHit hit;
 				float friction = Physics.Raycast(transform.position + Vector3.up, Vector3.down, out hit, 10f, Ground.GROUND_LAYER_MASK) ? hit.collider.material.dynamicFriction : 0.1f;
-				Launch(shot.shot_angle, Mathf.Sqrt(2f * friction * Physics.gravity.magnitude * shot.decided_shot_distance), 0f);
+				Launch(GameManager.shot_info.shot_angle, Mathf.Sqrt(2f * friction * Physics.gravity.magnitude * GameManager.shot_info.decided_shot_distance), 0f);
 				break;
 		}
 	}

@@ -200,6 +200,7 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 	/// </summary>
 	private void OnEnter_INIT()
 	{
+		InGameUI.gameObject.SetActive(true);
 		gameIndex = CommonDataCenter.m_GlobalStageModeData.game_idx;
 		GlobalMapInfo map = CommonDataCenter.Provider.CurrentMapInfo();
 		course_info = new CourseInfo(CommonDataCenter.Provider.GetMapIndices());

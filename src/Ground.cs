@@ -22,12 +22,11 @@ public class Ground : MonoBehaviour
 	/// <summary>Places the hole of the map: the tee at the origin, the cup at the green's centre.</summary>
 	public static void Init(GlobalMapInfo map)
 	{
-		GlobalMapConstantInfo meta = Global_MapTable.GetGlobalMetaInfo(map.constantIndex);
 		TEE_POSITION = Vector3.zero;
-		HOLECUP_POSITION = new Vector3(meta.centerX, 0f, meta.centerZ);
+		HOLECUP_POSITION = new Vector3(map.centerX, 0f, map.centerZ);
 		GameObject root = GameObject.Find("InGameObjects");
 		GameObject art = Resources.Load<GameObject>(map.modelName);
-		course = art != null ? (GameObject)Instantiate(art) : BuildPlaceholder(meta.radius);
+		course = art != null ? (GameObject)Instantiate(art) : BuildPlaceholder(map.radius);
 		if (root != null)
 			course.transform.parent = root.transform;
 

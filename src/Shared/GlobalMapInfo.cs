@@ -21,6 +21,9 @@ namespace Shared
 		public int holeY;
 		public int greenMapHoleX;
 		public int greenMapHoleY;
+		public float centerX;
+		public float centerZ;
+		public float radius;
 		public GlobalMapOptionInfo option;
 
 		public Dictionary<int, StageModeCoursePutting> puttingInfo = null;
@@ -41,6 +44,9 @@ namespace Shared
 			holeY = meta.holeY;
 			greenMapHoleX = meta.greenMapHoleX;
 			greenMapHoleY = meta.greenMapHoleY;
+			centerX = meta.centerX;
+			centerZ = meta.centerZ;
+			radius = meta.radius;
 		}
 
 		public void InitializeOptionData(GlobalMapOptionInfo optionInfo)
