@@ -54,6 +54,8 @@ public static class InGameScene
 		Child( landingArea, "Arrow", true );
 		gm.ShotPredictor.lineRenderer = gm.ShotPredictor.gameObject.AddComponent<LineRenderer>();
 		gm.PuttingBallPredictor.line = gm.PuttingBallPredictor.gameObject.AddComponent<LineRenderer>();
+		Child( gm.eventObject, "Event", true ).AddComponent<Animation>();
+		gm.eventObject.SetActive( false );
 		gm.warnningEffect = Prefab<ParticleEffectManager>( "WarningEffect" ).gameObject;
 		gmObject.SetActive( true );
 

@@ -121,14 +121,16 @@ public class Ground : MonoBehaviour
 		float toCup = NSUtils.GetDistance2D(pos, HOLECUP_POSITION);
 		if (toCup <= max)
 			return HOLECUP_POSITION;
-		Vector3 best = IntersectPoint(pos.x + (HOLECUP_POSITION.x - pos.x) * max / toCup, pos.z + (HOLECUP_POSITION.z - pos.z) * max / toCup);
+		Vector3? best = null;
 		for (int i = 0; i < TargetList.Count; ++i)
 		{
 			Vector3 t = TargetList[i];
-			if (NSUtils.GetDistance2D(pos, t) <= max && NSUtils.GetDistance2D(t, HOLECUP_POSITION) < NSUtils.GetDistance2D(best, HOLECUP_POSITION))
+			if (NSUtils.GetDistance2D(pos, t) <= max && NSUtils.GetDistance2D(t, HOLECUP_POSITION) < toCup && (best == null || NSUtils.GetDistance2D(t, HOLECUP_POSITION) < NSUtils.GetDistance2D(best.Value, HOLECUP_POSITION)))
 				best = t;
 		}
-		return best;
+		if (best != null)
+			return best.Value;
+		return IntersectPoint(pos.x + (HOLECUP_POSITION.x - pos.x) * max / toCup, pos.z + (HOLECUP_POSITION.z - pos.z) * max / toCup);
 	}
 
 	public static void PlayAllObjectAnimation()

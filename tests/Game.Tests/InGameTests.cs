@@ -60,4 +60,26 @@ public class InGameTests : ServerTest
 		Assert.Equal( 230f, GameManager.shot_max_distance );
 		Assert.True( Gm.holeGuideCone.gameObject.activeSelf );
 	}
+
+	[Fact]
+	public void IntroFliesFromTheTeeOverTheTargetsToTheCupThenTheCharacterEntersAndTheAimReadies()
+	{
+		StartStage();
+		Vector3 start = Gm.holeGuideCone.transform.position;
+		Assert.True( Engine.RunUntil( () => Gm.GetState() == InGameState.INTRO_CHARACTER_ENTER, 20f ) );
+		Assert.InRange( start.z, Ground.TEE_POSITION.z, Ground.TEE_POSITION.z + 2f );
+		Assert.Equal( Ground.HOLECUP_POSITION, Gm.holeGuideCone.transform.position );
+		Assert.False( Gm.holeGuideCone.gameObject.activeSelf );
+		Assert.Contains( Gm.character.GetCurrentAnimation(), new[] { eAnimation.SHOT_ENTER_1, eAnimation.SHOT_ENTER_2, eAnimation.SHOT_ENTER_3 } );
+		Assert.True( Gm.character.animation.isPlaying );
+
+		Assert.True( Engine.RunUntil( () => Gm.GetState() == InGameState.SHOT_STEP_1, 10f ) );
+		Assert.True( Gm.ball.gameObject.activeSelf );
+		Assert.Equal( 0f, NSUtils.GetDistance2D( Gm.ball.transform.position, Ground.TEE_POSITION ), 2 );
+		// The aim: the target nearest the cup within the driver's reach, along the fairway.
+		Assert.Equal( 200f, GameManager.recommended_dest.z, 1 );
+		Assert.True( Gm.ShotPredictor.gameObject.activeSelf );
+		Assert.Equal( 200f, Gm.ShotPredictor.landingPos.z, 1 );
+		Assert.Equal( 100, Gm.ShotPredictor.lineRenderer.positionCount );
+	}
 }
