@@ -57,6 +57,7 @@ public static class InGameScene
 		Child( gm.eventObject, "Event", true ).AddComponent<Animation>();
 		gm.eventObject.SetActive( false );
 		gm.warnningEffect = Prefab<ParticleEffectManager>( "WarningEffect" ).gameObject;
+		Child( world, "CameraDrag", true ).AddComponent<CameraDrag>();
 		gmObject.SetActive( true );
 
 		var loaderObject = new GameObject( "Loader_InGame" );

@@ -58,6 +58,7 @@ public class InGameUI_ClubChanger : MonoBehaviour
 		if (label_Club != null)
 			label_Club.text = detail.ToString();
 		GameManager.GetInGameUI().ShotGauge.UpdateShotGaugeValue();
+		GameManager.shotPredictor.SetLandingArea(0, false);
 		GameManager.instance.SendMessage("SetCharStanceByClubModel", m_selected.model_type, SendMessageOptions.DontRequireReceiver);
 	}
 

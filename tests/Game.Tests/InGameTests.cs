@@ -82,4 +82,36 @@ public class InGameTests : ServerTest
 		Assert.Equal( 200f, Gm.ShotPredictor.landingPos.z, 1 );
 		Assert.Equal( 100, Gm.ShotPredictor.lineRenderer.positionCount );
 	}
+
+	[Fact]
+	public void AimTurnsWithTheDragAndSizesTheLandingAreaByClubBonusAndLieAndWarnsPastTheReach()
+	{
+		StartStage();
+		SkipToAim();
+		ShotPredictor predictor = Gm.ShotPredictor;
+		CameraDrag drag = UnityEngine.Object.FindObjectOfType<CameraDrag>();
+		float angle = GameManager.current_angle;
+		Engine.Call( drag, "OnPress", true );
+		Engine.Call( drag, "OnDrag", new Vector2( 100f, 0f ) );
+		Assert.Equal( angle - 0.1f, GameManager.current_angle, 3 );
+		Assert.Equal( 200f, NSUtils.GetDistance2D( predictor.landingPos, GameManager.shot_start_pos ), 0 );
+		Assert.Equal( NSUtils.CalcLandingPosFromDistance( GameManager.shot_start_pos, 200f, GameManager.current_angle ).x, predictor.landingPos.x, 1 );
+
+		// The wood's landing factor 30 (a fifth of it in scale); the rough's penalty widens it, a skill narrows it.
+		Assert.Equal( 6f, predictor.landingArea.transform.localScale.x, 2 );
+		GameManager.shot_land_type = eShotLandType.ROUGH;
+		predictor.SetLandingArea( 0 );
+		Assert.Equal( 7.8f, predictor.landingArea.transform.localScale.x, 2 );
+		CommonDataCenter.AddAbility( new AbilityHelper.AbilityBonus( eEnchantBonusType.GB_DEC_PER_LANDING_AREA_SKILL, 50f ) );
+		predictor.SetLandingArea( 0 );
+		Assert.Equal( 3.9f, predictor.landingArea.transform.localScale.x, 2 );
+		GameManager.GetInGameUI().ClubChanger.OnBtn_Wedge();
+		Assert.Equal( 90f, GameManager.shot_max_distance );
+
+		// Pushed past the club's reach the landing area stays and the warning shows.
+		Engine.Call( drag, "OnDrag", new Vector2( 0f, 2000f ) );
+		Assert.True( predictor.transform.GetComponentsInChildren<ParticleEffectManager>( true ).Length > 0 );
+		Assert.True( predictor.GetComponentInChildren<ParticleEffectManager>().gameObject.activeSelf );
+		Assert.InRange( NSUtils.GetDistance2D( predictor.landingPos, GameManager.shot_start_pos ), 0f, 90f );
+	}
 }
