@@ -423,6 +423,8 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 		packet.end_z = pos.z;
 		packet.eat_coins = eatList;
 		packet.is_cheat = (byte)(isCheat ? 1 : 0);
+		packet.game_idx = gameIndex;
+		packet.par = mapinfo_par;
 		string json = JsonMapper.ToPacketJson(packet, PacketManager.Instance.asy, PacketManager.Instance.compressCD, true);
 		PacketManager.Instance.SendMsgAndWaitResponse(GameServerInfo.ServerAddress + JALMETEC_PACKET.PACKET_URL.STAGE_SHOT_RESULT, json, ShotResultResponseFunc, false, true);
 	}

@@ -51,10 +51,10 @@ public class Ground : MonoBehaviour
 
 		GameObject ob = Surface(c, "OB");
 		ob.AddComponent<MeshCollider>();
-		Slab(c, "Rough", TEE_POSITION + dir * (length * 0.5f), rot, new Vector3(140f, 0.001f, length + 120f), 0.5f, 0.3f);
+		Slab(c, "Rough", TEE_POSITION + dir * (length * 0.5f), rot, new Vector3(140f, 0.001f, length + 120f), 0.6f, 0.3f);
 		Slab(c, "Fairway", TEE_POSITION + dir * ((length - greenRadius) * 0.5f - 5f), rot, new Vector3(36f, 0.002f, length - greenRadius + 10f), 0.3f, 0.35f);
-		Slab(c, "Bunker", TEE_POSITION + dir * (length * 0.6f) + side * 28f, rot, new Vector3(14f, 0.003f, 14f), 1.2f, 0f);
-		Slab(c, "Green", HOLECUP_POSITION, rot, new Vector3(greenRadius * 2f, 0.004f, greenRadius * 2f), 0.1f, 0.2f);
+		Slab(c, "Bunker", TEE_POSITION + dir * (length * 0.6f) + side * 28f, rot, new Vector3(14f, 0.003f, 14f), 2f, 0f);
+		Slab(c, "Green", HOLECUP_POSITION, rot, new Vector3(greenRadius * 2f, 0.004f, greenRadius * 2f), 0.12f, 0.25f);
 		return c;
 	}
 

@@ -11,6 +11,7 @@ public class ShotGauge : MonoBehaviour
 {
 	public const float PERFECT_ZONE = 0.1f;
 	public const float TIMING_WINDOW = 0.15f;
+	public const float MIN_GAUGE = 0.01f;
 
 	public UISprite gaugeBar;
 	public float shot_time = 0.3f;
@@ -52,7 +53,8 @@ public class ShotGauge : MonoBehaviour
 		m_active = true;
 		m_state = ShotGauge_State.Increasing;
 		m_time = 0f;
-		m_gauge = 0f;
+		// The gauge starts at its least power; only a gauge that has risen and fallen back reads zero.
+		m_gauge = MIN_GAUGE;
 		timingValue = 0f;
 		isPerfectShot = false;
 		InGameUI_ShotGauge.Play_Gauge_Sound(eEffectSound.POWER_GAUGE_UP, 0f, true);
@@ -104,7 +106,7 @@ public class ShotGauge : MonoBehaviour
 		if (m_state == ShotGauge_State.Increasing)
 		{
 			float t = m_time / GameManager.gauge_full_time;
-			m_gauge = t <= 1f ? t : Mathf.Max(0f, 2f - t);
+			m_gauge = t <= 1f ? Mathf.Max(MIN_GAUGE, t) : Mathf.Max(0f, 2f - t);
 			if (m_gauge <= 0f && m_type == ShotGauge_Type.PUTT)
 				m_state = ShotGauge_State.Stop;
 		}

@@ -15,5 +15,7 @@ namespace JALMETEC_PACKET
 		public float end_z;
 		public List<int> eat_coins = new List<int>();
 		public byte is_cheat;
+		public int game_idx;
+		public int par;
 	}
 }

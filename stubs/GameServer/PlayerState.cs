@@ -14,6 +14,8 @@ namespace GameServer
 		public bool isGuest;
 		public bool compress;
 		public int gold;
+		public int exp;
+		public int playCount;
 		/// <summary>The hash of the genuine package; the security check passes only on it, never on an empty one.</summary>
 		public string apkHashCode;
 		public List<Shared.NoticeInfo> notices = new List<Shared.NoticeInfo>();

@@ -37,6 +37,7 @@ namespace GameServer
 		public Server()
 		{
 			HandleAccount();
+			HandleInGame();
 			Handle<CS_ClientReport>("SYSTEM/ClientReport.aspx", r => { lock (Reports) Reports.Add(r); return new SC_ClientReport(); });
 		}
 

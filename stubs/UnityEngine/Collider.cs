@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's colliders: shapes that raycasts and rigidbodies meet (box, sphere, and a mesh that is a flat plane where the art is missing).
+// Stand-in for the Unity engine's colliders: shapes that raycasts and rigidbodies meet (box, sphere, and a mesh that is a flat plane where the art is missing); a ray from inside a shape or behind the plane does not meet it.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -35,10 +35,11 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>How a surface meets a body: the share of the speed into it kept on a bounce, and its friction (a rolling body slows by friction × g).</summary>
+	/// <summary>How a surface meets a body: the share of the speed into it kept on a bounce, the friction of a landing on it (the speed along it lost is that share of the impact), and its rolling friction (a rolling body slows by friction × g).</summary>
 	public class PhysicMaterial
 	{
 		public float bounciness = 0.4f;
+		public float impactFriction = 1f;
 		public float dynamicFriction = 0.3f;
 	}
 
@@ -65,8 +66,8 @@ namespace UnityEngine
 				tmax = Mathf.Min(tmax, t2);
 				if (tmin > tmax) return false;
 			}
-			if (tmax < 0f) return false;
-			if (tmin < 0f) tmin = 0f;
+			// A ray that starts inside the box does not meet it, as in Unity.
+			if (tmin < 0f) return false;
 			distance = tmin / scale;
 			normal = transform.TransformDirection(n).normalized;
 			return true;
@@ -87,7 +88,6 @@ namespace UnityEngine
 			float disc = b * b - c;
 			if (disc < 0f) return false;
 			float t = -b - Mathf.Sqrt(disc);
-			if (t < 0f) t = -b + Mathf.Sqrt(disc);
 			if (t < 0f) return false;
 			distance = t / scale;
 			normal = transform.TransformDirection(r.GetPoint(t) - center).normalized;
@@ -104,10 +104,10 @@ namespace UnityEngine
 		{
 			normal = transform.up;
 			distance = 0f;
+			// Only the plane's face is met: a ray from behind it, or along it, passes.
 			float denom = Vector3.Dot(normal, ray.direction);
-			if (Mathf.Abs(denom) < 1e-8f) return false;
+			if (denom > -1e-8f) return false;
 			distance = Vector3.Dot(transform.position - ray.origin, normal) / denom;
-			if (denom > 0f) normal = -normal;
 			return distance >= 0f;
 		}
 	}

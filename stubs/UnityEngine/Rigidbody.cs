@@ -62,7 +62,7 @@ namespace UnityEngine
 					PhysicMaterial m = hit.collider.material;
 					float impact = vn.magnitude;
 					vn = impact > Physics.bounceThreshold ? -vn * m.bounciness : Vector3.zero;
-					float loss = m.dynamicFriction * (1f + m.bounciness) * impact, speed = vt.magnitude;
+					float loss = m.impactFriction * (1f + m.bounciness) * impact, speed = vt.magnitude;
 					if (impact > Physics.bounceThreshold) vt = speed > loss ? vt * (1f - loss / speed) : Vector3.zero;
 					m_velocity = vn + vt;
 					p = hit.point + hit.normal * radius;

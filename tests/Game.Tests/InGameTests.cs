@@ -114,4 +114,46 @@ public class InGameTests : ServerTest
 		Assert.True( predictor.GetComponentInChildren<ParticleEffectManager>().gameObject.activeSelf );
 		Assert.InRange( NSUtils.GetDistance2D( predictor.landingPos, GameManager.shot_start_pos ), 0f, 90f );
 	}
+
+	/// <summary>The player's swing: the shot button, a tap at the power, a tap at the impact (timing 0 is perfect).</summary>
+	void Swing( float power, float timing )
+	{
+		InGameUIGlobal ui = GameManager.GetInGameUI();
+		ui.OnBtn_Shot();
+		Assert.Equal( InGameState.SHOT_STEP_2, Gm.GetState() );
+		Assert.True( Engine.RunUntil( () => ui.ShotGauge.gaugeValue >= power, 5f ) );
+		ui.OnBtn_Shot();
+		Assert.Equal( ShotGauge_State.Decide_Power, ui.ShotGauge.GetActiveState() );
+		float impact = Time.time + GameManager.gauge_full_time + timing * ShotGauge.TIMING_WINDOW;
+		Engine.RunUntil( () => Time.time >= impact - 0.001f, 5f );
+		ui.OnBtn_Shot();
+	}
+
+	[Fact]
+	public void SwingSendsTheShotAndTheBallFliesTheConfirmedDistanceLandsAndTheNextShotReadiesOnItsLie()
+	{
+		StartStage();
+		SkipToAim();
+		float angle = GameManager.current_angle;
+		Swing( 0.8f, 0.5f );
+		// A nice shot off the tee: the swing freezes at the hit, then the ball flies.
+		Assert.True( Engine.RunUntil( () => Gm.GetState() == InGameState.NICESHOT_STOP, 5f ) );
+		// The server's answer: 230 × the gauge, scattered within the landing area's radius (3).
+		Assert.Equal( 1, Server.Stage.shots );
+		Assert.InRange( Gm.ShotInfo.decided_shot_distance, 230f * 0.8f - 3f, 230f * 0.82f + 3f );
+		float carry = Gm.ShotInfo.decided_shot_distance;
+
+		Assert.True( Engine.RunUntil( () => Gm.GetState() == InGameState.FLYING, 5f ) );
+		Assert.True( Engine.RunUntil( () => Gm.GetState() == InGameState.FLYING_END, 20f ) );
+		Vector3 rest = Gm.ball.transform.position;
+		Assert.InRange( NSUtils.GetDistance2D( rest, Ground.TEE_POSITION ), carry, carry + 15f );
+		Assert.Equal( eShotResultType.FAIRWAY, GameManager.shot_result );
+		Assert.Equal( "fairway", GameManager.GetInGameUI().shotResult.sprite_ShotResult.spriteName );
+
+		Assert.True( Engine.RunUntil( () => Gm.GetState() == InGameState.SHOT_STEP_1, 10f ) );
+		Assert.Equal( 2, GameManager.shot_number );
+		Assert.Equal( 0f, NSUtils.GetDistance2D( GameManager.shot_start_pos, rest ), 2 );
+		Assert.Equal( eShotLandType.FAIRWAY, GameManager.shot_land_type );
+		Assert.Equal( 0f, NSUtils.GetDistance2D( Gm.ball.transform.position, rest ), 2 );
+	}
 }
