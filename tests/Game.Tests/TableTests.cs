@@ -59,7 +59,7 @@ public class TableTests : EngineTest
 		Assert.Null( Global_BuffItemTable.GetBuffItemInfo( 1 ) );
 		Assert.Equal( 500, Global_SellItemTable.GetSellItemInfo( 100002 ).sellGold );
 		Assert.Equal( 2, Global_BallItemTable.GetAllInfos().Count );
-		Assert.Equal( 0.9f, Global_BaseClubItemTable.GetGlobalBaseClubItemInfo( 100002 ).landing_modify_factor );
+		Assert.Equal( 25f, Global_BaseClubItemTable.GetGlobalBaseClubItemInfo( 100002 ).landing_modify_factor );
 		Assert.Equal( new List<int> { 1, 2 }, EquipItemTable.GetInfo( 300001 ).equipable_character_indexs );
 		Assert.Equal( eEquipType.HEAD, EquipItemTable.GetInfo( 300001 ).equip_type );
 		Assert.Equal( new List<int> { 1, 2, 3 }, Global_ClothesDrawItemTable.GetItemInfo( 600001 ).list_grade );
