@@ -22,12 +22,11 @@ public class Ground : MonoBehaviour
 	/// <summary>Places the hole of the map: the tee at the origin, the cup at the green's centre.</summary>
 	public static void Init(GlobalMapInfo map)
 	{
-		GlobalMapConstantInfo meta = Global_MapTable.GetGlobalMetaInfo(map.constantIndex);
 		TEE_POSITION = Vector3.zero;
-		HOLECUP_POSITION = new Vector3(meta.centerX, 0f, meta.centerZ);
+		HOLECUP_POSITION = new Vector3(map.centerX, 0f, map.centerZ);
 		GameObject root = GameObject.Find("InGameObjects");
 		GameObject art = Resources.Load<GameObject>(map.modelName);
-		course = art != null ? (GameObject)Instantiate(art) : BuildPlaceholder(meta.radius);
+		course = art != null ? (GameObject)Instantiate(art) : BuildPlaceholder(map.radius);
 		if (root != null)
 			course.transform.parent = root.transform;
 
@@ -52,10 +51,10 @@ public class Ground : MonoBehaviour
 
 		GameObject ob = Surface(c, "OB");
 		ob.AddComponent<MeshCollider>();
-		Slab(c, "Rough", TEE_POSITION + dir * (length * 0.5f), rot, new Vector3(140f, 0.001f, length + 120f), 0.5f, 0.3f);
+		Slab(c, "Rough", TEE_POSITION + dir * (length * 0.5f), rot, new Vector3(140f, 0.001f, length + 120f), 0.6f, 0.3f);
 		Slab(c, "Fairway", TEE_POSITION + dir * ((length - greenRadius) * 0.5f - 5f), rot, new Vector3(36f, 0.002f, length - greenRadius + 10f), 0.3f, 0.35f);
-		Slab(c, "Bunker", TEE_POSITION + dir * (length * 0.6f) + side * 28f, rot, new Vector3(14f, 0.003f, 14f), 1.2f, 0f);
-		Slab(c, "Green", HOLECUP_POSITION, rot, new Vector3(greenRadius * 2f, 0.004f, greenRadius * 2f), 0.1f, 0.2f);
+		Slab(c, "Bunker", TEE_POSITION + dir * (length * 0.6f) + side * 28f, rot, new Vector3(14f, 0.003f, 14f), 2f, 0f);
+		Slab(c, "Green", HOLECUP_POSITION, rot, new Vector3(greenRadius * 2f, 0.004f, greenRadius * 2f), 0.12f, 0.25f);
 		return c;
 	}
 
@@ -122,14 +121,16 @@ public class Ground : MonoBehaviour
 		float toCup = NSUtils.GetDistance2D(pos, HOLECUP_POSITION);
 		if (toCup <= max)
 			return HOLECUP_POSITION;
-		Vector3 best = IntersectPoint(pos.x + (HOLECUP_POSITION.x - pos.x) * max / toCup, pos.z + (HOLECUP_POSITION.z - pos.z) * max / toCup);
+		Vector3? best = null;
 		for (int i = 0; i < TargetList.Count; ++i)
 		{
 			Vector3 t = TargetList[i];
-			if (NSUtils.GetDistance2D(pos, t) <= max && NSUtils.GetDistance2D(t, HOLECUP_POSITION) < NSUtils.GetDistance2D(best, HOLECUP_POSITION))
+			if (NSUtils.GetDistance2D(pos, t) <= max && NSUtils.GetDistance2D(t, HOLECUP_POSITION) < toCup && (best == null || NSUtils.GetDistance2D(t, HOLECUP_POSITION) < NSUtils.GetDistance2D(best.Value, HOLECUP_POSITION)))
 				best = t;
 		}
-		return best;
+		if (best != null)
+			return best.Value;
+		return IntersectPoint(pos.x + (HOLECUP_POSITION.x - pos.x) * max / toCup, pos.z + (HOLECUP_POSITION.z - pos.z) * max / toCup);
 	}
 
 	public static void PlayAllObjectAnimation()

@@ -16,6 +16,8 @@ namespace GameServer
 		public int gold;
 		public int cash;
 		public int teepeg;
+		public int exp;
+		public int playCount;
 		/// <summary>The hash of the genuine package; the security check passes only on it, never on an empty one.</summary>
 		public string apkHashCode;
 		public List<Shared.NoticeInfo> notices = new List<Shared.NoticeInfo>();
