@@ -21,6 +21,7 @@ public class PvpTests : ServerTest
 	public PvpTests()
 	{
 		Login();
+		PacketManager.Instance.userCode.Set( Server.Player.userCode );
 		Localization.LoadCSV( System.Text.Encoding.UTF8.GetBytes( "KEY,English\nPOPUP1_44,You were put out by the operator.\nPVP_NOTI_FINISH_HOLE,{0} finished hole {1}.\nNOTICE_EVENT,Event {0} starts at {1}.\n" ) );
 		CommonDataCenter.m_userInfo = new UserInfo { gameNick = Server.Player.gameNick };
 		CommonDataCenter.SetTEEPEG( Server.Player.teepeg );
@@ -293,6 +294,16 @@ public class PvpTests : ServerTest
 			Assert.True( CommonDataCenter.m_IsFriendlyInvite );
 			Arrive( "Scene_PVPMainGlobal" );
 			Assert.Equal( "Golfer", bob.Wait<SC_JoinUserNotiAll>( ePVPCommand.PVPCMD_JOIN_ROOM_NOTI ).m_Nickname );
+
+			// Both ready, the host starts: the game loads with both players.
+			pvp.SendReadyGame();
+			Assert.True( bob.Wait<SC_ReadyGameNotiAll>( ePVPCommand.PVPCMD_READY_GAME_NOTI ).m_IsReady );
+			bob.client.SendCS_StartGame();
+			Assert.Equal( ePVPErrorCode.NO_ERROR, bob.Wait<SC_StartGameRes>( ePVPCommand.PVPCMD_START_GAME_RES ).m_ErrorCode );
+			Arrive( "Scene_InGameGlobal" );
+			Assert.Equal( new[] { "Bob", "Golfer" }, CommonDataCenter.m_PVPUserInfoUI_ItemList.Select( i => i.userNickname ) );
+			Assert.Equal( 19, CommonDataCenter.GetTEEPEG() );
+			Assert.Equal( BattleGameType.SOCIAL, CommonDataCenter.m_BattleGameType );
 			pvp.Reset();
 		}
 	}
