@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using Shared;
 
 /// <summary>
 /// The game's shared state for the running session.
@@ -39,6 +40,11 @@ public static class CommonDataCenter
 		m_userInfo = null;
 		GameModeGlobal = Shared.eGameModeGlobal.GLOBAL;
 		m_FriendInfoList = null;
+		m_ConnectedServerIP = string.Empty;
+		m_PVPRoomIndex = 0;
+		m_PVPEndGame = null;
+		m_IsFriendlyInvite = false;
+		notifyQueue.Clear();
 	}
 
 	/// <summary>Tells whether the raw text of a reply is a packet envelope at all.</summary>
@@ -142,12 +148,12 @@ public static class CommonDataCenter
 
 	/// <summary>The game about to be played, as its start request set it: mode, bots per map and the players' order, wind and events.</summary>
 	public static Shared.eGameMode GameMode = Shared.eGameMode.StageModeGame;
-	public static List<List<PVPServer.RoomUserInfo>> m_BotDataList = new List<List<PVPServer.RoomUserInfo>>();
+	public static List<List<Shared.RoomUserInfo>> m_BotDataList = new List<List<Shared.RoomUserInfo>>();
 	public static List<int> m_PlayerOrder = new List<int>();
 	public static bool isEditingBotData = false;
 	public static bool m_IsVsModeSkip = false;
-	public static Shared.GameEnvironment game_environment = new Shared.GameEnvironment();
-	public static ProgressGameInfo m_progressGameInfo = new ProgressGameInfo();
+	public static GameEnvironment game_environment = new GameEnvironment();
+	public static ShotProgress_Secure m_progressGameInfo = new ShotProgress_Secure();
 	public static ProgressHoleScore m_progressHoleScore = new ProgressHoleScore();
 	public static StageModeData m_StageModeData = new StageModeData();
 	public static LastShotInfo m_LastShotInfo = new LastShotInfo();
@@ -258,5 +264,84 @@ public static class CommonDataCenter
 		m_Inventory.SetItemList( itemType, spacket.items );
 		if ( onLoaded != null )
 			onLoaded();
+	}
+	// The game in play: what the stage start leaves for the in-game scene, and what the game keeps.
+	public static GameDataProvider Provider = new GameDataProvider();
+	public static bool m_shot_progressed = true;
+	public static BattleGameType m_BattleGameType = BattleGameType.MATCH;
+	public static List<PVPUserInfoUI_Item> m_PVPUserInfoUI_ItemList = new List<PVPUserInfoUI_Item>();
+	public static SortedDictionary<int, int> m_PVPPrevGradeList = new SortedDictionary<int, int>();
+	public static List<GenericItemInfo> new_reward = new List<GenericItemInfo>();
+	public static AbilityData abilityData = new AbilityData();
+	public static string DistanceUnit = "m";
+	public static int m_slog_GameRank;
+
+	/// <summary>The bonus of that kind the player has now (equipment, events and skills in use).</summary>
+	public static float GetBonusVars( eEnchantBonusType type )
+	{
+		return abilityData.GetBonus( type );
+	}
+
+	public static float GetAbility( eAbility ability )
+	{
+		return abilityData.GetStat( ability );
+	}
+
+	public static void AddAbility( AbilityHelper.AbilityValue value )
+	{
+		abilityData.Add( value );
+	}
+
+	public static void RemoveAbility( AbilityHelper.AbilityValue value )
+	{
+		abilityData.Remove( value );
+	}
+
+	/// <summary>The events of the step (the clear rewards of a stage event).</summary>
+	public static List<EventInfoStageClear> FindStageEventByStepIndex( int step )
+	{
+		return m_StageEventList.FindAll( e => e.m_StepIndex == step );
+	}
+	public static List<EventInfoStageClear> m_StageEventList = new List<EventInfoStageClear>();
+
+	public static MainData m_Main = new MainData();
+
+	public static void SetEXP( int exp )
+	{
+		m_userInfo.exp = exp;
+	}
+
+
+	// The PVP link's room and game.
+	public static string m_ConnectedServerIP = string.Empty;
+	public static long m_ConnectedRoomIndex, m_ConnectedGameIndex, m_PVPRoomIndex;
+	public static PVPModeData m_PVPModeData = new PVPModeData();
+	public static PVPServer.SC_EndGameNotiAll m_PVPEndGame = null;
+	public static PVPServer.eRoomGameState m_PVPState = PVPServer.eRoomGameState.READY;
+	public static bool m_IsFriendlyInvite, m_IsReconnect, m_IsGetResultInGame;
+	public static int m_PVPLimitTime, m_TotalHoleCount;
+	public static System.DateTime m_PVPLimitDateTime;
+	public static List<Shared.RoomUserInfo> m_PVPBotDataCachingList = new List<Shared.RoomUserInfo>();
+	public static TransitSceneData m_TransitSceneData = new TransitSceneData();
+	/// <summary>The player's end-hole records (PVPServer.SC_UserEndHoleNotiAll) of the running PVP game.</summary>
+	public static System.Collections.ArrayList arrMyEndHoleScore = new System.Collections.ArrayList();
+	/// <summary>The key of the profile image URLs the servers send encrypted.</summary>
+	public static string m_infoAsy = string.Empty;
+	/// <summary>Server-wide brag notices waiting to be shown at the top.</summary>
+	public static Queue<string> notifyQueue = new Queue<string>();
+
+	/// <summary>The PVP packets of a running game that nothing else handles, for the game to read.</summary>
+	public static Queue<NetLib.Packet> m_PvpPacketQueue = new Queue<NetLib.Packet>();
+
+	public static void PvpPacketProcessFunc( NetLib.Packet packet )
+	{
+		m_PvpPacketQueue.Enqueue( packet );
+	}
+
+	/// <summary>Goes (back) to the PVP lobby.</summary>
+	public static void TransitScenePVPMode()
+	{
+		GameModeGlobal = Shared.eGameModeGlobal.PVP;
+		SceneChanger.instance.LoadLevel( "Scene_PVPMainGlobal" );
 	}
 }

@@ -12,4 +12,14 @@ public class Panel_LobbyChat : MonoBehaviour
 	{
 		m_recvChatMsgFunc = recvChatMsgFunc;
 	}
+
+	/// <summary>The lines shown, oldest first, each with who it is from.</summary>
+	public System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<eChatMsgType, string>> m_ChatList = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<eChatMsgType, string>>();
+
+	public void AddChatMSG(string msg, eChatMsgType type)
+	{
+		m_ChatList.Add(new System.Collections.Generic.KeyValuePair<eChatMsgType, string>(type, msg));
+		if (m_recvChatMsgFunc != null)
+			m_recvChatMsgFunc();
+	}
 }

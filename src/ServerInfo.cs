@@ -12,6 +12,7 @@ public class ServerInfo
 	public bool chatAvailable = true;
 	public bool useReview = false;
 	public bool useRecommendChat = true;
+	public bool useRecommendPVP = true;
 	public bool useClientErrorReport = true;
 	public List<string> whitelist = new List<string>();
 }

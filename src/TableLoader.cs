@@ -39,11 +39,13 @@ public static class TableLoader
 			Global_ItemTable.Instance,
 			Global_StageTable.Instance,
 			ProgressMissionTable.Instance,
+			Global_BeautyItemTable.Instance,
 			Global_ClothesItemTable.Instance,
 			Global_ClubSkinItemTable.Instance,
-			Global_BeautyItemTable.Instance,
 			CharacterTable.Instance,
 			ShopProductTable.Instance,
+			Global_SkillTable.Instance,
+			Global_InGameStatVarsTable.Instance,
 		};
 	}
 

@@ -5,6 +5,15 @@ using UnityEngine;
 /// </summary>
 public class Time_Handler : SingletonMonoBehaviour<Time_Handler>
 {
+	/// <summary>Set when the friend list is to be fetched before a scene loads.</summary>
+	public bool m_is_new_frnd = false;
+
+	public float m_frndListTime = 0f;
+
+	/// <summary>A shot is sent and its reply awaited; the reply came well.</summary>
+	public bool m_isSendDoShot = false;
+	public bool m_isDoShotResponseSucceed = false;
+
 	/// <summary>The server's time less the device's, as the server last told it.</summary>
 	public static System.TimeSpan serverTimeOffset = System.TimeSpan.Zero;
 
@@ -15,9 +24,7 @@ public class Time_Handler : SingletonMonoBehaviour<Time_Handler>
 	}
 
 	/// <summary>Set when the friend list is to be fetched before a scene loads.</summary>
-	public bool m_is_new_frnd = false;
 
-	public float m_frndListTime = 0f;
 
 	public override void Init()
 	{
@@ -43,5 +50,41 @@ public class Time_Handler : SingletonMonoBehaviour<Time_Handler>
 	{
 		foreach ( System.Action<bool> action in new System.Collections.Generic.List<System.Action<bool>>( m_appPauseActions.Values ) )
 			action( pauseStatus );
+	}
+
+	/// <summary>The tee pegs refill one at a time, every TEEPEG_CHARGE_SECONDS of server time, up to TEEPEG_MAX.</summary>
+	public const int TEEPEG_MAX = 20;
+	public const float TEEPEG_CHARGE_SECONDS = 600f;
+	/// <summary>When the tee peg being refilled started to charge; MinValue while they are full.</summary>
+	public System.DateTime m_teepegChargeStart = System.DateTime.MinValue;
+
+	public int get_Teepeg_Max()
+	{
+		return TEEPEG_MAX;
+	}
+
+	/// <summary>Seconds until the next tee peg comes; 0 while they are full.</summary>
+	public float get_Teepeg_Remaintime()
+	{
+		if ( m_teepegChargeStart == System.DateTime.MinValue )
+			return 0f;
+		return Mathf.Max( 0f, TEEPEG_CHARGE_SECONDS - (float)( ServerTime - m_teepegChargeStart ).TotalSeconds );
+	}
+
+	void Update()
+	{
+		if ( CommonDataCenter.GetTEEPEG() >= TEEPEG_MAX )
+		{
+			m_teepegChargeStart = System.DateTime.MinValue;
+			return;
+		}
+		if ( m_teepegChargeStart == System.DateTime.MinValue )
+			m_teepegChargeStart = ServerTime;
+		if ( get_Teepeg_Remaintime() <= 0f )
+		{
+			m_teepegChargeStart = m_teepegChargeStart.AddSeconds( TEEPEG_CHARGE_SECONDS );
+			CommonDataCenter.SetTEEPEG( CommonDataCenter.GetTEEPEG() + 1 );
+			CommonTopMenuGlobal.UpdateTopMenu();
+		}
 	}
 }

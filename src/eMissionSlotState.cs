@@ -5,4 +5,8 @@ public enum eMissionSlotState
 {
 	EMPTY,
 	MISSION,
+	ESSENTIAL,
+	CHALLENGE,
+	COMPLETE_EF,
+	ESSENTIAL_COMPLETE_EF,
 }

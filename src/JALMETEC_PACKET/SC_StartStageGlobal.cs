@@ -10,7 +10,7 @@ namespace JALMETEC_PACKET
 	public class SC_StartStageGlobal : SCPacket
 	{
 		public ErrorInfo error_info = new ErrorInfo();
-		public Dictionary<string, List<PVPServer.RoomUserInfo>> botDatas = new Dictionary<string, List<PVPServer.RoomUserInfo>>();
+		public Dictionary<string, List<Shared.RoomUserInfo>> botDatas = new Dictionary<string, List<Shared.RoomUserInfo>>();
 		public List<int> playerOrder = new List<int>();
 		public int usableSkillCount = 0;
 		public GameEnvironment gameEnvironment = new GameEnvironment();

@@ -39,6 +39,7 @@ namespace Shared
 		public int game_idx = 0;
 		public int maplist_idx = 0;
 		public bool isVSMode = false;
+		public bool isChallengeMode = false;
 		public System.DateTime license_reward_time = System.DateTime.MinValue;
 		public System.Collections.Generic.Dictionary<int, Global_StageTheme> themes = new System.Collections.Generic.Dictionary<int, Global_StageTheme>();
 

@@ -8,5 +8,9 @@ namespace Shared
 		public int index;
 		public int level;
 		public string desc;
+		public int itemIndex;
+		public int itemQty;
+		public bool is_Essential;
+		public StageMission mission = new StageMission();
 	}
 }

@@ -10,6 +10,7 @@ namespace Shared
 		public int index;
 		public string desc;
 		public int playToken;
+		public bool isTutorial;
 		public List<StageMissionInfo> mission = new List<StageMissionInfo>();
 		public StageStepBaseInfo baseInfo = new StageStepBaseInfo();
 	}

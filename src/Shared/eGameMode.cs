@@ -1,10 +1,13 @@
 namespace Shared
 {
 	/// <summary>
-	/// The rules a game is played under.
+	/// The kinds of game.
 	/// </summary>
 	public enum eGameMode
 	{
-		StageModeGame = 0,
+		AmaModeGame,
+		ProModeGame,
+		StageModeGame,
+		PvpModeGame,
 	}
 }

@@ -14,6 +14,10 @@ namespace GameServer
 		public bool isGuest;
 		public bool compress;
 		public int gold;
+		public int cash;
+		public int teepeg;
+		public int exp;
+		public int playCount;
 		/// <summary>The hash of the genuine package; the security check passes only on it, never on an empty one.</summary>
 		public string apkHashCode;
 		/// <summary>Why the account is restricted (0: it isn't) and until when.</summary>
@@ -23,7 +27,6 @@ namespace GameServer
 		public List<Shared.MailInfo> mails = new List<Shared.MailInfo>();
 		/// <summary>The stage mode: play tokens, stars, the steps cleared, the licences whose all-clear reward was taken,
 		/// the skills a stage gives, the bots it is played against, and the last game's number.</summary>
-		public int teepeg;
 		public int star;
 		public List<int> clearedSteps = new List<int>();
 		public List<int> allClearRewards = new List<int>();
@@ -38,7 +41,6 @@ namespace GameServer
 		/// <summary>Missions completed and not yet rewarded.</summary>
 		public int missionCompleteCount;
 		/// <summary>The gems, the items owned (by sequence), and the daily and weekly missions.</summary>
-		public short cash;
 		public List<Shared.ItemInstance> items = new List<Shared.ItemInstance>();
 		public List<Shared.MissionDailyUserData> dailyMissions = new List<Shared.MissionDailyUserData>();
 		public List<Shared.MissionDailyUserData> weeklyMissions = new List<Shared.MissionDailyUserData>();

@@ -38,7 +38,7 @@ namespace GameServer
 				money = Player.gold,
 				star = Player.star,
 				gameSeq = Player.gameSeq,
-				gameEnvironment = new GameEnvironment { wind_dir = (eWindDir)s_random.Next((int)eWindDir.MAX), wind_speed = (float)Math.Round(s_random.NextDouble() * 5.0, 1) },
+				gameEnvironment = new GameEnvironment { wind_dir = (byte)s_random.Next((int)eWindDir.MAX), wind_speed = (float)Math.Round(s_random.NextDouble() * 5.0, 1) },
 			};
 			for (int i = 0; i < step.baseInfo.map.Count; i++)
 				reply.botDatas[i.ToString()] = bots.Select(seq => new RoomUserInfo { nick = "BOT_" + seq, bot = true }).ToList();

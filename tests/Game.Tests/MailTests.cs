@@ -14,6 +14,7 @@ public static class LobbyUi
 public class MailTests : ServerTest
 {
 	Panel_MailBox box;
+	CommonTopMenuGlobal topMenu;
 
 	public MailTests()
 	{
@@ -21,10 +22,10 @@ public class MailTests : ServerTest
 		CommonDataCenter.m_userInfo = new UserInfo { gameNick = Server.Player.gameNick };
 		CommonDataCenter.m_Inventory = new UserInventory();
 		CommonDataCenter.SetGOLD( Server.Player.gold );
-		CommonDataCenter.SetCASH( Server.Player.cash );
+		CommonDataCenter.SetCASH( (short)Server.Player.cash );
 		CommonDataCenter.SetTEEPEG( Server.Player.teepeg );
 		CommonDataCenter.m_NoticeList = new List<NoticeInfo> { new NoticeInfo { seqNoticeID = 9001, contents = "The course is closed on Monday for the greens to be cut again." } };
-		new GameObject( "TopMenu" ).AddComponent<CommonTopMenuGlobal>();
+		topMenu = Scenes.BuildTopMenu();
 		BuildMailBox();
 	}
 
@@ -103,7 +104,7 @@ public class MailTests : ServerTest
 		Claim( Row( "Gold" ), 104 );
 		Assert.Equal( 1500, CommonDataCenter.GetGOLD() );
 		Assert.Equal( 1500, Server.Player.gold );
-		Assert.Equal( 1500, CommonTopMenuGlobal.instance.Gold );
+		Assert.Equal( 1500, topMenu.Gold );
 		Assert.True( box.Popup_ReceiveAll.activeSelf );
 		Assert.Equal( "Gold X 500", LobbyUi.Active<MailReceiveAllItem>( box.WrapContent_MailAll )[ 0 ].Label_Item.text );
 		Assert.Equal( 6, Rows().Count );
