@@ -265,6 +265,7 @@ public class PvpTests : ServerTest
 	{
 		Scenes.BuildTopMenu();
 		LogIn();
+		int tees = CommonDataCenter.GetTEEPEG();
 		using ( var other = new PvpService() )
 		{
 			var bob = new Bob( other.Endpoint );
@@ -302,7 +303,7 @@ public class PvpTests : ServerTest
 			Assert.Equal( ePVPErrorCode.NO_ERROR, bob.Wait<SC_StartGameRes>( ePVPCommand.PVPCMD_START_GAME_RES ).m_ErrorCode );
 			Arrive( "Scene_InGameGlobal" );
 			Assert.Equal( new[] { "Bob", "Golfer" }, CommonDataCenter.m_PVPUserInfoUI_ItemList.Select( i => i.userNickname ) );
-			Assert.Equal( 19, CommonDataCenter.GetTEEPEG() );
+			Assert.Equal( tees - 1, CommonDataCenter.GetTEEPEG() );
 			Assert.Equal( BattleGameType.SOCIAL, CommonDataCenter.m_BattleGameType );
 			pvp.Reset();
 		}
