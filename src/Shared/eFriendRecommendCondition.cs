@@ -1,0 +1,8 @@
+namespace Shared
+{
+	public enum eFriendRecommendCondition
+	{
+		I_RECOMMEND = 1,
+		FRIEND_RECOMMEND = 2,
+	}
+}
