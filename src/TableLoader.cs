@@ -35,6 +35,9 @@ public static class TableLoader
 			Global_PVPMissionTable.Instance,
 			Global_PvpHoleOutBonusTable.Instance,
 			Global_SellItemTable.Instance,
+			Global_ClubSkinItemTable.Instance,
+			Global_ClubSkinItemSkillTable.Instance,
+			Global_FriendRecommendTable.Instance,
 		};
 	}
 
