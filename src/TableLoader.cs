@@ -38,6 +38,7 @@ public static class TableLoader
 			Global_ClubSkinItemTable.Instance,
 			Global_ClubSkinItemSkillTable.Instance,
 			Global_FriendRecommendTable.Instance,
+			Global_ItemTable.Instance,
 		};
 	}
 

@@ -20,5 +20,19 @@ public class Time_Handler : SingletonMonoBehaviour<Time_Handler>
 	{
 		m_frndListTime = Time.time;
 		m_is_new_frnd = false;
+/// The server's clock and the game's timers.
+/// </summary>
+public class Time_Handler : SingletonMonoBehaviour<Time_Handler>
+{
+	/// <summary>The server's time less the device's, as the server last told it.</summary>
+	public static System.TimeSpan serverTimeOffset = System.TimeSpan.Zero;
+
+	public static System.DateTime ServerTime
+	{
+		get { return System.DateTime.Now + serverTimeOffset; }
+	}
+
+	public override void Init()
+	{
 	}
 }

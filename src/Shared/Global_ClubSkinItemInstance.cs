@@ -5,10 +5,8 @@ namespace Shared
 	/// <summary>
 	/// An owned club skin with the levels of its skills.
 	/// </summary>
-	public class Global_ClubSkinItemInstance
+	public class Global_ClubSkinItemInstance : ItemInstance
 	{
-		public long item_seq;
-		public int item_index;
 		public List<int> skill_index = new List<int>();
 		public List<int> skill_level = new List<int>();
 	}
