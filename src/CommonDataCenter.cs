@@ -49,7 +49,6 @@ public static class CommonDataCenter
 	{
 		return type.ToString();
 	}
-	public static Shared.UserInfo m_userInfo = null;
 
 	/// <summary>The items the player owns.</summary>
 	public static UserInventory m_Inventory = new UserInventory();

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Keeps the game's timers: when the friend list was last refreshed.
+/// The server's clock and the game's timers: when the friend list was last refreshed.
 /// </summary>
 public class Time_Handler : SingletonMonoBehaviour<Time_Handler>
 {
@@ -9,6 +9,14 @@ public class Time_Handler : SingletonMonoBehaviour<Time_Handler>
 	public bool m_is_new_frnd = false;
 
 	public float m_frndListTime = 0f;
+
+	/// <summary>The server's time less the device's, as the server last told it.</summary>
+	public static System.TimeSpan serverTimeOffset = System.TimeSpan.Zero;
+
+	public static System.DateTime ServerTime
+	{
+		get { return System.DateTime.Now + serverTimeOffset; }
+	}
 
 	public override void Init()
 	{
@@ -20,19 +28,5 @@ public class Time_Handler : SingletonMonoBehaviour<Time_Handler>
 	{
 		m_frndListTime = Time.time;
 		m_is_new_frnd = false;
-/// The server's clock and the game's timers.
-/// </summary>
-public class Time_Handler : SingletonMonoBehaviour<Time_Handler>
-{
-	/// <summary>The server's time less the device's, as the server last told it.</summary>
-	public static System.TimeSpan serverTimeOffset = System.TimeSpan.Zero;
-
-	public static System.DateTime ServerTime
-	{
-		get { return System.DateTime.Now + serverTimeOffset; }
-	}
-
-	public override void Init()
-	{
 	}
 }
