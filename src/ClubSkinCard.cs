@@ -53,7 +53,8 @@ public class ClubSkinCard : MonoBehaviour
 
 	public void SetOnButtonAction(EventDelegate ed)
 	{
-		EventDelegate.Set(Button_Card.onClick, ed);
+		Button_Card.onClick.Clear();
+		Button_Card.onClick.Add(ed);
 	}
 
 	public int GetClubSkinIndex()

@@ -1,4 +1,4 @@
-// Stand-in for the NGUI kit's EventDelegate: a target and a method name called by reflection, or a plain callback.
+// Stand-in for the NGUI kit's EventDelegate: a target and a method name called by reflection (with its parameter), or a plain callback.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -13,6 +13,46 @@ public class EventDelegate
 	public EventDelegate(MonoBehaviour target, string methodName) { mTarget = target; mMethodName = methodName; }
 	public EventDelegate(Callback call) { mCallback = call; }
 
+	Parameter[] mParameters;
+
+	/// <summary>One per parameter of the target's method, as NGUI makes them.</summary>
+	public Parameter[] parameters
+	{
+		get
+		{
+			if (mParameters == null)
+			{
+				System.Reflection.MethodInfo m = mTarget == null ? null : mTarget.GetType().GetMethod(mMethodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+				mParameters = new Parameter[m == null ? 0 : m.GetParameters().Length];
+			}
+			return mParameters;
+		}
+	}
+
+	/// <summary>A method's argument: the named field or property of obj, else obj itself.</summary>
+	public class Parameter
+	{
+		public Object obj;
+		public string field;
+
+		public Parameter(Object obj, string field) { this.obj = obj; this.field = field; }
+
+		public object value
+		{
+			get
+			{
+				if (obj != null && !string.IsNullOrEmpty(this.field))
+				{
+					System.Reflection.PropertyInfo p = obj.GetType().GetProperty(this.field);
+					if (p != null) return p.GetValue(obj, null);
+					System.Reflection.FieldInfo f = obj.GetType().GetField(this.field);
+					if (f != null) return f.GetValue(obj);
+				}
+				return obj;
+			}
+		}
+	}
+
 	public MonoBehaviour target { get { return mTarget; } }
 	public string methodName { get { return mMethodName; } }
 
@@ -20,7 +60,7 @@ public class EventDelegate
 	{
 		if (mCallback != null) { mCallback(); return true; }
 		if (mTarget == null) return false;
-		Engine.Call(mTarget, mMethodName, null);
+		Engine.Call(mTarget, mMethodName, mParameters != null && mParameters.Length > 0 ? mParameters[0].value : null);
 		return true;
 	}
 
