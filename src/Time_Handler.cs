@@ -19,14 +19,6 @@ public class Time_Handler : SingletonMonoBehaviour<Time_Handler>
 
 	public float m_frndListTime = 0f;
 
-	/// <summary>The server's time less the device's, as the server last told it.</summary>
-	public static System.TimeSpan serverTimeOffset = System.TimeSpan.Zero;
-
-	public static System.DateTime ServerTime
-	{
-		get { return System.DateTime.Now + serverTimeOffset; }
-	}
-
 	public override void Init()
 	{
 		DontDestroyOnLoad( gameObject );
