@@ -11,6 +11,7 @@ public class Time_Handler : SingletonMonoBehaviour<Time_Handler>
 	public static System.DateTime ServerTime
 	{
 		get { return System.DateTime.Now + serverTimeOffset; }
+		set { serverTimeOffset = value - System.DateTime.Now; }
 	}
 
 	/// <summary>Set when the friend list is to be fetched before a scene loads.</summary>
