@@ -39,6 +39,8 @@ public static class TableLoader
 			Global_ClubSkinItemSkillTable.Instance,
 			Global_FriendRecommendTable.Instance,
 			Global_ItemTable.Instance,
+			Global_StageTable.Instance,
+			Global_BeautyItemTable.Instance,
 		};
 	}
 
