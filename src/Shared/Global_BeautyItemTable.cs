@@ -90,5 +90,10 @@ namespace Shared
 			Global_BeautyItemInfo info;
 			return m_beautyInfoDic.TryGetValue(item_index, out info) ? info.skin_factor : 0f;
 		}
+
+		public static Dictionary<int, Global_BeautyItemInfo> GetAllItemInfo()
+		{
+			return m_beautyInfoDic;
+		}
 	}
 }
