@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System;
 using Shared;
 using LitJson;
-using TutorialSystem;
 
 public class Panel_ClubSkinChange : MonoBehaviour
 {

@@ -1,4 +1,4 @@
-// Stand-in for the NGUI kit's UIGrid, UISlider and UICamera: they hold their values; UIGrid lays its active children out in a row.
+// Stand-in for the NGUI kit's UIGrid and UICamera: they hold their values; UIGrid lays its active children out in a row.
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour
@@ -15,11 +15,6 @@ public class UIGrid : MonoBehaviour
 			child.localPosition = new Vector3(cellWidth * x++, 0f, 0f);
 		}
 	}
-}
-
-public class UISlider : MonoBehaviour
-{
-	public float value { get; set; }
 }
 
 public class UICamera : MonoBehaviour
