@@ -14,22 +14,10 @@ public class Time_Handler : SingletonMonoBehaviour<Time_Handler>
 		set { serverTimeOffset = value - System.DateTime.Now; }
 	}
 
-/// Keeps the game's timers: when the friend list was last refreshed.
-/// </summary>
-public class Time_Handler : SingletonMonoBehaviour<Time_Handler>
-{
 	/// <summary>Set when the friend list is to be fetched before a scene loads.</summary>
 	public bool m_is_new_frnd = false;
 
 	public float m_frndListTime = 0f;
-
-	/// <summary>The server's time less the device's, as the server last told it.</summary>
-	public static System.TimeSpan serverTimeOffset = System.TimeSpan.Zero;
-
-	public static System.DateTime ServerTime
-	{
-		get { return System.DateTime.Now + serverTimeOffset; }
-	}
 
 	public override void Init()
 	{
