@@ -37,6 +37,22 @@ public class AppManager : MonoBehaviour
 
 	public bool IsSignedGameCenter { get { return GameCenterManager.IsAuthenticated(); } }
 
+	/// <summary>Whether Facebook is linked to the signed-in player.</summary>
+	public bool IsSignedFacebook { get { return NMSession.GetInstance().connectedChannels.Contains( NMChannel.Facebook ); } }
+
+	/// <summary>The device's own id, which the servers tell devices apart by.</summary>
+	public string GetDeviceUniqueIdentifier()
+	{
+		return SystemInfo.deviceUniqueIdentifier;
+	}
+
+	/// <summary>Counts the achievements a reply says were cleared, for the achievements badge.</summary>
+	public void ReportClearedAchievements( System.Collections.Generic.List<int> clearedMissions )
+	{
+		if ( clearedMissions != null )
+			CommonDataCenter.achivement_complete_count += clearedMissions.Count;
+	}
+
 	void Awake()
 	{
 		s_instance = this;

@@ -16,6 +16,16 @@ public static class DataManager
 		PlayerPrefs.SetString( key, value );
 	}
 
+	public static int GetData_Int( string key, int def )
+	{
+		return PlayerPrefs.GetInt( key, def );
+	}
+
+	public static void PutData_Int( string key, int value )
+	{
+		PlayerPrefs.SetInt( key, value );
+	}
+
 	public static void Save()
 	{
 		PlayerPrefs.Save();

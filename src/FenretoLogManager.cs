@@ -23,4 +23,19 @@ public class FenretoLogManager : Singleton<FenretoLogManager>
 	{
 		Send( log );
 	}
+
+	public void SendLog_ITEM_ITEMBUY( FenretoLog.LOG_ITEM_ITEMBUY log )
+	{
+		Send( log );
+	}
+
+	public void SendLog_ITEM_EQUIP( FenretoLog.LOG_ITEM_EQUIP log )
+	{
+		Send( log );
+	}
+
+	public void SendLog_SOCIAL_RECOMMENDFRIEND( FenretoLog.LOG_SOCIAL_RECOMMENDFRIEND log )
+	{
+		Send( log );
+	}
 }

@@ -18,4 +18,10 @@ public static class NSUtils
 		ItemInfo info = Global_ItemTable.GetItemInfo(itemIndex);
 		return info != null ? (eGlobal_ItemType)info.item_type_cd : eGlobal_ItemType.MAX;
 	}
+
+	/// <summary>The small icon of an item's kind, e.g. "icon_s_gold".</summary>
+	public static string GetSpriteName_TypeIconSmall(int itemIndex)
+	{
+		return "icon_s_" + GetItemTypeFromIndex(itemIndex).ToString().ToLower();
+	}
 }

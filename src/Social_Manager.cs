@@ -11,6 +11,14 @@ public class Social_Manager : SingletonComponent<Social_Manager>
 		DontDestroyOnLoad( this );
 	}
 
+	public enum SocialSharePlatform { DEFAULT, FACEBOOK }
+
+	/// <summary>Hands the game's invitation, naming the player to recommend, to the platform's share.</summary>
+	public void InviteFriends( SocialSharePlatform platform )
+	{
+		NMShare.Share( platform.ToString(), string.Format( Localization.Get( "SOCIAL_INVITE_FRIENDS_MESSAGE" ), CommonDataCenter.m_userInfo.gameNick ) );
+	}
+
 	public NetworkReachability GetNetworkReachability()
 	{
 		return Application.internetReachability;

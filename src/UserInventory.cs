@@ -7,6 +7,7 @@ using Shared;
 public class UserInventory
 {
 	Dictionary<long, InventoryItem<Global_BaseClubItemInfo, Global_BaseClubItemInstance>> m_baseClubs = new Dictionary<long, InventoryItem<Global_BaseClubItemInfo, Global_BaseClubItemInstance>>();
+	Dictionary<long, InventoryItem<Global_ClubSkinItemInfo, Global_ClubSkinItemInstance>> m_clubSkins = new Dictionary<long, InventoryItem<Global_ClubSkinItemInfo, Global_ClubSkinItemInstance>>();
 	Dictionary<long, InventoryItem<Global_ClothesItemInfo, Global_ClothesItemInstance>> m_clothes = new Dictionary<long, InventoryItem<Global_ClothesItemInfo, Global_ClothesItemInstance>>();
 
 	/// <summary>The sequence numbers of the owned base clubs, in the order they were added.</summary>
@@ -35,5 +36,32 @@ public class UserInventory
 	public void AddClothesItemFromInstance(Global_ClothesItemInfo info, Global_ClothesItemInstance instance)
 	{
 		m_clothes[instance.item_seq] = new InventoryItem<Global_ClothesItemInfo, Global_ClothesItemInstance>(info, instance);
+	}
+
+	/// <summary>The sequence numbers of the owned club skins, in the order they were added.</summary>
+	public List<long> GetPlayerClubSkins()
+	{
+		return new List<long>(m_clubSkins.Keys);
+	}
+
+	public InventoryItem<Global_ClubSkinItemInfo, Global_ClubSkinItemInstance> GetClubSkin(long itemSeq)
+	{
+		InventoryItem<Global_ClubSkinItemInfo, Global_ClubSkinItemInstance> item;
+		return m_clubSkins.TryGetValue(itemSeq, out item) ? item : null;
+	}
+
+	/// <summary>Adds or replaces an owned club skin; isNew tells that it was just got rather than loaded.</summary>
+	public void AddClubSkinFromInstance(Global_ClubSkinItemInstance instance, bool isNew)
+	{
+		m_clubSkins[instance.item_seq] = new InventoryItem<Global_ClubSkinItemInfo, Global_ClubSkinItemInstance>(Global_ClubSkinItemTable.GetInfo(instance.item_index), instance);
+	}
+
+	/// <summary>The gear score: the levels of the owned base clubs added up.</summary>
+	public int GetGearScore()
+	{
+		int score = 0;
+		foreach (InventoryItem<Global_BaseClubItemInfo, Global_BaseClubItemInstance> club in m_baseClubs.Values)
+			score += club.instance.club_level;
+		return score;
 	}
 }

@@ -4,4 +4,5 @@
 public enum eEffectSound
 {
 	BASIC_BUTTON = 0,
+	BUY_CLUB_MATERIAL_STAR1,
 }

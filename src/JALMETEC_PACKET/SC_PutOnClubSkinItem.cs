@@ -9,6 +9,6 @@ namespace JALMETEC_PACKET
 	public class SC_PutOnClubSkinItem : SCPacket
 	{
 		public ErrorInfo error_info = new ErrorInfo();
-		public CharacterInstanceDetail char_equip_instance;
+		public CharacterInstance char_equip_instance;
 	}
 }

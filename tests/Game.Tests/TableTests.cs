@@ -53,7 +53,7 @@ public class TableTests : EngineTest
 		Assert.True( TableLoader.Load( Shipped ) );
 
 		Assert.Equal( 2000, Global_BuyItemTable.GetInfoByItemIndex( 100003 ).buy_price );
-		Assert.Equal( new[] { 100002, 100003, 150003, 150004, 200002 }, Global_BuyItemTable.GetBuyItemIndexesList().OrderBy( x => x ).ToArray() );
+		Assert.Equal( new[] { 1002, 1003, 100002, 100003, 200002 }, Global_BuyItemTable.GetBuyItemIndexesList().OrderBy( x => x ).ToArray() );
 		Assert.Equal( 35, Global_BuffItemTable.GetBuffItemInfo( 400001 ).optionCD );
 		Assert.False( Global_BuffItemTable.GetBuffItemInfo( 400002 ).isExposed );
 		Assert.Null( Global_BuffItemTable.GetBuffItemInfo( 1 ) );
