@@ -59,12 +59,10 @@ public class ResourceManager : MonoBehaviour
 		if ( m_serverVersions == null )
 		{
 			WWW www = new WWW( GameServerInfo.CdnAddress + "resource/" + VERSION_FILE );
+			// Without the CDN's list nothing can be found out of date: the loss is reported once.
+			m_serverVersions = ReadVersions( www.error == null ? www.text : string.Empty );
 			if ( www.error != null )
-			{
 				AppManager.Instance.OnResourceNetworkDisconnected();
-				return true;
-			}
-			m_serverVersions = ReadVersions( www.text );
 			m_localVersions = ReadVersions( File.Exists( LocalPath( VERSION_FILE ) ) ? File.ReadAllText( LocalPath( VERSION_FILE ) ) : string.Empty );
 		}
 		string server, local;
@@ -104,8 +102,14 @@ public class ResourceManager : MonoBehaviour
 				yield break;
 			}
 			response.data = www.bytes;
+			// The file is written off the main thread, which looks for the end of the write once a frame.
 			Directory.CreateDirectory( Path.GetDirectoryName( LocalPath( file ) ) );
-			File.WriteAllBytes( LocalPath( file ), response.data );
+			System.Threading.Tasks.Task write = File.WriteAllBytesAsync( LocalPath( file ), response.data );
+			do
+			{
+				m_progress[ file ] = 0.5f;
+				yield return null;
+			} while ( !write.IsCompleted );
 			if ( m_serverVersions != null && m_serverVersions.ContainsKey( file ) )
 			{
 				m_localVersions[ file ] = m_serverVersions[ file ];

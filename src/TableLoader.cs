@@ -41,6 +41,7 @@ public static class TableLoader
 			Global_ItemTable.Instance,
 			Global_StageTable.Instance,
 			Global_BeautyItemTable.Instance,
+			ProgressMissionTable.Instance,
 			Global_ClothesItemTable.Instance,
 			CharacterTable.Instance,
 			ShopProductTable.Instance,

@@ -64,6 +64,8 @@ namespace Shared
 					info.mental = int.Parse(token[j++]);
 					info.impact = int.Parse(token[j++]);
 					info.control = int.Parse(token[j++]);
+					info.clothes_type_cd = byte.Parse(token[j++]);
+					info.is_base_clothes = byte.Parse(token[j++]);
 					if (m_infoDicMock.ContainsKey(info.item_index)) continue;
 					m_infoDicMock.Add(info.item_index, info);
 				}
