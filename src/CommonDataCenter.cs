@@ -11,6 +11,16 @@ public static class CommonDataCenter
 	/// <summary>Set when a channel connect found the channel linked to another game account.</summary>
 	public static bool isChangedChannel = false;
 
+	/// <summary>The panel the profile scene returns to, and whose profile it shows.</summary>
+	public static string beforePanelName = string.Empty;
+	public static string selectUserNickname = string.Empty;
+
+	/// <summary>The running event of the type, or null.</summary>
+	public static Shared.EventInfoBase FindEventByType( Shared.eEventType type )
+	{
+		return m_GlobalEventInfoList.Find( info => info.m_EventType == type );
+	}
+
 	/// <summary>How long each server request took.</summary>
 	public static List<Shared.PerfHistory> perfHistory = new List<Shared.PerfHistory>();
 

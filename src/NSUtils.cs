@@ -23,6 +23,8 @@ public static class NSUtils
 	public static string GetSpriteName_TypeIconSmall(int itemIndex)
 	{
 		return "icon_s_" + GetItemTypeFromIndex(itemIndex).ToString().ToLower();
+	}
+
 	/// <summary>The big type icon of an item: the icon of its kind.</summary>
 	public static string GetSpriteName_TypeIconBig(int itemIndex)
 	{

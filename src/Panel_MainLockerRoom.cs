@@ -7,4 +7,12 @@ public class Panel_MainLockerRoom : UnityEngine.MonoBehaviour
 	public const string KEY_NEW_EQUIP_BASE_CLUB = "NEW_EQUIP_BASE_CLUB";
 	public const string KEY_NEW_EQUIP_CLUB_SKIN = "NEW_EQUIP_CLUB_SKIN";
 	public const string KEY_NEW_COSTUME = "NEW_COSTUME";
+
+	/// <summary>Whether the locker opens on managing the equipment (set before it is loaded).</summary>
+	public static bool isEquipManageMode = false;
+
+	public static void SetEquipManageMode()
+	{
+		isEquipManageMode = true;
+	}
 }

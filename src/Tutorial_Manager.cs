@@ -12,6 +12,8 @@ public class Tutorial_Manager : Singleton<Tutorial_Manager>
 	{
 		tutorial_state = state;
 		is_tutorial = true;
+	}
+
 	/// <summary>The stage step the tutorial is played on.</summary>
 	public const int TUTORIAL_STEP_INDEX = 900010;
 

@@ -1,10 +1,11 @@
 namespace Shared
 {
 	/// <summary>
-	/// An event of the game and when it starts.
+	/// An event of the game, its type and when it starts.
 	/// </summary>
 	public class EventInfoBase
 	{
 		public System.DateTime m_StartTime;
+		public eEventType m_EventType;
 	}
 }
