@@ -10,6 +10,8 @@ public static class CommonDataCenter
 	public static bool isWebConnect = false;
 	/// <summary>Set when a channel connect found the channel linked to another game account.</summary>
 	public static bool isChangedChannel = false;
+	/// <summary>The notices of the login's notice list, shown in the mailbox.</summary>
+	public static List<Shared.NoticeInfo> m_NoticeList = new List<Shared.NoticeInfo>();
 
 	/// <summary>The panel the profile scene returns to, and whose profile it shows.</summary>
 	public static string beforePanelName = string.Empty;
