@@ -163,22 +163,6 @@ public static class CommonDataCenter
 	public static LastShotInfo m_LastShotInfo = new LastShotInfo();
 
 	/// <summary>What the game start log reports of the player's stage play.</summary>
-	/// <summary>The player's money: game gold, gems (cash) and tee pegs.</summary>
-	static int m_gold = 0;
-	static short m_cash = 0;
-	static short m_teepeg = 0;
-
-	public static int GetGOLD() { return m_gold; }
-	public static void SetGOLD( int gold ) { m_gold = gold; }
-	public static short GetCASH() { return m_cash; }
-	public static void SetCASH( short cash ) { m_cash = cash; }
-	public static short GetTEEPEG() { return m_teepeg; }
-	public static void SetTEEPEG( short teepeg ) { m_teepeg = teepeg; }
-
-	/// <summary>The notices of the login, shown in the mailbox until read, and the mails waiting there (notices included).</summary>
-	public static List<Shared.NoticeInfo> m_NoticeList = new List<Shared.NoticeInfo>();
-	public static int mail_count = 0;
-
 	/// <summary>Set when the mailbox or the missions popup was opened by the event notices, which go on when it closes.</summary>
 	public static bool IsNeedToShowMailbox = false;
 	public static bool IsNeedToShowAchievement = false;
@@ -215,6 +199,7 @@ public static class CommonDataCenter
 				list.Add( clear );
 		}
 		return list;
+	}
 
 	public static void SendPKGetUserClothesItemList( System.Action onLoaded ) { SendPKGetUserItemList( Shared.eGlobal_ItemType.CLOTHES, onLoaded ); }
 	public static void SendPKGetUserClothesDrawItemList() { SendPKGetUserItemList( Shared.eGlobal_ItemType.CLOTHES_DRAW, null ); }

@@ -35,6 +35,10 @@ public class FenretoLogManager : Singleton<FenretoLogManager>
 	}
 
 	public void SendLog_SOCIAL_RECOMMENDFRIEND( FenretoLog.LOG_SOCIAL_RECOMMENDFRIEND log )
+	{
+		Send( log );
+	}
+
 	public void SendLog_GAME_GAMESTART( FenretoLog.LOG_GAME_GAMESTART log )
 	{
 		Send( log );

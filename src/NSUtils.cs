@@ -31,19 +31,6 @@ public static class NSUtils
 		Debug.Log(text);
 	}
 
-	/// <summary>The grade of a prize money as { grade index (grade code / 10 - 1), level within the grade }.</summary>
-	public static int[] GetGrade(int prizeMoney)
-	{
-		GradeRangeItem grade = BattleGradeRange.GetGradeByPrizeMoney(prizeMoney);
-		return new int[] { grade.gradeCode / 10 - 1, grade.gradeLevel };
-	}
-
-	/// <summary>An item's kind from the item table; MAX for an unknown item.</summary>
-	public static eGlobal_ItemType GetItemTypeFromIndex(int itemIndex)
-	{
-		ItemInfo info = Global_ItemTable.GetItemInfo(itemIndex);
-		return info != null ? (eGlobal_ItemType)info.item_type_cd : eGlobal_ItemType.MAX;
-	}
 
 	/// <summary>The small icon of an item's kind, e.g. "icon_s_gold".</summary>
 	public static string GetSpriteName_TypeIconSmall(int itemIndex)

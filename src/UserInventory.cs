@@ -121,7 +121,7 @@ public class UserInventory
 		case eGlobal_ItemType.CLOTHES:
 			m_clothes.Clear();
 			foreach (ItemInstance item in items)
-				AddClothesItemFromInstance(Global_ClothesItemTable.GetItemInfo(item.item_index), new Global_ClothesItemInstance { item_index = item.item_index, item_seq = item.item_seq, remain_count = item.remain_count });
+				AddClothesItemFromInstance(new Global_ClothesItemInstance { item_index = item.item_index, item_seq = item.item_seq, remain_count = item.remain_count });
 			break;
 		case eGlobal_ItemType.BASE_CLUB:
 			m_baseClubs.Clear();
@@ -133,6 +133,11 @@ public class UserInventory
 			foreach (ItemInstance item in items)
 				AddClothesPackItemFromInstance(item, true);
 			break;
+		case eGlobal_ItemType.CLUB_SKIN:
+			m_clubSkins.Clear();
+			foreach (ItemInstance item in items)
+				AddClubSkinFromInstance(new Global_ClubSkinItemInstance { item_index = item.item_index, item_seq = item.item_seq, remain_count = item.remain_count }, false);
+			break;
 		case eGlobal_ItemType.BUFF:
 			m_buffs.Clear();
 			foreach (ItemInstance item in items)
@@ -142,24 +147,6 @@ public class UserInventory
 			m_itemLists[itemType] = items;
 			break;
 		}
-	}
-
-	Dictionary<long, InventoryItem<Global_ClubSkinItemInfo, Global_ClubSkinItemInstance>> m_clubSkins = new Dictionary<long, InventoryItem<Global_ClubSkinItemInfo, Global_ClubSkinItemInstance>>();
-
-	public List<long> GetPlayerClubSkins()
-	{
-		return new List<long>(m_clubSkins.Keys);
-	}
-
-	public InventoryItem<Global_ClubSkinItemInfo, Global_ClubSkinItemInstance> GetClubSkin(long itemSeq)
-	{
-		InventoryItem<Global_ClubSkinItemInfo, Global_ClubSkinItemInstance> item;
-		return m_clubSkins.TryGetValue(itemSeq, out item) ? item : null;
-	}
-
-	public void AddClubSkinFromInstance(Global_ClubSkinItemInstance instance)
-	{
-		m_clubSkins[instance.item_seq] = new InventoryItem<Global_ClubSkinItemInfo, Global_ClubSkinItemInstance>(Global_ClubSkinItemTable.GetInfo(instance.item_index), instance);
 	}
 
 	public List<long> GetPlayerClothesItems()

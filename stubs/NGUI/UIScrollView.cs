@@ -1,4 +1,3 @@
-// Stand-in for the NGUI kit's UIScrollView: the scrolled area of a list; nothing scrolls.
 // Stand-in for the NGUI kit's UIScrollView: its offset is the object's local position; moving it fills the wrap content inside again.
 using UnityEngine;
 
