@@ -21,6 +21,19 @@ namespace GameServer
 		public DateTime restrictedExpireTime;
 		public List<Shared.NoticeInfo> notices = new List<Shared.NoticeInfo>();
 		public List<JALMETEC_PACKET.CS_Test_Mail_Add> mails = new List<JALMETEC_PACKET.CS_Test_Mail_Add>();
+		public short cash;
+		/// <summary>The stars won on the stage map.</summary>
+		public int star;
+		/// <summary>The club skins owned and what the character wears; new items take nextItemSeq.</summary>
+		public List<Shared.Global_ClubSkinItemInstance> clubSkins = new List<Shared.Global_ClubSkinItemInstance>();
+		public Shared.CharacterInstance character = new Shared.CharacterInstance();
+		public long nextItemSeq = 1;
+		/// <summary>The other players, the nicknames of the player's friends among them, whom the player named as recommender (empty: nobody), how many named the player, and the devices that recommended.</summary>
+		public List<SocialUser> users = new List<SocialUser>();
+		public List<string> friends = new List<string>();
+		public string recommendedNick = string.Empty;
+		public int recommendedByCount;
+		public List<string> recommendDevices = new List<string>();
 
 		// The session, set at login.
 		public long accessToken;

@@ -40,6 +40,7 @@ namespace GameServer
 		public Server()
 		{
 			HandleAccount();
+			HandleFriendsAndSkins();
 			Handle<CS_ClientReport>("SYSTEM/ClientReport.aspx", r => { lock (Reports) Reports.Add(r); return new SC_ClientReport(); });
 		}
 
