@@ -93,6 +93,13 @@ public class FriendsTests : ServerTest
 			"MAIN_DESC_LEVEL", "Lv.{0}", "SOCIAL_INVITE_FRIENDS_MESSAGE", "{0} invites you" );
 	}
 
+	/// <summary>The platform's session outlives the engine: the next test starts with Facebook unlinked.</summary>
+	public override void Dispose()
+	{
+		NMSession.GetInstance().connectedChannels.Clear();
+		base.Dispose();
+	}
+
 	[Fact]
 	public void FacebookTabOffersTheLoginThenShowsTheFacebookFriendsWhoPlay()
 	{
