@@ -56,7 +56,10 @@ public class ClubSkinTests : ServerTest
 		Assert.False( m_panel.Button_OK.isEnabled );
 		Assert.Equal( new Vector3( 100.5f, 76.5f, 0f ), Card( 1001 ).transform.localPosition );
 		Assert.Equal( new Vector3( -100.5f, 76.5f, 0f ), Card( 1004 ).transform.localPosition );
+		Card( 1004 ).Button_Card.SendMessage( "OnClick" );
+		Assert.Equal( "100", m_panel.Label_ReqStarCount.text );
 		m_panel.OnButton_Left();
+		m_panel.OnButton_Right();
 		m_panel.OnButton_Right();
 		m_panel.OnButton_Right();
 
@@ -67,6 +70,12 @@ public class ClubSkinTests : ServerTest
 		Assert.Equal( "SKILL_NAME_501\nSKILL_NAME_502", Card( 1001 ).Label_Skills.text );
 		Assert.Equal( "LOCKER_TITLE_BUTTON_OBTAIN_CLUB_SKIN", m_panel.Label_OKButton.text );
 		Assert.True( m_panel.Button_OK.isEnabled );
+		var details = Ui.Build<Popup_ClubSkinSkillInfo>( "Popup_ClubSkinSkillInfo", null, false );
+		m_panel.OnButton_ClubSkinCard( Card( 1001 ) );
+		Assert.Equal( "SKILL_NAME_501\nSKILL_NAME_502", details.Label_Skills.text );
+		var help = Ui.Build<Panel_TotalHelp>( "Panel_TotalHelp", null, false );
+		m_panel.OnButton_GearScoreHelp();
+		Assert.Equal( "HELP_CLUB_3", help.Label_Help.text );
 		m_panel.OnButton_Right();
 		m_panel.OnButton_Right();
 		m_panel.OnButton_Right();
@@ -86,6 +95,8 @@ public class ClubSkinTests : ServerTest
 		Assert.Equal( 1001, Server.Player.character.club_skin.index );
 		Assert.Equal( 1001, m_changedTo );
 		Assert.Equal( "LOCKER_TITLE_BUTTON_EQUIPPED_CLUB_SKIN", m_panel.Label_OKButton.text );
+		m_panel.OnButton_ShowDetail();
+		Assert.Equal( "SKILL_NAME_501 Lv.1\nSKILL_NAME_502 Lv.1", details.Label_Skills.text );
 	}
 
 	[Fact]
