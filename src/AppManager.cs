@@ -52,6 +52,16 @@ public class AppManager : MonoBehaviour
 		if ( clearedMissions != null )
 			CommonDataCenter.achivement_complete_count += clearedMissions.Count;
 	}
+	/// <summary>Reports the cleared missions as done achievements to the signed-in Game Center.</summary>
+	public void ReportClearedAchievements( System.Collections.Generic.List<int> missionIDs )
+	{
+		if ( IsSignedGameCenter == false )
+			return;
+		foreach ( int id in missionIDs )
+			GameCenterManager.ReportAchievement( id.ToString(), 100.0 );
+	}
+
+	public bool IsSignedGooglePlay { get { return GooglePlayManager.Instance.IsSigned; } }
 
 	void Awake()
 	{
@@ -136,8 +146,7 @@ public class AppManager : MonoBehaviour
 
 			case eAppState.COMPLETE:
 				SceneChanger.instance.LoadLevel( m_newAccount ? "Scene_CreateCharacterGlobal" : "Scene_MainGlobal" );
-				// CHAT (issue 6): the chat connection starts with the lobby; ChatConnector is not in this branch's build yet.
-				// ChatConnector.Instance.ConnectToRandomServer();
+				ChatConnector.Instance.ConnectToRandomServer();
 				break;
 		}
 	}
@@ -247,5 +256,43 @@ public class AppManager : MonoBehaviour
 		// The notices are kept for the mailbox.
 		CommonDataCenter.m_NoticeList = spacket.notices;
 		SetState( eAppState.RESOURCE );
+	}
+
+	/// <summary>The guest has linked a channel: the server keeps the account as a registered one.</summary>
+	public void SetUserRegistered()
+	{
+		PacketManager.Instance.isGuest = false;
+		CS_SetRegisteredUser request = new CS_SetRegisteredUser();
+		request.isGuest = false;
+		string json = LitJson.JsonMapper.ToPacketJson( request, PacketManager.Instance.asy, PacketManager.Instance.compressCD, true );
+		PacketManager.Instance.SendMsgAndWaitResponse( GameServerInfo.ServerAddress + PACKET_URL.SET_REGISTERED_USER, json, SetRegisteredUserResponse, false, false );
+	}
+
+	IEnumerator SetRegisteredUserResponse( WWW www )
+	{
+		yield return www;
+		if ( www.error == null )
+		{
+			SC_SetRegisteredUser spacket = LitJson.JsonMapper.ToPacketObject<SC_SetRegisteredUser>( www.text, PacketManager.Instance.asy, PacketManager.Instance.compressCD, true );
+			if ( spacket.error_info.error_code != eErrorCode.SUCCESS )
+				PacketManager.Instance.SendErrorReport( spacket.error_info );
+		}
+	}
+
+	/// <summary>The game has no Google Play achievements of its own to report: signed in, the screen can open at once.</summary>
+	public void RefreshProgress_Achievement( System.Action<bool> onFinished )
+	{
+		onFinished( IsSignedGooglePlay );
+	}
+
+	/// <summary>Reports the player's prize money to its leaderboard, then calls onFinished with the result.</summary>
+	public void RefreshProgress_Leaderboard( System.Action<bool> onFinished )
+	{
+		if ( IsSignedGooglePlay == false )
+		{
+			onFinished( false );
+			return;
+		}
+		GooglePlayManager.Instance.ReportScore( CommonDataCenter.m_userInfo.golfTournament.prizeMoney, golfg.GPGSIDs.leaderboard_prizemoney, onFinished );
 	}
 }

@@ -143,11 +143,11 @@ public static class CommonDataCenter
 	static int m_teepeg = 0;
 	static int m_gold = 0;
 	static short m_cash = 0;
-	public static int GetTEEPEG() { return m_teepeg; }
+	public static short GetTEEPEG() { return (short)m_teepeg; }
 	public static void SetTEEPEG( int teepeg ) { m_teepeg = teepeg; }
 	public static int GetGOLD() { return m_gold; }
 	public static void SetGOLD( int gold ) { m_gold = gold; }
-	public static int GetCASH() { return m_cash; }
+	public static short GetCASH() { return m_cash; }
 	public static void SetCASH( short cash ) { m_cash = cash; }
 
 	/// <summary>The game about to be played, as its start request set it: mode, bots per map and the players' order, wind and events.</summary>
@@ -199,6 +199,39 @@ public static class CommonDataCenter
 				list.Add( clear );
 		}
 		return list;
+	}
+
+	/// <summary>The lobby's state kept between its visits: badges, counts and what opens on entry.</summary>
+	public static int appointGameIndex = 0;
+	public static bool isNewEvent = false;
+	public static bool isPopupPackageMainEntered = false;
+	public static bool IsNeedToShowMailbox = false;
+	public static bool IsNeedToShowAchievement = false;
+	public static JALMETEC_PACKET.SC_SocialAttendance m_SocialAttendance = null;
+	public static bool is_SocialAttendancePass = false;
+
+	/// <summary>The store review: done once, asked after enough games.</summary>
+	public static bool m_alreadyDidReview = false;
+	public static int m_playGameCount = 0;
+
+	/// <summary>The lobby chat's lines, newest last.</summary>
+	public static List<string> m_ChatList = new List<string>();
+
+	public static void ClearChatList()
+	{
+		m_ChatList.Clear();
+	}
+
+	/// <summary>A game that was left unfinished and is to be gone on with when the lobby opens.</summary>
+	public static Shared.eTransitSceneType m_TransitSceneType = Shared.eTransitSceneType.NONE;
+
+	/// <summary>Goes on with the unfinished game, once: its scene is loaded.</summary>
+	public static void TransitScene()
+	{
+		if ( m_TransitSceneType == Shared.eTransitSceneType.NONE || m_TransitSceneType == Shared.eTransitSceneType.MAIN_LOBBY )
+			return;
+		m_TransitSceneType = Shared.eTransitSceneType.NONE;
+		SceneChanger.instance.LoadLevel( "Scene_InGameGlobal" );
 	}
 
 	public static void SendPKGetUserClothesItemList( System.Action onLoaded ) { SendPKGetUserItemList( Shared.eGlobal_ItemType.CLOTHES, onLoaded ); }

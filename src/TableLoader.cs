@@ -42,8 +42,8 @@ public static class TableLoader
 			Global_ItemTable.Instance,
 			Global_StageTable.Instance,
 			ProgressMissionTable.Instance,
-			Global_BeautyItemTable.Instance,
 			Global_ClothesItemTable.Instance,
+			Global_BeautyItemTable.Instance,
 			CharacterTable.Instance,
 			ShopProductTable.Instance,
 		};

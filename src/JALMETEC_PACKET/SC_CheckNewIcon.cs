@@ -3,12 +3,21 @@ using Shared;
 namespace JALMETEC_PACKET
 {
 	/// <summary>
-	/// The mails waiting and the missions completed but not yet rewarded.
+	/// The lobby's badge counts: mails waiting and missions completed and not yet rewarded.
 	/// </summary>
 	public class SC_CheckNewIcon : SCPacket
 	{
 		public ErrorInfo error_info = new ErrorInfo();
-		public int mailCount = 0;
-		public int missionCompleteCount = 0;
+		public int mailCount;
+		public int missionCompleteCount;
+
+		public SC_CheckNewIcon()
+		{
+		}
+
+		public SC_CheckNewIcon(System.Int64 _seq)
+		{
+			packet_sequence = _seq;
+		}
 	}
 }

@@ -20,10 +20,28 @@ namespace GameServer
 		public byte restrictReasonCD;
 		public DateTime restrictedExpireTime;
 		public List<Shared.NoticeInfo> notices = new List<Shared.NoticeInfo>();
-		public List<JALMETEC_PACKET.CS_Test_Mail_Add> mails = new List<JALMETEC_PACKET.CS_Test_Mail_Add>();
-		public short cash;
-		/// <summary>The stars won on the stage map.</summary>
+		public List<Shared.MailInfo> mails = new List<Shared.MailInfo>();
+		/// <summary>The stage mode: play tokens, stars, the steps cleared, the licences whose all-clear reward was taken,
+		/// the skills a stage gives, the bots it is played against, and the last game's number.</summary>
+		public int teepeg;
 		public int star;
+		public List<int> clearedSteps = new List<int>();
+		public List<int> allClearRewards = new List<int>();
+		public int stageSkillCount;
+		public List<int> stageBots = new List<int>();
+		public long gameSeq;
+		public List<Shared.MissionProgressUserData> progressMissions = new List<Shared.MissionProgressUserData>();
+		/// <summary>The attendance group (eUserAttendanceType), the days attended this month and the last one.</summary>
+		public byte attendanceUserType;
+		public byte attendanceCount;
+		public DateTime lastAttendanceDay;
+		/// <summary>Missions completed and not yet rewarded.</summary>
+		public int missionCompleteCount;
+		/// <summary>The gems, the items owned (by sequence), and the daily and weekly missions.</summary>
+		public short cash;
+		public List<Shared.ItemInstance> items = new List<Shared.ItemInstance>();
+		public List<Shared.MissionDailyUserData> dailyMissions = new List<Shared.MissionDailyUserData>();
+		public List<Shared.MissionDailyUserData> weeklyMissions = new List<Shared.MissionDailyUserData>();
 		/// <summary>The club skins owned and what the character wears; new items take nextItemSeq.</summary>
 		public List<Shared.Global_ClubSkinItemInstance> clubSkins = new List<Shared.Global_ClubSkinItemInstance>();
 		public Shared.CharacterInstance character = new Shared.CharacterInstance();

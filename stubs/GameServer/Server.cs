@@ -41,6 +41,9 @@ namespace GameServer
 		{
 			HandleAccount();
 			HandleFriendsAndSkins();
+			HandleStage();
+			HandleLobby();
+			HandleMail();
 			Handle<CS_ClientReport>("SYSTEM/ClientReport.aspx", r => { lock (Reports) Reports.Add(r); return new SC_ClientReport(); });
 		}
 
