@@ -17,7 +17,13 @@ public static class StageScene
 		Panel<Panel_TotalHelp>( "Panel_TotalHelp" );
 		MailPanels.MailBox();
 		MailPanels.AchievementList();
-		Panel<Panel_ClubSkinChange>( "Panel_ClubSkinChange" );
+		// The club skin carousel, with its card prefab and the popups it opens.
+		var clubSkin = Panel<Panel_ClubSkinChange>( "Panel_ClubSkinChange" );
+		var skinCard = Prefab( "ClubSkinCard" );
+		Fill( skinCard.AddComponent<ClubSkinCard>() );
+		clubSkin.Prefab_ClubSkinCard = skinCard;
+		Panel<Popup_BuyClubSkin>( "Popup_BuyClubSkin" );
+		Panel<Popup_ClubSkinSkillInfo>( "Popup_ClubSkinSkillInfo" );
 		Panel<Popup_ShopNew>( "Popup_ShopNew" );
 		Panel<UIPanel>( "Panel_ChallengeMode" );
 		new GameObject( "StoryScriptManager" ).AddComponent<StoryScriptManager>();

@@ -46,12 +46,6 @@ public class AppManager : MonoBehaviour
 		return SystemInfo.deviceUniqueIdentifier;
 	}
 
-	/// <summary>Counts the achievements a reply says were cleared, for the achievements badge.</summary>
-	public void ReportClearedAchievements( System.Collections.Generic.List<int> clearedMissions )
-	{
-		if ( clearedMissions != null )
-			CommonDataCenter.achivement_complete_count += clearedMissions.Count;
-	}
 	/// <summary>Reports the cleared missions as done achievements to the signed-in Game Center.</summary>
 	public void ReportClearedAchievements( System.Collections.Generic.List<int> missionIDs )
 	{

@@ -205,8 +205,6 @@ public static class CommonDataCenter
 	public static int appointGameIndex = 0;
 	public static bool isNewEvent = false;
 	public static bool isPopupPackageMainEntered = false;
-	public static bool IsNeedToShowMailbox = false;
-	public static bool IsNeedToShowAchievement = false;
 	public static JALMETEC_PACKET.SC_SocialAttendance m_SocialAttendance = null;
 	public static bool is_SocialAttendancePass = false;
 

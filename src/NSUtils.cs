@@ -24,6 +24,13 @@ public static class NSUtils
 		return "icon_s_" + GetItemTypeFromIndex(itemIndex).ToString().ToLower();
 	}
 
+	/// <summary>The grade of a prize money as { grade index (grade code / 10 - 1), level within the grade }.</summary>
+	public static int[] GetGrade(int prizeMoney)
+	{
+		GradeRangeItem grade = BattleGradeRange.GetGradeByPrizeMoney(prizeMoney);
+		return new int[] { grade.gradeCode / 10 - 1, grade.gradeLevel };
+	}
+
 	/// <summary>An item's kind from the item table; MAX for an unknown item.</summary>
 	public static eGlobal_ItemType GetItemTypeFromIndex(int itemIndex)
 	{

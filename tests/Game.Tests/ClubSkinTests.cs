@@ -7,10 +7,11 @@ public class ClubSkinTests : ServerTest
 	readonly Panel_ClubSkinChange m_panel;
 	int m_changedTo;
 
-	/// <summary>The player as the login leaves them: the server's stars, money and skins, four level 1 clubs (gear score 4), skin 1000 worn.</summary>
+	/// <summary>The player as the login leaves them: 12 stars won, the server's money and skins, four level 1 clubs (gear score 4), skin 1000 worn.</summary>
 	public ClubSkinTests()
 	{
 		CommonDataCenter.m_userInfo = new UserInfo { gameNick = Server.Player.gameNick };
+		Server.Player.star = 12;
 		CommonDataCenter.m_GlobalStageModeData.aquired_star = Server.Player.star;
 		CommonDataCenter.SetGOLD( Server.Player.gold );
 		CommonDataCenter.SetCASH( Server.Player.cash );
@@ -26,10 +27,11 @@ public class ClubSkinTests : ServerTest
 		m_panel.Action_OnChangedClubSkin = index => m_changedTo = index;
 	}
 
-	/// <summary>The tutorial manager outlives the engine: the next test starts without a tutorial.</summary>
+	/// <summary>The tutorial manager and the inventory outlive the engine: the next test starts without them.</summary>
 	public override void Dispose()
 	{
 		Tutorial_Manager.Instance.is_tutorial = false;
+		CommonDataCenter.m_Inventory = new UserInventory();
 		base.Dispose();
 	}
 
