@@ -37,6 +37,15 @@ public class AppManager : MonoBehaviour
 
 	public bool IsSignedGameCenter { get { return GameCenterManager.IsAuthenticated(); } }
 
+	/// <summary>Whether Facebook is linked to the signed-in player.</summary>
+	public bool IsSignedFacebook { get { return NMSession.GetInstance().connectedChannels.Contains( NMChannel.Facebook ); } }
+
+	/// <summary>The device's own id, which the servers tell devices apart by.</summary>
+	public string GetDeviceUniqueIdentifier()
+	{
+		return SystemInfo.deviceUniqueIdentifier;
+	}
+
 	/// <summary>Reports the cleared missions as done achievements to the signed-in Game Center.</summary>
 	public void ReportClearedAchievements( System.Collections.Generic.List<int> missionIDs )
 	{

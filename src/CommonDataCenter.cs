@@ -14,6 +14,16 @@ public static class CommonDataCenter
 	/// <summary>The notices of the login's notice list, shown in the mailbox.</summary>
 	public static List<Shared.NoticeInfo> m_NoticeList = new List<Shared.NoticeInfo>();
 
+	/// <summary>The panel the profile scene returns to, and whose profile it shows.</summary>
+	public static string beforePanelName = string.Empty;
+	public static string selectUserNickname = string.Empty;
+
+	/// <summary>The running event of the type, or null.</summary>
+	public static Shared.EventInfoBase FindEventByType( Shared.eEventType type )
+	{
+		return m_GlobalEventInfoList.Find( info => info.m_EventType == type );
+	}
+
 	/// <summary>How long each server request took.</summary>
 	public static List<Shared.PerfHistory> perfHistory = new List<Shared.PerfHistory>();
 
@@ -159,6 +169,11 @@ public static class CommonDataCenter
 	public static LastShotInfo m_LastShotInfo = new LastShotInfo();
 
 	/// <summary>What the game start log reports of the player's stage play.</summary>
+	/// <summary>Set when the mailbox or the missions popup was opened by the event notices, which go on when it closes.</summary>
+	public static bool IsNeedToShowMailbox = false;
+	public static bool IsNeedToShowAchievement = false;
+
+	/// <summary>Values the BI logs carry: the top stage cleared, the last stage played and its result, the games played.</summary>
 	public static int m_slog_TopClear = 0;
 	public static int m_slog_RecentlyStage = 0;
 	public static string m_slog_RStageResult = string.Empty;
@@ -196,8 +211,6 @@ public static class CommonDataCenter
 	public static int appointGameIndex = 0;
 	public static bool isNewEvent = false;
 	public static bool isPopupPackageMainEntered = false;
-	public static bool IsNeedToShowMailbox = false;
-	public static bool IsNeedToShowAchievement = false;
 	public static JALMETEC_PACKET.SC_SocialAttendance m_SocialAttendance = null;
 	public static bool is_SocialAttendancePass = false;
 

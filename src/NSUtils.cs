@@ -17,6 +17,13 @@ public static class NSUtils
 		Debug.Log(text);
 	}
 
+
+	/// <summary>The small icon of an item's kind, e.g. "icon_s_gold".</summary>
+	public static string GetSpriteName_TypeIconSmall(int itemIndex)
+	{
+		return "icon_s_" + GetItemTypeFromIndex(itemIndex).ToString().ToLower();
+	}
+
 	/// <summary>The grade of a prize money as { grade index (grade code / 10 - 1), level within the grade }.</summary>
 	public static int[] GetGrade(int prizeMoney)
 	{

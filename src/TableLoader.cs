@@ -46,6 +46,8 @@ public static class TableLoader
 			ShopProductTable.Instance,
 			Global_SkillTable.Instance,
 			Global_InGameStatVarsTable.Instance,
+			Global_ClubSkinItemSkillTable.Instance,
+			Global_FriendRecommendTable.Instance,
 		};
 	}
 

@@ -7,6 +7,7 @@ using Shared;
 public class UserInventory
 {
 	Dictionary<long, InventoryItem<Global_BaseClubItemInfo, Global_BaseClubItemInstance>> m_baseClubs = new Dictionary<long, InventoryItem<Global_BaseClubItemInfo, Global_BaseClubItemInstance>>();
+	Dictionary<long, InventoryItem<Global_ClubSkinItemInfo, Global_ClubSkinItemInstance>> m_clubSkins = new Dictionary<long, InventoryItem<Global_ClubSkinItemInfo, Global_ClubSkinItemInstance>>();
 	Dictionary<long, InventoryItem<Global_ClothesItemInfo, Global_ClothesItemInstance>> m_clothes = new Dictionary<long, InventoryItem<Global_ClothesItemInfo, Global_ClothesItemInstance>>();
 
 	/// <summary>The sequence numbers of the owned base clubs, in the order they were added.</summary>
@@ -37,8 +38,7 @@ public class UserInventory
 		m_clothes[instance.item_seq] = new InventoryItem<Global_ClothesItemInfo, Global_ClothesItemInstance>(Global_ClothesItemTable.GetItemInfo(instance.item_index), instance);
 	}
 
-	Dictionary<long, InventoryItem<Global_ClubSkinItemInfo, Global_ClubSkinItemInstance>> m_clubSkins = new Dictionary<long, InventoryItem<Global_ClubSkinItemInfo, Global_ClubSkinItemInstance>>();
-
+	/// <summary>The sequence numbers of the owned club skins, in the order they were added.</summary>
 	public List<long> GetPlayerClubSkins()
 	{
 		return new List<long>(m_clubSkins.Keys);
@@ -50,14 +50,19 @@ public class UserInventory
 		return m_clubSkins.TryGetValue(itemSeq, out item) ? item : null;
 	}
 
-	public void AddClubSkinFromInstance(Global_ClubSkinItemInstance instance)
+	/// <summary>Adds or replaces an owned club skin; isNew tells that it was just got rather than loaded.</summary>
+	public void AddClubSkinFromInstance(Global_ClubSkinItemInstance instance, bool isNew)
 	{
 		m_clubSkins[instance.item_seq] = new InventoryItem<Global_ClubSkinItemInfo, Global_ClubSkinItemInstance>(Global_ClubSkinItemTable.GetInfo(instance.item_index), instance);
 	}
 
-	public List<long> GetPlayerClothesItems()
+	/// <summary>The gear score: the levels of the owned base clubs added up.</summary>
+	public int GetGearScore()
 	{
-		return new List<long>(m_clothes.Keys);
+		int score = 0;
+		foreach (InventoryItem<Global_BaseClubItemInfo, Global_BaseClubItemInstance> club in m_baseClubs.Values)
+			score += club.instance.club_level;
+		return score;
 	}
 
 	Dictionary<long, ItemInstance> m_enchantStones = new Dictionary<long, ItemInstance>();
@@ -123,15 +128,15 @@ public class UserInventory
 			foreach (ItemInstance item in items)
 				AddBaseClubFromInstance(new Global_BaseClubItemInstance { item_index = item.item_index, item_seq = item.item_seq, remain_count = item.remain_count });
 			break;
-		case eGlobal_ItemType.CLUB_SKIN:
-			m_clubSkins.Clear();
-			foreach (ItemInstance item in items)
-				AddClubSkinFromInstance(new Global_ClubSkinItemInstance { item_index = item.item_index, item_seq = item.item_seq, remain_count = item.remain_count });
-			break;
 		case eGlobal_ItemType.CLOTHE_PACK:
 			m_clothesPacks.Clear();
 			foreach (ItemInstance item in items)
 				AddClothesPackItemFromInstance(item, true);
+			break;
+		case eGlobal_ItemType.CLUB_SKIN:
+			m_clubSkins.Clear();
+			foreach (ItemInstance item in items)
+				AddClubSkinFromInstance(new Global_ClubSkinItemInstance { item_index = item.item_index, item_seq = item.item_seq, remain_count = item.remain_count }, false);
 			break;
 		case eGlobal_ItemType.BUFF:
 			m_buffs.Clear();
@@ -142,5 +147,10 @@ public class UserInventory
 			m_itemLists[itemType] = items;
 			break;
 		}
+	}
+
+	public List<long> GetPlayerClothesItems()
+	{
+		return new List<long>(m_clothes.Keys);
 	}
 }

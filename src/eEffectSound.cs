@@ -41,4 +41,5 @@ public enum eEffectSound
 	BUY_TEEBAG,
 	BUY_JEWEL,
 	BUY_GOLD,
+	BUY_CLUB_MATERIAL_STAR1,
 }

@@ -44,6 +44,16 @@ namespace GameServer
 		public List<Shared.ItemInstance> items = new List<Shared.ItemInstance>();
 		public List<Shared.MissionDailyUserData> dailyMissions = new List<Shared.MissionDailyUserData>();
 		public List<Shared.MissionDailyUserData> weeklyMissions = new List<Shared.MissionDailyUserData>();
+		/// <summary>The club skins owned and what the character wears; new items take nextItemSeq.</summary>
+		public List<Shared.Global_ClubSkinItemInstance> clubSkins = new List<Shared.Global_ClubSkinItemInstance>();
+		public Shared.CharacterInstance character = new Shared.CharacterInstance();
+		public long nextItemSeq = 1;
+		/// <summary>The other players, the nicknames of the player's friends among them, whom the player named as recommender (empty: nobody), how many named the player, and the devices that recommended.</summary>
+		public List<SocialUser> users = new List<SocialUser>();
+		public List<string> friends = new List<string>();
+		public string recommendedNick = string.Empty;
+		public int recommendedByCount;
+		public List<string> recommendDevices = new List<string>();
 
 		// The session, set at login.
 		public long accessToken;

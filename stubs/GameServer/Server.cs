@@ -43,6 +43,7 @@ namespace GameServer
 		public Server()
 		{
 			HandleAccount();
+			HandleFriendsAndSkins();
 			HandleStage();
 			HandleLobby();
 			HandleMail();
