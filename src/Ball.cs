@@ -77,7 +77,9 @@ public class Ball : StateMachine<eBallState, eBallMessage>
 				isHoleIn = false;
 				rigidbody.isKinematic = true;
 				rigidbody.velocity = Vector3.zero;
-				transform.position = Ground.IntersectPoint(GameManager.shot_start_pos.x, GameManager.shot_start_pos.z);
+				// The ball sits on the course: its centre a radius above the ground.
+				SphereCollider sphere = GetComponent<SphereCollider>();
+				transform.position = Ground.IntersectPoint(GameManager.shot_start_pos.x, GameManager.shot_start_pos.z) + Vector3.up * (sphere != null ? sphere.radius : 0f);
 				break;
 			case eBallState.Fly:
 			case eBallState.Fake_Fly:

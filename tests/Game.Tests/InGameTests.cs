@@ -13,7 +13,7 @@ public class InGameTests : ServerTest
 	GameManager Gm { get { return GameManager.instance; } }
 
 	/// <summary>What the stage start (Panel_SelectStep) leaves for the in-game scene, then the scene's load.</summary>
-	GameManager StartStage( int step = 11010 )
+	GameManager StartStage( int step = 11010, float startX = 0f, float startZ = 0f )
 	{
 		Assert.True( TableLoader.Load( Path.Combine( AppContext.BaseDirectory, "Data" ) ) );
 		Scenes.Register();
@@ -26,6 +26,8 @@ public class InGameTests : ServerTest
 		CommonDataCenter.m_GlobalStageModeData.maplist_idx = 0;
 		CommonDataCenter.m_progressGameInfo.shot_init.Reset();
 		CommonDataCenter.m_progressGameInfo.shot_init.remain_skill_count = 2;
+		CommonDataCenter.m_progressGameInfo.shot_init.start_x = startX;
+		CommonDataCenter.m_progressGameInfo.shot_init.start_z = startZ;
 		CommonDataCenter.m_progressHoleScore.Reset( 0 );
 		CommonDataCenter.Provider.FinishHoleCount = 0;
 		SceneChanger.instance.LoadLevel( InGameScene.NAME );
@@ -155,5 +157,49 @@ public class InGameTests : ServerTest
 		Assert.Equal( 0f, NSUtils.GetDistance2D( GameManager.shot_start_pos, rest ), 2 );
 		Assert.Equal( eShotLandType.FAIRWAY, GameManager.shot_land_type );
 		Assert.Equal( 0f, NSUtils.GetDistance2D( Gm.ball.transform.position, rest ), 2 );
+	}
+
+	/// <summary>A putt: the shot button, then a tap when the gauge has the power.</summary>
+	void Putt( float power )
+	{
+		InGameUIGlobal ui = GameManager.GetInGameUI();
+		ui.OnBtn_Shot();
+		Assert.Equal( InGameState.PUTT_STEP_2, Gm.GetState() );
+		Assert.True( Engine.RunUntil( () => ui.ShotGauge.gaugeValue >= power, 5f ) );
+		ui.OnBtn_Shot();
+	}
+
+	[Fact]
+	public void PuttTurnsWithTheButtonsRollsInSlowMotionNearTheCupAndHolesTheBall()
+	{
+		StartStage( 11010, 2f, 290f );
+		SkipToAim();
+		Assert.Equal( InGameState.PUTT_STEP_1, Gm.GetState() );
+		Assert.Equal( eClubModelType.PUTTER, GameManager.selected_club.model_type );
+		Engine.Step( 2 );
+		Assert.True( Gm.PuttingGrid.gameObject.activeSelf );
+		Assert.True( Gm.PuttingBallPredictor.gameObject.activeSelf );
+
+		// The left button turns the aim while held; back to the cup for the putt.
+		float angle = GameManager.current_angle;
+		GameManager.SendMessageStatic( InGameMessage.ON_PRESS_BTN_ROTATE_LEFT );
+		Engine.RunFor( 0.3f );
+		GameManager.SendMessageStatic( InGameMessage.ON_RELEASE_BTN_ROTATE_LEFT );
+		Assert.True( GameManager.current_angle > angle );
+		Gm.ShotInfo.shot_angle = angle;
+
+		float distance = NSUtils.GetDistance2D( GameManager.shot_start_pos, Ground.HOLECUP_POSITION );
+		Putt( ( distance + 0.3f ) / GameManager.shot_max_distance );
+		Assert.True( Engine.RunUntil( () => Gm.GetState() == InGameState.PUTT_ROLLING, 5f ) );
+		Assert.True( Engine.RunUntil( () => Time.timeScale < 1f, 10f ) );
+		Assert.Equal( 0.3f, Time.timeScale );
+		Assert.True( Engine.RunUntil( () => Gm.GetState() == InGameState.PUTT_ROLLING_END, 20f ) );
+		Assert.Equal( 1f, Time.timeScale );
+		Assert.True( Gm.ball.isHoleIn );
+		Assert.Equal( eShotResultType.HOLE_IN, GameManager.shot_result );
+
+		Assert.True( Engine.RunUntil( () => Gm.GetState() == InGameState.SHOT_RESULT, 5f ) );
+		Assert.Equal( 1, Server.Stage.strokes[ 1 ] );
+		Assert.Equal( Localization.Get( "HOLE_RESULT_EAGLE" ), GameManager.GetInGameUI().HoleEndLabel.text );
 	}
 }
