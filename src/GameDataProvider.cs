@@ -29,8 +29,9 @@ public class GameDataProvider
 		return CommonDataCenter.m_GlobalStageModeData.game_idx;
 	}
 
+	/// <summary>The theme of the step being played (its game index's theme part).</summary>
 	public int GetThemeCode()
 	{
-		return CurrentMapInfo().themeCode;
+		return GlobalStageModeData.transfer_gameidx(CommonDataCenter.m_GlobalStageModeData.game_idx, GlobalStageModeData.StageGameDigit.THEME);
 	}
 }

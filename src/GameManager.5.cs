@@ -327,13 +327,27 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 			return;
 		}
 
+		UIPanel resultPanel = PanelManager.GetPanel("InGameUI_StageResult");
 		if (PacketResult[2] == 0)
 		{
 			PacketResult[2] = 1;
 			if (CommonDataCenter.Provider.FinishHoleCount + 1 < CommonDataCenter.Provider.TotalHoleCount)
+			{
 				NextHole();
+				return;
+			}
+			// The last hole: the stage's end is sent, unless a bot's play is being recorded (its box sends it).
+			resultPanel.GetComponent<InGameUI_StageResult>().SetData(m_lastShotResult);
+			if (CommonDataCenter.isEditingBotData)
+				resultPanel.gameObject.SetActive(true);
 			else
 				SendPK_CS_END_STAGE_GAME(m_lastShotResult);
+		}
+		// The result screen closed without a replay: the game is left.
+		else if (PacketResult[2] == 2 && !resultPanel.gameObject.activeSelf && !on_replay_loading_panel)
+		{
+			PacketResult[2] = 3;
+			ExitGame();
 		}
 	}
 
@@ -472,10 +486,11 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 		}
 		CommonDataCenter.m_shot_progressed = true;
 		UIPanel panel = PanelManager.GetPanel("InGameUI_StageResult");
-		panel.gameObject.SetActive(true);
 		InGameUI_StageResult result = panel.GetComponent<InGameUI_StageResult>();
 		result.SetData(packet);
 		result.InitStageResult();
+		panel.gameObject.SetActive(true);
+		PacketResult[2] = 2;
 	}
 
 	#endregion

@@ -121,7 +121,7 @@ public class InGameUI_ResultLevelProduction : MonoBehaviour
                 {
                     // The per-frame step is the gained exp times the frame time, truncated to a
                     // whole number.
-                    expNow += (int)(Time.deltaTime * gaugeSpeed);
+                    expNow += Mathf.Max(1, (int)(Time.deltaTime * gaugeSpeed));
 
                     int expPrefix = UserInfo.GetPrevLevelExpByExp(expNow);
                     int expPostfix = UserInfo.GetNextLevelExpByExp(expNow);

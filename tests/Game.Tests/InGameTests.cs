@@ -202,4 +202,31 @@ public class InGameTests : ServerTest
 		Assert.Equal( 1, Server.Stage.strokes[ 1 ] );
 		Assert.Equal( Localization.Get( "HOLE_RESULT_EAGLE" ), GameManager.GetInGameUI().HoleEndLabel.text );
 	}
+
+	[Fact]
+	public void StageEndShowsTheMissionsStarsAndExperienceWithTheLevelUpThenLeavesOnOk()
+	{
+		StartStage( 11010, 2f, 290f );
+		CommonDataCenter.m_userInfo.exp = 90;
+		SkipToAim();
+		Engine.Step( 2 );
+		Putt( ( NSUtils.GetDistance2D( GameManager.shot_start_pos, Ground.HOLECUP_POSITION ) + 0.3f ) / GameManager.shot_max_distance );
+		InGameUI_StageResult result = PanelManager.GetPanel( "InGameUI_StageResult" ).GetComponent<InGameUI_StageResult>();
+		Assert.True( Engine.RunUntil( () => result.gameObject.activeSelf, 30f ) );
+
+		// One hole holed in one on par 4: both missions of the step cleared (1 + 2 stars), 10 + 2 × 20 experience.
+		Assert.True( result.stageState_Clear.activeSelf );
+		Assert.False( result.stageState_Failed.activeSelf );
+		Assert.True( Engine.RunUntil( () => result.btnObj[ 1 ].activeSelf, 10f ) );
+		Assert.All( result.starObjs, star => Assert.True( star.activeSelf ) );
+		Assert.True( result.missionInfo.MissionSlot[ 0 ].sprite_ClearBox.gameObject.activeSelf );
+		Assert.True( Engine.RunUntil( () => result.resultLevel.levelUpObject.activeSelf, 10f ) );
+		Assert.Equal( "Lv.2", result.resultLevel.text_CurrentLevel.text );
+		Assert.Equal( 140, CommonDataCenter.m_userInfo.exp );
+		Assert.Equal( 50, Server.Player.exp );
+		Assert.True( Engine.RunUntil( () => PanelManager.GetPanel( "Panel_EventNoti" ).gameObject.activeSelf, 10f ) );
+
+		result.OnClick_OK();
+		Assert.True( Engine.RunUntil( () => Application.loadedLevelName == "Scene_MainGlobal", 10f ) );
+	}
 }
