@@ -140,7 +140,7 @@ public static class InGameScene
 				field.SetValue( component, holder );
 			else if ( t == typeof( GameObject ) )
 				field.SetValue( component, Child( component.gameObject, field.Name, true ) );
-			else if ( typeof( Component ).IsAssignableFrom( t ) && !t.IsAbstract && t != typeof( Transform ) && t != typeof( UIPanel ) )
+			else if ( typeof( Component ).IsAssignableFrom( t ) && !t.IsAbstract && t != typeof( Transform ) )
 				field.SetValue( component, Fill( Child( component.gameObject, field.Name, true ).AddComponent( t ), above ) );
 			else if ( t.IsArray && ( typeof( Component ).IsAssignableFrom( t.GetElementType() ) || t.GetElementType() == typeof( GameObject ) ) )
 			{

@@ -294,6 +294,9 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 	private void OnEnter_SHOT_RESULT()
 	{
 		PacketResult[4] = 0;
+		// A skill serves one shot: its bonus is taken back.
+		if (InGameUI_SkillChanger.instance != null)
+			InGameUI_SkillChanger.instance.Reset_Skill();
 		EffectGenerator.DestroyAllEffect();
 		InGameUI.HideAllUI();
 
@@ -610,6 +613,7 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 
 	private void OnItemOrSkillUsed()
 	{
+		InGameUI_SkillChanger.instance.Apply_Skill(ShotInfo.shot_init.used_skill_idx);
 		InGameUI.ShotGauge.UpdateShotGaugeValue();
 		ShotPredictor.SetLandingArea(0, false);
 	}

@@ -19,6 +19,7 @@ public class InGameUIGlobal : MonoBehaviour
 	public GameObject Effect_SlowMotion;
 	public UISlider ViewSlider;
 	public InGameUI_SkillProduction SkillProduction;
+	public InGameUI_SkillChanger SkillChanger;
 	public UILabel AutoTypeLabel;
 	public GameObject ShotButton;
 	public GameObject ClubButtons;
@@ -59,6 +60,9 @@ public class InGameUIGlobal : MonoBehaviour
 		ClubButtons.SetActive(true);
 		WindMeter.gameObject.SetActive(true);
 		WindMeter.SetWind(GameManager.shot_info.shot_init.wind_dir, GameManager.shot_info.shot_init.wind_speed);
+		// The skills of the equipped club skin, for this shot.
+		if (CommonDataCenter.GetCharacterDetail().club_skin_instance != null)
+			SkillChanger.Init(GameManager.shot_info.shot_init.used_skill_idx);
 	}
 
 	public void onMsg_READY_TO_SHOT()

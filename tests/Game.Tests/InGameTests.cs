@@ -229,4 +229,39 @@ public class InGameTests : ServerTest
 		result.OnClick_OK();
 		Assert.True( Engine.RunUntil( () => Application.loadedLevelName == "Scene_MainGlobal", 10f ) );
 	}
+
+	[Fact]
+	public void SkillsOpenWhenLeftAreRefusedOffTheirLieAndWhenUsedAreSentAppliedAndShownUntilReset()
+	{
+		StartStage();
+		var skin = new Global_ClubSkinItemInstance { item_index = 1 };
+		skin.skill_index.AddRange( new[] { 501, 511 } );
+		skin.skill_level.AddRange( new[] { 1, 1 } );
+		CommonDataCenter.GetCharacterDetail().club_skin_instance = skin;
+		SkipToAim();
+		InGameUI_SkillChanger changer = InGameUI_SkillChanger.instance;
+		changer.OnBtn_Open();
+		Assert.True( changer.is_going_out );
+		InGameUI_SkillChangerItem[] items = changer.parent.GetComponentsInChildren<InGameUI_SkillChangerItem>();
+		Assert.Equal( 2, items.Length );
+
+		// The safety shot is for the rough and the bunker: refused on the tee, nothing is sent.
+		items[ 0 ].OnBtn_Select();
+		Engine.Step( 5 );
+		Assert.Equal( 2, Server.Stage.skillsLeft );
+		Assert.Equal( 0, Gm.ShotInfo.shot_init.used_skill_idx );
+
+		items[ 1 ].OnBtn_Select();
+		Assert.True( Engine.RunUntil( () => Gm.ShotInfo.shot_init.used_skill_idx == 511, 5f ) );
+		Assert.Equal( 1, Server.Stage.skillsLeft );
+		Assert.Equal( 1, Gm.ShotInfo.shot_init.remain_skill_count );
+		Assert.Equal( 20f, CommonDataCenter.GetBonusVars( eEnchantBonusType.GB_DEC_PER_LANDING_AREA_SKILL ) );
+		Assert.Equal( 4.8f, Gm.ShotPredictor.landingArea.transform.localScale.x, 2 );
+		Assert.True( GameManager.GetInGameUI().SkillProduction.gameObject.activeSelf );
+		Assert.False( changer.is_going_out );
+
+		changer.Reset_Skill();
+		Assert.Equal( 0f, CommonDataCenter.GetBonusVars( eEnchantBonusType.GB_DEC_PER_LANDING_AREA_SKILL ) );
+		Assert.False( GameManager.GetInGameUI().SkillProduction.gameObject.activeSelf );
+	}
 }
