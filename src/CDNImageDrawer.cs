@@ -26,6 +26,14 @@ public class CDNImageDrawer : MonoBehaviour
 		return MakeImageObject(string.Format("item_{0}", itemIndex), parent, depth);
 	}
 
+	public enum eMinimapImangeDrawerType { SMALL, BIG }
+
+	/// <summary>A minimap image under parent (a blank placeholder named after it).</summary>
+	public GameObject MakeMinimapObject(string imgName, eMinimapImangeDrawerType drawerType, GameObject parent, int depth)
+	{
+		return MakeImageObject(imgName, parent, depth);
+	}
+
 	public GameObject MakeFeedbackImageObject(string imgName, GameObject parent, System.Action onLoaded, int depth)
 	{
 		GameObject obj = MakeImageObject(imgName, parent, depth);

@@ -164,6 +164,7 @@ public static class CommonDataCenter
 	public static List<EventInfoStageClear> m_StageEventList = new List<EventInfoStageClear>();
 
 	public static bool isNewShop = false;
+	public static int graphicQualityLevel = 0;
 	public static MainData m_Main = new MainData();
 
 	public static void SetEXP( int exp )

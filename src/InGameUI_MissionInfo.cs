@@ -1,4 +1,5 @@
 using UnityEngine;
+using Shared;
 
 /// <summary>
 /// Brief mission-progress notice that hides itself after about 2s, plus the challenge-mode mission

@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Shared;
+
+/// <summary>
+/// The match's progress popup: the players' rows in their ranking order (PVPUserInfoUI_Score_Comparer),
+/// opened from the menu's ranking button or between holes; Next closes it.
+/// </summary>
+public class InGame_Popup_PVPProgress : MonoBehaviour
+{
+	public enum Popup_Type
+	{
+		Btn_Ranking,
+		Hole_End,
+	}
+
+	public UILabel[] label_Rows;
+	public Popup_Type type;
+	public List<PVPUserInfoUI_Item> ranking = new List<PVPUserInfoUI_Item>();
+
+	public void Activate(System.Action onNext, Popup_Type popupType)
+	{
+		type = popupType;
+		gameObject.SetActive(true);
+		ranking = new List<PVPUserInfoUI_Item>(CommonDataCenter.m_PVPUserInfoUI_ItemList);
+		for (int i = 0; label_Rows != null && i < label_Rows.Length; ++i)
+			label_Rows[i].text = i < ranking.Count ? string.Format("{0}. slot {1}", i + 1, ranking[i].slotNum) : string.Empty;
+	}
+
+	public void OnBtn_Next()
+	{
+		gameObject.SetActive(false);
+	}
+}
