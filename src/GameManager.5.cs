@@ -227,6 +227,7 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 		pvpUserData.Add(userData);
 
 		MissionDataCenter.InitMissionInfo(gameIndex);
+		InGameUI.MissionInfo.InitMissionUI();
 		InGameUI.ClubChanger.SelectTool((byte)(is_start_green ? eClubDetailType.PUTT_LONG : eClubDetailType.DRIVER), false);
 		PacketResult = new int[6];
 		SetState(InGameState.GAME_SETTING);

@@ -20,6 +20,7 @@ public class InGameUIGlobal : MonoBehaviour
 	public UISlider ViewSlider;
 	public InGameUI_SkillProduction SkillProduction;
 	public InGameUI_SkillChanger SkillChanger;
+	public InGameUI_MissionInfo MissionInfo;
 	public UILabel AutoTypeLabel;
 	public GameObject ShotButton;
 	public GameObject ClubButtons;
@@ -155,8 +156,10 @@ public class InGameUIGlobal : MonoBehaviour
 			shotResult.label_InfoMessage.text = score.ToString();
 	}
 
+	/// <summary>The missions' progress after a shot: the toast of a mission just cleared, or the challenge's HUD.</summary>
 	public void SetMissionProgress()
 	{
+		MissionInfo.SetMissionProgress();
 	}
 
 	public void HideAllUI()

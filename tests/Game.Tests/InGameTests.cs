@@ -13,9 +13,10 @@ public class InGameTests : ServerTest
 	GameManager Gm { get { return GameManager.instance; } }
 
 	/// <summary>What the stage start (Panel_SelectStep) leaves for the in-game scene, then the scene's load.</summary>
-	GameManager StartStage( int step = 11010, float startX = 0f, float startZ = 0f )
+	GameManager StartStage( int step = 11010, float startX = 0f, float startZ = 0f, bool loadTables = true )
 	{
-		Assert.True( TableLoader.Load( Path.Combine( AppContext.BaseDirectory, "Data" ) ) );
+		if ( loadTables )
+			Assert.True( TableLoader.Load( Path.Combine( AppContext.BaseDirectory, "Data" ) ) );
 		Scenes.Register();
 		Login();
 		CommonDataCenter.m_userInfo = new UserInfo { gameNick = "tester" };
@@ -203,14 +204,59 @@ public class InGameTests : ServerTest
 		Assert.Equal( Localization.Get( "HOLE_RESULT_EAGLE" ), GameManager.GetInGameUI().HoleEndLabel.text );
 	}
 
+	/// <summary>From the green of step 11010's only hole: a putt that holes the ball.</summary>
+	void HoleOutWithAPutt()
+	{
+		SkipToAim();
+		Engine.Step( 2 );
+		Putt( ( NSUtils.GetDistance2D( GameManager.shot_start_pos, Ground.HOLECUP_POSITION ) + 0.3f ) / GameManager.shot_max_distance );
+	}
+
+	[Fact]
+	public void MissionsClearedInPlayShowTheirToastAndThePopupListsTheStepsMissionsWithTheirState()
+	{
+		StartStage( 11010, 2f, 290f );
+		InGameUI_MissionInfo toast = GameManager.GetInGameUI().MissionInfo;
+		HoleOutWithAPutt();
+		Assert.True( Engine.RunUntil( () => toast.Obj_MissionBox.activeSelf, 20f ) );
+		Assert.Equal( "MISSION_DESC_1101001 MISSION_DATACENTER_COMPLETE", toast.Text_MissionDesc.text );
+		Assert.True( toast.Sprite_NoticeNew.gameObject.activeSelf );
+		Engine.RunFor( 2.5f );
+		Assert.False( toast.Obj_MissionBox.activeSelf );
+
+		InGameUI_Popup_MissionInfo popup = PanelManager.GetPanel( "Popup_MissionInfo" ).GetComponent<InGameUI_Popup_MissionInfo>();
+		popup.Show();
+		Assert.Equal( "MISSION_DESC_1101001", popup.MissionSlot[ 0 ].label_Desc.text );
+		Assert.Equal( "MISSION_DESC_1101002", popup.MissionSlot[ 1 ].label_Desc.text );
+		Assert.True( popup.MissionSlot[ 1 ].sprite_ClearBox.gameObject.activeSelf );
+		Assert.Equal( eMissionSlotState.EMPTY, popup.MissionSlot[ 2 ].state );
+	}
+
+	[Fact]
+	public void ChallengeHudShowsTheEssentialMissionsTargetAndScoreAndTheTimeLimit()
+	{
+		Assert.True( TableLoader.Load( Path.Combine( AppContext.BaseDirectory, "Data" ) ) );
+		StageMissionInfo essential = Global_StageTable.Instance.GetStepInfo( 11010 ).mission[ 0 ];
+		essential.is_Essential = true;
+		essential.mission = new StageMission { missionCode = eStageMissionCode.SCORE_UPPER, arg1 = 50 };
+		CommonDataCenter.m_GlobalStageModeData.isChallengeMode = true;
+		StartStage( 11010, 0f, 0f, false );
+		InGameUI_ChallengeMissionInfo hud = GameManager.GetInGameUI().MissionInfo.UI_ChallengeMissionInfo;
+		Assert.True( hud.gameObject.activeSelf );
+		Assert.Equal( "50 pt", hud.Common.Text_TargetScore.text );
+		Assert.Equal( "0 pt", hud.Common.Text_CurrentScore.text );
+		hud.TimeLimit.SetTimeLimit( 90 );
+		Assert.Matches( "01:(30|29)", hud.TimeLimit.Text_TimeLimit.text );
+		hud.TimeLimit.SetTimeLimit( 0 );
+		Assert.Equal( "[FF0000]00:00[-]", hud.TimeLimit.Text_TimeLimit.text );
+	}
+
 	[Fact]
 	public void StageEndShowsTheMissionsStarsAndExperienceWithTheLevelUpThenLeavesOnOk()
 	{
 		StartStage( 11010, 2f, 290f );
 		CommonDataCenter.m_userInfo.exp = 90;
-		SkipToAim();
-		Engine.Step( 2 );
-		Putt( ( NSUtils.GetDistance2D( GameManager.shot_start_pos, Ground.HOLECUP_POSITION ) + 0.3f ) / GameManager.shot_max_distance );
+		HoleOutWithAPutt();
 		InGameUI_StageResult result = PanelManager.GetPanel( "InGameUI_StageResult" ).GetComponent<InGameUI_StageResult>();
 		Assert.True( Engine.RunUntil( () => result.gameObject.activeSelf, 30f ) );
 
