@@ -86,6 +86,8 @@ public static class InGameScene
 		{ "Popup_Equip", typeof( InGame_Popup_Equip ) },
 		{ "Popup_Cheat", typeof( CheatWorld ) },
 		{ "PopupExitGameGlobal", typeof( InGame_Popup_ExitGame ) },
+		{ "PopupAdvice", typeof( InGame_Popup_Advice ) },
+		{ "Popup_PVPProgress", typeof( InGame_Popup_PVPProgress ) },
 	};
 
 	static GameObject Prefab( string name )

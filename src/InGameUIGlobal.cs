@@ -21,13 +21,20 @@ public class InGameUIGlobal : MonoBehaviour
 	public InGameUI_SkillProduction SkillProduction;
 	public InGameUI_SkillChanger SkillChanger;
 	public InGameUI_MissionInfo MissionInfo;
+	public InGameUI_Menu Menu;
+	public InGameUI_MiniMap MiniMap;
+	public InGameUI_Score Score;
+	public ShotNumberUI ShotNumber;
+	public SkillGauge SkillGauge;
+	public SingleScore SingleScore;
+	public Speech_Bubble SpeechBubble;
+	int m_targetScore;
 	public UILabel AutoTypeLabel;
 	public GameObject ShotButton;
 	public GameObject ClubButtons;
 	public UILabel DangerMessage;
 	public ShotResult shotResult;
 	public UILabel HoleEndLabel;
-	public List<GameObject> m_popups = new List<GameObject>();
 
 	void Awake()
 	{
@@ -48,6 +55,9 @@ public class InGameUIGlobal : MonoBehaviour
 		SkipMsg.gameObject.SetActive(true);
 		if (shotResult != null)
 			shotResult.OnIntro();
+		Score.Init_Score();
+		SingleScore.Init();
+		m_targetScore = 0;
 	}
 
 	public void onMsg_INTRO_CHARACTER_ENTER()
@@ -61,6 +71,11 @@ public class InGameUIGlobal : MonoBehaviour
 		ClubButtons.SetActive(true);
 		WindMeter.gameObject.SetActive(true);
 		WindMeter.SetWind(GameManager.shot_info.shot_init.wind_dir, GameManager.shot_info.shot_init.wind_speed);
+		// The hole, par and shot, the shot's number, the minimap at the ball.
+		Score.Update_HoleInfo();
+		ShotNumber.Activate(GameManager.shot_number);
+		MiniMap.Set_MinimapImg();
+		Menu.Check_Mission();
 		// The skills of the equipped club skin, for this shot.
 		if (CommonDataCenter.GetCharacterDetail().club_skin_instance != null)
 			SkillChanger.Init(GameManager.shot_info.shot_init.used_skill_idx);
@@ -152,6 +167,8 @@ public class InGameUIGlobal : MonoBehaviour
 
 	public void OnMsg_TargetScore(int score, FlyingObj obj)
 	{
+		m_targetScore += score;
+		SingleScore.UpdateScore(m_targetScore);
 		if (shotResult != null)
 			shotResult.label_InfoMessage.text = score.ToString();
 	}
@@ -185,17 +202,16 @@ public class InGameUIGlobal : MonoBehaviour
 
 	#region Buttons
 
+	/// <summary>A popup of the menu is open.</summary>
 	public bool isPopupActive()
 	{
-		return m_popups.Exists(x => x.activeSelf);
+		return Menu.isPopupActive();
 	}
 
-	/// <summary>Closes the last opened pop-up.</summary>
+	/// <summary>Closes the menu's top popup.</summary>
 	public void ClosePopup()
 	{
-		GameObject popup = m_popups.FindLast(x => x.activeSelf);
-		if (popup != null)
-			popup.SetActive(false);
+		Menu.ClosePopup();
 	}
 
 	/// <summary>Asks whether to leave the game.</summary>

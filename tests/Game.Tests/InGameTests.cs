@@ -310,4 +310,40 @@ public class InGameTests : ServerTest
 		Assert.Equal( 0f, CommonDataCenter.GetBonusVars( eEnchantBonusType.GB_DEC_PER_LANDING_AREA_SKILL ) );
 		Assert.False( GameManager.GetInGameUI().SkillProduction.gameObject.activeSelf );
 	}
+
+	[Fact]
+	public void HudShowsTheHoleShotAndMinimapAndTheMenuOpensPopupsThatTheBackKeyClosesInOrder()
+	{
+		StartStage();
+		SkipToAim();
+		InGameUIGlobal ui = GameManager.GetInGameUI();
+		Assert.Equal( "Hole [A1D61F]1", ui.Score.label_hole.text );
+		Assert.Equal( "Par [FFF200]4", ui.Score.label_par.text );
+		Assert.Equal( "1 Shot", ui.Score.label_tee.text );
+		Assert.True( ui.ShotNumber.tishotEffect.activeSelf );
+		Assert.Equal( "minimap_1001", ui.MiniMap.miniMap.MinimapImgObj.name );
+		Assert.False( ui.MiniMap.miniMap.is_green_minimap );
+		// The tee on the map's tee pixel (128, 900); the image's y runs down.
+		Assert.Equal( new Vector3( 128f, -900f, -1f ), ui.MiniMap.miniMap.Marker.transform.localPosition );
+		GameManager.skill_gauge_value = Shared.constants.SKILL_GAUGE_MAX_AMOUNT / 2;
+		Engine.Step();
+		Assert.Equal( 0.5f, ui.SkillGauge.GaugeBar.fillAmount );
+		ui.SingleScore.UpdateScore( 12345 );
+		Assert.Equal( "12,345", ui.SingleScore.score.text );
+
+		ui.Menu.OnBtn_Equitp();
+		ui.Menu.OnBtn_Help();
+		Assert.True( PanelManager.GetPanel( "Popup_Equip" ).gameObject.activeSelf );
+		Assert.True( PanelManager.GetPanel( "InGame_Popup_Advice" ).gameObject.activeSelf );
+		Input.Tap( KeyCode.Escape );
+		Engine.Step( 2 );
+		Assert.False( PanelManager.GetPanel( "InGame_Popup_Advice" ).gameObject.activeSelf );
+		Assert.True( PanelManager.GetPanel( "Popup_Equip" ).gameObject.activeSelf );
+		Input.Tap( KeyCode.Escape );
+		Engine.Step( 2 );
+		Assert.False( PanelManager.GetPanel( "Popup_Equip" ).gameObject.activeSelf );
+		Input.Tap( KeyCode.Escape );
+		Engine.Step( 2 );
+		Assert.True( PanelManager.GetPanel( "InGame_Popup_ExitGame" ).gameObject.activeSelf );
+	}
 }
