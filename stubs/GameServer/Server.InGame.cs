@@ -83,8 +83,7 @@ namespace GameServer
 		/// <summary>A shot's end: a holed ball scores the hole; the step's missions are counted again.</summary>
 		SCPacket ShotResult(CS_StageShotResult r)
 		{
-			if (Stage.game_idx != r.game_idx)
-				Stage = new StageGame { game_idx = r.game_idx };
+			Stage.game_idx = r.game_idx;
 			Stage.pars[r.hole_number] = r.par;
 			if ((eShotResultType)r.shot_result == eShotResultType.HOLE_IN)
 				Stage.strokes[r.hole_number] = r.shot_number;

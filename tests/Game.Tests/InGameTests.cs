@@ -346,4 +346,24 @@ public class InGameTests : ServerTest
 		Engine.Step( 2 );
 		Assert.True( PanelManager.GetPanel( "InGame_Popup_ExitGame" ).gameObject.activeSelf );
 	}
+
+	[Fact]
+	public void RetireFromTheExitPopupClosesTheGameOnTheServerRecordsItAsFailedAndGoesBack()
+	{
+		StartStage();
+		SkipToAim();
+		Swing( 0.5f, 0f );
+		Assert.True( Engine.RunUntil( () => Gm.GetState() == InGameState.SHOT_STEP_1, 30f ) );
+		Assert.Equal( 1, Server.Stage.shots );
+
+		GameManager.GetInGameUI().OnBtn_Back();
+		PanelManager.GetPanel( "InGame_Popup_ExitGame" ).GetComponent<InGame_Popup_ExitGame>().OnBtn_OK();
+		Assert.Equal( InGameState.RETIRE, Gm.GetState() );
+		Assert.True( Engine.RunUntil( () => Application.loadedLevelName == "Scene_MainGlobal", 10f ) );
+		Assert.Equal( 0, Server.Stage.shots );
+		Assert.Equal( 1, Server.Player.playCount );
+		Assert.Equal( "F", CommonDataCenter.m_slog_RStageResult );
+		Assert.Equal( 11010, CommonDataCenter.m_slog_RecentlyStage );
+		Assert.Equal( 1, CommonDataCenter.m_slog_TotalPlayCnt );
+	}
 }
