@@ -126,7 +126,7 @@ public static class InGameScene
 	}
 
 	/// <summary>The number of elements the scene gives an array field, where it is not five.</summary>
-	static readonly Dictionary<string, int> s_arraySizes = new Dictionary<string, int> { { "labelTexts", 2 }, { "btnObj", 2 }, { "starObjs", 3 } };
+	static readonly Dictionary<string, int> s_arraySizes = new Dictionary<string, int> { { "labelTexts", 2 }, { "btnObj", 2 }, { "starObjs", 3 }, { "labels", (int)CheatWorld.Cheat_Type.MAX } };
 
 	/// <summary>
 	/// Gives each public field of the component that names a component or a game object a child object

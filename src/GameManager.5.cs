@@ -619,11 +619,21 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 		ShotPredictor.SetLandingArea(0, false);
 	}
 
-	/// <summary>The cheat panel's values, when set, are used for this shot and reported with its result.</summary>
+	/// <summary>
+	/// The cheat panel's values, when set, drive the shot (the gauge and the reach take theirs when the
+	/// panel is confirmed; the landing area's size is held here) and are reported with its result.
+	/// </summary>
 	private void DoCheat()
 	{
-		if (CheatWorld.is_cheat && !isDoCheatEnable)
-			isDoCheatEnable = true;
+		if (!CheatWorld.is_cheat)
+			return;
+		isDoCheatEnable = true;
+		float area = CheatWorld.Get_Value(CheatWorld.Cheat_Type.Landing_Area);
+		if (area >= 0f && ShotPredictor.landingAreaValue != area * 0.2f)
+		{
+			ShotPredictor.landingAreaValue = area * 0.2f;
+			ShotPredictor.landingArea.transform.localScale = new Vector3(area * 0.2f, area * 0.2f, 1f);
+		}
 	}
 
 	/// <summary>Auto-play: the shot was sent by AutoGameManager; wait for its reply.</summary>

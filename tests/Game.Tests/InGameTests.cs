@@ -366,4 +366,43 @@ public class InGameTests : ServerTest
 		Assert.Equal( 11010, CommonDataCenter.m_slog_RecentlyStage );
 		Assert.Equal( 1, CommonDataCenter.m_slog_TotalPlayCnt );
 	}
+
+	[Fact]
+	public void CheatPanelsValuesDriveTheGaugeReachAndLandingAreaAndABadValueIsRefused()
+	{
+		StartStage();
+		SkipToAim();
+		CheatWorld cheat = PanelManager.GetPanel( "CheatWorld" ).GetComponent<CheatWorld>();
+		cheat.Activate();
+		cheat.OnBtn_Reset();
+		cheat.labels[ (int)CheatWorld.Cheat_Type.Distance ].text = "abc";
+		cheat.OnBtn_OK();
+		Assert.False( CheatWorld.is_cheat );
+		Assert.True( cheat.gameObject.activeSelf );
+		Assert.NotNull( TopPopup1() );
+
+		cheat.labels[ (int)CheatWorld.Cheat_Type.Distance ].text = "300";
+		cheat.labels[ (int)CheatWorld.Cheat_Type.Landing_Area ].text = "5";
+		cheat.labels[ (int)CheatWorld.Cheat_Type.Gauge_Speed ].text = "2";
+		cheat.OnBtn_OK();
+		Assert.True( CheatWorld.is_cheat );
+		Assert.False( cheat.gameObject.activeSelf );
+		Assert.Equal( 300f, GameManager.shot_max_distance );
+		Assert.Equal( 0.5f, GameManager.gauge_full_time );
+		Engine.Step();
+		Assert.Equal( 1f, Gm.ShotPredictor.landingArea.transform.localScale.x, 3 );
+		cheat.OnBtn_Reset();
+	}
+
+	[Fact]
+	public void FullAutoPlayShootsAndPuttsTheWholeHoleByItselfToTheResultScreen()
+	{
+		StartStage();
+		AutoGameManager.Instance.SetAutoGameType( eAutoGameType.FULL_AUTO );
+		InGameUI_StageResult result = PanelManager.GetPanel( "InGameUI_StageResult" ).GetComponent<InGameUI_StageResult>();
+		Assert.True( Engine.RunUntil( () => result.gameObject.activeSelf, 180f ) );
+		Assert.True( Server.Player.exp > 0 );
+		Assert.True( Gm.score_list_before_this_hole.shot_score_array[ 0 ] >= 2 );
+		AutoGameManager.Instance.SetAutoGameType( eAutoGameType.AUTO_OFF );
+	}
 }
