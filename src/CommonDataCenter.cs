@@ -165,6 +165,8 @@ public static class CommonDataCenter
 
 	public static bool isNewShop = false;
 	public static int graphicQualityLevel = 0;
+	public static string[] strSpriteNameRanks = new string[] { "rank_01", "rank_02", "rank_03", "rank_04" };
+	public static PVPModeData m_PVPModeData = new PVPModeData();
 	public static MainData m_Main = new MainData();
 
 	public static void SetEXP( int exp )

@@ -14,9 +14,16 @@ public class GameDataProvider
 	public int TotalHoleCount { get { return Step.baseInfo.map.Count; } }
 	public int CurrentHoleOrder { get { return CommonDataCenter.m_GlobalStageModeData.maplist_idx + 1; } }
 
-	public List<int> GetMapIndices()
+	/// <summary>The maps of the holes from 'start', 'count' of them (-1: to the last).</summary>
+	public List<int> GetMapIndices(int start, int count)
 	{
-		return Step.baseInfo.map;
+		List<int> maps = Step.baseInfo.map;
+		return maps.GetRange(start, count < 0 ? maps.Count - start : count);
+	}
+
+	public int CurrentMapID()
+	{
+		return Step.baseInfo.map[CommonDataCenter.m_GlobalStageModeData.maplist_idx];
 	}
 
 	public GlobalMapInfo CurrentMapInfo()

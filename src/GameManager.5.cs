@@ -203,7 +203,7 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 		InGameUI.gameObject.SetActive(true);
 		gameIndex = CommonDataCenter.m_GlobalStageModeData.game_idx;
 		GlobalMapInfo map = CommonDataCenter.Provider.CurrentMapInfo();
-		course_info = new CourseInfo(CommonDataCenter.Provider.GetMapIndices());
+		course_info = new CourseInfo(CommonDataCenter.Provider.GetMapIndices(0, -1));
 		hole_index = hole_number = CommonDataCenter.Provider.CurrentHoleOrder;
 		mapinfo_par = map.par;
 

@@ -87,4 +87,27 @@ public static class NSUtils
 	{
 		return 0;
 	}
+
+	// The colours of the score rows: par, over par, birdie, under par, and the outline of a record.
+	public static readonly Color color_Scoreboard1 = new Color(1f, 0.95f, 0f);
+	public static readonly Color color_Scoreboard2 = new Color(0.3f, 0.6f, 1f);
+	public static readonly Color color_Scoreboard4 = new Color(1f, 0.3f, 0.3f);
+	public static readonly Color color_RecordStroke = new Color(0.2f, 0.1f, 0f);
+
+	/// <summary>The colour of strokes against par (under par red, over par blue); a record under par gets an outline ('stroke').</summary>
+	public static Color GetRecordColor(int versusPar, ref bool stroke, bool isSelf)
+	{
+		stroke = versusPar < 0;
+		if (versusPar < 0)
+			return color_Scoreboard4;
+		if (versusPar > 0)
+			return color_Scoreboard2;
+		return isSelf ? color_Scoreboard1 : Color.white;
+	}
+
+	/// <summary>The club model of a detailed club kind.</summary>
+	public static eClubModelType GetClubModelTypeByDetailType(eClubDetailType detail)
+	{
+		return (eClubModelType)InGameUI_ClubChanger.GetClubGroup(detail);
+	}
 }

@@ -16,10 +16,10 @@ internal class PVPUserInfoUI_Score_Comparer : IComparer<PVPUserInfoUI_Item>  {
 		if (f2.is_give_up == true) return -1;
 		
 
-		GlobalMapInfo map_global_info = CommonDataCenter.m_GameDataProvider.CurrentMapInfo();
+		GlobalMapInfo map_global_info = CommonDataCenter.Provider.CurrentMapInfo();
 		if(map_global_info == null)
 		{
-			string str = string.Format("게임맵 : {0}를 찾을 수 없습니다.", CommonDataCenter.m_GameDataProvider.CurrentMapID());
+			string str = string.Format("게임맵 : {0}를 찾을 수 없습니다.", CommonDataCenter.Provider.CurrentMapID());
 
 			// With no map info the first player is put ahead, and the formatted message is never
 			// logged.
