@@ -125,6 +125,16 @@ public static class InGameScene
 		return c;
 	}
 
+	/// <summary>An object of the scene with the component, its fields filled as the scene's are.</summary>
+	public static T Make<T>( string name ) where T : Component
+	{
+		var go = new GameObject( name );
+		go.SetActive( false );
+		T c = Fill( go.AddComponent<T>(), new List<Component>() );
+		go.SetActive( true );
+		return c;
+	}
+
 	/// <summary>The number of elements the scene gives an array field, where it is not five.</summary>
 	static readonly Dictionary<string, int> s_arraySizes = new Dictionary<string, int> { { "labelTexts", 2 }, { "btnObj", 2 }, { "starObjs", 3 }, { "labels", (int)CheatWorld.Cheat_Type.MAX } };
 

@@ -405,4 +405,72 @@ public class InGameTests : ServerTest
 		Assert.True( Gm.score_list_before_this_hole.shot_score_array[ 0 ] >= 2 );
 		AutoGameManager.Instance.SetAutoGameType( eAutoGameType.AUTO_OFF );
 	}
+
+	static PVPUserInfoUI_Item Player( int slot, bool self, params Vector3[] shots )
+	{
+		var item = new PVPUserInfoUI_Item { slotNum = slot, self = self };
+		for ( int i = 0; i < shots.Length - 1; i++ )
+		{
+			item.shotResultNotifyQueue.Add( new SC_UserShotResultNotify
+			{
+				holenum = 1, shotnum = (sbyte)( i + 1 ), shotcnt = i + 1, spos = TypeCast.Cast( shots[ i ] ), epos = TypeCast.Cast( shots[ i + 1 ] ),
+				groundbefore = Ground.IsInGreen( shots[ i ] ) ? eShotResultType.GREEN : eShotResultType.FAIRWAY,
+				ground = Ground.IsInGreen( shots[ i + 1 ] ) ? eShotResultType.GREEN : eShotResultType.FAIRWAY,
+			} );
+		}
+		return item;
+	}
+
+	[Fact]
+	public void PvpTurnOrderFromTheCupTheOpponentsShotsOnTheMinimapTheScoreRowsAndTheRanking()
+	{
+		StartStage();
+		SkipToAim();
+		// Two players after their tee shots: the one farther from the cup plays first.
+		PVPUserInfoUI_Item me = Player( 0, true, Vector3.zero, new Vector3( 0f, 0f, 250f ) );
+		PVPUserInfoUI_Item other = Player( 1, false, Vector3.zero, new Vector3( 5f, 0f, 200f ), new Vector3( 3f, 0f, 296f ), new Vector3( 0f, 0f, 300f ) );
+		CommonDataCenter.m_PVPUserInfoUI_ItemList.AddRange( new[] { me, other } );
+		Gm.pvpUserData.Add( new InGameUserMeta { slotNum = 1 } );
+		GameManager.shot_start_pos = new Vector3( 0f, 0f, 250f );
+		GameManager.shot_number = 2;
+		Assert.True( Gm.GetUsersShotOrder() );
+		Assert.Equal( 1, Gm.GetUserData( 1, false ).currentOrder );
+		Assert.Equal( 2, Gm.GetUserData( 0, false ).currentOrder );
+
+		// The other player's shots replayed: the course's arrows, then the green's.
+		InGameUI_MiniMapPvp minimap = InGameScene.Make<InGameUI_MiniMapPvp>( "MiniMapPvp" );
+		minimap.InitMinimapImg();
+		minimap.SetCoordinate();
+		minimap.SetPvpUserSlot( 1, true );
+		Engine.Step();
+		Assert.False( minimap.is_green_minimap );
+		Assert.True( Engine.RunUntil( () => minimap.is_green_minimap, 5f ) );
+		Assert.Equal( 2, System.Array.FindAll( minimap.GetComponentsInChildren<UISprite>( true ), s => s.name.EndsWith( "(Clone)" ) ).Length );
+		Assert.Equal( "3", minimap.Text_CircleNum.text );
+
+		// A row: a birdie on hole 1 red with an outline, the total's score coloured the same way.
+		InGameUI_PVPUserScore row = InGameScene.Make<InGameUI_PVPUserScore>( "Row" );
+		row.labelList = new System.Collections.Generic.List<UILabel>();
+		row.spriteList = new System.Collections.Generic.List<UISprite>();
+		for ( int i = 0; i < 14; i++ )
+		{
+			row.labelList.Add( new GameObject( "L" + i ).AddComponent<UILabel>() );
+			row.spriteList.Add( new GameObject( "S" + i ).AddComponent<UISprite>() );
+		}
+		var holes = new string[ 9 ];
+		for ( int i = 0; i < 9; i++ ) holes[ i ] = i == 0 ? "3" : "-";
+		row.SetData( 1, "tester", holes, 3, -1, 10, new[] { -1, 0, 0, 0, 0, 0, 0, 0, 0 }, true );
+		Assert.Equal( NSUtils.color_Scoreboard4, row.labelList[ 2 ].color );
+		Assert.Equal( UILabel.Effect.Outline, row.labelList[ 2 ].effectStyle );
+		Assert.Equal( "-1", row.labelList[ 12 ].text );
+
+		// The ranking: strokes over par, then points; one who gave up is last.
+		other.count[ 0 ] = 3; me.count[ 0 ] = 4; other.score[ 0 ] = 5; me.score[ 0 ] = 9;
+		CommonDataCenter.m_PVPUserInfoUI_ItemList.Insert( 0, new PVPUserInfoUI_Item { slotNum = 2, is_give_up = true } );
+		GameManager.GetInGameUI().Menu.OnBtn_Ranking();
+		InGame_Popup_PVPProgress progress = PanelManager.GetPanel( "InGame_PVPProgress" ).GetComponent<InGame_Popup_PVPProgress>();
+		Assert.True( progress.gameObject.activeSelf );
+		Assert.Equal( new[] { 1, 0, 2 }, progress.ranking.ConvertAll( x => x.slotNum ) );
+		Assert.Equal( "1. slot 1", progress.label_Rows[ 0 ].text );
+	}
 }
