@@ -112,10 +112,12 @@ public class InGameUIGlobal : MonoBehaviour
 		ShotGauge.gameObject.SetActive(false);
 	}
 
+	/// <summary>The shot's text and effect; MAX: as the confirmed shot was (perfect, nice or plain).</summary>
 	public void OnMsg_ShowShotText(eShotType type)
 	{
-		if (shotResult != null && type != eShotType.MAX)
-			shotResult.ShowShotEffect(type);
+		if (type == eShotType.MAX)
+			type = GameManager.shot_info.is_perfect_shot != 0 ? eShotType.PERFECTSHOT : NSUtils.IsNiceShotTiming(GameManager.shot_info.timing_value) ? eShotType.NICESHOT : eShotType.NORMALSHOT;
+		shotResult.ShowShotEffect(type);
 	}
 
 	public void OnMsg_ReadyToPutt()

@@ -147,6 +147,8 @@ public class InGameTests : ServerTest
 		float carry = Gm.ShotInfo.decided_shot_distance;
 
 		Assert.True( Engine.RunUntil( () => Gm.GetState() == InGameState.FLYING, 5f ) );
+		Assert.True( GameManager.GetInGameUI().shotResult.niceShotEF.activeSelf );
+		Assert.True( Engine.RunUntil( () => Gm.ball.transform.position.y > 10f, 5f ) );
 		Assert.True( Engine.RunUntil( () => Gm.GetState() == InGameState.FLYING_END, 20f ) );
 		Vector3 rest = Gm.ball.transform.position;
 		Assert.InRange( NSUtils.GetDistance2D( rest, Ground.TEE_POSITION ), carry, carry + 15f );
@@ -330,6 +332,10 @@ public class InGameTests : ServerTest
 		Assert.Equal( 0.5f, ui.SkillGauge.GaugeBar.fillAmount );
 		ui.SingleScore.UpdateScore( 12345 );
 		Assert.Equal( "12,345", ui.SingleScore.score.text );
+		ui.SpeechBubble.Init( 4 );
+		Assert.Equal( "4연승중", ui.SpeechBubble.Text_WinCtn.text );
+		Assert.True( ui.SpeechBubble.gameObject.activeSelf );
+		Assert.True( Engine.RunUntil( () => !ui.SpeechBubble.gameObject.activeSelf, 10f ) );
 
 		ui.Menu.OnBtn_Equitp();
 		ui.Menu.OnBtn_Help();
