@@ -188,6 +188,8 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 
 	void OnDestroy()
 	{
+		if (m_eventBonuses != null)
+			m_eventBonuses.ForEach(CommonDataCenter.RemoveAbility);
 		if (instance == this)
 			instance = null;
 	}
@@ -568,18 +570,25 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 			mainChar.RepositionClub();
 	}
 
-	/// <summary>The stage's events are skills the course imposes: each adds its bonus once, with its banner.</summary>
+	List<AbilityHelper.AbilityBonus> m_eventBonuses;
+
+	/// <summary>
+	/// The stage's events are skills the course imposes: each adds its bonus once for the hole, with its
+	/// banner (the bonuses come off when the hole's scene goes).
+	/// </summary>
 	private void Activate_Skill(ref List<int> events)
 	{
-		if (events == null)
+		if (events == null || m_eventBonuses != null)
 			return;
+		m_eventBonuses = new List<AbilityHelper.AbilityBonus>();
 		foreach (int skill in events)
 		{
 			Global_SkillInfo info = Global_SkillTable.GetInfo(skill)[0];
-			CommonDataCenter.AddAbility(new AbilityHelper.AbilityBonus((eEnchantBonusType)info.option_cd, info.option_value));
+			AbilityHelper.AbilityBonus bonus = new AbilityHelper.AbilityBonus((eEnchantBonusType)info.option_cd, info.option_value);
+			CommonDataCenter.AddAbility(bonus);
+			m_eventBonuses.Add(bonus);
 			InGameUIGlobal.instance.SkillProductionStart(skill, info.skill_lv);
 		}
-		events = null;
 	}
 
 	private void OnPressBtn_Rotate(bool isLeft)
