@@ -136,7 +136,7 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 
 	public static InGameUIGlobal GetInGameUI()
 	{
-		return instance.InGameUI;
+		return InGameUIGlobal.instance;
 	}
 
 	public static void SendMessageStatic(InGameMessage message)
