@@ -19,6 +19,9 @@ public static class CommonDataCenter
 
 	public static Shared.UserInfo m_userInfo = null;
 
+	/// <summary>The language code the chat server is told.</summary>
+	public static string m_LangCd = string.Empty;
+
 	public static Shared.eGameModeGlobal GameModeGlobal = Shared.eGameModeGlobal.GLOBAL;
 
 	public static JALMETEC_PACKET.SC_GetFriendInfoList m_FriendInfoList = null;
@@ -91,7 +94,7 @@ public static class CommonDataCenter
 		foreach ( Shared.CharacterEquipSlot slot in new Shared.CharacterEquipSlot[] { instance.cloth_up, instance.cloth_down, instance.hand, instance.foot } )
 		{
 			if ( slot.index != 0 )
-				detail.costume_item_list.Add( new Shared.ItemInstance { item_index = slot.index, item_seq = slot.seq } );
+				detail.costume_item_list.Add( new Shared.Global_ClothesItemInstance { item_index = slot.index, item_seq = slot.seq } );
 		}
 		m_characterDetail = detail;
 	}
@@ -117,25 +120,16 @@ public static class CommonDataCenter
 	public static string[] gradeIconNames = new string[] { "grade_01", "grade_02", "grade_03" };
 	public static string[] gradeLevelNames = new string[] { "grade_lv_00", "grade_lv_01", "grade_lv_02", "grade_lv_03" };
 	// The game in play: what the stage start leaves for the in-game scene, and what the game keeps.
-	public static GlobalStageModeData m_GlobalStageModeData = new GlobalStageModeData();
 	public static GameDataProvider Provider = new GameDataProvider();
-	public static GameEnvironment game_environment = new GameEnvironment();
 	public static ShotProgress_Secure m_progressGameInfo = new ShotProgress_Secure();
-	public static ProgressHoleScore m_progressHoleScore = new ProgressHoleScore();
+	public static int m_slog_GameRank;
 	public static bool m_shot_progressed = true;
-	public static eGameMode GameMode = eGameMode.StageModeGame;
 	public static BattleGameType m_BattleGameType = BattleGameType.MATCH;
 	public static List<PVPUserInfoUI_Item> m_PVPUserInfoUI_ItemList = new List<PVPUserInfoUI_Item>();
-	public static List<int> m_PlayerOrder = new List<int>();
 	public static SortedDictionary<int, int> m_PVPPrevGradeList = new SortedDictionary<int, int>();
-	public static List<List<RoomUserInfo>> m_BotDataList = new List<List<RoomUserInfo>>();
 	public static List<GenericItemInfo> new_reward = new List<GenericItemInfo>();
 	public static AbilityData abilityData = new AbilityData();
-	public static bool isEditingBotData = false;
 	public static string DistanceUnit = "m";
-	public static int m_slog_TopClear, m_slog_RecentlyStage, m_slog_TotalPlayCnt, m_slog_GameRank, m_slog_EquipSkin;
-	public static string m_slog_RStageResult = string.Empty;
-	public static List<int> m_slog_GetStoneLv1 = new List<int>();
 
 	/// <summary>The bonus of that kind the player has now (equipment, events and skills in use).</summary>
 	public static float GetBonusVars( eEnchantBonusType type )
@@ -165,7 +159,6 @@ public static class CommonDataCenter
 	}
 	public static List<EventInfoStageClear> m_StageEventList = new List<EventInfoStageClear>();
 
-	public static bool isNewShop = false;
 	public static int graphicQualityLevel = 0;
 	public static string[] strSpriteNameRanks = new string[] { "rank_01", "rank_02", "rank_03", "rank_04" };
 	public static PVPModeData m_PVPModeData = new PVPModeData();
@@ -176,12 +169,103 @@ public static class CommonDataCenter
 		m_userInfo.exp = exp;
 	}
 
-	// The player's tee pegs, gold and cash, as the server last gave them.
-	static int s_teepeg, s_gold, s_cash;
-	public static int GetTEEPEG() { return s_teepeg; }
-	public static int GetGOLD() { return s_gold; }
-	public static int GetCASH() { return s_cash; }
-	public static void SetTEEPEG( int value ) { s_teepeg = value; }
-	public static void SetGOLD( int value ) { s_gold = value; }
-	public static void SetCASH( int value ) { s_cash = value; }
+
+	/// <summary>The player's stage progress, and the licence of the stage last started (0 once the stage map has shown its return).</summary>
+	public static Shared.GlobalStageModeData m_GlobalStageModeData = new Shared.GlobalStageModeData();
+	public static int m_licence_idx = 0;
+
+	/// <summary>Counts and flags behind the new-item badges of the lobby and the stage map.</summary>
+	public static int mail_count = 0;
+	public static int achivement_complete_count = 0;
+	public static bool isNewShop = false;
+	public static bool isPopupPackageMissionFailed = false;
+
+	/// <summary>The player's play tokens (tee pegs), gold and cash.</summary>
+	static int m_teepeg = 0;
+	static int m_gold = 0;
+	static short m_cash = 0;
+	public static int GetTEEPEG() { return m_teepeg; }
+	public static void SetTEEPEG( int teepeg ) { m_teepeg = teepeg; }
+	public static int GetGOLD() { return m_gold; }
+	public static void SetGOLD( int gold ) { m_gold = gold; }
+	public static int GetCASH() { return m_cash; }
+	public static void SetCASH( short cash ) { m_cash = cash; }
+
+	/// <summary>The game about to be played, as its start request set it: mode, bots per map and the players' order, wind and events.</summary>
+	public static Shared.eGameMode GameMode = Shared.eGameMode.StageModeGame;
+	public static List<List<PVPServer.RoomUserInfo>> m_BotDataList = new List<List<PVPServer.RoomUserInfo>>();
+	public static List<int> m_PlayerOrder = new List<int>();
+	public static bool isEditingBotData = false;
+	public static bool m_IsVsModeSkip = false;
+	public static Shared.GameEnvironment game_environment = new Shared.GameEnvironment();
+	public static ProgressHoleScore m_progressHoleScore = new ProgressHoleScore();
+	public static StageModeData m_StageModeData = new StageModeData();
+	public static LastShotInfo m_LastShotInfo = new LastShotInfo();
+
+	/// <summary>What the game start log reports of the player's stage play.</summary>
+	public static int m_slog_TopClear = 0;
+	public static int m_slog_RecentlyStage = 0;
+	public static string m_slog_RStageResult = string.Empty;
+	public static int m_slog_TotalPlayCnt = 0;
+	public static int m_slog_EquipSkin = 0;
+	public static SlogCount m_slog_GetStoneLv1 = new SlogCount();
+	public static long m_slog_GameSeq = 0;
+
+	/// <summary>The running ticket sale of the kind, or null.</summary>
+	public static Shared.EventInfoTicketSale GetTicketEvent( Shared.TicketSaleType type )
+	{
+		foreach ( Shared.EventInfoBase info in m_GlobalEventInfoList )
+		{
+			Shared.EventInfoTicketSale sale = info as Shared.EventInfoTicketSale;
+			if ( sale != null && sale.m_SaleType == type )
+				return sale;
+		}
+		return null;
+	}
+
+	/// <summary>The stage clear events of the steps of a licence.</summary>
+	public static List<Shared.EventInfoStageClear> FindStageEventByLicenseIndex( int licenseIndex )
+	{
+		List<Shared.EventInfoStageClear> list = new List<Shared.EventInfoStageClear>();
+		foreach ( Shared.EventInfoBase info in m_GlobalEventInfoList )
+		{
+			Shared.EventInfoStageClear clear = info as Shared.EventInfoStageClear;
+			if ( clear != null && Shared.GlobalStageModeData.transfer_gameidx( clear.m_StepIndex, Shared.GlobalStageModeData.StageGameDigit.LICENSE ) == licenseIndex )
+				list.Add( clear );
+		}
+		return list;
+	}
+
+	/// <summary>The lobby's state kept between its visits: badges, counts and what opens on entry.</summary>
+	public static int appointGameIndex = 0;
+	public static bool isNewEvent = false;
+	public static bool isPopupPackageMainEntered = false;
+	public static bool IsNeedToShowMailbox = false;
+	public static bool IsNeedToShowAchievement = false;
+	public static JALMETEC_PACKET.SC_SocialAttendance m_SocialAttendance = null;
+	public static bool is_SocialAttendancePass = false;
+
+	/// <summary>The store review: done once, asked after enough games.</summary>
+	public static bool m_alreadyDidReview = false;
+	public static int m_playGameCount = 0;
+
+	/// <summary>The lobby chat's lines, newest last.</summary>
+	public static List<string> m_ChatList = new List<string>();
+
+	public static void ClearChatList()
+	{
+		m_ChatList.Clear();
+	}
+
+	/// <summary>A game that was left unfinished and is to be gone on with when the lobby opens.</summary>
+	public static Shared.eTransitSceneType m_TransitSceneType = Shared.eTransitSceneType.NONE;
+
+	/// <summary>Goes on with the unfinished game, once: its scene is loaded.</summary>
+	public static void TransitScene()
+	{
+		if ( m_TransitSceneType == Shared.eTransitSceneType.NONE || m_TransitSceneType == Shared.eTransitSceneType.MAIN_LOBBY )
+			return;
+		m_TransitSceneType = Shared.eTransitSceneType.NONE;
+		SceneChanger.instance.LoadLevel( "Scene_InGameGlobal" );
+	}
 }

@@ -469,7 +469,7 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 	}
 
 	/// <summary>Ends the stage: the server sums the holes and the missions, and the result screen shows it.</summary>
-	public void SendPK_CS_END_STAGE_GAME(JALMETEC_PACKET.SC_StageModeShotResult shotResult, List<RoomUserInfo> botData = null)
+	public void SendPK_CS_END_STAGE_GAME(JALMETEC_PACKET.SC_StageModeShotResult shotResult, List<PVPServer.RoomUserInfo> botData = null)
 	{
 		JALMETEC_PACKET.CS_EndStageGame packet = new JALMETEC_PACKET.CS_EndStageGame();
 		packet.game_idx = gameIndex;

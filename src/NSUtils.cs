@@ -2,10 +2,21 @@ using UnityEngine;
 using Shared;
 
 /// <summary>
-/// Small helpers shared by the game's screens.
+/// The game's small helpers.
 /// </summary>
 public static class NSUtils
 {
+	/// <summary>Logs the text in the colour and size of the console's rich text.</summary>
+	public static void Log(string text, eHTMLColor color, int size)
+	{
+		Debug.Log(string.Format("<color={0}><size={1}>{2}</size></color>", color, size, text));
+	}
+
+	public static void LOOOG(string text)
+	{
+		Debug.Log(text);
+	}
+
 	/// <summary>The grade of a prize money as { grade index (grade code / 10 - 1), level within the grade }.</summary>
 	public static int[] GetGrade(int prizeMoney)
 	{
@@ -109,5 +120,11 @@ public static class NSUtils
 	public static eClubModelType GetClubModelTypeByDetailType(eClubDetailType detail)
 	{
 		return (eClubModelType)InGameUI_ClubChanger.GetClubGroup(detail);
+	}
+
+	/// <summary>The big type icon of an item: the icon of its kind.</summary>
+	public static string GetSpriteName_TypeIconBig(int itemIndex)
+	{
+		return "icon_big_" + GetItemTypeFromIndex(itemIndex).ToString().ToLower();
 	}
 }

@@ -95,11 +95,6 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 		StopEffectSoundLoop( sound );
 	}
 
-	public static void PlayCharacterVoiceSound( eCharacterVoiceSound voice, float delay )
-	{
-		Instance.m_Effect.PlayOneShot( GetClip( "Voice_" + voice ) );
-	}
-
 	public static void StartBGM( string name )
 	{
 		AudioSource bgm = Instance.m_BGM;
@@ -124,5 +119,28 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 			if ( source )
 				source.Stop();
 		Instance.m_loops.Clear();
+	}
+
+	/// <summary>Plays the voice line in the voice of the character's caddie after delay seconds.</summary>
+	public static void PlayCharacterVoiceSound( eCharacterVoiceSound voice, float delay )
+	{
+		string name = string.Format( "Voice_{0}_{1}", SoundBundle.characterSoundCode, voice );
+		Instance.StartCoroutine( Instance.PlayEffectAfter( GetClip( name ), delay ) );
+	}
+
+	public const string CLIP_BGM_STAGE_MAIN = "BGM_StageMain";
+
+	public static void StartBGMStageMain()
+	{
+		AudioSource bgm = Instance.m_BGM;
+		bgm.clip = GetClip( CLIP_BGM_STAGE_MAIN );
+		bgm.Play();
+	}
+
+	public static void StopBGMStageMain()
+	{
+		AudioSource bgm = Instance.m_BGM;
+		if ( bgm.clip != null && bgm.clip.name == CLIP_BGM_STAGE_MAIN )
+			bgm.Stop();
 	}
 }

@@ -32,8 +32,31 @@ public class UserInventory
 		return m_clothes.TryGetValue(itemSeq, out item) ? item : null;
 	}
 
-	public void AddClothesItemFromInstance(Global_ClothesItemInfo info, Global_ClothesItemInstance instance)
+	public void AddClothesItemFromInstance(Global_ClothesItemInstance instance)
 	{
-		m_clothes[instance.item_seq] = new InventoryItem<Global_ClothesItemInfo, Global_ClothesItemInstance>(info, instance);
+		m_clothes[instance.item_seq] = new InventoryItem<Global_ClothesItemInfo, Global_ClothesItemInstance>(Global_ClothesItemTable.GetItemInfo(instance.item_index), instance);
+	}
+
+	Dictionary<long, InventoryItem<Global_ClubSkinItemInfo, Global_ClubSkinItemInstance>> m_clubSkins = new Dictionary<long, InventoryItem<Global_ClubSkinItemInfo, Global_ClubSkinItemInstance>>();
+
+	public List<long> GetPlayerClubSkins()
+	{
+		return new List<long>(m_clubSkins.Keys);
+	}
+
+	public InventoryItem<Global_ClubSkinItemInfo, Global_ClubSkinItemInstance> GetClubSkin(long itemSeq)
+	{
+		InventoryItem<Global_ClubSkinItemInfo, Global_ClubSkinItemInstance> item;
+		return m_clubSkins.TryGetValue(itemSeq, out item) ? item : null;
+	}
+
+	public void AddClubSkinFromInstance(Global_ClubSkinItemInstance instance)
+	{
+		m_clubSkins[instance.item_seq] = new InventoryItem<Global_ClubSkinItemInfo, Global_ClubSkinItemInstance>(Global_ClubSkinItemTable.GetInfo(instance.item_index), instance);
+	}
+
+	public List<long> GetPlayerClothesItems()
+	{
+		return new List<long>(m_clothes.Keys);
 	}
 }

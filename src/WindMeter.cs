@@ -8,11 +8,11 @@ public class WindMeter : MonoBehaviour
 	public UILabel label_Speed;
 	public GameObject effect;
 
-	public void SetWind(byte dir, float speed)
+	public void SetWind(Shared.eWindDir dir, float speed)
 	{
 		if (label_Speed != null)
 			label_Speed.text = string.Format("{0:0.0}m/s", speed);
-		transform.localEulerAngles = new Vector3(0f, 0f, -45f * dir);
+		transform.localEulerAngles = new Vector3(0f, 0f, -45f * (int)dir);
 	}
 
 	public void Effect_Set_On()

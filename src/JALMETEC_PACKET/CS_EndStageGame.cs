@@ -9,6 +9,6 @@ namespace JALMETEC_PACKET
 	public class CS_EndStageGame : CSPacket
 	{
 		public int game_idx;
-		public List<RoomUserInfo> botData;
+		public List<PVPServer.RoomUserInfo> botData;
 	}
 }

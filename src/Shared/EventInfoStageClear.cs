@@ -1,9 +1,9 @@
 namespace Shared
 {
 	/// <summary>
-	/// A stage event: clearing the step with the goal result gives the item.
+	/// A reward event for clearing a stage step.
 	/// </summary>
-	public class EventInfoStageClear
+	public class EventInfoStageClear : EventInfoBase
 	{
 		public int m_StepIndex;
 		public eHoleResultType m_GoalResult;

@@ -1,4 +1,4 @@
-// Stand-in for the NGUI kit's UIGrid, UISlider and UICamera: they hold their values; UIGrid lays its active children out in a row.
+// Stand-in for the NGUI kit's UIGrid and UICamera: they hold their values; UIGrid lays its active children out in a row.
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour

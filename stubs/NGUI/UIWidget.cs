@@ -54,8 +54,8 @@ public class UISprite : UIWidget
 	public UIBasicSprite.Type type { get; set; }
 	public UIAtlas atlas { get; set; }
 	public void MakePixelPerfect() { }
-	public string spriteName { get; set; } = "";
 	public float fillAmount { get; set; } = 1f;
+	public string spriteName { get; set; } = "";
 }
 
 public class UITexture : UIWidget
