@@ -86,6 +86,8 @@ public static class InGameScene
 		{ "Popup_Equip", typeof( InGame_Popup_Equip ) },
 		{ "Popup_Cheat", typeof( CheatWorld ) },
 		{ "PopupExitGameGlobal", typeof( InGame_Popup_ExitGame ) },
+		{ "PopupAdvice", typeof( InGame_Popup_Advice ) },
+		{ "Popup_PVPProgress", typeof( InGame_Popup_PVPProgress ) },
 	};
 
 	static GameObject Prefab( string name )
@@ -108,6 +110,11 @@ public static class InGameScene
 		go.AddComponent<UIPanel>();
 		Component c = go.GetComponent( type ) ?? go.AddComponent( type );
 		Fill( c, new List<Component>() );
+		if ( c is InGameUI_Popup_MissionInfo popup )
+		{
+			go.AddComponent<TweenScale>().onFinished.Add( new EventDelegate( popup, "FinishTweenScale" ) );
+			go.AddComponent<TweenAlpha>();
+		}
 		if ( c is InGameUIGlobal ui )
 		{
 			var slow = ui.Effect_SlowMotion.AddComponent<InGameUI_SlowEffect>();
@@ -118,8 +125,18 @@ public static class InGameScene
 		return c;
 	}
 
+	/// <summary>An object of the scene with the component, its fields filled as the scene's are.</summary>
+	public static T Make<T>( string name ) where T : Component
+	{
+		var go = new GameObject( name );
+		go.SetActive( false );
+		T c = Fill( go.AddComponent<T>(), new List<Component>() );
+		go.SetActive( true );
+		return c;
+	}
+
 	/// <summary>The number of elements the scene gives an array field, where it is not five.</summary>
-	static readonly Dictionary<string, int> s_arraySizes = new Dictionary<string, int> { { "labelTexts", 2 }, { "btnObj", 2 }, { "starObjs", 3 } };
+	static readonly Dictionary<string, int> s_arraySizes = new Dictionary<string, int> { { "labelTexts", 2 }, { "btnObj", 2 }, { "starObjs", 3 }, { "labels", (int)CheatWorld.Cheat_Type.MAX } };
 
 	/// <summary>
 	/// Gives each public field of the component that names a component or a game object a child object
@@ -140,7 +157,7 @@ public static class InGameScene
 				field.SetValue( component, holder );
 			else if ( t == typeof( GameObject ) )
 				field.SetValue( component, Child( component.gameObject, field.Name, true ) );
-			else if ( typeof( Component ).IsAssignableFrom( t ) && !t.IsAbstract && t != typeof( Transform ) && t != typeof( UIPanel ) )
+			else if ( typeof( Component ).IsAssignableFrom( t ) && !t.IsAbstract && t != typeof( Transform ) )
 				field.SetValue( component, Fill( Child( component.gameObject, field.Name, true ).AddComponent( t ), above ) );
 			else if ( t.IsArray && ( typeof( Component ).IsAssignableFrom( t.GetElementType() ) || t.GetElementType() == typeof( GameObject ) ) )
 			{

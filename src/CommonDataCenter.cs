@@ -134,6 +134,8 @@ public static class CommonDataCenter
 	/// <summary>Sprite names of the grade icons by grade index, and of the level marks by level within a grade.</summary>
 	public static string[] gradeIconNames = new string[] { "grade_01", "grade_02", "grade_03" };
 	public static string[] gradeLevelNames = new string[] { "grade_lv_00", "grade_lv_01", "grade_lv_02", "grade_lv_03" };
+	public static int graphicQualityLevel = 0;
+	public static string[] strSpriteNameRanks = new string[] { "rank_01", "rank_02", "rank_03", "rank_04" };
 
 	/// <summary>The player's stage progress, and the licence of the stage last started (0 once the stage map has shown its return).</summary>
 	public static Shared.GlobalStageModeData m_GlobalStageModeData = new Shared.GlobalStageModeData();
@@ -158,11 +160,11 @@ public static class CommonDataCenter
 
 	/// <summary>The game about to be played, as its start request set it: mode, bots per map and the players' order, wind and events.</summary>
 	public static Shared.eGameMode GameMode = Shared.eGameMode.StageModeGame;
-	public static List<List<Shared.RoomUserInfo>> m_BotDataList = new List<List<Shared.RoomUserInfo>>();
+	public static List<List<PVPServer.RoomUserInfo>> m_BotDataList = new List<List<PVPServer.RoomUserInfo>>();
 	public static List<int> m_PlayerOrder = new List<int>();
 	public static bool isEditingBotData = false;
 	public static bool m_IsVsModeSkip = false;
-	public static GameEnvironment game_environment = new GameEnvironment();
+	public static Shared.GameEnvironment game_environment = new Shared.GameEnvironment();
 	public static ShotProgress_Secure m_progressGameInfo = new ShotProgress_Secure();
 	public static ProgressHoleScore m_progressHoleScore = new ProgressHoleScore();
 	public static StageModeData m_StageModeData = new StageModeData();
@@ -334,7 +336,7 @@ public static class CommonDataCenter
 	public static bool m_IsFriendlyInvite, m_IsReconnect, m_IsGetResultInGame;
 	public static int m_PVPLimitTime, m_TotalHoleCount;
 	public static System.DateTime m_PVPLimitDateTime;
-	public static List<Shared.RoomUserInfo> m_PVPBotDataCachingList = new List<Shared.RoomUserInfo>();
+	public static List<PVPServer.RoomUserInfo> m_PVPBotDataCachingList = new List<PVPServer.RoomUserInfo>();
 	public static TransitSceneData m_TransitSceneData = new TransitSceneData();
 	/// <summary>The player's end-hole records (PVPServer.SC_UserEndHoleNotiAll) of the running PVP game.</summary>
 	public static System.Collections.ArrayList arrMyEndHoleScore = new System.Collections.ArrayList();

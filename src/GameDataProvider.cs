@@ -14,11 +14,16 @@ public class GameDataProvider
 	public int TotalHoleCount { get { return Step.baseInfo.map.Count; } }
 	public int CurrentHoleOrder { get { return CommonDataCenter.m_GlobalStageModeData.maplist_idx + 1; } }
 
-	public List<int> GetMapIndices()
+	/// <summary>The maps of the holes from 'start', 'count' of them (-1: to the last).</summary>
+	public List<int> GetMapIndices(int start, int count)
 	{
-		if (CommonDataCenter.GameModeGlobal == eGameModeGlobal.PVP)
-			return m_MapIndices;
-		return Step.baseInfo.map;
+		List<int> maps = CommonDataCenter.GameModeGlobal == eGameModeGlobal.PVP ? m_MapIndices : Step.baseInfo.map;
+		return maps.GetRange(start, count < 0 ? maps.Count - start : count);
+	}
+
+	public int CurrentMapID()
+	{
+		return Step.baseInfo.map[CommonDataCenter.m_GlobalStageModeData.maplist_idx];
 	}
 
 	public GlobalMapInfo CurrentMapInfo()
@@ -31,11 +36,12 @@ public class GameDataProvider
 		return CommonDataCenter.m_GlobalStageModeData.game_idx;
 	}
 
+	/// <summary>The theme of the step being played (its game index's theme part).</summary>
 	public int GetThemeCode()
 	{
 		if (CommonDataCenter.GameModeGlobal == eGameModeGlobal.PVP)
 			return m_ThemeCode;
-		return CurrentMapInfo().themeCode;
+		return GlobalStageModeData.transfer_gameidx(CommonDataCenter.m_GlobalStageModeData.game_idx, GlobalStageModeData.StageGameDigit.THEME);
 	}
 
 	// A PVP game's maps and theme, as its room or start notice gives them.

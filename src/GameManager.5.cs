@@ -136,7 +136,7 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 
 	public static InGameUIGlobal GetInGameUI()
 	{
-		return instance.InGameUI;
+		return InGameUIGlobal.instance;
 	}
 
 	public static void SendMessageStatic(InGameMessage message)
@@ -188,6 +188,8 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 
 	void OnDestroy()
 	{
+		if (m_eventBonuses != null)
+			m_eventBonuses.ForEach(CommonDataCenter.RemoveAbility);
 		if (instance == this)
 			instance = null;
 	}
@@ -203,7 +205,7 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 		InGameUI.gameObject.SetActive(true);
 		gameIndex = CommonDataCenter.m_GlobalStageModeData.game_idx;
 		GlobalMapInfo map = CommonDataCenter.Provider.CurrentMapInfo();
-		course_info = new CourseInfo(CommonDataCenter.Provider.GetMapIndices());
+		course_info = new CourseInfo(CommonDataCenter.Provider.GetMapIndices(0, -1));
 		hole_index = hole_number = CommonDataCenter.Provider.CurrentHoleOrder;
 		mapinfo_par = map.par;
 
@@ -227,6 +229,7 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 		pvpUserData.Add(userData);
 
 		MissionDataCenter.InitMissionInfo(gameIndex);
+		InGameUI.MissionInfo.InitMissionUI();
 		InGameUI.ClubChanger.SelectTool((byte)(is_start_green ? eClubDetailType.PUTT_LONG : eClubDetailType.DRIVER), false);
 		PacketResult = new int[6];
 		SetState(InGameState.GAME_SETTING);
@@ -294,6 +297,9 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 	private void OnEnter_SHOT_RESULT()
 	{
 		PacketResult[4] = 0;
+		// A skill serves one shot: its bonus is taken back.
+		if (InGameUI_SkillChanger.instance != null)
+			InGameUI_SkillChanger.instance.Reset_Skill();
 		EffectGenerator.DestroyAllEffect();
 		InGameUI.HideAllUI();
 
@@ -327,13 +333,27 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 			return;
 		}
 
+		UIPanel resultPanel = PanelManager.GetPanel("InGameUI_StageResult");
 		if (PacketResult[2] == 0)
 		{
 			PacketResult[2] = 1;
 			if (CommonDataCenter.Provider.FinishHoleCount + 1 < CommonDataCenter.Provider.TotalHoleCount)
+			{
 				NextHole();
+				return;
+			}
+			// The last hole: the stage's end is sent, unless a bot's play is being recorded (its box sends it).
+			resultPanel.GetComponent<InGameUI_StageResult>().SetData(m_lastShotResult);
+			if (CommonDataCenter.isEditingBotData)
+				resultPanel.gameObject.SetActive(true);
 			else
 				SendPK_CS_END_STAGE_GAME(m_lastShotResult);
+		}
+		// The result screen closed without a replay: the game is left.
+		else if (PacketResult[2] == 2 && !resultPanel.gameObject.activeSelf && !on_replay_loading_panel)
+		{
+			PacketResult[2] = 3;
+			ExitGame();
 		}
 	}
 
@@ -449,7 +469,7 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 	}
 
 	/// <summary>Ends the stage: the server sums the holes and the missions, and the result screen shows it.</summary>
-	public void SendPK_CS_END_STAGE_GAME(JALMETEC_PACKET.SC_StageModeShotResult shotResult, List<RoomUserInfo> botData = null)
+	public void SendPK_CS_END_STAGE_GAME(JALMETEC_PACKET.SC_StageModeShotResult shotResult, List<PVPServer.RoomUserInfo> botData = null)
 	{
 		JALMETEC_PACKET.CS_EndStageGame packet = new JALMETEC_PACKET.CS_EndStageGame();
 		packet.game_idx = gameIndex;
@@ -472,10 +492,11 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 		}
 		CommonDataCenter.m_shot_progressed = true;
 		UIPanel panel = PanelManager.GetPanel("InGameUI_StageResult");
-		panel.gameObject.SetActive(true);
 		InGameUI_StageResult result = panel.GetComponent<InGameUI_StageResult>();
 		result.SetData(packet);
 		result.InitStageResult();
+		panel.gameObject.SetActive(true);
+		PacketResult[2] = 2;
 	}
 
 	#endregion
@@ -549,18 +570,25 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 			mainChar.RepositionClub();
 	}
 
-	/// <summary>The stage's events are skills the course imposes: each adds its bonus once, with its banner.</summary>
+	List<AbilityHelper.AbilityBonus> m_eventBonuses;
+
+	/// <summary>
+	/// The stage's events are skills the course imposes: each adds its bonus once for the hole, with its
+	/// banner (the bonuses come off when the hole's scene goes).
+	/// </summary>
 	private void Activate_Skill(ref List<int> events)
 	{
-		if (events == null)
+		if (events == null || m_eventBonuses != null)
 			return;
+		m_eventBonuses = new List<AbilityHelper.AbilityBonus>();
 		foreach (int skill in events)
 		{
 			Global_SkillInfo info = Global_SkillTable.GetInfo(skill)[0];
-			CommonDataCenter.AddAbility(new AbilityHelper.AbilityBonus((eEnchantBonusType)info.option_cd, info.option_value));
+			AbilityHelper.AbilityBonus bonus = new AbilityHelper.AbilityBonus((eEnchantBonusType)info.option_cd, info.option_value);
+			CommonDataCenter.AddAbility(bonus);
+			m_eventBonuses.Add(bonus);
 			InGameUIGlobal.instance.SkillProductionStart(skill, info.skill_lv);
 		}
-		events = null;
 	}
 
 	private void OnPressBtn_Rotate(bool isLeft)
@@ -595,15 +623,26 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 
 	private void OnItemOrSkillUsed()
 	{
+		InGameUI_SkillChanger.instance.Apply_Skill(ShotInfo.shot_init.used_skill_idx);
 		InGameUI.ShotGauge.UpdateShotGaugeValue();
 		ShotPredictor.SetLandingArea(0, false);
 	}
 
-	/// <summary>The cheat panel's values, when set, are used for this shot and reported with its result.</summary>
+	/// <summary>
+	/// The cheat panel's values, when set, drive the shot (the gauge and the reach take theirs when the
+	/// panel is confirmed; the landing area's size is held here) and are reported with its result.
+	/// </summary>
 	private void DoCheat()
 	{
-		if (CheatWorld.is_cheat && !isDoCheatEnable)
-			isDoCheatEnable = true;
+		if (!CheatWorld.is_cheat)
+			return;
+		isDoCheatEnable = true;
+		float area = CheatWorld.Get_Value(CheatWorld.Cheat_Type.Landing_Area);
+		if (area >= 0f && ShotPredictor.landingAreaValue != area * 0.2f)
+		{
+			ShotPredictor.landingAreaValue = area * 0.2f;
+			ShotPredictor.landingArea.transform.localScale = new Vector3(area * 0.2f, area * 0.2f, 1f);
+		}
 	}
 
 	/// <summary>Auto-play: the shot was sent by AutoGameManager; wait for its reply.</summary>

@@ -15,11 +15,18 @@ public class Manager_EventNotify : Singleton<Manager_EventNotify>
 		m_notiQueue.Enqueue(type);
 	}
 
-	/// <summary>Shows the next queued notice; closing it shows the one after.</summary>
+	/// <summary>Shows the scene's event panel when it has one; else the next queued notice, whose closing shows the one after.</summary>
 	public void Show_Noti()
 	{
 		if (m_notiQueue.Count == 0)
 			return;
+		UIPanel panel = PanelManager.GetPanel("Panel_EventNoti");
+		if (panel != null)
+		{
+			m_notiQueue.Clear();
+			panel.gameObject.SetActive(true);
+			return;
+		}
 		PopupManager.ViewPopup1(Localization.Get("EVENT_NOTI_" + m_notiQueue.Dequeue().ToString().ToUpper()), Show_Noti);
 	}
 }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using Shared;
+using PVPServer;
 
 /// <summary>
 /// Static holder for the current stage step's missions and their last known progress. State lives

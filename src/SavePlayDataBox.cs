@@ -17,7 +17,7 @@ public class SavePlayDataBox : MonoBehaviour
 	}
 
 	/// <summary>The bot's play to save, or null while no name is typed.</summary>
-	public List<RoomUserInfo> SaveBotInfoList
+	public List<PVPServer.RoomUserInfo> SaveBotInfoList
 	{
 		get
 		{
@@ -26,7 +26,7 @@ public class SavePlayDataBox : MonoBehaviour
 			int strokes = 0;
 			foreach (int s in GameManager.instance.score_list_before_this_hole.shot_score_array)
 				strokes += s;
-			return new List<RoomUserInfo> { new RoomUserInfo { nickname = label_BotName.text, sumshotcount = strokes } };
+			return new List<PVPServer.RoomUserInfo> { new PVPServer.RoomUserInfo { nick = label_BotName.text, bot = true, sumshotcount = strokes } };
 		}
 	}
 }

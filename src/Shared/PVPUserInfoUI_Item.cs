@@ -31,5 +31,31 @@ namespace Shared
 		public List<int> ball_item_indics = new List<int>();
 		public int m_TotalPlayingTimeSecs;
 		public List<SC_UserShotResultNotify> shotResultNotifyQueue = new List<SC_UserShotResultNotify>();
+
+		/// <summary>The points of the first holes.</summary>
+		public int GetPointResult(int holeCount)
+		{
+			int sum = 0;
+			for (int i = 0; i < holeCount && i < score.Count; ++i)
+				sum += score[i];
+			return sum;
+		}
+
+		public int GetTotalScore()
+		{
+			return GetPointResult(playHoleCount);
+		}
+
+		/// <summary>Where the player stands on the hole after the shots: holed (more for fewer shots), else nearer the cup is more.</summary>
+		public int GetShotPoint(int hole, int shots)
+		{
+			SC_UserShotResultNotify last = shotResultNotifyQueue.FindLast(x => x.holenum == hole && x.shotnum <= shots);
+			if (last == null)
+				return int.MinValue;
+			if (last.ground == eShotResultType.HOLE_IN)
+				return 100000 - last.shotnum;
+			float dx = last.epos.x - Ground.HOLECUP_POSITION.x, dz = last.epos.z - Ground.HOLECUP_POSITION.z;
+			return -(int)(UnityEngine.Mathf.Sqrt(dx * dx + dz * dz) * 10f);
+		}
 	}
 }

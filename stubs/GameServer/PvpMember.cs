@@ -10,7 +10,7 @@ namespace GameServer
 		public Peer Peer;
 		public long Token;
 		public PvpUser User;
-		public Shared.RoomUserInfo Bot;
+		public PVPServer.RoomUserInfo Bot;
 		public bool Ready;
 		public bool Finished;
 		public int Score;

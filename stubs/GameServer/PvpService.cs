@@ -308,9 +308,9 @@ namespace GameServer
 			After(GameStartWait, () => { if (m_rooms.Contains(room) && room.Humans.Any()) StartGame(room, false); });
 		}
 
-		static Shared.RoomUserInfo BotOf(int slot, int holes)
+		static PVPServer.RoomUserInfo BotOf(int slot, int holes)
 		{
-			var bot = new Shared.RoomUserInfo { slotnum = slot, ucode = -1 - slot, nick = "Bot" + slot, bot = true, countryCode = "US", sumscore = s_random.Next(-1, 3), prizemoney = 0 };
+			var bot = new PVPServer.RoomUserInfo { slotnum = slot, ucode = -1 - slot, nick = "Bot" + slot, bot = true, countryCode = "US", sumscore = s_random.Next(-1, 3), prizemoney = 0 };
 			for (int h = 0; h < holes; h++)
 				bot.shots.Add(new SC_UserShotResultNotify { holenum = h, shotcnt = 4, ground = eShotResultType.HOLE_IN });
 			bot.sumshotcount = holes * 4 + bot.sumscore;
@@ -322,7 +322,7 @@ namespace GameServer
 		{
 			room.GameId = ++s_nextGame;
 			room.Maps = Enumerable.Range(0, room.HoleCount).Select(i => s_mapPool[(i + s_random.Next(s_mapPool.Length)) % s_mapPool.Length]).ToList();
-			room.Wind = new GameEnvironment { wind_dir = (byte)s_random.Next(8), wind_speed = s_random.Next(0, 50) / 10f };
+			room.Wind = new GameEnvironment { wind_dir = (eWindDir)s_random.Next(8), wind_speed = s_random.Next(0, 50) / 10f };
 			room.Order = room.Members.Select(m => Array.IndexOf(room.Slots, m)).OrderBy(_ => s_random.Next()).ToList();
 			foreach (PvpMember m in room.Members)
 			{
@@ -336,14 +336,14 @@ namespace GameServer
 			}
 		}
 
-		void Fill(PvpRoom room, Peer to, List<int> maps, List<Shared.RoomUserInfo> players, List<int> order)
+		void Fill(PvpRoom room, Peer to, List<int> maps, List<PVPServer.RoomUserInfo> players, List<int> order)
 		{
 			maps.AddRange(room.Maps);
 			order.AddRange(room.Order);
 			players.AddRange(room.Members.Select(m => InfoOf(room, m, to)));
 		}
 
-		static Shared.RoomUserInfo InfoOf(PvpRoom room, PvpMember m, Peer to)
+		static PVPServer.RoomUserInfo InfoOf(PvpRoom room, PvpMember m, Peer to)
 		{
 			int slot = Array.IndexOf(room.Slots, m);
 			if (m.Bot != null)
@@ -351,7 +351,7 @@ namespace GameServer
 				m.Bot.slotnum = slot;
 				return m.Bot;
 			}
-			return new Shared.RoomUserInfo { slotnum = slot, ucode = m.UserCode, nick = m.Nick, prizemoney = m.User.PrizeMoney, ready = m.Ready, onplay = room.Playing, self = m.Peer == to, countryCode = "US", usableSkillCount = 1 };
+			return new PVPServer.RoomUserInfo { slotnum = slot, ucode = m.UserCode, nick = m.Nick, prizemoney = m.User.PrizeMoney, ready = m.Ready, onplay = room.Playing, self = m.Peer == to, countryCode = "US", usableSkillCount = 1 };
 		}
 
 		void StartGame(PvpRoom room, bool prepare = true)
@@ -441,7 +441,7 @@ namespace GameServer
 			res.m_ShotCount = new int[room.HoleCount + 1];
 			foreach (PvpMember m in room.Members)
 			{
-				Shared.RoomUserInfo info = InfoOf(room, m, peer);
+				PVPServer.RoomUserInfo info = InfoOf(room, m, peer);
 				res.m_MemberList.Add(new PVPUserInfoUI_Item { slotNum = info.slotnum, userCode = info.ucode, userNickname = info.nick, bot = info.bot, self = info.self, score = new List<int>(new int[room.HoleCount]), count = new List<int>(new int[room.HoleCount]) });
 			}
 			Send(peer, ePVPCommand.PVPCMD_RECONNECT_RES, res);

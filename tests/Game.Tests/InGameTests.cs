@@ -13,9 +13,10 @@ public class InGameTests : ServerTest
 	GameManager Gm { get { return GameManager.instance; } }
 
 	/// <summary>What the stage start (Panel_SelectStep) leaves for the in-game scene, then the scene's load.</summary>
-	GameManager StartStage( int step = 11010 )
+	GameManager StartStage( int step = 11010, float startX = 0f, float startZ = 0f, bool loadTables = true )
 	{
-		Assert.True( TableLoader.Load( Path.Combine( AppContext.BaseDirectory, "Data" ) ) );
+		if ( loadTables )
+			Assert.True( TableLoader.Load( Path.Combine( AppContext.BaseDirectory, "Data" ) ) );
 		Scenes.Register();
 		Login();
 		CommonDataCenter.m_userInfo = new UserInfo { gameNick = "tester" };
@@ -26,6 +27,8 @@ public class InGameTests : ServerTest
 		CommonDataCenter.m_GlobalStageModeData.maplist_idx = 0;
 		CommonDataCenter.m_progressGameInfo.shot_init.Reset();
 		CommonDataCenter.m_progressGameInfo.shot_init.remain_skill_count = 2;
+		CommonDataCenter.m_progressGameInfo.shot_init.start_x = startX;
+		CommonDataCenter.m_progressGameInfo.shot_init.start_z = startZ;
 		CommonDataCenter.m_progressHoleScore.Reset( 0 );
 		CommonDataCenter.Provider.FinishHoleCount = 0;
 		SceneChanger.instance.LoadLevel( InGameScene.NAME );
@@ -144,6 +147,8 @@ public class InGameTests : ServerTest
 		float carry = Gm.ShotInfo.decided_shot_distance;
 
 		Assert.True( Engine.RunUntil( () => Gm.GetState() == InGameState.FLYING, 5f ) );
+		Assert.True( GameManager.GetInGameUI().shotResult.niceShotEF.activeSelf );
+		Assert.True( Engine.RunUntil( () => Gm.ball.transform.position.y > 10f, 5f ) );
 		Assert.True( Engine.RunUntil( () => Gm.GetState() == InGameState.FLYING_END, 20f ) );
 		Vector3 rest = Gm.ball.transform.position;
 		Assert.InRange( NSUtils.GetDistance2D( rest, Ground.TEE_POSITION ), carry, carry + 15f );
@@ -155,5 +160,323 @@ public class InGameTests : ServerTest
 		Assert.Equal( 0f, NSUtils.GetDistance2D( GameManager.shot_start_pos, rest ), 2 );
 		Assert.Equal( eShotLandType.FAIRWAY, GameManager.shot_land_type );
 		Assert.Equal( 0f, NSUtils.GetDistance2D( Gm.ball.transform.position, rest ), 2 );
+	}
+
+	/// <summary>A putt: the shot button, then a tap when the gauge has the power.</summary>
+	void Putt( float power )
+	{
+		InGameUIGlobal ui = GameManager.GetInGameUI();
+		ui.OnBtn_Shot();
+		Assert.Equal( InGameState.PUTT_STEP_2, Gm.GetState() );
+		Assert.True( Engine.RunUntil( () => ui.ShotGauge.gaugeValue >= power, 5f ) );
+		ui.OnBtn_Shot();
+	}
+
+	[Fact]
+	public void PuttTurnsWithTheButtonsRollsInSlowMotionNearTheCupAndHolesTheBall()
+	{
+		StartStage( 11010, 2f, 290f );
+		SkipToAim();
+		Assert.Equal( InGameState.PUTT_STEP_1, Gm.GetState() );
+		Assert.Equal( eClubModelType.PUTTER, GameManager.selected_club.model_type );
+		Engine.Step( 2 );
+		Assert.True( Gm.PuttingGrid.gameObject.activeSelf );
+		Assert.True( Gm.PuttingBallPredictor.gameObject.activeSelf );
+
+		// The left button turns the aim while held; back to the cup for the putt.
+		float angle = GameManager.current_angle;
+		GameManager.SendMessageStatic( InGameMessage.ON_PRESS_BTN_ROTATE_LEFT );
+		Engine.RunFor( 0.3f );
+		GameManager.SendMessageStatic( InGameMessage.ON_RELEASE_BTN_ROTATE_LEFT );
+		Assert.True( GameManager.current_angle > angle );
+		Gm.ShotInfo.shot_angle = angle;
+
+		float distance = NSUtils.GetDistance2D( GameManager.shot_start_pos, Ground.HOLECUP_POSITION );
+		Putt( ( distance + 0.3f ) / GameManager.shot_max_distance );
+		Assert.True( Engine.RunUntil( () => Gm.GetState() == InGameState.PUTT_ROLLING, 5f ) );
+		Assert.True( Engine.RunUntil( () => Time.timeScale < 1f, 10f ) );
+		Assert.Equal( 0.3f, Time.timeScale );
+		Assert.True( Engine.RunUntil( () => Gm.GetState() == InGameState.PUTT_ROLLING_END, 20f ) );
+		Assert.Equal( 1f, Time.timeScale );
+		Assert.True( Gm.ball.isHoleIn );
+		Assert.Equal( eShotResultType.HOLE_IN, GameManager.shot_result );
+
+		Assert.True( Engine.RunUntil( () => Gm.GetState() == InGameState.SHOT_RESULT, 5f ) );
+		Assert.Equal( 1, Server.Stage.strokes[ 1 ] );
+		Assert.Equal( Localization.Get( "HOLE_RESULT_EAGLE" ), GameManager.GetInGameUI().HoleEndLabel.text );
+	}
+
+	/// <summary>From the green of step 11010's only hole: a putt that holes the ball.</summary>
+	void HoleOutWithAPutt()
+	{
+		SkipToAim();
+		Engine.Step( 2 );
+		Putt( ( NSUtils.GetDistance2D( GameManager.shot_start_pos, Ground.HOLECUP_POSITION ) + 0.3f ) / GameManager.shot_max_distance );
+	}
+
+	[Fact]
+	public void MissionsClearedInPlayShowTheirToastAndThePopupListsTheStepsMissionsWithTheirState()
+	{
+		StartStage( 11010, 2f, 290f );
+		InGameUI_MissionInfo toast = GameManager.GetInGameUI().MissionInfo;
+		HoleOutWithAPutt();
+		Assert.True( Engine.RunUntil( () => toast.Obj_MissionBox.activeSelf, 20f ) );
+		Assert.Equal( "MISSION_DESC_1101001 MISSION_DATACENTER_COMPLETE", toast.Text_MissionDesc.text );
+		Assert.True( toast.Sprite_NoticeNew.gameObject.activeSelf );
+		Engine.RunFor( 2.5f );
+		Assert.False( toast.Obj_MissionBox.activeSelf );
+
+		InGameUI_Popup_MissionInfo popup = PanelManager.GetPanel( "Popup_MissionInfo" ).GetComponent<InGameUI_Popup_MissionInfo>();
+		popup.Show();
+		Assert.Equal( "MISSION_DESC_1101001", popup.MissionSlot[ 0 ].label_Desc.text );
+		Assert.Equal( "MISSION_DESC_1101002", popup.MissionSlot[ 1 ].label_Desc.text );
+		Assert.True( popup.MissionSlot[ 1 ].sprite_ClearBox.gameObject.activeSelf );
+		Assert.Equal( eMissionSlotState.EMPTY, popup.MissionSlot[ 2 ].state );
+	}
+
+	[Fact]
+	public void ChallengeHudShowsTheEssentialMissionsTargetAndScoreAndTheTimeLimit()
+	{
+		Assert.True( TableLoader.Load( Path.Combine( AppContext.BaseDirectory, "Data" ) ) );
+		StageMissionInfo essential = Global_StageTable.Instance.GetStepInfo( 11010 ).mission[ 0 ];
+		essential.is_Essential = true;
+		essential.mission = new StageMission { missionCode = eStageMissionCode.SCORE_UPPER, arg1 = 50 };
+		CommonDataCenter.m_GlobalStageModeData.isChallengeMode = true;
+		StartStage( 11010, 0f, 0f, false );
+		InGameUI_ChallengeMissionInfo hud = GameManager.GetInGameUI().MissionInfo.UI_ChallengeMissionInfo;
+		Assert.True( hud.gameObject.activeSelf );
+		Assert.Equal( "50 pt", hud.Common.Text_TargetScore.text );
+		Assert.Equal( "0 pt", hud.Common.Text_CurrentScore.text );
+		hud.TimeLimit.SetTimeLimit( 90 );
+		Assert.Matches( "01:(30|29)", hud.TimeLimit.Text_TimeLimit.text );
+		hud.TimeLimit.SetTimeLimit( 0 );
+		Assert.Equal( "[FF0000]00:00[-]", hud.TimeLimit.Text_TimeLimit.text );
+	}
+
+	[Fact]
+	public void StageEndShowsTheMissionsStarsAndExperienceWithTheLevelUpThenLeavesOnOk()
+	{
+		StartStage( 11010, 2f, 290f );
+		CommonDataCenter.m_userInfo.exp = 90;
+		HoleOutWithAPutt();
+		InGameUI_StageResult result = PanelManager.GetPanel( "InGameUI_StageResult" ).GetComponent<InGameUI_StageResult>();
+		Assert.True( Engine.RunUntil( () => result.gameObject.activeSelf, 30f ) );
+
+		// One hole holed in one on par 4: both missions of the step cleared (1 + 2 stars), 10 + 2 × 20 experience.
+		Assert.True( result.stageState_Clear.activeSelf );
+		Assert.False( result.stageState_Failed.activeSelf );
+		Assert.True( Engine.RunUntil( () => result.btnObj[ 1 ].activeSelf, 10f ) );
+		Assert.All( result.starObjs, star => Assert.True( star.activeSelf ) );
+		Assert.True( result.missionInfo.MissionSlot[ 0 ].sprite_ClearBox.gameObject.activeSelf );
+		Assert.True( Engine.RunUntil( () => result.resultLevel.levelUpObject.activeSelf, 10f ) );
+		Assert.Equal( "Lv.2", result.resultLevel.text_CurrentLevel.text );
+		Assert.Equal( 140, CommonDataCenter.m_userInfo.exp );
+		Assert.Equal( 50, Server.Player.exp );
+		Assert.True( Engine.RunUntil( () => PanelManager.GetPanel( "Panel_EventNoti" ).gameObject.activeSelf, 10f ) );
+
+		result.OnClick_OK();
+		Assert.True( Engine.RunUntil( () => Application.loadedLevelName == "Scene_MainGlobal", 10f ) );
+	}
+
+	[Fact]
+	public void SkillsOpenWhenLeftAreRefusedOffTheirLieAndWhenUsedAreSentAppliedAndShownUntilReset()
+	{
+		StartStage();
+		var skin = new Global_ClubSkinItemInstance { item_index = 1 };
+		skin.skill_index.AddRange( new[] { 501, 511 } );
+		skin.skill_level.AddRange( new[] { 1, 1 } );
+		CommonDataCenter.GetCharacterDetail().club_skin_instance = skin;
+		SkipToAim();
+		InGameUI_SkillChanger changer = InGameUI_SkillChanger.instance;
+		changer.OnBtn_Open();
+		Assert.True( changer.is_going_out );
+		InGameUI_SkillChangerItem[] items = changer.parent.GetComponentsInChildren<InGameUI_SkillChangerItem>();
+		Assert.Equal( 2, items.Length );
+
+		// The safety shot is for the rough and the bunker: refused on the tee, nothing is sent.
+		items[ 0 ].OnBtn_Select();
+		Engine.Step( 5 );
+		Assert.Equal( 2, Server.Stage.skillsLeft );
+		Assert.Equal( 0, Gm.ShotInfo.shot_init.used_skill_idx );
+
+		items[ 1 ].OnBtn_Select();
+		Assert.True( Engine.RunUntil( () => Gm.ShotInfo.shot_init.used_skill_idx == 511, 5f ) );
+		Assert.Equal( 1, Server.Stage.skillsLeft );
+		Assert.Equal( 1, Gm.ShotInfo.shot_init.remain_skill_count );
+		Assert.Equal( 20f, CommonDataCenter.GetBonusVars( eEnchantBonusType.GB_DEC_PER_LANDING_AREA_SKILL ) );
+		Assert.Equal( 4.8f, Gm.ShotPredictor.landingArea.transform.localScale.x, 2 );
+		Assert.True( GameManager.GetInGameUI().SkillProduction.gameObject.activeSelf );
+		Assert.False( changer.is_going_out );
+
+		changer.Reset_Skill();
+		Assert.Equal( 0f, CommonDataCenter.GetBonusVars( eEnchantBonusType.GB_DEC_PER_LANDING_AREA_SKILL ) );
+		Assert.False( GameManager.GetInGameUI().SkillProduction.gameObject.activeSelf );
+	}
+
+	[Fact]
+	public void HudShowsTheHoleShotAndMinimapAndTheMenuOpensPopupsThatTheBackKeyClosesInOrder()
+	{
+		StartStage();
+		SkipToAim();
+		InGameUIGlobal ui = GameManager.GetInGameUI();
+		Assert.Equal( "Hole [A1D61F]1", ui.Score.label_hole.text );
+		Assert.Equal( "Par [FFF200]4", ui.Score.label_par.text );
+		Assert.Equal( "1 Shot", ui.Score.label_tee.text );
+		Assert.True( ui.ShotNumber.tishotEffect.activeSelf );
+		Assert.Equal( "minimap_1001", ui.MiniMap.miniMap.MinimapImgObj.name );
+		Assert.False( ui.MiniMap.miniMap.is_green_minimap );
+		// The tee on the map's tee pixel (128, 900); the image's y runs down.
+		Assert.Equal( new Vector3( 128f, -900f, -1f ), ui.MiniMap.miniMap.Marker.transform.localPosition );
+		GameManager.skill_gauge_value = Shared.constants.SKILL_GAUGE_MAX_AMOUNT / 2;
+		Engine.Step();
+		Assert.Equal( 0.5f, ui.SkillGauge.GaugeBar.fillAmount );
+		ui.SingleScore.UpdateScore( 12345 );
+		Assert.Equal( "12,345", ui.SingleScore.score.text );
+		ui.SpeechBubble.Init( 4 );
+		Assert.Equal( "4연승중", ui.SpeechBubble.Text_WinCtn.text );
+		Assert.True( ui.SpeechBubble.gameObject.activeSelf );
+		Assert.True( Engine.RunUntil( () => !ui.SpeechBubble.gameObject.activeSelf, 10f ) );
+
+		ui.Menu.OnBtn_Equitp();
+		ui.Menu.OnBtn_Help();
+		Assert.True( PanelManager.GetPanel( "Popup_Equip" ).gameObject.activeSelf );
+		Assert.True( PanelManager.GetPanel( "InGame_Popup_Advice" ).gameObject.activeSelf );
+		Input.Tap( KeyCode.Escape );
+		Engine.Step( 2 );
+		Assert.False( PanelManager.GetPanel( "InGame_Popup_Advice" ).gameObject.activeSelf );
+		Assert.True( PanelManager.GetPanel( "Popup_Equip" ).gameObject.activeSelf );
+		Input.Tap( KeyCode.Escape );
+		Engine.Step( 2 );
+		Assert.False( PanelManager.GetPanel( "Popup_Equip" ).gameObject.activeSelf );
+		Input.Tap( KeyCode.Escape );
+		Engine.Step( 2 );
+		Assert.True( PanelManager.GetPanel( "InGame_Popup_ExitGame" ).gameObject.activeSelf );
+	}
+
+	[Fact]
+	public void RetireFromTheExitPopupClosesTheGameOnTheServerRecordsItAsFailedAndGoesBack()
+	{
+		StartStage();
+		SkipToAim();
+		Swing( 0.5f, 0f );
+		Assert.True( Engine.RunUntil( () => Gm.GetState() == InGameState.SHOT_STEP_1, 30f ) );
+		Assert.Equal( 1, Server.Stage.shots );
+
+		GameManager.GetInGameUI().OnBtn_Back();
+		PanelManager.GetPanel( "InGame_Popup_ExitGame" ).GetComponent<InGame_Popup_ExitGame>().OnBtn_OK();
+		Assert.Equal( InGameState.RETIRE, Gm.GetState() );
+		Assert.True( Engine.RunUntil( () => Application.loadedLevelName == "Scene_MainGlobal", 10f ) );
+		Assert.Equal( 0, Server.Stage.shots );
+		Assert.Equal( 1, Server.Player.playCount );
+		Assert.Equal( "F", CommonDataCenter.m_slog_RStageResult );
+		Assert.Equal( 11010, CommonDataCenter.m_slog_RecentlyStage );
+		Assert.Equal( 1, CommonDataCenter.m_slog_TotalPlayCnt );
+	}
+
+	[Fact]
+	public void CheatPanelsValuesDriveTheGaugeReachAndLandingAreaAndABadValueIsRefused()
+	{
+		StartStage();
+		SkipToAim();
+		CheatWorld cheat = PanelManager.GetPanel( "CheatWorld" ).GetComponent<CheatWorld>();
+		cheat.Activate();
+		cheat.OnBtn_Reset();
+		cheat.labels[ (int)CheatWorld.Cheat_Type.Distance ].text = "abc";
+		cheat.OnBtn_OK();
+		Assert.False( CheatWorld.is_cheat );
+		Assert.True( cheat.gameObject.activeSelf );
+		Assert.NotNull( TopPopup1() );
+
+		cheat.labels[ (int)CheatWorld.Cheat_Type.Distance ].text = "300";
+		cheat.labels[ (int)CheatWorld.Cheat_Type.Landing_Area ].text = "5";
+		cheat.labels[ (int)CheatWorld.Cheat_Type.Gauge_Speed ].text = "2";
+		cheat.OnBtn_OK();
+		Assert.True( CheatWorld.is_cheat );
+		Assert.False( cheat.gameObject.activeSelf );
+		Assert.Equal( 300f, GameManager.shot_max_distance );
+		Assert.Equal( 0.5f, GameManager.gauge_full_time );
+		Engine.Step();
+		Assert.Equal( 1f, Gm.ShotPredictor.landingArea.transform.localScale.x, 3 );
+		cheat.OnBtn_Reset();
+	}
+
+	[Fact]
+	public void FullAutoPlayShootsAndPuttsTheWholeHoleByItselfToTheResultScreen()
+	{
+		StartStage();
+		AutoGameManager.Instance.SetAutoGameType( eAutoGameType.FULL_AUTO );
+		InGameUI_StageResult result = PanelManager.GetPanel( "InGameUI_StageResult" ).GetComponent<InGameUI_StageResult>();
+		Assert.True( Engine.RunUntil( () => result.gameObject.activeSelf, 180f ) );
+		Assert.True( Server.Player.exp > 0 );
+		Assert.True( Gm.score_list_before_this_hole.shot_score_array[ 0 ] >= 2 );
+		AutoGameManager.Instance.SetAutoGameType( eAutoGameType.AUTO_OFF );
+	}
+
+	static PVPUserInfoUI_Item Player( int slot, bool self, params Vector3[] shots )
+	{
+		var item = new PVPUserInfoUI_Item { slotNum = slot, self = self, score = new System.Collections.Generic.List<int>( new int[ 9 ] ), count = new System.Collections.Generic.List<int>( new int[ 9 ] ) };
+		for ( int i = 0; i < shots.Length - 1; i++ )
+		{
+			item.shotResultNotifyQueue.Add( new SC_UserShotResultNotify
+			{
+				holenum = 1, shotnum = (sbyte)( i + 1 ), shotcnt = i + 1, spos = TypeCast.Cast( shots[ i ] ), epos = TypeCast.Cast( shots[ i + 1 ] ),
+				groundbefore = Ground.IsInGreen( shots[ i ] ) ? eShotResultType.GREEN : eShotResultType.FAIRWAY,
+				ground = Ground.IsInGreen( shots[ i + 1 ] ) ? eShotResultType.GREEN : eShotResultType.FAIRWAY,
+			} );
+		}
+		return item;
+	}
+
+	[Fact]
+	public void PvpTurnOrderFromTheCupTheOpponentsShotsOnTheMinimapTheScoreRowsAndTheRanking()
+	{
+		StartStage();
+		SkipToAim();
+		// Two players after their tee shots: the one farther from the cup plays first.
+		PVPUserInfoUI_Item me = Player( 0, true, Vector3.zero, new Vector3( 0f, 0f, 250f ) );
+		PVPUserInfoUI_Item other = Player( 1, false, Vector3.zero, new Vector3( 5f, 0f, 200f ), new Vector3( 3f, 0f, 296f ), new Vector3( 0f, 0f, 300f ) );
+		CommonDataCenter.m_PVPUserInfoUI_ItemList.AddRange( new[] { me, other } );
+		Gm.pvpUserData.Add( new InGameUserMeta { slotNum = 1 } );
+		GameManager.shot_start_pos = new Vector3( 0f, 0f, 250f );
+		GameManager.shot_number = 2;
+		Assert.True( Gm.GetUsersShotOrder() );
+		Assert.Equal( 1, Gm.GetUserData( 1, false ).currentOrder );
+		Assert.Equal( 2, Gm.GetUserData( 0, false ).currentOrder );
+
+		// The other player's shots replayed: the course's arrows, then the green's.
+		InGameUI_MiniMapPvp minimap = InGameScene.Make<InGameUI_MiniMapPvp>( "MiniMapPvp" );
+		minimap.InitMinimapImg();
+		minimap.SetCoordinate();
+		minimap.SetPvpUserSlot( 1, true );
+		Engine.Step();
+		Assert.False( minimap.is_green_minimap );
+		Assert.True( Engine.RunUntil( () => minimap.is_green_minimap, 5f ) );
+		Assert.Equal( 2, System.Array.FindAll( minimap.GetComponentsInChildren<UISprite>( true ), s => s.name.EndsWith( "(Clone)" ) ).Length );
+		Assert.Equal( "3", minimap.Text_CircleNum.text );
+
+		// A row: a birdie on hole 1 red with an outline, the total's score coloured the same way.
+		InGameUI_PVPUserScore row = InGameScene.Make<InGameUI_PVPUserScore>( "Row" );
+		row.labelList = new System.Collections.Generic.List<UILabel>();
+		row.spriteList = new System.Collections.Generic.List<UISprite>();
+		for ( int i = 0; i < 14; i++ )
+		{
+			row.labelList.Add( new GameObject( "L" + i ).AddComponent<UILabel>() );
+			row.spriteList.Add( new GameObject( "S" + i ).AddComponent<UISprite>() );
+		}
+		var holes = new string[ 9 ];
+		for ( int i = 0; i < 9; i++ ) holes[ i ] = i == 0 ? "3" : "-";
+		row.SetData( 1, "tester", holes, 3, -1, 10, new[] { -1, 0, 0, 0, 0, 0, 0, 0, 0 }, true );
+		Assert.Equal( NSUtils.color_Scoreboard4, row.labelList[ 2 ].color );
+		Assert.Equal( UILabel.Effect.Outline, row.labelList[ 2 ].effectStyle );
+		Assert.Equal( "-1", row.labelList[ 12 ].text );
+
+		// The ranking: strokes over par, then points; one who gave up is last.
+		other.count[ 0 ] = 3; me.count[ 0 ] = 4; other.score[ 0 ] = 5; me.score[ 0 ] = 9;
+		CommonDataCenter.m_PVPUserInfoUI_ItemList.Insert( 0, new PVPUserInfoUI_Item { slotNum = 2, is_give_up = true } );
+		GameManager.GetInGameUI().Menu.OnBtn_Ranking();
+		InGame_Popup_PVPProgress progress = PanelManager.GetPanel( "InGame_PVPProgress" ).GetComponent<InGame_Popup_PVPProgress>();
+		Assert.True( progress.gameObject.activeSelf );
+		Assert.Equal( new[] { 1, 0, 2 }, progress.ranking.ConvertAll( x => x.slotNum ) );
+		Assert.Equal( "1. slot 1", progress.label_Rows[ 0 ].text );
 	}
 }

@@ -189,7 +189,7 @@ public class PvpTests : ServerTest
 		Assert.True( players[ 0 ].self && players[ 0 ].userNickname == Server.Player.gameNick );
 		Assert.True( players[ 1 ].bot && players[ 1 ].game_clear );
 		Assert.Equal( 3, players[ 1 ].shotResultNotifyQueue.Count );
-		Assert.Equal( room.Maps, CommonDataCenter.Provider.GetMapIndices() );
+		Assert.Equal( room.Maps, CommonDataCenter.Provider.GetMapIndices( 0, -1 ) );
 		Assert.Equal( room.Theme, CommonDataCenter.Provider.GetThemeCode() );
 		Assert.Equal( room.Wind.wind_speed, CommonDataCenter.m_progressGameInfo.shot_init.wind_speed );
 		Assert.Equal( room.Order, CommonDataCenter.m_PlayerOrder );
@@ -359,7 +359,7 @@ public class PvpTests : ServerTest
 		Assert.Equal( Server.Pvp.Endpoint, pvp.m_ServerID );
 		Assert.Equal( PVPServer.eRoomGameState.GAME, CommonDataCenter.m_PVPState );
 		Assert.Equal( new[] { Server.Player.gameNick, "Bot1" }, CommonDataCenter.m_PVPUserInfoUI_ItemList.Select( i => i.userNickname ) );
-		Assert.Equal( Server.Pvp.Rooms.Single().Maps, CommonDataCenter.Provider.GetMapIndices() );
+		Assert.Equal( Server.Pvp.Rooms.Single().Maps, CommonDataCenter.Provider.GetMapIndices( 0, -1 ) );
 		Assert.Equal( "Scene_InGameGlobal", Application.loadedLevelName );
 	}
 }
