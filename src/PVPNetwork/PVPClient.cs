@@ -10,7 +10,8 @@ namespace PVPNetwork
     /// <summary>
     /// Queues packets received on the network thread so the Unity main thread can drain them one at
     /// a time. Each request is numbered from the sequence allocator and kept until its reply (the
-    /// next sub-id) arrives; the kept ones outlive the link, so the next link resends them.
+    /// next sub-id) is taken from the queue; the kept ones outlive the link, so the next link resends
+    /// them, also when their reply came on a link dropped before it was handled.
     /// </summary>
     public class PVPClient : Client
     {
@@ -31,22 +32,27 @@ namespace PVPNetwork
 
         public Packet GetPacketFromQueue()
         {
+            Packet packet;
             lock (this.m_PacketQueue)
             {
-                return this.m_PacketQueue.Count == 0 ? null : this.m_PacketQueue.Dequeue();
+                packet = this.m_PacketQueue.Count == 0 ? null : this.m_PacketQueue.Dequeue();
             }
+            if (packet != null)
+            {
+                lock (s_UnansweredPackets)
+                {
+                    int index = s_UnansweredPackets.FindIndex(p => p.m_SUB + 1 == packet.m_SUB);
+                    if (index >= 0)
+                    {
+                        s_UnansweredPackets.RemoveAt(index);
+                    }
+                }
+            }
+            return packet;
         }
 
         protected internal override void ProcessPacket(Packet packet)
         {
-            lock (s_UnansweredPackets)
-            {
-                int index = s_UnansweredPackets.FindIndex(p => p.m_SUB + 1 == packet.m_SUB);
-                if (index >= 0)
-                {
-                    s_UnansweredPackets.RemoveAt(index);
-                }
-            }
             lock (this.m_PacketQueue)
             {
                 this.m_PacketQueue.Enqueue(packet);

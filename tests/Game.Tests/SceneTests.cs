@@ -144,14 +144,14 @@ public class SceneTests : EngineTest
 		Assert.False( PopupManager.IsPopupActive() );
 		Tutorial_Manager.Instance.is_tutorial = false;
 
+		Assert.True( TableLoader.Load( System.IO.Path.Combine( System.AppContext.BaseDirectory, "Data" ) ) );
 		CommonDataCenter.GameModeGlobal = Shared.eGameModeGlobal.STAGE;
-		SceneChanger.instance.LoadLevel( "Scene_InGameGlobal" );
-		Arrive( "Scene_InGameGlobal" );
-		new GameObject( "InGameUI" ).AddComponent<InGameUIGlobal>();
-		var exit = new GameObject( "InGame_Popup_ExitGame" );
-		exit.AddComponent<UIPanel>();
-		exit.AddComponent<InGame_Popup_ExitGame>();
-		exit.SetActive( false );
+		CommonDataCenter.m_GlobalStageModeData.game_idx = 11010;
+		Engine.RegisterScene( InGameScene.NAME, () => InGameScene.Build() );
+		SceneChanger.instance.LoadLevel( InGameScene.NAME );
+		Arrive( InGameScene.NAME );
+		GameObject exit = PanelManager.GetPanel( "InGame_Popup_ExitGame" ).gameObject;
+		Assert.False( exit.activeSelf );
 		BackKey();
 		Assert.True( exit.activeSelf );
 		BackKey();
