@@ -73,17 +73,75 @@ public static class Scenes
 
 	static void FillFields( Component component )
 	{
-		foreach ( var field in component.GetType().GetFields() )
+		foreach ( var field in component.GetType().GetFields( System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance ) )
 		{
 			if ( typeof( Component ).IsAssignableFrom( field.FieldType ) && field.GetValue( component ) == null )
 			{
+				field.SetValue( component, Child( component, field.Name, field.FieldType ) );
+			}
+			else if ( field.FieldType == typeof( GameObject ) && field.GetValue( component ) == null )
+			{
 				var child = new GameObject( field.Name );
 				child.transform.SetParent( component.transform );
-				Component value = child.AddComponent( field.FieldType );
-				field.SetValue( component, value );
-				FillFields( value );
+				field.SetValue( component, child );
+			}
+			else if ( field.FieldType.IsArray && typeof( Component ).IsAssignableFrom( field.FieldType.GetElementType() ) && field.GetValue( component ) != null )
+			{
+				// An array the class sizes itself gets a child for each of its empty slots.
+				var array = (System.Array)field.GetValue( component );
+				for ( int i = 0; i < array.Length; i++ )
+				{
+					if ( array.GetValue( i ) == null )
+						array.SetValue( Child( component, field.Name + i, field.FieldType.GetElementType() ), i );
+				}
 			}
 		}
+	}
+
+	static Component Child( Component parent, string name, System.Type type )
+	{
+		var child = new GameObject( name );
+		child.transform.SetParent( parent.transform );
+		Component value = child.AddComponent( type );
+		FillFields( value );
+		return value;
+	}
+
+	/// <summary>
+	/// Scene_MainGlobal, the lobby: the main panel with its widgets, the panels it opens (hidden), the chat panel and the
+	/// box that takes the character's shadow. It needs the player's data in CommonDataCenter.
+	/// </summary>
+	public static Panel_MainGlobal BuildLobby()
+	{
+		new GameObject( "ShadowReceiveBox" ).AddComponent<ShadowReceiveBox>();
+		foreach ( string name in new[] { "Popup_FriendsInfo", "Panel_MainSetting", "Panel_EventList" } )
+			Panel<UIPanel>( name, false );
+		LobbyPanel<Panel_DailyBonus>( "Panel_DailyBonus" );
+		LobbyPanel<Panel_AttendanceReward>( "Panel_AttendanceReward" );
+		LobbyPanel<Popup_ShopNew>( "Popup_ShopNew" );
+		LobbyPanel<Panel_MailBox>( "Panel_MailBox" );
+		LobbyPanel<Panel_AchievementList>( "Main_Achievement" );
+		LobbyPanel<Panel_LobbyChat>( "Main_LobbyChat" );
+
+		var go = new GameObject( "Panel_MainGlobal" );
+		go.SetActive( false );
+		Panel_MainGlobal main = go.AddComponent<Panel_MainGlobal>();
+		FillFields( main );
+		main.Sprite_CharNotiBG.gameObject.AddComponent<TweenScale>();
+		main.Sprite_CharNotiBG.gameObject.AddComponent<TweenAlpha>();
+		main.Sprite_CharNotiBG.gameObject.SetActive( false );
+		foreach ( string clip in new[] { "Ani_OpenGameCenter", "Ani_CloseGameCenter" } )
+			main.Ani_Main.AddClip( new AnimationClip { name = clip, length = 0.5f }, clip );
+		go.SetActive( true );
+		return main;
+	}
+
+	static T LobbyPanel<T>( string name ) where T : Component
+	{
+		T panel = Panel<T>( name, false );
+		if ( panel.GetComponent<UIPanel>() == null )
+			panel.gameObject.AddComponent<UIPanel>();
+		return panel;
 	}
 
 	/// <summary>The objects of Scene_Login that live on across scenes: the pop-up maker with its prefabs, and the social services.</summary>

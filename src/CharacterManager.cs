@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Shared;
@@ -32,14 +33,19 @@ public class CharacterManager : SingletonMonoBehaviour<CharacterManager>
 		DontDestroyOnLoad(gameObject);
 	}
 
-	/// <summary>Makes the character of the current character instance, hidden, then calls onLoaded.</summary>
+	/// <summary>Makes the character of the current character instance, hidden, and calls onLoaded once it is loaded (a frame later, as the model's load takes).</summary>
 	public static void LoadCharacter(Action onLoaded)
 	{
-		CharacterManager manager = Instance;
-		if (manager.m_character == null)
+		Instance.StartCoroutine(Instance.LoadCharacterRoutine(onLoaded));
+	}
+
+	IEnumerator LoadCharacterRoutine(Action onLoaded)
+	{
+		yield return null;
+		if (m_character == null)
 		{
 			GameObject body = new GameObject(string.Format("Character_{0}", CommonDataCenter.m_currentCharacterInstance.character.index));
-			body.transform.parent = manager.transform;
+			body.transform.parent = transform;
 			body.AddComponent<Animation>();
 			Character character = body.AddComponent<Character>();
 			MainChar mainChar = body.AddComponent<MainChar>();
@@ -49,7 +55,7 @@ public class CharacterManager : SingletonMonoBehaviour<CharacterManager>
 			face.transform.parent = body.transform;
 			character.face = face.AddComponent<FaceMaker.FaceAnimator>();
 			body.SetActive(false);
-			manager.m_character = character;
+			m_character = character;
 		}
 		if (onLoaded != null)
 			onLoaded();

@@ -8,9 +8,9 @@ using Shared;
 /// </summary>
 public class Panel_AttendanceReward : MonoBehaviour
 {
-	public UILabel[] Label_Qty;
-	public GameObject[] Obj_Stamp;
-	public GameObject Obj_NewStamp;
+	public UILabel[] Label_Qty = new UILabel[7];
+	public UISprite[] Sprite_Stamp = new UISprite[7];
+	public UISprite Sprite_NewStamp;
 
 	public void SetAttendanceReward(byte userType, byte accruedCnt, bool isNewAttendance)
 	{
@@ -20,11 +20,11 @@ public class Panel_AttendanceReward : MonoBehaviour
 		{
 			bool hasDay = i < items.Count;
 			Label_Qty[i].gameObject.SetActive(hasDay);
-			Obj_Stamp[i].SetActive(hasDay && items[i].day <= accruedCnt);
+			Sprite_Stamp[i].gameObject.SetActive(hasDay && items[i].day <= accruedCnt);
 			if (hasDay)
 				Label_Qty[i].text = string.Format("x{0}", items[i].qty);
 		}
-		Obj_NewStamp.SetActive(isNewAttendance && accruedCnt > 0);
+		Sprite_NewStamp.gameObject.SetActive(isNewAttendance && accruedCnt > 0);
 	}
 
 	public void OnBtn_Close()

@@ -114,6 +114,14 @@ namespace GameServer
 					Send(p, ChatPacket.SUB.SC_IngameNotiAll, new SC_IngameNotiAll { notifyMessage = notifyMessage });
 		}
 
+		/// <summary>An operator's line in the chat of every logged-in client, marked as the system's.</summary>
+		public void AnnounceAll(string text)
+		{
+			lock (this)
+				foreach (Peer p in LoggedIn)
+					SendPlain(p, ChatPacket.SUB.SC_BroadcastChatNotiAll, new SC_BroadcastChatNotiAll { m_Nickname = string.Empty, m_Message = "[System] " + text, m_ProfileImgUrl = string.Empty });
+		}
+
 		ChatUser User(Peer peer)
 		{
 			ChatUser user;
