@@ -61,7 +61,7 @@ public static class Scenes
 	}
 
 	/// <summary>A panel of the scene: the component, with a child for each of its widget fields (filled the same way).</summary>
-	static T Panel<T>( string name, bool active ) where T : Component
+	public static T Panel<T>( string name, bool active ) where T : Component
 	{
 		var go = new GameObject( name );
 		go.SetActive( false );
