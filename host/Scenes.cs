@@ -16,6 +16,7 @@ public static class Scenes
 		Engine.RegisterScene( EMPTY, () => { } );
 		Engine.RegisterScene( LOBBY, () => { } );
 		Engine.RegisterScene( StageScene.NAME, () => StageScene.Build() );
+		Engine.RegisterScene( InGameScene.NAME, () => InGameScene.Build() );
 	}
 
 	/// <summary>Scene_Login: the launch logo, a StartLogo with its FenretoBI animation.</summary>

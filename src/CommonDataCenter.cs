@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using Shared;
 
 /// <summary>
 /// The game's shared state for the running session.
@@ -118,6 +119,56 @@ public static class CommonDataCenter
 	/// <summary>Sprite names of the grade icons by grade index, and of the level marks by level within a grade.</summary>
 	public static string[] gradeIconNames = new string[] { "grade_01", "grade_02", "grade_03" };
 	public static string[] gradeLevelNames = new string[] { "grade_lv_00", "grade_lv_01", "grade_lv_02", "grade_lv_03" };
+	// The game in play: what the stage start leaves for the in-game scene, and what the game keeps.
+	public static GameDataProvider Provider = new GameDataProvider();
+	public static ShotProgress_Secure m_progressGameInfo = new ShotProgress_Secure();
+	public static int m_slog_GameRank;
+	public static bool m_shot_progressed = true;
+	public static BattleGameType m_BattleGameType = BattleGameType.MATCH;
+	public static List<PVPUserInfoUI_Item> m_PVPUserInfoUI_ItemList = new List<PVPUserInfoUI_Item>();
+	public static SortedDictionary<int, int> m_PVPPrevGradeList = new SortedDictionary<int, int>();
+	public static List<GenericItemInfo> new_reward = new List<GenericItemInfo>();
+	public static AbilityData abilityData = new AbilityData();
+	public static string DistanceUnit = "m";
+
+	/// <summary>The bonus of that kind the player has now (equipment, events and skills in use).</summary>
+	public static float GetBonusVars( eEnchantBonusType type )
+	{
+		return abilityData.GetBonus( type );
+	}
+
+	public static float GetAbility( eAbility ability )
+	{
+		return abilityData.GetStat( ability );
+	}
+
+	public static void AddAbility( AbilityHelper.AbilityValue value )
+	{
+		abilityData.Add( value );
+	}
+
+	public static void RemoveAbility( AbilityHelper.AbilityValue value )
+	{
+		abilityData.Remove( value );
+	}
+
+	/// <summary>The events of the step (the clear rewards of a stage event).</summary>
+	public static List<EventInfoStageClear> FindStageEventByStepIndex( int step )
+	{
+		return m_StageEventList.FindAll( e => e.m_StepIndex == step );
+	}
+	public static List<EventInfoStageClear> m_StageEventList = new List<EventInfoStageClear>();
+
+	public static int graphicQualityLevel = 0;
+	public static string[] strSpriteNameRanks = new string[] { "rank_01", "rank_02", "rank_03", "rank_04" };
+	public static PVPModeData m_PVPModeData = new PVPModeData();
+	public static MainData m_Main = new MainData();
+
+	public static void SetEXP( int exp )
+	{
+		m_userInfo.exp = exp;
+	}
+
 
 	/// <summary>The player's stage progress, and the licence of the stage last started (0 once the stage map has shown its return).</summary>
 	public static Shared.GlobalStageModeData m_GlobalStageModeData = new Shared.GlobalStageModeData();
@@ -147,7 +198,6 @@ public static class CommonDataCenter
 	public static bool isEditingBotData = false;
 	public static bool m_IsVsModeSkip = false;
 	public static Shared.GameEnvironment game_environment = new Shared.GameEnvironment();
-	public static ProgressGameInfo m_progressGameInfo = new ProgressGameInfo();
 	public static ProgressHoleScore m_progressHoleScore = new ProgressHoleScore();
 	public static StageModeData m_StageModeData = new StageModeData();
 	public static LastShotInfo m_LastShotInfo = new LastShotInfo();

@@ -1,12 +1,12 @@
-/// <summary>
-/// A count kept for the BI logs of a game.
-/// </summary>
-public class SlogCount
-{
-	public int Sum;
+using System.Collections.Generic;
 
+/// <summary>
+/// A count kept for the BI logs of a game: the amounts got, one by one (their sum is logged).
+/// </summary>
+public class SlogCount : List<int>
+{
 	public void Init()
 	{
-		Sum = 0;
+		Clear();
 	}
 }

@@ -16,6 +16,16 @@ public class StageModeProcessor : MonoBehaviour
 		DontDestroyOnLoad(gameObject);
 	}
 
+	/// <summary>The hole being played is a putting mission's (its map's mission is one of putting).</summary>
+	public static bool IsPuttingMission()
+	{
+		Shared.GlobalMapInfo map = CommonDataCenter.Provider.CurrentMapInfo();
+		if (map == null || map.option == null)
+			return false;
+		Shared.eStageMissionCode code = map.option.missionCode;
+		return code == Shared.eStageMissionCode.PUTTING_CONTINUE || code == Shared.eStageMissionCode.PUTTING_UPPER || code == Shared.eStageMissionCode.PUTTING_LIMIT;
+	}
+
 	void OnDestroy()
 	{
 		if (instance == this)

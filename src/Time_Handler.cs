@@ -1,10 +1,19 @@
 using UnityEngine;
 
 /// <summary>
-/// The server's clock and the game's timers: when the friend list was last refreshed.
+/// Keeps the game's timers: when the friend list was last refreshed.
 /// </summary>
 public class Time_Handler : SingletonMonoBehaviour<Time_Handler>
 {
+	/// <summary>Set when the friend list is to be fetched before a scene loads.</summary>
+	public bool m_is_new_frnd = false;
+
+	public float m_frndListTime = 0f;
+
+	/// <summary>A shot is sent and its reply awaited; the reply came well.</summary>
+	public bool m_isSendDoShot = false;
+	public bool m_isDoShotResponseSucceed = false;
+
 	/// <summary>The server's time less the device's, as the server last told it.</summary>
 	public static System.TimeSpan serverTimeOffset = System.TimeSpan.Zero;
 
@@ -12,11 +21,6 @@ public class Time_Handler : SingletonMonoBehaviour<Time_Handler>
 	{
 		get { return System.DateTime.Now + serverTimeOffset; }
 	}
-
-	/// <summary>Set when the friend list is to be fetched before a scene loads.</summary>
-	public bool m_is_new_frnd = false;
-
-	public float m_frndListTime = 0f;
 
 	public override void Init()
 	{

@@ -7,5 +7,7 @@ namespace PVPServer
 	{
 		public string nick;
 		public bool bot;
+		public int sumshotcount;
+		public int sumscore;
 	}
 }

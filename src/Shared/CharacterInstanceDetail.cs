@@ -7,7 +7,9 @@ namespace Shared
 	/// </summary>
 	public class CharacterInstanceDetail
 	{
-		public ItemInstance club_skin_instance;
 		public List<Global_ClothesItemInstance> costume_item_list = new List<Global_ClothesItemInstance>();
+		public Global_ClubSkinItemInstance club_skin_instance;
+		public ItemInstance ball_instance = new ItemInstance();
+		public ItemInstance base_club_instance = new ItemInstance();
 	}
 }

@@ -6,5 +6,8 @@ namespace Shared
 	public class EventInfoStageClear : EventInfoBase
 	{
 		public int m_StepIndex;
+		public eHoleResultType m_GoalResult;
+		public int m_ItemIndex;
+		public int m_ItemQty;
 	}
 }

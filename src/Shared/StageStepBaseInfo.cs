@@ -8,5 +8,6 @@ namespace Shared
 	public class StageStepBaseInfo
 	{
 		public List<int> map = new List<int>();
+		public int vsMode;
 	}
 }

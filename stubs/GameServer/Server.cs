@@ -41,6 +41,7 @@ namespace GameServer
 		{
 			HandleAccount();
 			HandleStage();
+			HandleInGame();
 			HandleLobby();
 			Handle<CS_ClientReport>("SYSTEM/ClientReport.aspx", r => { lock (Reports) Reports.Add(r); return new SC_ClientReport(); });
 		}

@@ -94,7 +94,8 @@ public class LobbyTests : ServerTest
 		Assert.Equal( (Color)new Color32( 255, 224, 196, 255 ), character.skinColor );
 		Assert.Equal( 2, character.bodyIndex );
 		Transform club = character.MainChar.putter_bone.GetChild( 0 );
-		Assert.Equal( "club_1000_DRIVER", club.name );
+		Assert.StartsWith( "club_1000_", club.name );
+		Assert.Same( CharacterManager.GetClub( (eClubDetailType)Global_BaseClubItemTable.GetGlobalBaseClubItemInfo( 100002 ).club_detail_kind_cd ).transform, club );
 		Assert.True( club.gameObject.activeSelf );
 		Assert.Equal( -0.771f, UnityEngine.Object.FindObjectOfType<ShadowReceiveBox>().transform.position.y, 3 );
 
