@@ -82,7 +82,7 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 	Vector3 bone_putter_position, bone_putter_eulerAngle, bone_putter_scale;
 	string _nextScene;
 	int gameIndex;
-	int hole_number;
+	public static int hole_number;
 	int mapinfo_par;
 	int target_score;
 	int target_number;

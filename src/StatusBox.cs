@@ -26,7 +26,7 @@ public class StatusBox : MonoBehaviour
 
 			if(CommonDataCenter.GameMode == Shared.eGameMode.StageModeGame)
 			{
-				Label_MapPar.text = CommonDataCenter.m_StageModeData.current_hole_number + "단계";
+				Label_MapPar.text = CommonDataCenter.m_StageModeData.current_hole_idx + "단계";
 			}
 			else
 			{

@@ -180,4 +180,29 @@ public class LobbyWidgetTests : EngineTest
 			Assert.Equal( int.Parse( seq[ 1 ] ), bot.BotSeq );
 		}
 	}
+
+	[Fact]
+	public void StatusBoxShowsTheHoleParAndShotOfTheGameMode()
+	{
+		var status = Widget<StatusBox>();
+		GameManager.course_info = new CourseInfo( new List<int> { 1001, 1002 } );
+		GameManager.hole_index = GameManager.hole_number = 2;
+		GameManager.shot_number = 1;
+		CommonDataCenter.GameMode = eGameMode.ProModeGame;
+		status.Init();
+		Assert.Equal( new[] { "2홀", "파3", "티샷" }, new[] { status.Label_MapName.text, status.Label_MapPar.text, status.Label_CurrentShot.text } );
+
+		GameManager.shot_number = 3;
+		CommonDataCenter.GameMode = eGameMode.StageModeGame;
+		CommonDataCenter.m_StageModeData.current_hole_idx = 4;
+		status.Init();
+		Assert.Equal( new[] { "", "4단계", "파3" }, new[] { status.Label_MapName.text, status.Label_MapPar.text, status.Label_CurrentShot.text } );
+
+		CommonDataCenter.GameMode = eGameMode.PvpModeGame;
+		CommonDataCenter.m_GlobalStageModeData.maplist_idx = 0;
+		status.Init();
+		Assert.Equal( new[] { "1홀", "파3", "3타" }, new[] { status.Label_MapName.text, status.Label_MapPar.text, status.Label_CurrentShot.text } );
+		CommonDataCenter.GameMode = eGameMode.StageModeGame;
+		CommonDataCenter.m_StageModeData.current_hole_idx = 0;
+	}
 }
