@@ -15,6 +15,7 @@ public abstract class ServerTest : EngineTest
 		GameServerInfo.Load();
 		GameServerInfo.ServerAddress = Server.ServerAddress;
 		CommonDataCenter.Clear();
+		CommonDataCenter.m_PVPUserInfoUI_ItemList.Clear();
 		NMSession.GetInstance().playerID = Server.Player.playerID;
 		Scenes.BuildKeptObjects();
 		SceneChanger.instance.Initialize();
