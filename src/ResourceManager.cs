@@ -102,14 +102,11 @@ public class ResourceManager : MonoBehaviour
 				yield break;
 			}
 			response.data = www.bytes;
-			// The file is written off the main thread, which looks for the end of the write once a frame.
+			// The file is kept and the download ends on the next frame, whatever the disk's speed.
 			Directory.CreateDirectory( Path.GetDirectoryName( LocalPath( file ) ) );
-			System.Threading.Tasks.Task write = File.WriteAllBytesAsync( LocalPath( file ), response.data );
-			do
-			{
-				m_progress[ file ] = 0.5f;
-				yield return null;
-			} while ( !write.IsCompleted );
+			File.WriteAllBytes( LocalPath( file ), response.data );
+			m_progress[ file ] = 0.5f;
+			yield return null;
 			if ( m_serverVersions != null && m_serverVersions.ContainsKey( file ) )
 			{
 				m_localVersions[ file ] = m_serverVersions[ file ];

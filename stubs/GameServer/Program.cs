@@ -13,7 +13,7 @@ namespace GameServer
 				if (args[i] == "--port") port = int.Parse(args[i + 1]);
 			using (var server = new Server())
 			{
-				server.Start(port);
+				server.Start(port, port + 1, port + 2);
 				Console.WriteLine("Game servers stand-in listening on " + server.ServerAddress + ", chat on " + server.Chat.Endpoint + ", PVP on " + server.Pvp.Endpoint);
 				var quit = new ManualResetEvent(false);
 				Console.CancelKeyPress += (s, e) => { e.Cancel = true; quit.Set(); };

@@ -58,15 +58,15 @@ namespace GameServer
 		}
 
 		/// <summary>Starts listening; port 0 takes a free one.</summary>
-		public void Start(int httpPort = 0)
+		public void Start(int httpPort = 0, int chatPort = 0, int pvpPort = 0)
 		{
 			HttpPort = httpPort != 0 ? httpPort : FreePort();
 			m_http.Prefixes.Add(ServerAddress);
 			m_http.Start();
 			m_thread = new Thread(Serve) { IsBackground = true, Name = "GameServer.Http" };
 			m_thread.Start();
-			Chat = new ChatService(httpPort != 0 ? HttpPort + 1 : 0);
-			Pvp = new PvpService(httpPort != 0 ? HttpPort + 2 : 0);
+			Chat = new ChatService(chatPort);
+			Pvp = new PvpService(pvpPort);
 		}
 
 		public static int FreePort()
