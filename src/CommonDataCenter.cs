@@ -55,6 +55,7 @@ public static class CommonDataCenter
 		m_PVPEndGame = null;
 		m_IsFriendlyInvite = false;
 		notifyQueue.Clear();
+		m_NoticeList = new List<Shared.NoticeInfo>();
 	}
 
 	/// <summary>Tells whether the raw text of a reply is a packet envelope at all.</summary>
