@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using Shared;
 
 /// <summary>
 /// The game's shared state for the running session.
@@ -27,6 +28,32 @@ public static class CommonDataCenter
 	public static void SetLanguage( string language )
 	{
 		Localization.language = language;
+	}
+
+	/// <summary>Forgets the session's data, as before a new login.</summary>
+	public static void Clear()
+	{
+		isWebConnect = false;
+		perfHistory.Clear();
+		m_userInfo = null;
+		GameModeGlobal = Shared.eGameModeGlobal.GLOBAL;
+		m_FriendInfoList = null;
+	}
+
+	/// <summary>Tells whether the raw text of a reply is a packet envelope at all.</summary>
+	public static Shared.WWWResponseResultType CheckResponseValidation( string text )
+	{
+		if ( string.IsNullOrEmpty( text ) )
+			return Shared.WWWResponseResultType.RESPONSE_EMPTY;
+		if ( text.TrimStart().StartsWith( "{" ) == false )
+			return Shared.WWWResponseResultType.RESPONSE_NOT_PACKET;
+		return Shared.WWWResponseResultType.RESPONSE_VALID;
+	}
+
+	/// <summary>The localization key of the message for an invalid reply.</summary>
+	public static string WWWResponseErrorCodeToString( Shared.WWWResponseResultType type )
+	{
+		return type.ToString();
 	}
 
 	/// <summary>The items the player owns.</summary>
@@ -90,29 +117,105 @@ public static class CommonDataCenter
 	/// <summary>Sprite names of the grade icons by grade index, and of the level marks by level within a grade.</summary>
 	public static string[] gradeIconNames = new string[] { "grade_01", "grade_02", "grade_03" };
 	public static string[] gradeLevelNames = new string[] { "grade_lv_00", "grade_lv_01", "grade_lv_02", "grade_lv_03" };
-	/// <summary>Forgets the session's data, as before a new login.</summary>
-	public static void Clear()
+	// The game in play: what the stage start leaves for the in-game scene, and what the game keeps.
+	public static GlobalStageModeData m_GlobalStageModeData = new GlobalStageModeData();
+	public static GameDataProvider Provider = new GameDataProvider();
+	public static GameEnvironment game_environment = new GameEnvironment();
+	public static ShotProgress_Secure m_progressGameInfo = new ShotProgress_Secure();
+	public static ProgressHoleScore m_progressHoleScore = new ProgressHoleScore();
+	public static bool m_shot_progressed = true;
+	public static eGameMode GameMode = eGameMode.StageModeGame;
+	public static BattleGameType m_BattleGameType = BattleGameType.MATCH;
+	public static List<PVPUserInfoUI_Item> m_PVPUserInfoUI_ItemList = new List<PVPUserInfoUI_Item>();
+	public static List<int> m_PlayerOrder = new List<int>();
+	public static SortedDictionary<int, int> m_PVPPrevGradeList = new SortedDictionary<int, int>();
+	public static List<List<RoomUserInfo>> m_BotDataList = new List<List<RoomUserInfo>>();
+	public static List<GenericItemInfo> new_reward = new List<GenericItemInfo>();
+	public static AbilityData abilityData = new AbilityData();
+	public static bool isEditingBotData = false;
+	public static string DistanceUnit = "m";
+	public static int m_slog_TopClear, m_slog_RecentlyStage, m_slog_TotalPlayCnt, m_slog_GameRank, m_slog_EquipSkin;
+	public static string m_slog_RStageResult = string.Empty;
+	public static SlogCount m_slog_GetStoneLv1 = new SlogCount();
+
+	/// <summary>The bonus of that kind the player has now (equipment, events and skills in use).</summary>
+	public static float GetBonusVars( eEnchantBonusType type )
 	{
-		isWebConnect = false;
-		perfHistory.Clear();
-		m_userInfo = null;
-		GameModeGlobal = Shared.eGameModeGlobal.GLOBAL;
-		m_FriendInfoList = null;
+		return abilityData.GetBonus( type );
 	}
 
-	/// <summary>Tells whether the raw text of a reply is a packet envelope at all.</summary>
-	public static Shared.WWWResponseResultType CheckResponseValidation( string text )
+	public static float GetAbility( eAbility ability )
 	{
-		if ( string.IsNullOrEmpty( text ) )
-			return Shared.WWWResponseResultType.RESPONSE_EMPTY;
-		if ( text.TrimStart().StartsWith( "{" ) == false )
-			return Shared.WWWResponseResultType.RESPONSE_NOT_PACKET;
-		return Shared.WWWResponseResultType.RESPONSE_VALID;
+		return abilityData.GetStat( ability );
 	}
 
-	/// <summary>The localization key of the message for an invalid reply.</summary>
-	public static string WWWResponseErrorCodeToString( Shared.WWWResponseResultType type )
+	public static void AddAbility( AbilityHelper.AbilityValue value )
 	{
-		return type.ToString();
+		abilityData.Add( value );
+	}
+
+	public static void RemoveAbility( AbilityHelper.AbilityValue value )
+	{
+		abilityData.Remove( value );
+	}
+
+	/// <summary>The events of the step (the clear rewards of a stage event).</summary>
+	public static List<EventInfoStageClear> FindStageEventByStepIndex( int step )
+	{
+		return m_StageEventList.FindAll( e => e.m_StepIndex == step );
+	}
+	public static List<EventInfoStageClear> m_StageEventList = new List<EventInfoStageClear>();
+
+	public static bool isNewShop = false;
+	public static MainData m_Main = new MainData();
+
+	public static void SetEXP( int exp )
+	{
+		m_userInfo.exp = exp;
+	}
+
+	// The player's tee pegs, gold and cash, as the server last gave them.
+	static int s_teepeg, s_gold, s_cash;
+	public static int GetTEEPEG() { return s_teepeg; }
+	public static int GetGOLD() { return s_gold; }
+	public static int GetCASH() { return s_cash; }
+	public static void SetTEEPEG( int value ) { s_teepeg = value; }
+	public static void SetGOLD( int value ) { s_gold = value; }
+	public static void SetCASH( int value ) { s_cash = value; }
+
+	// The PVP link's room and game.
+	public static string m_ConnectedServerIP = string.Empty;
+	public static long m_ConnectedRoomIndex, m_ConnectedGameIndex, m_PVPRoomIndex;
+	public static PVPModeData m_PVPModeData = new PVPModeData();
+	public static PVPServer.SC_EndGameNotiAll m_PVPEndGame = null;
+	public static PVPServer.eRoomGameState m_PVPState = PVPServer.eRoomGameState.READY;
+	public static bool m_IsFriendlyInvite, m_IsReconnect, m_IsGetResultInGame;
+	public static int m_PVPLimitTime, m_TotalHoleCount;
+	public static System.DateTime m_PVPLimitDateTime;
+	public static List<Shared.RoomUserInfo> m_PVPBotDataCachingList = new List<Shared.RoomUserInfo>();
+	public static TransitSceneData m_TransitSceneData = new TransitSceneData();
+	public static LastShotInfo m_LastShotInfo = new LastShotInfo();
+	/// <summary>The player's end-hole records (PVPServer.SC_UserEndHoleNotiAll) of the running PVP game.</summary>
+	public static System.Collections.ArrayList arrMyEndHoleScore = new System.Collections.ArrayList();
+	public static long m_slog_GameSeq;
+	/// <summary>The key of the profile image URLs the servers send encrypted.</summary>
+	public static string m_infoAsy = string.Empty;
+	/// <summary>Server-wide brag notices waiting to be shown at the top.</summary>
+	public static Queue<string> notifyQueue = new Queue<string>();
+	public static int achivement_complete_count = 0;
+
+	/// <summary>The PVP packets of a running game that nothing else handles, for the game to read.</summary>
+	public static Queue<NetLib.Packet> m_PvpPacketQueue = new Queue<NetLib.Packet>();
+
+	public static void PvpPacketProcessFunc( NetLib.Packet packet )
+	{
+		m_PvpPacketQueue.Enqueue( packet );
+	}
+
+	/// <summary>Goes (back) to the PVP lobby.</summary>
+	public static void TransitScenePVPMode()
+	{
+		GameModeGlobal = Shared.eGameModeGlobal.PVP;
+		SceneChanger.instance.LoadLevel( "Scene_PVPMainGlobal" );
 	}
 }
