@@ -18,4 +18,17 @@ public static class IndexSystem
 		int kind = index / 100000;
 		return ( kind > 0 && kind <= (int)eIndexType.CLUBSET ) ? (eIndexType)kind : eIndexType.NONE;
 	}
+
+	/// <summary>The slot of a costume: its equip type in the equip item table.</summary>
+	public static Shared.eEquipType GetCostumeType( int index )
+	{
+		Shared.BaseEquipItemInfo info = Shared.EquipItemTable.GetInfo( index );
+		return info != null ? info.equip_type : Shared.eEquipType.UNDEFINED;
+	}
+
+	/// <summary>The slot of a beauty item: one with a skin colour is a skin, the others are faces.</summary>
+	public static Shared.eEquipType GetBeautyType( int index )
+	{
+		return Shared.Global_BeautyItemTable.GetAllItemInfo().ContainsKey( index ) ? Shared.eEquipType.SKIN : Shared.eEquipType.FACE;
+	}
 }

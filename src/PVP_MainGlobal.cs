@@ -669,7 +669,7 @@ public class PVP_MainGlobal : MonoBehaviour {
                 if(topMenu != null) {
                     topMenu.SendMessage(sendMessage);
                 }
-            });
+            }, null);
             
             return;
         }
@@ -690,7 +690,7 @@ public class PVP_MainGlobal : MonoBehaviour {
                 if(topMenu != null) {
                     topMenu.SendMessage(sendMessage);
                 }
-            });
+            }, null);
             
             return;
         }

@@ -153,7 +153,7 @@ public class PVP_StartButton : MonoBehaviour
             return;
 
 		saleEvent = null;
-		saleEvent = CommonDataCenter.GetTicketEvent( (int)EventKind.TEEPEG );
+		saleEvent = CommonDataCenter.GetTicketEvent( Shared.TicketSaleType.TEEPEG );
 		if( saleEvent != null )
 		{
 			// m_SalePercent is the share of the fee that is kept, and the result is truncated,
@@ -165,7 +165,7 @@ public class PVP_StartButton : MonoBehaviour
 		{
 			// A tee-peg event takes priority; the all-item event is used only when no tee-peg
 			// event exists.
-			saleEvent = CommonDataCenter.GetTicketEvent( (int)EventKind.ALLITEM );
+			saleEvent = CommonDataCenter.GetTicketEvent( Shared.TicketSaleType.ALLITEM );
 			if( saleEvent != null )
 			{
 				int discountTeePin = (int)((float)teeNumber * saleEvent.m_SalePercent / 100);
@@ -186,7 +186,7 @@ public class PVP_StartButton : MonoBehaviour
 		saleEvent = null;
         // Gold also looks up the TEEPEG event first, like SetTeePin, and this overwrites the
         // saleEvent that SetTeePin stored.
-        saleEvent = CommonDataCenter.GetTicketEvent( (int)EventKind.TEEPEG );
+        saleEvent = CommonDataCenter.GetTicketEvent( Shared.TicketSaleType.TEEPEG );
         if( saleEvent != null )
         {
             int discountGold = (int)((float)goldNumber * saleEvent.m_SalePercent / 100);
@@ -194,7 +194,7 @@ public class PVP_StartButton : MonoBehaviour
         }
         else
         {
-            saleEvent = CommonDataCenter.GetTicketEvent( (int)EventKind.ALLITEM );
+            saleEvent = CommonDataCenter.GetTicketEvent( Shared.TicketSaleType.ALLITEM );
             if( saleEvent != null )
             {
                 int discountGold = (int)((float)goldNumber * saleEvent.m_SalePercent / 100);

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Shared;
 
 /// <summary>
 /// 승리랭킹 보드 하나하나의 슬롯 관리자

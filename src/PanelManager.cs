@@ -9,7 +9,7 @@ public static class PanelManager
 {
 	static Dictionary<string, UIPanel> s_panels = new Dictionary<string, UIPanel>();
 
-	public static UIPanel CreatePanel( GameObject prefab, string panelName, bool visible, eCameraType cameraType )
+	public static UIPanel CreatePanel( GameObject prefab, string panelName, bool isPopup, eCameraType cameraType )
 	{
 		GameObject go = (GameObject)Object.Instantiate( prefab );
 		go.name = panelName;
@@ -19,7 +19,8 @@ public static class PanelManager
 		// Pop-ups are drawn above the UI, and each new one above the ones before it.
 		panel.depth = ( cameraType == eCameraType.POPUP ? 1000 : 0 ) + s_panels.Count;
 		s_panels[ panelName ] = panel;
-		go.SetActive( visible );
+		// A panel comes up as its prefab is; the scene's loader hides the ones that wait to be shown.
+		go.SetActive( true );
 		return panel;
 	}
 

@@ -5,6 +5,11 @@ using UnityEngine;
 /// </summary>
 public class PopupTweenAnimation : MonoBehaviour
 {
+	public void TweenShow()
+	{
+		gameObject.SetActive(true);
+	}
+
 	public void TweenHide()
 	{
 		gameObject.SetActive(false);

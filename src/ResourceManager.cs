@@ -92,6 +92,8 @@ public class ResourceManager : MonoBehaviour
 	{
 		if ( Match( file ) && File.Exists( LocalPath( file ) ) )
 		{
+			// A local copy is handed over on the next frame too, as callers add their own checks after the request.
+			yield return null;
 			response.data = File.ReadAllBytes( LocalPath( file ) );
 		}
 		else

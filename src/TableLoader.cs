@@ -43,6 +43,13 @@ public static class TableLoader
 			Global_StageTable.Instance,
 			Global_SkillTable.Instance,
 			Global_InGameStatVarsTable.Instance,
+			Global_BattleFeeRewardTable.Instance,
+			Global_TourModeTable.Instance,
+			Global_TourMapTable.Instance,
+			Global_TourRankingRewardTable.Instance,
+			Global_CountryInfoTable.Instance,
+			ProhibitChatWordTable.Instance,
+			CharacterDefaultEquipItemTable.Instance,
 		};
 	}
 

@@ -18,5 +18,6 @@ namespace JALMETEC_PACKET
 		public const string NOTICE_LIST = "SYSTEM/NoticeList.aspx";
 		public const string BILLING_INITIALIZE = "BILLING/BillingInitialize.aspx";
 		public const string BILLING_VERIFY = "BILLING/BillingVerify.aspx";
+		public const string GET_BATTLE_REWARD = "RECORD/GetBattleReward.aspx";
 	}
 }

@@ -7,6 +7,14 @@ namespace Shared
 	{
 		public int prizeMoney;
 		public int[] playcount = new int[2];
-		public int consecutive;
+		/// <summary>The current winning streak first.</summary>
+		public int[] consecutive = new int[2];
+		/// <summary>The running season's number; 0 between seasons.</summary>
+		public int seasonNum;
+
+		public bool SeasonOn()
+		{
+			return seasonNum > 0;
+		}
 	}
 }

@@ -11,6 +11,6 @@ namespace Shared
 		public int m_PlayHoleCount;
 		public int m_PrizeMoney;
 		public int[] m_PlayStatistics = new int[2];
-		public int m_Consecutive;
+		public int[] m_Consecutive = new int[1];
 	}
 }

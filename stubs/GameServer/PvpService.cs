@@ -415,7 +415,7 @@ namespace GameServer
 					m_PlayHoleCount = m.Holes,
 					m_PrizeMoney = m.Bot == null ? m.User.PrizeMoney : 0,
 					m_PlayStatistics = m.Bot == null ? new[] { m.User.Plays, m.User.Wins } : new int[2],
-					m_Consecutive = m.Bot == null ? m.User.Consecutive : 0,
+					m_Consecutive = m.Bot == null ? new[] { m.User.Consecutive } : new int[1],
 				});
 			}
 			room.Playing = false;

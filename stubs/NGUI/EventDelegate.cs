@@ -24,6 +24,7 @@ public class EventDelegate
 		return true;
 	}
 
+	public static void Add(List<EventDelegate> list, Callback callback) { list.Add(new EventDelegate(callback)); }
 	public static void Execute(List<EventDelegate> list)
 	{
 		if (list == null) return;

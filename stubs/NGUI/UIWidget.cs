@@ -17,6 +17,9 @@ public class UILabel : UIWidget
 {
 	public string text { get; set; } = "";
 	public int fontSize { get; set; } = 20;
+	public Color gradientTop { get; set; } = Color.white;
+	public Color gradientBottom { get; set; } = Color.white;
+	public Color effectColor { get; set; } = Color.black;
 
 	/// <summary>The [url=...] link under a world position: the label's text is laid out in one line over its width from its left edge.</summary>
 	public string GetUrlAtPosition(Vector3 worldPos)

@@ -9,6 +9,11 @@ namespace UnityEngine
 		{
 			return new AssetBundleCreateRequest { assetBundle = new AssetBundle { bytes = binary }, isDone = true, progress = 1f };
 		}
+
+		public void Unload(bool unloadAllLoadedObjects)
+		{
+			bytes = null;
+		}
 	}
 
 	public class AssetBundleCreateRequest : AsyncOperation

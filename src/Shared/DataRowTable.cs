@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+
+namespace Shared
+{
+	/// <summary>
+	/// Base of the small tables read from one tab-separated file: each DATAROW row's fields go to
+	/// ReadRow, and the rows read replace the old ones when the whole file has loaded.
+	/// </summary>
+	public abstract class DataRowTable<T, TRow> : ThreadSafeSingleton<T>, IScriptTable where T : class, new()
+	{
+		protected bool initialized = false;
+		protected IScriptContext scriptContext;
+		protected List<TRow> rows = new List<TRow>();
+
+		protected abstract string FileName { get; }
+		protected abstract TRow ReadRow(string[] split);
+
+		public string LastError { get; set; }
+		public string ClassName { get { return GetType().ToString(); } }
+		public string[] SourceName { get { return new string[] { FileName }; } }
+
+		public bool IsInitialized() { return initialized; }
+		public IScriptContext GetContext() { return scriptContext; }
+		public void SetContext(IScriptContext context) { scriptContext = context; }
+		public void ApplyTable() { }
+
+		public bool OnReload()
+		{
+			initialized = false;
+			string[] filelist = null;
+			if (!GetContext().LoadFile(SourceName, out filelist))
+			{
+				LastError = string.Format("{0} - GetContext().LoadFile() Failed", ClassName);
+				GetContext().WriteLog(LastError);
+				return false;
+			}
+
+			List<TRow> read = new List<TRow>();
+			string[] lines = filelist[0].Split(new string[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
+			int i = 0;
+			try
+			{
+				for (i = 0; i < lines.Length; i++)
+				{
+					string[] split = lines[i].Split('\t');
+					if (split[0] == "DATAROW")
+						read.Add(ReadRow(split));
+				}
+			}
+			catch (Exception e)
+			{
+				LastError = string.Format("{0} ({1}번째 줄)", e.Message, i + 1);
+				return false;
+			}
+
+			rows = read;
+			initialized = true;
+			return true;
+		}
+	}
+}
