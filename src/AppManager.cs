@@ -247,4 +247,28 @@ public class AppManager : MonoBehaviour
 		else
 			SetState( eAppState.RESOURCE );
 	}
+
+	/// <summary>The guest has linked a channel: the server keeps the account as a registered one.</summary>
+	public void SetUserRegistered()
+	{
+		PacketManager.Instance.isGuest = false;
+		CS_SetRegisteredUser request = new CS_SetRegisteredUser();
+		request.isGuest = false;
+		string json = LitJson.JsonMapper.ToPacketJson( request, PacketManager.Instance.asy, PacketManager.Instance.compressCD, true );
+		PacketManager.Instance.SendMsgAndWaitResponse( GameServerInfo.ServerAddress + PACKET_URL.SET_REGISTERED_USER, json, SetRegisteredUserResponse, false, false );
+	}
+
+	IEnumerator SetRegisteredUserResponse( WWW www )
+	{
+		yield return www;
+		if ( www.error == null )
+		{
+			SC_SetRegisteredUser spacket = LitJson.JsonMapper.ToPacketObject<SC_SetRegisteredUser>( www.text, PacketManager.Instance.asy, PacketManager.Instance.compressCD, true );
+			if ( spacket.error_info.error_code != eErrorCode.SUCCESS )
+				PacketManager.Instance.SendErrorReport( spacket.error_info );
+		}
+	}
+
+	/// <summary>Whether Facebook is linked to the signed-in player.</summary>
+	public bool IsSignedFacebook { get { return NMSession.GetInstance().connectedChannels.Contains( NMChannel.Facebook ); } }
 }

@@ -218,4 +218,28 @@ public static class CommonDataCenter
 		GameModeGlobal = Shared.eGameModeGlobal.PVP;
 		SceneChanger.instance.LoadLevel( "Scene_PVPMainGlobal" );
 	}
+
+	/// <summary>The panel the profile scene returns to, and whose profile it shows.</summary>
+	public static string beforePanelName = string.Empty;
+	public static string selectUserNickname = string.Empty;
+
+	/// <summary>The running ticket sale of the kind, or null.</summary>
+	public static Shared.EventInfoTicketSale GetTicketEvent( Shared.TicketSaleType type )
+	{
+		foreach ( Shared.EventInfoBase info in m_GlobalEventInfoList )
+		{
+			Shared.EventInfoTicketSale sale = info as Shared.EventInfoTicketSale;
+			if ( sale != null && sale.m_SaleType == type )
+				return sale;
+		}
+		return null;
+	}
+
+	/// <summary>Set when the player comes back to the PVP lobby from a challengers' room.</summary>
+	public static bool m_IsWithChallengers = false;
+	/// <summary>The PVP daily missions and when the server next renews them.</summary>
+	public static List<Shared.MissionDailyUserData> m_dailyMission = null;
+	public static System.DateTime m_refresh_datetime;
+	/// <summary>Set when the PVP lobby is to open its mission popup on its next badge check.</summary>
+	public static bool IsNeedToShowPVPAchievement = false;
 }

@@ -110,4 +110,38 @@ public static class NSUtils
 	{
 		return Localization.Get("CLOTHES_" + grade);
 	}
+
+	/// <summary>The big type icon of an item: the icon of its kind.</summary>
+	public static string GetSpriteName_TypeIconBig(int itemIndex)
+	{
+		return "icon_big_" + GetItemTypeFromIndex(itemIndex).ToString().ToLower();
+	}
+
+	/// <summary>A course theme's picture: the big one for a banner, else the thumbnail.</summary>
+	public static string GetThemeSpriteName(eFieldTheme theme, bool isBig)
+	{
+		return string.Format("theme_{0}{1}", (int)theme, isBig ? "_big" : string.Empty);
+	}
+
+	/// <summary>An item kind's name in the player's language.</summary>
+	public static string ToStringItemType(eGlobal_ItemType type)
+	{
+		return Localization.Get("ITEM_TYPE_" + type);
+	}
+
+	/// <summary>1st, 2nd, 3rd, 4th, 11th ...; with upper the ending is in capitals.</summary>
+	public static string AddOrdinal(int number, bool upper)
+	{
+		string ending = "th";
+		if (number % 100 < 11 || number % 100 > 13)
+		{
+			switch (number % 10)
+			{
+				case 1: ending = "st"; break;
+				case 2: ending = "nd"; break;
+				case 3: ending = "rd"; break;
+			}
+		}
+		return number + (upper ? ending.ToUpper() : ending);
+	}
 }

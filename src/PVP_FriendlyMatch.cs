@@ -53,11 +53,13 @@ public class PVP_FriendlyMatch : MonoBehaviour
 		m_Slots[item.slotNum] = item;
 		if (item.self)
 			m_MySlot = item.slotNum;
+		ShowSeats();
 	}
 
 	public void SetLeaveUser(int slot)
 	{
 		m_Slots[slot] = null;
+		ShowSeats();
 	}
 
 	/// <summary>True when the kicked slot is this player's own: he is out of the room.</summary>
@@ -83,6 +85,8 @@ public class PVP_FriendlyMatch : MonoBehaviour
 	{
 		if (m_Slots[slot] != null)
 			m_Slots[slot].is_ready = isReady;
+		if (slot < userInfos.Length)
+			userInfos[slot].SetReady(isReady);
 	}
 
 	public void SetThemeChange(int theme, int holeCount)
@@ -100,18 +104,31 @@ public class PVP_FriendlyMatch : MonoBehaviour
 	{
 		m_InviteNicknames[slot] = nickname;
 		m_InviteErrors[slot] = null;
+		if (slot < inviteSlots.Length)
+			inviteSlots[slot].InviteStart(slot);
 	}
 
-	public void InviteEnd(int slot)
+	/// <summary>The invite to the slot is over: accepted (the friend came in) or run out; the friend's row can invite again.</summary>
+	public void InviteEnd(int slot, bool isAccepted = true)
 	{
 		m_InviteNicknames[slot] = null;
+		if (slot < inviteSlots.Length)
+			inviteSlots[slot].InviteEnd();
+		if (m_InviteIndexes[slot] >= 0 && m_InviteIndexes[slot] < friendItems.Length)
+			friendItems[m_InviteIndexes[slot]].ChangeButtonState(USER_STATUS.US_LOBBY);
+		m_InviteIndexes[slot] = -1;
 	}
 
-	/// <summary>The invite to the slot failed or was turned down: the slot shows why.</summary>
+	/// <summary>The invite to the slot failed or was turned down: the slot shows why, and so does the friend's row.</summary>
 	public void InviteError(int slot, string nickname, string error)
 	{
 		m_InviteNicknames[slot] = null;
 		m_InviteErrors[slot] = string.Format("{0}: {1}", nickname, error);
+		if (slot < inviteSlots.Length)
+			inviteSlots[slot].InviteEnd();
+		if (m_InviteIndexes[slot] >= 0 && m_InviteIndexes[slot] < friendItems.Length)
+			friendItems[m_InviteIndexes[slot]].InviteError(error);
+		m_InviteIndexes[slot] = -1;
 	}
 
 	/// <summary>A chat line of the room; slot -1 when its writer is not in the room.</summary>
@@ -120,4 +137,83 @@ public class PVP_FriendlyMatch : MonoBehaviour
 		string nickname = slot >= 0 && m_Slots[slot] != null ? m_Slots[slot].userNickname : string.Empty;
 		m_ChatList.Add(type == eChatMsgType.SYSTEM ? chat : string.Format("{0} > {1}", nickname, chat));
 	}
+
+	/// <summary>The room's widgets: a player card and an invite slot for each seat, the friend rows to invite from, and the win streak panel.</summary>
+	public PVP_FriendlyUserInfo[] userInfos = new PVP_FriendlyUserInfo[0];
+	public PVP_FriendlyMatchSlot[] inviteSlots = new PVP_FriendlyMatchSlot[0];
+	public PVP_FriendItem[] friendItems = new PVP_FriendItem[0];
+	public GameObject friendListObject;
+	public PVP_FriendlyMatchInfo matchInfo;
+	public UIScrollBar streakScrollBar;
+	public int streakCount;
+	public int failedProductionIndex = -1;
+
+	/// <summary>The friend row each seat's invite went out from (-1 for none).</summary>
+	int[] m_InviteIndexes = new int[] { -1, -1, -1, -1 };
+
+	/// <summary>An empty room: no players, invites or chat, the seats shown empty.</summary>
+	public void Initialize()
+	{
+		System.Array.Clear(m_Slots, 0, MAX_SLOT);
+		System.Array.Clear(m_InviteNicknames, 0, MAX_SLOT);
+		System.Array.Clear(m_InviteErrors, 0, MAX_SLOT);
+		m_InviteIndexes = new int[] { -1, -1, -1, -1 };
+		m_ChatList.Clear();
+		m_MySlot = -1;
+		failedProductionIndex = -1;
+		if (friendListObject != null)
+			friendListObject.SetActive(false);
+		if (matchInfo != null)
+			matchInfo.InfoInitialize();
+		ShowSeats();
+	}
+
+	/// <summary>Each seat shows its player's card, or an empty slot that the room's master can invite into.</summary>
+	void ShowSeats()
+	{
+		for (int i = 0; i < userInfos.Length && i < MAX_SLOT; i++)
+		{
+			PVPUserInfoUI_Item item = m_Slots[i];
+			userInfos[i].gameObject.SetActive(item != null);
+			if (i < inviteSlots.Length)
+			{
+				inviteSlots[i].gameObject.SetActive(item == null);
+				inviteSlots[i].SetData(i, isMeAndMaster);
+			}
+			if (item == null)
+				continue;
+			RoomStatusTextType type = item.is_master ? RoomStatusTextType.MASTER : (item.is_ready ? RoomStatusTextType.READY : RoomStatusTextType.WAITING);
+			int winCount = item.stat.Count > 1 ? item.stat[1] : 0;
+			userInfos[i].Init(m_MatchState, i, item.self, item.userNickname, Shared.UserInfo.GetLevelByExp(item.exp), item.prizeMoney, winCount, type);
+		}
+	}
+
+	/// <summary>The empty seat was tapped: the friend rows open to invite someone into it.</summary>
+	public void InviteFriend(int slot)
+	{
+		for (int i = 0; i < friendItems.Length; i++)
+			friendItems[i].SetData(i, slot, ePVPRank.NONE, friendItems[i].text_NickName.text, friendItems[i].user_invite_status);
+		if (friendListObject != null)
+			friendListObject.SetActive(true);
+	}
+
+	/// <summary>The friend of the row was invited into the seat.</summary>
+	public void SetInviteIndex(int index, int slot)
+	{
+		m_InviteIndexes[slot] = index;
+	}
+
+	/// <summary>A lost streak was won back: the panel shows the reward now and next, and what the next recovery costs.</summary>
+	public void SetRecover(int rewardItemQty, int recoverTrophyCount, bool isFreeRecover, int nextRewardQty)
+	{
+		failedProductionIndex = -1;
+		m_RewardItemQty = rewardItemQty;
+		m_RecoverTrophyCount = recoverTrophyCount;
+		m_IsFreeRecover = isFreeRecover;
+		m_NextRewardQty = nextRewardQty;
+	}
+
+	/// <summary>The streak's reward now and after the next win, and what winning a lost streak back costs.</summary>
+	public int m_RewardItemQty, m_NextRewardQty, m_RecoverTrophyCount;
+	public bool m_IsFreeRecover;
 }

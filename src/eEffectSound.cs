@@ -34,4 +34,5 @@ public enum eEffectSound
 	BUY_TEEBAG,
 	BUY_JEWEL,
 	BUY_GOLD,
+	JOIN_PVP,
 }
