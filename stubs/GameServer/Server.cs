@@ -43,6 +43,7 @@ namespace GameServer
 		public Server()
 		{
 			HandleAccount();
+			HandlePvpLobby();
 			Handle<CS_ClientReport>("SYSTEM/ClientReport.aspx", r => { lock (Reports) Reports.Add(r); return new SC_ClientReport(); });
 		}
 
