@@ -15,6 +15,7 @@ public static class Scenes
 		Engine.RegisterScene( LOGIN, () => { BuildLogin(); BuildLoginDriver(); } );
 		Engine.RegisterScene( EMPTY, () => { } );
 		Engine.RegisterScene( LOBBY, () => { BuildTopMenu(); } );
+		Engine.RegisterScene( PvpLobbyScene.NAME, () => PvpLobbyScene.Build() );
 	}
 
 	/// <summary>Scene_Login: the launch logo, a StartLogo with its FenretoBI animation.</summary>

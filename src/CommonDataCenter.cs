@@ -43,6 +43,8 @@ public static class CommonDataCenter
 		m_PVPEndGame = null;
 		m_IsFriendlyInvite = false;
 		notifyQueue.Clear();
+		m_IsWithChallengers = false;
+		m_dailyMission = null;
 	}
 
 	/// <summary>Tells whether the raw text of a reply is a packet envelope at all.</summary>
@@ -120,7 +122,7 @@ public static class CommonDataCenter
 	}
 
 	/// <summary>Sprite names of the grade icons by grade index, and of the level marks by level within a grade.</summary>
-	public static string[] gradeIconNames = new string[] { "grade_01", "grade_02", "grade_03" };
+	public static string[] gradeIconNames = new string[] { "grade_01", "grade_02", "grade_03", "grade_04" };
 	public static string[] gradeLevelNames = new string[] { "grade_lv_00", "grade_lv_01", "grade_lv_02", "grade_lv_03" };
 	// The game in play: what the stage start leaves for the in-game scene, and what the game keeps.
 	public static GlobalStageModeData m_GlobalStageModeData = new GlobalStageModeData();

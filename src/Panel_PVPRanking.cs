@@ -1,18 +1,19 @@
 using UnityEngine;
 
 /// <summary>
-/// The PVP ranking panel: the win ranking of the running season.
+/// The PVP ranking panel: it opens the scene's win ranking on the running season.
 /// </summary>
 public class Panel_PVPRanking : MonoBehaviour
 {
-	public PVP_Popup_WinningRanking winningRanking;
-
 	/// <summary>Shows the ranking; with refresh it is asked of the server again.</summary>
 	public void GetRanking(bool refresh)
 	{
-		winningRanking.gameObject.SetActive(true);
+		UIPanel panel = PanelManager.GetPanel("Popup_WinningRanking");
+		if (panel == null)
+			return;
+		panel.gameObject.SetActive(true);
 		if (refresh)
-			winningRanking.GetRanking(CommonDataCenter.m_userInfo.golfTournament.seasonNum);
+			panel.GetComponent<PVP_Popup_WinningRanking>().GetRanking(CommonDataCenter.m_userInfo.golfTournament.seasonNum);
 	}
 
 	public void OnClick_Close()

@@ -16,6 +16,7 @@ namespace Shared
 			new GradeRangeItem(20, 2, "GRADE_NAME_AMATEUR", 30000),
 			new GradeRangeItem(20, 3, "GRADE_NAME_AMATEUR", 60000),
 			new GradeRangeItem(30, 1, "GRADE_NAME_PRO", 100000),
+			new GradeRangeItem(40, 1, "GRADE_NAME_TOUR_PRO", 300000),
 		};
 
 		public static List<GradeRangeItem> GetList()

@@ -1,25 +1,25 @@
 namespace Shared
 {
 	/// <summary>
-	/// Kinds of item; an item's kind is its item_type_cd in Global_Item.txt.
+	/// The kinds of item and currency a player owns.
 	/// </summary>
 	public enum eGlobal_ItemType
 	{
-		GOLD = 0,
-		CASH,
+		BALL = 0,
+		BASE_CLUB,
+		CLUB_SKIN,
+		CLOTHES,
 		PLAY_TOKEN,
+		GOLD,
+		CASH,
 		BUFF,
 		ENCHANT_STONE,
 		CLOTHE_PACK,
-		CLOTHES,
 		CLOTHES_DRAW,
 		CLUB_MATERIAL_DRAW,
 		RANDOM_BOX,
 		BEAUTY,
-		BALL,
 		CLUB_BAG,
-		BASE_CLUB,
-		CLUB_SKIN,
-		MAX
+		MAX,
 	}
 }

@@ -29,15 +29,7 @@ public class PvpTests : ServerTest
 		UsePvpServers( Server.Pvp.Endpoint );
 		GameServerInfo.LogAddress = Server.ServerAddress + "log/";
 		Server.Pvp.MatchWait = Server.Pvp.GameStartWait = TimeSpan.FromSeconds( 1.5 );
-		Engine.RegisterScene( "Scene_PVPMainGlobal", () =>
-		{
-			Scenes.BuildTopMenu();
-			var room = new GameObject( "PVP_FriendlyMatch" );
-			room.AddComponent<UIPanel>();
-			room.AddComponent<PVP_FriendlyMatch>();
-			room.SetActive( false );
-			new GameObject( "PVP_MainGlobal" ).AddComponent<PVP_MainGlobal>();
-		} );
+		Engine.RegisterScene( PvpLobbyScene.NAME, () => PvpLobbyScene.Build() );
 		pvp = PVPConnector.Instance;
 	}
 
@@ -314,7 +306,7 @@ public class PvpTests : ServerTest
 		Assert.Equal( 2, CommonDataCenter.m_PVPEndGame.m_ListGameResults.Count );
 		Assert.Equal( PvpService.WIN_PRIZE, CommonDataCenter.m_userInfo.rankPoint );
 		Assert.Equal( new[] { 1, 1 }, CommonDataCenter.m_userInfo.golfTournament.playcount );
-		Assert.Equal( 1, CommonDataCenter.m_userInfo.golfTournament.consecutive );
+		Assert.Equal( 1, CommonDataCenter.m_userInfo.golfTournament.consecutive[ 0 ] );
 		Assert.Equal( 1, CommonDataCenter.m_PVPUserInfoUI_ItemList.Single( i => i.self ).playHoleCount );
 
 		// An operator's notice shows on top and in the lobby chat; a broadcast waits until it has gone.

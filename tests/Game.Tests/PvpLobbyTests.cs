@@ -1,0 +1,463 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using GameServer;
+using PVPServer;
+using Shared;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class PvpLobbyTests : ServerTest
+{
+	public PvpLobbyTests()
+	{
+		Login();
+		TableLoader.IsInitialized();
+		CommonDataCenter.m_userInfo = new UserInfo { gameNick = Server.Player.gameNick };
+		GolfTournament record = CommonDataCenter.m_userInfo.golfTournament;
+		record.prizeMoney = 30000;
+		record.playcount = new[] { 20, 7 };
+		record.consecutive = new[] { 3 };
+		record.seasonNum = 1;
+		CommonDataCenter.SetTEEPEG( Server.Player.teepeg );
+		CommonDataCenter.SetGOLD( Server.Player.gold );
+		CommonDataCenter.SetCASH( (short)Server.Player.cash );
+		Engine.RegisterScene( PvpLobbyScene.NAME, () => PvpLobbyScene.Build() );
+		Engine.RegisterScene( "Scene_ProfileInfo", () => { } );
+		GameServerInfo.CdnAddress = Server.ServerAddress + "cdn/";
+	}
+
+	public override void Dispose()
+	{
+		PVPConnector.Instance.Reset();
+		CommonDataCenter.m_GlobalEventInfoList.Clear();
+		base.Dispose();
+	}
+
+	/// <summary>Runs frames until the condition holds, giving the sockets and the server real time; false after 10 s.</summary>
+	static bool Pump( Func<bool> condition )
+	{
+		var watch = Stopwatch.StartNew();
+		while ( !condition() )
+		{
+			if ( watch.Elapsed.TotalSeconds > 10 ) return false;
+			Engine.Step();
+			System.Threading.Thread.Sleep( 1 );
+		}
+		return true;
+	}
+
+	/// <summary>Opens the PVP lobby and waits for its records and missions.</summary>
+	PVP_MainGlobal OpenLobby( bool withRecords = true )
+	{
+		PVP_MainGlobal before = PVP_MainGlobal.instance;
+		Application.LoadLevel( PvpLobbyScene.NAME );
+		Assert.True( Pump( () => PVP_MainGlobal.instance != null && PVP_MainGlobal.instance != before ) );
+		Engine.Step();
+		if ( withRecords )
+			Assert.True( Pump( () => PVP_MainGlobal.instance.pvpRecordList != null && CommonDataCenter.m_dailyMission != null ) );
+		return PVP_MainGlobal.instance;
+	}
+
+	static T Panel<T>( string name ) where T : Component
+	{
+		return PanelManager.GetPanel( name ).GetComponent<T>();
+	}
+
+	void UsePvpServer()
+	{
+		GameServerInfo.OverwritePvpEndpointList( GameServerInfo.GetServiceZone(), new List<ConnectedServerInfo> { new ConnectedServerInfo { ip = "127.0.0.1", port = int.Parse( Server.Pvp.Endpoint.Split( ':' )[ 1 ] ) } } );
+		GameServerInfo.IsDirtyPVPServer( true );
+	}
+
+	/// <summary>A second player on his own link, through the game's PVPClient and NetLib.</summary>
+	class PvpLink : PVPNetwork.PacketSeqAllocator
+	{
+		public readonly PVPNetwork.PVPClient client = new PVPNetwork.PVPClient();
+		readonly List<NetLib.Packet> packets = new List<NetLib.Packet>();
+		long seq;
+
+		public PvpLink( string endpoint, long token )
+		{
+			var socket = new System.Net.Sockets.Socket( System.Net.Sockets.AddressFamily.InterNetwork, System.Net.Sockets.SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp );
+			socket.Connect( "127.0.0.1", int.Parse( endpoint.Split( ':' )[ 1 ] ) );
+			client.SetSeqAllocator( this );
+			client.SetConnection( new NetLib.Connection( socket, client, null, null ) );
+			client.Listen();
+			client.SendCS_Init( token, 1 );
+			Wait<SC_BattleLoginRes>( ePVPCommand.PVPCMD_LOGIN_RES );
+		}
+
+		public long GetPacketSeq() { return ++seq; }
+
+		public T Wait<T>( ePVPCommand command )
+		{
+			NetLib.Packet found = null;
+			Assert.True( Pump( () =>
+			{
+				for ( NetLib.Packet p = client.GetPacketFromQueue(); p != null; p = client.GetPacketFromQueue() ) packets.Add( p );
+				found = packets.FirstOrDefault( p => p.m_SUB == (int)command );
+				packets.Remove( found );
+				return found != null;
+			} ) );
+			return LitJson.JsonMapper.ToPacketObject<T>( found.m_Message, PacketManager.Instance.asy, PacketManager.Instance.compressCD, false );
+		}
+	}
+
+	[Fact]
+	public void LobbyShowsThePlayerAndItsFeesAndLocksTheNineHoleMatchBelowItsGrade()
+	{
+		PVP_MainGlobal main = OpenLobby();
+
+		Assert.True( PanelManager.PanelVisible( "PVP_MainGlobal" ) );
+		foreach ( string hidden in new[] { "PVP_FriendlyMatch", "Popup_ViewResult", "Panel_PVPRanking", "Popup_PVPMatch", "Popup_PVPTourGameList", "InGame_Scoreboard3" } )
+			Assert.False( PanelManager.PanelVisible( hidden ), hidden );
+		Assert.NotNull( PanelManager.GetPanel( "CashShopPopup" ) );
+		Assert.Equal( "grade_02", main.Sprite_Grade.spriteName );
+		Assert.Equal( "grade_lv_02", main.Sprite_GradeLevel.spriteName );
+		Assert.Equal( "GRADE_NAME_AMATEUR 2", main.Text_GradeName.text );
+		Assert.Equal( "Golfer", main.Text_NickName.text );
+		Assert.Equal( "30,000", main.Text_CumulativePrize.text );
+		Assert.Equal( "3", main.Text_WinningSteake.text );
+		Assert.Equal( "PVP_MAIN_WIN", main.Text_WinCount.text );
+		Assert.True( main.unlockObjects[ 1 ].gameObject.activeSelf );
+		Assert.False( main.unlockObjects[ 0 ].gameObject.activeSelf );
+		Assert.True( main.gameObject_SeasonPrize.activeSelf );
+		Assert.Equal( "X 2", main.Label_TeeCount.text );
+		Assert.Equal( "500", main.Label_GoldCount.text );
+		Assert.Equal( "X 5", main.startObjects[ 1 ].label_TeeCount.text );
+		Assert.False( main.startObjects[ 1 ].label_GoldCount.gameObject.activeSelf );
+
+		// A tour pro's grade opens the 9-hole match; off-season the season prize hides.
+		CommonDataCenter.m_userInfo.golfTournament.prizeMoney = 300000;
+		CommonDataCenter.m_userInfo.golfTournament.seasonNum = 0;
+		main.SetInfoData();
+		Assert.False( main.unlockObjects[ 1 ].gameObject.activeSelf );
+		Assert.False( main.gameObject_SeasonPrize.activeSelf );
+		Assert.Equal( "grade_04", main.Sprite_Grade.spriteName );
+	}
+
+	[Fact]
+	public void ComingBackReopensTheLastPanelOrTheFriendlyRoom()
+	{
+		SceneChanger.instance.m_strLastPanel = "Panel_PVPRanking";
+		OpenLobby();
+		Assert.True( PanelManager.PanelVisible( "Panel_PVPRanking" ) );
+		Assert.True( Pump( () => Panel<PVP_Popup_WinningRanking>( "Popup_WinningRanking" ).myRanking.label_Name.text == "Golfer" ) );
+		Assert.Equal( string.Empty, SceneChanger.instance.m_strLastPanel );
+
+		CommonDataCenter.m_IsWithChallengers = true;
+		PVP_MainGlobal main = OpenLobby( false );
+		Assert.True( PanelManager.PanelVisible( "PVP_FriendlyMatch" ) );
+		Assert.Equal( eFriendlyMatchState.MatchInfo, PVP_FriendlyMatch.instance.GetMatchState() );
+		Assert.False( main.gameObject_Left.activeSelf );
+		Assert.False( CommonDataCenter.m_IsWithChallengers );
+
+		// Back from the info page closes the room and shows the lobby's sides again.
+		main.OnClick_Back();
+		Assert.False( PanelManager.PanelVisible( "PVP_FriendlyMatch" ) );
+		Assert.True( main.gameObject_Left.activeSelf );
+	}
+
+	[Fact]
+	public void RecordsListNewestFirstAndARecordOpensOnTheScoreboardOfItsLength()
+	{
+		PVP_MainGlobal main = OpenLobby();
+		main.OnClick_Result();
+		PVP_Popup_ViewResult popup = Panel<PVP_Popup_ViewResult>( "Popup_ViewResult" );
+		Assert.True( popup.gameObject.activeSelf );
+		Assert.False( popup.label_Empty.gameObject.activeSelf );
+		PVP_ResultListItem[] rows = popup.wrapContent.GetComponentsInChildren<PVP_ResultListItem>();
+		Assert.Equal( new[] { "3 ROUND", "2 ROUND", "1 ROUND" }, rows.Select( r => r.text_order.text ) );
+		Assert.Equal( "[FFFF00]- [FFFFFF]/ -", rows[ 0 ].text_GameScore.text );
+		Assert.Equal( "[FFFF00]34S [FFFFFF]/ 400P", rows[ 1 ].text_GameScore.text );
+
+		rows[ 2 ].OnButton_ShowResult();
+		Panel_Scoreboard three = Panel<Panel_Scoreboard>( "InGame_Scoreboard3" );
+		Assert.True( Pump( () => three.gameObject.activeSelf ) );
+		Assert.Equal( "Eagle\t3\t3\t4\t10S\t150P", three.label_Rows[ 0 ].text );
+		Assert.Equal( "Golfer\t4\t3\t4\t11S\t120P", three.label_Rows[ 1 ].text );
+		Assert.False( three.label_Rows[ 2 ].gameObject.activeSelf );
+
+		rows[ 1 ].OnButton_ShowResult();
+		Panel_Scoreboard nine = Panel<Panel_Scoreboard>( "InGame_Scoreboard9" );
+		Assert.True( Pump( () => nine.gameObject.activeSelf ) );
+		Assert.StartsWith( "Golfer\t4\t-", nine.label_Rows[ 0 ].text );
+
+		// A record the server doesn't know is reported, and no scoreboard opens.
+		three.gameObject.SetActive( false );
+		main.ShowPVPResult( 999, 3 );
+		Assert.True( Pump( () => Server.Reports.Count > 0 ) );
+		Assert.False( three.gameObject.activeSelf );
+	}
+
+	[Fact]
+	public void RankedStartChargesTheShortFundsOrJoinsTheQueueAndCancelLeavesIt()
+	{
+		var sale = new EventInfoTicketSale { m_SaleType = TicketSaleType.TEEPEG, m_SalePercent = 50, m_EndTime = Time_Handler.ServerTime.AddHours( 1 ) };
+		CommonDataCenter.m_GlobalEventInfoList.Add( sale );
+		PVP_MainGlobal main = OpenLobby();
+		Assert.Equal( "X 1", main.startObjects[ 0 ].label_TeeCount.text );
+		Assert.Equal( "250", main.startObjects[ 0 ].label_GoldCount.text );
+		sale.m_EndTime = Time_Handler.ServerTime.AddSeconds( -1 );
+		Engine.Step();
+		Assert.Equal( "X 2", main.startObjects[ 0 ].label_TeeCount.text );
+		Assert.Equal( "500", main.startObjects[ 0 ].label_GoldCount.text );
+
+		// Too few tees (the full fee counts): the popup's button opens the shop at the tees.
+		CommonDataCenter.SetTEEPEG( 1 );
+		main.OnClick_3HoleStart();
+		Popup2 popup = Object.FindObjectOfType<Popup2>();
+		Assert.Equal( "POPUP2_03", popup.contentLabel.text );
+		popup.OnButton_Confirm();
+		Engine.Step();
+		Assert.Equal( eGlobal_ItemType.PLAY_TOKEN, Panel<Panel_CashShop>( "CashShopPopup" ).m_CurrentTab );
+		Assert.Equal( 0, Server.Pvp.Waiting );
+
+		// Enough: the link comes up first, then the match is asked for and its popup's cancel leaves the queue.
+		CommonDataCenter.SetTEEPEG( 20 );
+		UsePvpServer();
+		main.OnClick_3HoleStart();
+		Assert.True( Pump( () => Server.Pvp.Waiting == 1 ) );
+		PVP_Popup_Match match = Panel<PVP_Popup_Match>( "Popup_PVPMatch" );
+		Assert.True( match.gameObject.activeSelf );
+		match.OnClick_Cancel();
+		Assert.True( Pump( () => Server.Pvp.Waiting == 0 && Server.Pvp.Received.Contains( ePVPCommand.PVPCMD_MATCH_CANCEL_REQ ) ) );
+		Assert.False( match.gameObject.activeSelf );
+	}
+
+	[Fact]
+	public void FriendlyRoomInvitesCountsDownKicksAndFiltersItsChat()
+	{
+		const long BOB = 3003;
+		PvpService.Users[ BOB ] = new PvpUser { Nick = "Bob", UserCode = 2002, Key = PacketManager.Instance.asy, Compress = PacketManager.Instance.compressCD };
+		UsePvpServer();
+		PVP_MainGlobal main = OpenLobby();
+		main.OnClick_FriendlyStart();
+		PVP_FriendlyMatch room = PVP_FriendlyMatch.instance;
+		Assert.True( Pump( () => room.isMeAndMaster ) );
+		Assert.True( room.userInfos[ 0 ].gameObject.activeSelf );
+		Assert.Equal( "Golfer", room.userInfos[ 0 ].text_NickName.text );
+		Assert.False( room.userInfos[ 1 ].gameObject.activeSelf );
+		Assert.True( room.inviteSlots[ 1 ].gameObject.activeSelf );
+
+		// The empty seat opens the friends; Bob isn't online, so the invite fails: the row says why and is back after 4 s.
+		room.friendItems[ 0 ].SetData( 0, -1, (ePVPRank)21, "Bob", USER_STATUS.US_LOBBY );
+		room.inviteSlots[ 1 ].OnClick_Invite();
+		Assert.True( room.friendListObject.activeSelf );
+		UIButton inviteButton = room.friendItems[ 0 ].sprite_InviteButton.GetComponent<UIButton>();
+		room.friendItems[ 0 ].OnClick_Invite();
+		Assert.True( Pump( () => room.m_InviteErrors[ 1 ] == "Bob: ERR_USER_NOT_FOUND" ) );
+		Assert.False( inviteButton.isEnabled );
+		Engine.RunFor( 4.1f );
+		Assert.True( inviteButton.isEnabled );
+
+		// Online, Bob lets the invite run out: the seat counts down from 10 and gives the row back.
+		var bob = new PvpLink( Server.Pvp.Endpoint, BOB );
+		room.friendItems[ 0 ].OnClick_Invite();
+		Assert.True( Pump( () => room.m_InviteNicknames[ 1 ] == "Bob" ) );
+		Engine.RunFor( 5f );
+		Assert.Equal( "PVP_FRIENDLY_BEING_INVITED", room.inviteSlots[ 1 ].label_SlotState.text );
+		Assert.Equal( USER_STATUS.US_INVITE, room.friendItems[ 0 ].user_invite_status );
+		Engine.RunFor( 5.5f );
+		Assert.Equal( USER_STATUS.US_LOBBY, room.friendItems[ 0 ].user_invite_status );
+		Assert.Null( room.m_InviteNicknames[ 1 ] );
+
+		// Invited again he joins: his card shows him waiting, then ready.
+		room.friendItems[ 0 ].OnClick_Invite();
+		SC_FriendInviteNoti invite = bob.Wait<SC_FriendInviteNoti>( ePVPCommand.PVPCMD_FRIEND_INVITE_NOTI );
+		bob.client.SendCS_JoinRoom( invite.m_InviteRoomNum, invite.m_InviteSlotIndex );
+		Assert.True( Pump( () => room.userInfos[ 1 ].gameObject.activeSelf ) );
+		Assert.Equal( "Bob", room.userInfos[ 1 ].text_NickName.text );
+		Assert.Equal( "[FFFFFF]WAITING", room.userInfos[ 1 ].text_Info.text );
+		bob.client.SendCS_ReadyGame();
+		Assert.True( Pump( () => room.userInfos[ 1 ].text_Info.text == "[FFFFFF]READY" ) );
+
+		// Chat goes out with the banned words starred.
+		room.userInfos[ 0 ].chattingInput.value = "you IDIOT";
+		room.userInfos[ 0 ].OnClick_Submit();
+		Assert.True( Pump( () => room.m_ChatList.Contains( "Golfer > you *****" ) ) );
+
+		// The master kicks Bob from his card.
+		room.userInfos[ 1 ].OnClick_Kick();
+		Assert.True( Pump( () => !room.userInfos[ 1 ].gameObject.activeSelf ) );
+		Assert.True( room.inviteSlots[ 1 ].gameObject.activeSelf );
+	}
+
+	[Fact]
+	public void ALostStreakIsWonBackWithTrophiesOrSendsToTheShop()
+	{
+		OpenLobby().OnClick_1HoleStart();
+		PVP_FriendlyMatch room = PVP_FriendlyMatch.instance;
+		var streak = new List<FriendlyMatchRecord> { new FriendlyMatchRecord { curWin = 1, gameOrder = 1, resultGrade = 1 }, new FriendlyMatchRecord { curWin = 0, gameOrder = 2, resultGrade = 2 }, new FriendlyMatchRecord { curWin = 2, gameOrder = 3, resultGrade = 1 }, new FriendlyMatchRecord { curWin = -1, gameOrder = 4, resultGrade = 3 } };
+		room.matchInfo.SetData( true, 0, 1, 0, 10, false, streak );
+		Engine.Step();
+		PVP_MatchStreakItem[] items = room.matchInfo.wrapContentMatchStreak.GetComponentsInChildren<PVP_MatchStreakItem>( true );
+		Assert.Equal( 4, items.Length );
+		Assert.Equal( 4, room.streakCount );
+		Assert.Equal( 1f, room.streakScrollBar.value );
+		Assert.Equal( new[] { "WIN", "HOLD", "WIN", "LOSE" }, items.Select( i => i.label_Outcome.text ) );
+		Assert.Equal( 3, room.failedProductionIndex );
+
+		// Not enough trophies: the shop opens at them.
+		PanelManager.ShowPanel( "Popup_WinStreak", true );
+		PVP_Popup_WinStreak popup = Panel<PVP_Popup_WinStreak>( "Popup_WinStreak" );
+		popup.SetData( 2, -1, false, 10 );
+		Assert.True( popup.buttonObjs[ 0 ].activeSelf );
+		Server.Player.cash = 5;
+		popup.OnClick_Recover();
+		Assert.True( Pump( () => Object.FindObjectOfType<Popup2>() != null ) );
+		Object.FindObjectOfType<Popup2>().OnButton_Confirm();
+		Engine.Step();
+		Assert.Equal( eGlobal_ItemType.CASH, Panel<Panel_CashShop>( "CashShopPopup" ).m_CurrentTab );
+
+		// Enough: the trophies go, the loss is dropped and the popup closes.
+		Server.Player.cash = 50;
+		popup.OnClick_Recover();
+		Assert.True( Pump( () => !popup.gameObject.activeSelf ) );
+		Assert.Equal( 40, CommonDataCenter.GetCASH() );
+		Assert.Equal( 300, room.m_NextRewardQty );
+		Assert.Equal( 3, room.matchInfo.wrapContentMatchStreak.GetComponentsInChildren<PVP_MatchStreakItem>( true ).Length );
+		Assert.Equal( "PVP_FRIENDLY_MATCH_TOTAL_WIN", room.matchInfo.label_Streak.text );
+		Assert.Equal( "x 200", room.matchInfo.label_StreakPrize.text );
+		Assert.Equal( -1, room.failedProductionIndex );
+	}
+
+	[Fact]
+	public void WinRankingTabsListTotalLocalAndFriendsAndARowOpensTheProfile()
+	{
+		PVP_MainGlobal main = OpenLobby();
+		main.OnClick_Ranking();
+		PVP_Popup_WinningRanking ranking = Panel<PVP_Popup_WinningRanking>( "Popup_WinningRanking" );
+		Func<UIWrapContent_WinningRank, string[]> names = list => list.GetComponentsInChildren<PVP_WinningRankingItem>().Select( i => i.label_Name.text ).ToArray();
+		Assert.True( Pump( () => names( ranking.wrapContentOther ).Length == 4 ) );
+		Assert.Equal( new[] { "Eagle", "Albatross", "Birdie", "Golfer" }, names( ranking.wrapContentOther ) );
+		Assert.Equal( "Golfer", ranking.myRanking.label_Name.text );
+		Assert.Equal( "flag_kr", ranking.myRanking.sprite_Country.spriteName );
+
+		ranking.OnClick_Area();
+		Assert.True( Pump( () => names( ranking.wrapContentOther ).Length == 2 ) );
+		Assert.Equal( new[] { "Birdie", "Golfer" }, names( ranking.wrapContentOther ) );
+
+		ranking.OnClick_Friend();
+		Assert.True( Pump( () => names( ranking.wrapContentFriends ).Length == 1 ) );
+		Assert.False( ranking.wrapContentOther.gameObject.activeSelf );
+
+		ranking.OnClick_Facebook();
+		Assert.True( ranking.facebookLogin_Object.activeSelf );
+
+		ranking.OnClick_Entirety();
+		Assert.True( Pump( () => names( ranking.wrapContentOther ).Length == 4 ) );
+		ranking.wrapContentOther.GetComponentsInChildren<PVP_WinningRankingItem>()[ 1 ].OnClick_UserInfo();
+		Assert.True( Pump( () => Application.loadedLevelName == "Scene_ProfileInfo" ) );
+		Assert.Equal( "Albatross", CommonDataCenter.selectUserNickname );
+		Assert.Equal( "Popup_WinningRanking", CommonDataCenter.beforePanelName );
+	}
+
+	[Fact]
+	public void TourListShowsEachTourAndASlotOpensItsInfo()
+	{
+		Localization.LoadCSV( System.Text.Encoding.UTF8.GetBytes( "KEY,English\nPVP_DESC_CLOSE_IN_TIME,{0:D2} : {1:D2} : {2:D2}\n" ) );
+		PVP_MainGlobal main = OpenLobby();
+		main.OnClick_TourGameStart();
+		Popup_TourGameList list = Panel<Popup_TourGameList>( "Popup_PVPTourGameList" );
+		Slot_TourGame[] slots = list.WrapContent_GameList.GetComponentsInChildren<Slot_TourGame>( true );
+		Assert.True( Pump( () => slots[ 0 ].Label_TourTitle.text == "PVP_TOUR_NAME_1" ) );
+		Engine.Step();
+		Assert.True( slots[ 0 ].GameObject_Available.activeSelf );
+		Assert.StartsWith( "01 : 29", slots[ 0 ].Label_Button_Info.text );
+		Assert.Equal( "PVP_TOUR_NAME_2", slots[ 1 ].Label_TourTitle.text );
+		Assert.True( slots[ 2 ].GameObject_Finished.activeSelf );
+		Assert.False( slots[ 3 ].gameObject.activeSelf );
+
+		slots[ 1 ].OnButton_Go();
+		Popup_PVPTourGameInfo info = Panel<Popup_PVPTourGameInfo>( "Popup_PVPTourGameInfo" );
+		Assert.True( info.gameObject.activeSelf );
+		Assert.Equal( "PVP_TOUR_NAME_2", info.Label_TourTitle.text );
+		Assert.Equal( "X 3,000", info.Label_Gold.text );
+		Assert.True( info.GameObject_Button_GoToMatch.activeSelf );
+	}
+
+	[Fact]
+	public void BadgesShowWhatIsLeftToTakeAndAPvpRewardIsTaken()
+	{
+		PVP_MainGlobal main = OpenLobby();
+		Assert.True( main.newRecordObject.activeSelf );
+		Assert.True( main.newMissionRewardObject.activeSelf );
+
+		bool done = false;
+		main.GetPVPReward( "502", () => done = true );
+		Assert.True( Pump( () => done ) );
+		Popup_PVPReward popup = Panel<Popup_PVPReward>( "Popup_PvpReward" );
+		Assert.True( popup.gameObject.activeSelf );
+		Assert.Equal( "Gold X 300", popup.label_Reward.text.Trim() );
+		Assert.Equal( 1300, CommonDataCenter.GetGOLD() );
+		Assert.False( main.newRecordObject.activeSelf );
+
+		// A reward is taken once.
+		popup.gameObject.SetActive( false );
+		main.GetPVPReward( "502", null );
+		Assert.True( Pump( () => Object.FindObjectOfType<Popup1>() != null ) );
+		Assert.Equal( 1300, Server.Player.gold );
+	}
+
+	[Fact]
+	public void FriendlyMatchResourcesLoadWithDefaultsReportReadyOnceAndAreReleased()
+	{
+		var loader = new FriendlyMatch_ResourceLoader();
+		var character = new CharacterInstance();
+		character.character.index = 1;
+		character.skin.index = 500001;
+		character.cloth_up.index = 300001;
+		loader.Load( character );
+		int ready = 0;
+		Assert.True( Pump( () => { if ( loader.OnUpdate() ) ready++; return ready > 0; } ) );
+		Engine.Step( 5 );
+		Assert.False( loader.OnUpdate() );
+		Assert.Equal( 1, ready );
+		Assert.True( FriendlyMatch_ResourceLoader.m_dic_character[ 1 ].IsReadyToWork() );
+		Assert.Equal( new[] { 300001, 300002, 300004, 300005, 500101 }, FriendlyMatch_ResourceLoader.m_dic_costume.Keys.OrderBy( k => k ) );
+		GameObject costume = FriendlyMatch_ResourceLoader.m_dic_costume[ 300001 ].costumeGameObject;
+		Assert.False( costume.activeSelf );
+
+		loader.ReleaseObjects();
+		Engine.Step();
+		Assert.Empty( FriendlyMatch_ResourceLoader.m_dic_costume );
+		Assert.False( costume );
+	}
+
+	[Fact]
+	public void SmallRowsShowTheirData()
+	{
+		var grade = new GameObject( "grade" ).AddComponent<PVP_GradeListItem>();
+		foreach ( var f in typeof( PVP_GradeListItem ).GetFields() )
+			f.SetValue( grade, f.FieldType == typeof( GameObject ) ? (object)new GameObject( f.Name ) : new GameObject( f.Name ).AddComponent( f.FieldType ) );
+		grade.SetData( "grade_02", "grade_lv_01", "Amateur", "Win 3", 1, 1500, true );
+		Assert.Equal( "icon_big_gold", grade.sprite_RewardIcon.spriteName );
+		Assert.Equal( "X 1,500", grade.text_RewardQty.text );
+		Assert.True( grade.clearObj.activeSelf );
+		grade.SetData( "grade_02", "grade_lv_01", "Amateur", "Win 3", 0, 0, false );
+		Assert.False( grade.sprite_RewardIcon.gameObject.activeSelf );
+		Assert.False( grade.text_RewardQty.gameObject.activeSelf );
+
+		var unlock = new GameObject( "unlock" ).AddComponent<PVP_MatchUnlock>();
+		unlock.text_UnlockDesc = new GameObject( "desc" ).AddComponent<UILabel>();
+		unlock.SetDesc( "Reach the Pro grade" );
+		Assert.Equal( "Reach the Pro grade", unlock.text_UnlockDesc.text );
+
+		var remain = new GameObject( "remain" ).AddComponent<Slot_RemainTime>();
+		remain.Text_RemainTime = new GameObject( "time" ).AddComponent<UILabel>();
+		Localization.LoadCSV( System.Text.Encoding.UTF8.GetBytes( "KEY,English\nCHALLENGE_REMAIN_TIME,Ends in {0}\n" ) );
+		int ended = 0;
+		remain.SetRemainTime( Time_Handler.ServerTime.AddHours( 26 ).AddMinutes( 3 ).AddSeconds( 30 ) );
+		remain.SetCallback( () => ended++ );
+		Engine.Step();
+		Assert.StartsWith( "Ends in [FFF000]02 : 03 : ", remain.Text_RemainTime.text );
+		Time_Handler.serverTimeOffset = TimeSpan.FromDays( 2 );
+		Engine.Step( 3 );
+		Time_Handler.serverTimeOffset = TimeSpan.Zero;
+		Assert.Equal( 1, ended );
+	}
+}
