@@ -16,6 +16,7 @@ public static class Scenes
 		Engine.RegisterScene( EMPTY, () => { } );
 		Engine.RegisterScene( LOBBY, () => { BuildTopMenu(); } );
 		Engine.RegisterScene( PvpLobbyScene.NAME, () => PvpLobbyScene.Build() );
+		Engine.RegisterScene( InGameScene.NAME, () => InGameScene.Build() );
 	}
 
 	/// <summary>Scene_Login: the launch logo, a StartLogo with its FenretoBI animation.</summary>

@@ -44,6 +44,7 @@ namespace GameServer
 		{
 			HandleAccount();
 			HandlePvpLobby();
+			HandleInGame();
 			Handle<CS_ClientReport>("SYSTEM/ClientReport.aspx", r => { lock (Reports) Reports.Add(r); return new SC_ClientReport(); });
 		}
 

@@ -21,6 +21,7 @@ public class PvpTests : ServerTest
 	public PvpTests()
 	{
 		Login();
+		PacketManager.Instance.userCode.Set( Server.Player.userCode );
 		Localization.LoadCSV( System.Text.Encoding.UTF8.GetBytes( "KEY,English\nPOPUP1_44,You were put out by the operator.\nPVP_NOTI_FINISH_HOLE,{0} finished hole {1}.\nNOTICE_EVENT,Event {0} starts at {1}.\n" ) );
 		CommonDataCenter.m_userInfo = new UserInfo { gameNick = Server.Player.gameNick };
 		CommonDataCenter.SetTEEPEG( Server.Player.teepeg );
@@ -285,6 +286,16 @@ public class PvpTests : ServerTest
 			Assert.True( CommonDataCenter.m_IsFriendlyInvite );
 			Arrive( "Scene_PVPMainGlobal" );
 			Assert.Equal( "Golfer", bob.Wait<SC_JoinUserNotiAll>( ePVPCommand.PVPCMD_JOIN_ROOM_NOTI ).m_Nickname );
+
+			// Both ready, the host starts: the game loads with both players.
+			pvp.SendReadyGame();
+			Assert.True( bob.Wait<SC_ReadyGameNotiAll>( ePVPCommand.PVPCMD_READY_GAME_NOTI ).m_IsReady );
+			bob.client.SendCS_StartGame();
+			Assert.Equal( ePVPErrorCode.NO_ERROR, bob.Wait<SC_StartGameRes>( ePVPCommand.PVPCMD_START_GAME_RES ).m_ErrorCode );
+			Arrive( "Scene_InGameGlobal" );
+			Assert.Equal( new[] { "Bob", "Golfer" }, CommonDataCenter.m_PVPUserInfoUI_ItemList.Select( i => i.userNickname ) );
+			Assert.Equal( 19, CommonDataCenter.GetTEEPEG() );
+			Assert.Equal( BattleGameType.SOCIAL, CommonDataCenter.m_BattleGameType );
 			pvp.Reset();
 		}
 	}
@@ -320,5 +331,26 @@ public class PvpTests : ServerTest
 		Server.Pvp.Broadcast( new NotifyBroadcastContents { acceptCountry = "ALL", notifyType = 2, localizationKey = "NOTICE_EVENT", contents = "Gold.noon" } );
 		Assert.True( Pump( () => chat.m_ChatList.Count == 2 ) );
 		Assert.Equal( "Event Gold starts at noon.", Object.FindObjectOfType<Popup_InGameNotify>().contentLabel.text );
+	}
+
+	[Fact]
+	public void ALostLinkInAGameRejoinsItOnTheSameServer()
+	{
+		Application.LoadLevel( "Scene_PVPMainGlobal" );
+		Engine.Step( 2 );
+		LogIn();
+		Server.Pvp.MatchWait = Server.Pvp.GameStartWait = TimeSpan.FromSeconds( 0.1 );
+		pvp.SendMatchEntrance( 1 );
+		Arrive( "Scene_InGameGlobal" );
+		CommonDataCenter.GameMode = eGameMode.PvpModeGame;
+		CommonDataCenter.m_PVPUserInfoUI_ItemList.Clear();
+
+		Server.Pvp.DropLinks();
+		Assert.True( Pump( () => CommonDataCenter.m_IsReconnect ) );
+		Assert.Equal( Server.Pvp.Endpoint, pvp.m_ServerID );
+		Assert.Equal( PVPServer.eRoomGameState.GAME, CommonDataCenter.m_PVPState );
+		Assert.Equal( new[] { Server.Player.gameNick, "Bot1" }, CommonDataCenter.m_PVPUserInfoUI_ItemList.Select( i => i.userNickname ) );
+		Assert.Equal( Server.Pvp.Rooms.Single().Maps, CommonDataCenter.Provider.GetMapIndices() );
+		Assert.Equal( "Scene_InGameGlobal", Application.loadedLevelName );
 	}
 }
