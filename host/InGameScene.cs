@@ -108,6 +108,11 @@ public static class InGameScene
 		go.AddComponent<UIPanel>();
 		Component c = go.GetComponent( type ) ?? go.AddComponent( type );
 		Fill( c, new List<Component>() );
+		if ( c is InGameUI_Popup_MissionInfo )
+		{
+			go.AddComponent<TweenScale>();
+			go.AddComponent<TweenAlpha>();
+		}
 		if ( c is InGameUIGlobal ui )
 		{
 			var slow = ui.Effect_SlowMotion.AddComponent<InGameUI_SlowEffect>();
