@@ -16,6 +16,7 @@ public static class Scenes
 		Engine.RegisterScene( EMPTY, () => { } );
 		Engine.RegisterScene( StageScene.NAME, () => StageScene.Build() );
 		Engine.RegisterScene( LOBBY, () => { BuildTopMenu(); } );
+		Engine.RegisterScene( PvpLobbyScene.NAME, () => PvpLobbyScene.Build() );
 		Engine.RegisterScene( InGameScene.NAME, () => InGameScene.Build() );
 	}
 

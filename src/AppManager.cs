@@ -292,4 +292,5 @@ public class AppManager : MonoBehaviour
 		}
 		GooglePlayManager.Instance.ReportScore( CommonDataCenter.m_userInfo.golfTournament.prizeMoney, golfg.GPGSIDs.leaderboard_prizemoney, onFinished );
 	}
+
 }

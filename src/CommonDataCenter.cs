@@ -56,6 +56,8 @@ public static class CommonDataCenter
 		m_IsFriendlyInvite = false;
 		notifyQueue.Clear();
 		m_NoticeList = new List<Shared.NoticeInfo>();
+		m_IsWithChallengers = false;
+		m_dailyMission = null;
 	}
 
 	/// <summary>Tells whether the raw text of a reply is a packet envelope at all.</summary>
@@ -133,7 +135,7 @@ public static class CommonDataCenter
 	}
 
 	/// <summary>Sprite names of the grade icons by grade index, and of the level marks by level within a grade.</summary>
-	public static string[] gradeIconNames = new string[] { "grade_01", "grade_02", "grade_03" };
+	public static string[] gradeIconNames = new string[] { "grade_01", "grade_02", "grade_03", "grade_04" };
 	public static string[] gradeLevelNames = new string[] { "grade_lv_00", "grade_lv_01", "grade_lv_02", "grade_lv_03" };
 	public static int graphicQualityLevel = 0;
 	public static string[] strSpriteNameRanks = new string[] { "rank_01", "rank_02", "rank_03", "rank_04" };
@@ -360,4 +362,13 @@ public static class CommonDataCenter
 		GameModeGlobal = Shared.eGameModeGlobal.PVP;
 		SceneChanger.instance.LoadLevel( "Scene_PVPMainGlobal" );
 	}
+
+
+	/// <summary>Set when the player comes back to the PVP lobby from a challengers' room.</summary>
+	public static bool m_IsWithChallengers = false;
+	/// <summary>The PVP daily missions and when the server next renews them.</summary>
+	public static List<Shared.MissionDailyUserData> m_dailyMission = null;
+	public static System.DateTime m_refresh_datetime;
+	/// <summary>Set when the PVP lobby is to open its mission popup on its next badge check.</summary>
+	public static bool IsNeedToShowPVPAchievement = false;
 }

@@ -48,6 +48,13 @@ public static class TableLoader
 			Global_InGameStatVarsTable.Instance,
 			Global_ClubSkinItemSkillTable.Instance,
 			Global_FriendRecommendTable.Instance,
+			Global_BattleFeeRewardTable.Instance,
+			Global_TourModeTable.Instance,
+			Global_TourMapTable.Instance,
+			Global_TourRankingRewardTable.Instance,
+			Global_CountryInfoTable.Instance,
+			ProhibitChatWordTable.Instance,
+			CharacterDefaultEquipItemTable.Instance,
 		};
 	}
 

@@ -42,4 +42,5 @@ public enum eEffectSound
 	BUY_JEWEL,
 	BUY_GOLD,
 	BUY_CLUB_MATERIAL_STAR1,
+	JOIN_PVP,
 }

@@ -1,24 +1,24 @@
-using System.Collections.Generic;
-
 namespace Shared
 {
 	/// <summary>
-	/// The countries by their lower-case code, with their flags (the flag sprite is named after the code).
+	/// The countries' flags by lower-case country code.
 	/// </summary>
-	public class Global_CountryInfoTable : ThreadSafeSingleton<Global_CountryInfoTable>
+	public class Global_CountryInfoTable : DataRowTable<Global_CountryInfoTable, Global_CountryInfo>
 	{
-		readonly Dictionary<string, Global_CountryInfo> m_countries = new Dictionary<string, Global_CountryInfo>();
+		protected override string FileName { get { return "Global_CountryInfo.txt"; } }
 
-		public Global_CountryInfoTable()
+		protected override Global_CountryInfo ReadRow(string[] split)
 		{
-			foreach (string code in new[] { "kr", "us", "jp", "cn", "gb", "de", "fr" })
-				m_countries[code] = new Global_CountryInfo { countryCode = code, countryRes = "flag_" + code };
+			Global_CountryInfo info = new Global_CountryInfo();
+			info.countryCode = split[1];
+			info.countryRes = split[2];
+			return info;
 		}
 
-		public Global_CountryInfo GetInfo(string code)
+		/// <summary>Null for an unknown country.</summary>
+		public Global_CountryInfo GetInfo(string countryCode)
 		{
-			Global_CountryInfo info;
-			return m_countries.TryGetValue(code, out info) ? info : null;
+			return rows.Find(info => info.countryCode == countryCode);
 		}
 	}
 }

@@ -6,5 +6,7 @@ namespace Shared
 	public enum TicketSaleType
 	{
 		CHALLENGE = 0,
+		TEEPEG,
+		ALLITEM,
 	}
 }

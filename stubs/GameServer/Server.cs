@@ -47,6 +47,7 @@ namespace GameServer
 			HandleStage();
 			HandleLobby();
 			HandleMail();
+			HandlePvpLobby();
 			HandleInGame();
 			Handle<CS_ClientReport>("SYSTEM/ClientReport.aspx", r => { lock (Reports) Reports.Add(r); return new SC_ClientReport(); });
 		}
