@@ -1476,11 +1476,13 @@ public class PVPConnector : MonoBehaviour, PVPNetwork.PacketSeqAllocator
     {
         m_Connect = false;
 
-        // Clears callbacks and the last endpoint before dropping the client. The status is set to
-        // NONE so the state machine stays idle.
+        // Clears callbacks, the last endpoint and the requests left unanswered before dropping the
+        // client, so the next session's link doesn't resend them. The status is set to NONE so the
+        // state machine stays idle.
         m_ProcessCallBack = null;
         m_DisconnectCallBack = null;
         m_LastestConnInfo.Reset();
+        lock (PVPNetwork.PVPClient.s_UnansweredPackets) PVPNetwork.PVPClient.s_UnansweredPackets.Clear();
         
         
         Disconnect();

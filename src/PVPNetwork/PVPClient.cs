@@ -15,7 +15,7 @@ namespace PVPNetwork
     /// </summary>
     public class PVPClient : Client
     {
-        private static readonly List<Packet> s_UnansweredPackets = new List<Packet>();
+        internal static readonly List<Packet> s_UnansweredPackets = new List<Packet>();
         private Queue<Packet> m_PacketQueue = new Queue<Packet>();
         private PacketSeqAllocator m_SeqAllocator;
         public Action m_DisconnectEvent;

@@ -29,7 +29,7 @@ public class LobbyWidgetTests : EngineTest
 		Assert.Equal( 0.5f, detail.Slider_Exp.value );
 		Assert.Equal( "[c][158282]150[2D3838] / 300[-]", detail.Text_Exp.text );
 		Assert.Equal( "1500", detail.Text_Prize.text );
-		CommonDataCenter.m_userInfo.golfTournament.prizeMoney = 200000;
+		CommonDataCenter.m_userInfo.golfTournament.prizeMoney = 300000;
 		detail.InitLevelDetail();
 		Assert.Equal( "0", detail.Text_Prize.text );
 
