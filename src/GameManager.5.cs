@@ -232,6 +232,8 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 		InGameUI.MissionInfo.InitMissionUI();
 		InGameUI.ClubChanger.SelectTool((byte)(is_start_green ? eClubDetailType.PUTT_LONG : eClubDetailType.DRIVER), false);
 		PacketResult = new int[6];
+		if (CommonDataCenter.GameModeGlobal == eGameModeGlobal.PVP)
+			m_Processor = new PVPInGameProcessor();
 		SetState(InGameState.GAME_SETTING);
 	}
 

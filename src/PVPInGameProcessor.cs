@@ -1,0 +1,20 @@
+/// <summary>
+/// Leaves a PVP game: a time-out or a retire gives the game up on the PVP server and goes back to the
+/// lobby, where the results come; a finished hole goes on to the next one, the last one to the lobby.
+/// </summary>
+public class PVPInGameProcessor : IInGameProcessor
+{
+	public void ExitGame(string nextScene, int result)
+	{
+		if (nextScene == "TimeOut" || result == 1)
+		{
+			PVPConnector.Instance.SendRetireGame();
+		}
+		else if (CommonDataCenter.Provider.FinishHoleCount < CommonDataCenter.Provider.GetMapIndices(0, -1).Count)
+		{
+			SceneChanger.instance.LoadLevel("Scene_InGameGlobal");
+			return;
+		}
+		CommonDataCenter.TransitScenePVPMode();
+	}
+}
