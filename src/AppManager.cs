@@ -17,7 +17,7 @@ public class AppManager : MonoBehaviour
 	public ResourceDownloadManager resourceDownload;
 
 	static AppManager s_instance;
-	readonly AppProcessor m_processor = new IOSAppProcessor();
+	readonly AppProcessor m_processor = Application.platform == RuntimePlatform.Android ? (AppProcessor)new AndroidAppProcessor() : new IOSAppProcessor();
 	eAppState m_state = eAppState.NONE;
 	bool m_newAccount;
 

@@ -58,6 +58,7 @@ public static class CommonDataCenter
 		m_NoticeList = new List<Shared.NoticeInfo>();
 		m_IsWithChallengers = false;
 		m_dailyMission = null;
+		isChangedChannel = false;
 	}
 
 	/// <summary>Tells whether the raw text of a reply is a packet envelope at all.</summary>

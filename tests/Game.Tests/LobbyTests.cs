@@ -304,6 +304,37 @@ public class LobbyTests : ServerTest
 	}
 
 	[Fact]
+	public void OnAndroidTheGooglePlayButtonLinksGooglePlayAndOneLinkedToAnotherAccountLeadsToTheLoginScene()
+	{
+		Application.platform = RuntimePlatform.Android;
+		NMSession session = NMSession.GetInstance();
+		session.connectedChannels.Clear();
+		GooglePlayGames.PlayGamesPlatform.deviceAccount = string.Empty;
+		GooglePlayManager.Instance.Authenticate( ok => { } );
+		GooglePlayGames.PlayGamesPlatform.deviceAccount = "golfer@example";
+		Panel_MainGlobal main = Lobby();
+		main.OnBtn_GameCenter1();
+		Assert.True( AppManager.Instance.IsSignedGooglePlay );
+		Assert.Contains( NMChannel.GooglePlus, session.connectedChannels );
+		Assert.Equal( "LOGIN_MSG_SUCCESS_CHANNEL_CHANGE_NO_RESTART", TopPopup1().contentLabel.text );
+
+		GooglePlayGames.PlayGamesPlatform.deviceAccount = string.Empty;
+		GooglePlayManager.Instance.Authenticate( ok => { } );
+		GooglePlayGames.PlayGamesPlatform.deviceAccount = "golfer@example";
+		session.connectedChannels.Clear();
+		session.channelOwners[ NMChannel.GooglePlus ] = "another-player";
+		main.OnBtn_GameCenter1();
+		session.channelOwners.Clear();
+		Engine.Step();
+		Popup_SelectChannelOption option = UnityEngine.Object.FindObjectOfType<Popup_SelectChannelOption>();
+		Assert.Contains( "another-player", option.contentLabel.text );
+		Assert.True( CommonDataCenter.isChangedChannel );
+		option.OnButton_Left();
+		Assert.True( Engine.RunUntil( () => Application.loadedLevelName == "Scene_Login", 5f ) );
+		Assert.False( CommonDataCenter.isChangedChannel );
+	}
+
+	[Fact]
 	public void ChatLinesShowInTheTickerAndTheChatButtonOpensTheChatOrSaysItIsOff()
 	{
 		PacketManager pm = PacketManager.Instance;

@@ -15,6 +15,9 @@ public class NMSession
 	/// <summary>The channels linked to the player in this session.</summary>
 	public readonly HashSet<NMChannel> connectedChannels = new HashSet<NMChannel>();
 
+	/// <summary>Channels already linked to other players' game accounts: the channel's player id.</summary>
+	public readonly Dictionary<NMChannel, string> channelOwners = new Dictionary<NMChannel, string>();
+
 	/// <summary>Whom the anti-tamper SDK was started for; the SDK itself is not on this machine.</summary>
 	public string nmssPlayerID;
 
@@ -37,12 +40,18 @@ public class NMSession
 		callback(result, new List<NMChannelConnectOption>());
 	}
 
-	/// <summary>Links a channel to the signed-in player; Game Center only once it has authenticated. Linking a linked channel fails.</summary>
+	/// <summary>Links a channel to the signed-in player; Game Center only once it has authenticated. Linking a linked channel fails; one linked to another player offers to load that player.</summary>
 	public void ConnectToChannel(NMChannel channel, Action<NMResult, List<NMChannelConnectOption>> callback)
 	{
 		NMResult result = new NMResult();
 		if (playerID == string.Empty) { result.Code = 1; result.Message = "not signed in"; }
 		else if (channel == NMChannel.AppleGameCenter && !GameCenterManager.IsAuthenticated()) { result.Code = 1; result.Message = "Game Center is not signed in"; }
+		else if (channelOwners.ContainsKey(channel) && channelOwners[channel] != playerID)
+		{
+			result.Code = 327682; result.Message = channel + " is linked to another account";
+			callback(result, new List<NMChannelConnectOption> { new NMChannelConnectOption { Type = NMChannelConnectOptionType.LoadChannelConnection, Channel = channel, PlayerID = channelOwners[channel] } });
+			return;
+		}
 		else if (!connectedChannels.Add(channel)) { result.Code = 1; result.Message = channel + " is already connected"; }
 		callback(result, new List<NMChannelConnectOption>());
 	}
