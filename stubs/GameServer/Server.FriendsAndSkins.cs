@@ -1,7 +1,6 @@
 // Plain stand-in for the game's servers: the friends pages (Facebook friends, friends list, search, recommendation) and the club-skin pages (obtain, buy, equip), from the player's state.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using JALMETEC_PACKET;
 using Shared;
 
@@ -11,8 +10,6 @@ namespace GameServer
 	{
 		void HandleFriendsAndSkins()
 		{
-			TableLoader.Load(Path.Combine(AppContext.BaseDirectory, "Data"));
-
 			Handle<CS_GetSocialFriendInfo>("SOCIAL/GetSocialFriendInfo.aspx", GetSocialFriendInfo);
 			Handle<CS_SocialGetInfo>("SOCIAL/GetInfo.aspx", r => new SC_SocialGetInfo { m_acceptedFriendList = Friends(), to_reward_count = Player.recommendedNick == string.Empty ? 0 : 1, from_reward_count = Player.recommendedByCount });
 			Handle<CS_SocialDeleteFriend>("SOCIAL/DeleteFriend.aspx", DeleteFriend);

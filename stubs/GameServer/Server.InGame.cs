@@ -107,8 +107,6 @@ namespace GameServer
 		SC_StageModeShotResult Result(long sequence, int exp)
 		{
 			var reply = new SC_StageModeShotResult { packet_sequence = sequence, bonus_exp = exp };
-			if (!TableLoader.IsInitialized())
-				TableLoader.Load(System.IO.Path.Combine(AppContext.BaseDirectory, "Data"));
 			StageStepInfo step = Global_StageTable.Instance.GetStepInfo(Stage.game_idx);
 			if (step == null)
 				return reply;

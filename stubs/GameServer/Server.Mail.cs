@@ -17,8 +17,6 @@ namespace GameServer
 
 		void HandleMail()
 		{
-			// The item kinds come from the shared item table.
-			TableLoader.IsInitialized();
 			Handle<CS_MailList>("MAIL/GetMailList.aspx", r => new SC_MailList { packet_sequence = r.packet_sequence, server_time = DateTime.Now, mails = new List<MailInfo>(Player.mails) });
 			Handle<CS_TakeMailOne>("MAIL/TakeMailOne.aspx", TakeMailOne);
 			Handle<CS_TakeMailAll>("MAIL/TakeMailAll.aspx", TakeMailAll);

@@ -21,7 +21,6 @@ namespace GameServer
 		/// player's usual ones), the player first, and a random wind.</summary>
 		SCPacket StartStage(CS_StartStageGlobal r)
 		{
-			TableLoader.IsInitialized();
 			StageStepInfo step = Global_StageTable.Instance.GetStepInfo(r.gameId);
 			if (step == null)
 				return new SC_StartStageGlobal { error_info = Error(eErrorCode.ERR_NOT_EXISTS_GAME_INDEX) };
@@ -50,7 +49,6 @@ namespace GameServer
 		/// <summary>Given once, when every step of the licence is cleared.</summary>
 		SCPacket GiveLicenceAllClearReward(CS_GiveLicenceAllClearReward r)
 		{
-			TableLoader.IsInitialized();
 			StageLicenceInfo licence = Global_StageTable.Instance.GetLicenceInfo(r.licenceIndex);
 			if (licence == null || Player.allClearRewards.Contains(r.licenceIndex) || licence.step.Keys.Any(s => !Player.clearedSteps.Contains(s)))
 				return new SC_GiveLicenceAllClearReward { error_info = Error(eErrorCode.ERR_WRONG_PARAMS) };

@@ -42,6 +42,8 @@ namespace GameServer
 
 		public Server()
 		{
+			// The game's data tables, which the handlers read, loaded once from the files shipped beside the program.
+			TableLoader.Load(System.IO.Path.Combine(AppContext.BaseDirectory, "Data"));
 			HandleAccount();
 			HandleFriendsAndSkins();
 			HandleStage();
