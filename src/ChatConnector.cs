@@ -269,7 +269,10 @@ public class ChatConnector : MonoBehaviour
                 heartbeatWatch += UnityEngine.Time.deltaTime;
                 if (heartbeatWatch >= ChatConnector.acceptableHeartbeatPeriod)
                 {
+                    // The link is quit for good: the disconnect packet is handled next frame, before
+                    // the dead link could start a reconnect that drops it with the old client.
                     Quit();
+                    return;
                 }
                 else if (heartbeatWatch >= ChatConnector.heartbeatPeriod)
                 {

@@ -184,7 +184,7 @@ public class ChatTests : ServerTest
 		Assert.Equal( new[] { Server.Chat.Endpoint }, GameServerInfo.GetChatServerList( GameServerInfo.GetServiceZone() ) );
 		Assert.True( chat.IsAlive );
 
-		// A server that logs in and then stays silent: at 40 s the link is dropped.
+		// A server that logs in and then stays silent: at 40 s the link is quit.
 		var links = new List<Peer>();
 		var closed = new List<Peer>();
 		using ( var silent = new SocketServer() )
@@ -201,10 +201,13 @@ public class ChatTests : ServerTest
 			float loggedIn = Time.time;
 			Engine.RunFor( 39.5f );
 			Assert.Single( links );
-			// Dropped at 40 s, and logged in again on the server it had.
-			Assert.True( Pump( () => links.Count > 1 ) );
+			// Dropped at 40 s, and the disconnect callbacks run.
+			Assert.True( Pump( () => disconnects == 1 ) );
 			Assert.InRange( Time.time - loggedIn, 39.9f, 40.5f );
 			Assert.True( Pump( () => closed.Contains( links[ 0 ] ) ) );
+			Assert.False( ChatConnector.isConnected );
+			Engine.Step( 10 );
+			Assert.Single( links );
 		}
 	}
 
