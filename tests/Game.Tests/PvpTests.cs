@@ -335,27 +335,35 @@ public class PvpTests : ServerTest
 	}
 
 	[Fact]
-	public void ATimeOutInAGameRetiresItAndGoesBackToTheLobbyWhereTheResultsCome()
+	public void HolesFollowTheRoomsMapsAndATimeOutRetiresTheGameBackToTheLobbyWhereTheResultsCome()
 	{
 		Assert.True( TableLoader.Load( System.IO.Path.Combine( AppContext.BaseDirectory, "Data" ) ) );
 		Scenes.Register();
 		CommonDataCenter.SetCharacterDetailInstance( new CharacterInstance() );
-		// The hole's set-up reads its course from a stage step, even in PVP.
-		CommonDataCenter.m_GlobalStageModeData.game_idx = 11010;
 		Application.LoadLevel( "Scene_PVPMainGlobal" );
 		Engine.Step( 2 );
 		LogIn();
 		Server.Pvp.MatchWait = Server.Pvp.GameStartWait = TimeSpan.FromSeconds( 0.1 );
-		pvp.SendMatchEntrance( 1 );
+		pvp.SendMatchEntrance( 3 );
 		Arrive( "Scene_InGameGlobal" );
 		Assert.True( Pump( () => GameManager.instance != null && GameManager.instance.GetState() != InGameState.INIT && SceneChanger.instance.m_strDestLevel == null ) );
+		// The holes are the room's maps, the first one first.
+		List<int> maps = Server.Pvp.Rooms.Single().Maps;
+		Assert.Equal( 1, GameManager.hole_number );
+		Assert.Equal( maps[ 0 ], CommonDataCenter.Provider.CurrentMapID() );
+
+		// A finished hole goes on to the next map.
+		GameManager.instance.ExitGame();
+		Assert.True( Pump( () => GameManager.hole_number == 2 && GameManager.instance.GetState() != InGameState.INIT && SceneChanger.instance.m_strDestLevel == null ) );
+		Assert.Equal( 3, CommonDataCenter.Provider.TotalHoleCount );
+		Assert.Equal( maps[ 1 ], CommonDataCenter.Provider.CurrentMapID() );
 
 		// The game's time is over: the game is given up on the PVP server, and the player goes back to the lobby.
 		GameManager.instance.SendMessage( "RetirePVPGameOverTime" );
 		Assert.True( Pump( () => Server.Pvp.Received.Contains( ePVPCommand.PVPCMD_RETIRE_GAME_REQ ) ) );
 		Arrive( "Scene_PVPMainGlobal" );
 		Assert.True( Pump( () => CommonDataCenter.m_IsGetResultInGame ) );
-		Assert.Equal( 1, CommonDataCenter.Provider.FinishHoleCount );
+		Assert.Equal( 2, CommonDataCenter.Provider.FinishHoleCount );
 	}
 
 	[Fact]
