@@ -5,7 +5,8 @@ namespace Shared
 {
 	/// <summary>
 	/// Base of the small tables read from one tab-separated file: each DATAROW row's fields go to
-	/// ReadRow, and the rows read replace the old ones when the whole file has loaded.
+	/// ReadRow, and the rows read replace the old ones when the whole file has loaded; then
+	/// ApplyTable builds a table's own lookups from them.
 	/// </summary>
 	public abstract class DataRowTable<T, TRow> : ThreadSafeSingleton<T>, IScriptTable where T : class, new()
 	{
@@ -16,6 +17,12 @@ namespace Shared
 		protected abstract string FileName { get; }
 		protected abstract TRow ReadRow(string[] split);
 
+		/// <summary>The line the rows start at (1 skips a header line).</summary>
+		protected virtual int FirstLine { get { return 0; } }
+
+		/// <summary>The key of a row, or null: a second row with a key fails the load at its line.</summary>
+		protected virtual object RowKey(TRow row) { return null; }
+
 		public string LastError { get; set; }
 		public string ClassName { get { return GetType().ToString(); } }
 		public string[] SourceName { get { return new string[] { FileName }; } }
@@ -23,7 +30,7 @@ namespace Shared
 		public bool IsInitialized() { return initialized; }
 		public IScriptContext GetContext() { return scriptContext; }
 		public void SetContext(IScriptContext context) { scriptContext = context; }
-		public void ApplyTable() { }
+		public virtual void ApplyTable() { }
 
 		public bool OnReload()
 		{
@@ -37,15 +44,20 @@ namespace Shared
 			}
 
 			List<TRow> read = new List<TRow>();
+			Dictionary<object, TRow> keys = new Dictionary<object, TRow>();
 			string[] lines = filelist[0].Split(new string[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
 			int i = 0;
 			try
 			{
-				for (i = 0; i < lines.Length; i++)
+				for (i = FirstLine; i < lines.Length; i++)
 				{
 					string[] split = lines[i].Split('\t');
-					if (split[0] == "DATAROW")
-						read.Add(ReadRow(split));
+					if (split[0] != "DATAROW")
+						continue;
+					TRow row = ReadRow(split);
+					if (RowKey(row) != null)
+						keys.Add(RowKey(row), row);
+					read.Add(row);
 				}
 			}
 			catch (Exception e)
@@ -56,6 +68,7 @@ namespace Shared
 
 			rows = read;
 			initialized = true;
+			ApplyTable();
 			return true;
 		}
 	}

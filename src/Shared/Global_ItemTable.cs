@@ -1,80 +1,30 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Shared
 {
 	/// <summary>
 	/// Every item's name and kind keyed by item_index, loaded from Global_Item.txt (item_index,
-	/// item_name, item_type_cd after the marker).
+	/// item_name, item_type_cd after the marker); the first row of an index wins.
 	/// </summary>
-	public class Global_ItemTable : ThreadSafeSingleton<Global_ItemTable>, IScriptTable
+	public class Global_ItemTable : DataRowTable<Global_ItemTable, ItemInfo>
 	{
 		static Dictionary<int, ItemInfo> m_itemInfoDic = new Dictionary<int, ItemInfo>();
-		static Dictionary<int, ItemInfo> m_itemInfoDicMock = new Dictionary<int, ItemInfo>();
 
-		protected bool initialized = false;
-		protected IScriptContext scriptContext = null;
-		readonly string[] sourceName = new string[] { "Global_Item.txt" };
-		public string LastError { get; set; }
+		protected override string FileName { get { return "Global_Item.txt"; } }
 
-		public string ClassName { get { return GetType().ToString(); } }
-		public string[] SourceName { get { return sourceName; } }
-
-		public bool IsInitialized() { return initialized; }
-
-		public IScriptContext GetContext() { return scriptContext; }
-		public void SetContext(IScriptContext context) { scriptContext = context; }
-
-		public void ApplyTable()
+		protected override ItemInfo ReadRow(string[] split)
 		{
-			lock (m_itemInfoDic)
-			{
-				m_itemInfoDic = m_itemInfoDicMock;
-			}
+			ItemInfo info = new ItemInfo();
+			info.item_index = int.Parse(split[1]);
+			info.item_name = split[2];
+			info.item_type_cd = int.Parse(split[3]);
+			return info;
 		}
 
-		public bool OnReload()
+		public override void ApplyTable()
 		{
-			initialized = false;
-			m_itemInfoDicMock = new Dictionary<int, ItemInfo>();
-
-			string[] datasMain;
-			if (GetContext().LoadFile(sourceName, out datasMain) == false)
-			{
-				LastError = string.Format("{0} - GetContext().LoadFile() Failed", ClassName);
-				GetContext().WriteLog(LastError);
-				return false;
-			}
-
-			int Index = 0;
-			try
-			{
-				string[] delimeter = { "\r\n", "\n" };
-				string[] lineDatas = datasMain[0].Split(delimeter, System.StringSplitOptions.RemoveEmptyEntries);
-				for (Index = 0; Index < lineDatas.Length; ++Index)
-				{
-					string[] lineData = lineDatas[Index].Split('\t');
-					if (lineData[0].Equals("DATAROW") == false)
-						continue;
-
-					int column = 1;
-					ItemInfo info = new ItemInfo();
-					info.item_index = int.Parse(lineData[column++]);
-					info.item_name = lineData[column++];
-					info.item_type_cd = int.Parse(lineData[column++]);
-					if (m_itemInfoDicMock.ContainsKey(info.item_index))
-						continue;
-					m_itemInfoDicMock.Add(info.item_index, info);
-				}
-			}
-			catch (System.Exception ex)
-			{
-				LastError = string.Format("{0} ({1}번째 줄)", ex.Message, Index + 1);
-				return false;
-			}
-
-			initialized = true;
-			ApplyTable();
-			return true;
+			m_itemInfoDic = rows.GroupBy(info => info.item_index).ToDictionary(group => group.Key, group => group.First());
 		}
 
 		public static ItemInfo GetItemInfo(int item_index)

@@ -1,78 +1,29 @@
 using System.Collections.Generic;
-using System;
-///////////////////////////////////////////////////////////////////////////////////////
+using System.Linq;
+
 namespace Shared
 {
 	/// <summary>
-	/// The shop's products, keyed by item_index, with whether each is on sale.
+	/// The shop's products, keyed by item_index, with whether each is on sale; the first row of an
+	/// index wins.
 	/// </summary>
-	public class ShopProductTable : ThreadSafeSingleton<ShopProductTable>, IScriptTable
+	public class ShopProductTable : DataRowTable<ShopProductTable, ShopProductInfo>
 	{
-		protected bool initialized = false;
-		private readonly string[] sourceName = { "ShopProduct.txt", };
-
-		protected IScriptContext scriptContext;
 		private static Dictionary<int, ShopProductInfo> m_infoDic = new Dictionary<int, ShopProductInfo>();
-		private static Dictionary<int, ShopProductInfo> m_infoDicMock = new Dictionary<int, ShopProductInfo>();
 
-		public string LastError { get; set; }
-		public string ClassName { get { return this.GetType().ToString(); } }
-		public string[] SourceName { get { return sourceName; } }
-		public bool IsInitialized() { return initialized; }
-		public IScriptContext GetContext() { return scriptContext; }
-		public void SetContext(IScriptContext context) { scriptContext = context; }
+		protected override string FileName { get { return "ShopProduct.txt"; } }
 
-		public void ApplyTable()
+		protected override ShopProductInfo ReadRow(string[] split)
 		{
-			lock (m_infoDic)
-			{
-				m_infoDic = m_infoDicMock;
-			}
+			ShopProductInfo info = new ShopProductInfo();
+			info.item_index = int.Parse(split[1]);
+			info.is_sale = bool.Parse(split[2]);
+			return info;
 		}
 
-		public bool OnReload()
+		public override void ApplyTable()
 		{
-			initialized = false;
-			m_infoDicMock = new Dictionary<int, ShopProductInfo>();
-
-			string[] lines;
-			if (false == GetContext().LoadFile(sourceName, out lines))
-			{
-				LastError = string.Format("{0} - GetContext().LoadFile() Failed", ClassName);
-				GetContext().WriteLog(LastError);
-				return false;
-			}
-
-			int i = 0;
-			try
-			{
-				string[] sep = { "\r\n", "\n" };
-				string[] txts = lines[0].Split(sep, StringSplitOptions.RemoveEmptyEntries);
-
-				for (i = 0; i < txts.Length; ++i)
-				{
-					string[] token = txts[i].Split('\t');
-					if (!token[0].Equals("DATAROW")) continue;
-					int j = 1;
-
-					ShopProductInfo info = new ShopProductInfo();
-					info.item_index = int.Parse(token[j++]);
-					info.is_sale = bool.Parse(token[j++]);
-					if (m_infoDicMock.ContainsKey(info.item_index)) continue;
-					m_infoDicMock.Add(info.item_index, info);
-				}
-			}
-			catch (Exception ex)
-			{
-				LastError = string.Format("{0} ({1}번째 줄)", ex.Message, i + 1);
-				return false;
-			}
-
-			initialized = true;
-
-			ApplyTable();
-
-			return initialized;
+			m_infoDic = rows.GroupBy(info => info.item_index).ToDictionary(group => group.Key, group => group.First());
 		}
 
 		/// <summary>
