@@ -1,80 +1,35 @@
-using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Shared
 {
 	/// <summary>
 	/// Club skins keyed by item index, in file order; replaced as a whole on reload.
 	/// </summary>
-	public class Global_ClubSkinItemTable : ThreadSafeSingleton<Global_ClubSkinItemTable>, IScriptTable
+	public class Global_ClubSkinItemTable : DataRowTable<Global_ClubSkinItemTable, Global_ClubSkinItemInfo>
 	{
-		protected bool initialized = false;
-		protected IScriptContext scriptContext;
-
-		private readonly string[] sourceName = new string[] { "Global_ClubSkinItem.txt" };
-
 		private static Dictionary<int, Global_ClubSkinItemInfo> m_infoDic = new Dictionary<int, Global_ClubSkinItemInfo>();
-		private static Dictionary<int, Global_ClubSkinItemInfo> m_infoDicMock = new Dictionary<int, Global_ClubSkinItemInfo>();
 
-		public string LastError { get; set; }
-		public string ClassName { get { return GetType().ToString(); } }
-		public string[] SourceName { get { return sourceName; } }
+		protected override string FileName { get { return "Global_ClubSkinItem.txt"; } }
 
-		public bool IsInitialized() { return initialized; }
-		public IScriptContext GetContext() { return scriptContext; }
-		public void SetContext(IScriptContext context) { scriptContext = context; }
-
-		public void ApplyTable()
+		protected override Global_ClubSkinItemInfo ReadRow(string[] split)
 		{
-			lock (m_infoDic)
-			{
-				m_infoDic = m_infoDicMock;
-			}
+			int idx = 1;
+			Global_ClubSkinItemInfo info = new Global_ClubSkinItemInfo();
+			info.item_index = int.Parse(split[idx++]);
+			info.item_name = split[idx++];
+			info.condition_for_obtain = split[idx++];
+			info.need_star_count = int.Parse(split[idx++]);
+			info.equip_gear_score = int.Parse(split[idx++]);
+			info.obtain_path = int.Parse(split[idx++]);
+			return info;
 		}
 
-		public bool OnReload()
+		protected override object RowKey(Global_ClubSkinItemInfo row) { return row.item_index; }
+
+		public override void ApplyTable()
 		{
-			initialized = false;
-			m_infoDicMock = new Dictionary<int, Global_ClubSkinItemInfo>();
-
-			string[] filelist = null;
-			if (!GetContext().LoadFile(sourceName, out filelist))
-			{
-				LastError = string.Format("{0} - GetContext().LoadFile() Failed", ClassName);
-				GetContext().WriteLog(LastError);
-				return false;
-			}
-
-			int i = 0;
-			try
-			{
-				string[] lines = filelist[0].Split(new string[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
-				for (i = 0; i < lines.Length; i++)
-				{
-					string[] split = lines[i].Split('\t');
-					if (split[0] != "DATAROW") continue;
-
-					int idx = 1;
-					Global_ClubSkinItemInfo info = new Global_ClubSkinItemInfo();
-					info.item_index = int.Parse(split[idx++]);
-					info.item_name = split[idx++];
-					info.condition_for_obtain = split[idx++];
-					info.need_star_count = int.Parse(split[idx++]);
-					info.equip_gear_score = int.Parse(split[idx++]);
-					info.obtain_path = int.Parse(split[idx++]);
-
-					m_infoDicMock.Add(info.item_index, info);
-				}
-			}
-			catch (Exception e)
-			{
-				LastError = string.Format("{0} ({1}번째 줄)", e.Message, i + 1);
-				return false;
-			}
-
-			initialized = true;
-			ApplyTable();
-			return initialized;
+			m_infoDic = rows.ToDictionary(info => info.item_index);
 		}
 
 		public static Dictionary<int, Global_ClubSkinItemInfo> GetAllInfos()
