@@ -1,5 +1,5 @@
-using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Shared
 {
@@ -7,75 +7,29 @@ namespace Shared
 	/// The skills of each club skin, one row per skill (item index, skill index, skill name key);
 	/// the rows of one skin are gathered in file order.
 	/// </summary>
-	public class Global_ClubSkinItemSkillTable : ThreadSafeSingleton<Global_ClubSkinItemSkillTable>, IScriptTable
+	public class Global_ClubSkinItemSkillTable : DataRowTable<Global_ClubSkinItemSkillTable, Global_ClubSkinItemSkillInfo>
 	{
-		protected bool initialized = false;
-		protected IScriptContext scriptContext;
-
-		private readonly string[] sourceName = new string[] { "Global_ClubSkinItemSkill.txt" };
-
 		private static Dictionary<int, Global_ClubSkinItemSkillInfo> m_infoDic = new Dictionary<int, Global_ClubSkinItemSkillInfo>();
-		private static Dictionary<int, Global_ClubSkinItemSkillInfo> m_infoDicMock = new Dictionary<int, Global_ClubSkinItemSkillInfo>();
 
-		public string LastError { get; set; }
-		public string ClassName { get { return GetType().ToString(); } }
-		public string[] SourceName { get { return sourceName; } }
+		protected override string FileName { get { return "Global_ClubSkinItemSkill.txt"; } }
 
-		public bool IsInitialized() { return initialized; }
-		public IScriptContext GetContext() { return scriptContext; }
-		public void SetContext(IScriptContext context) { scriptContext = context; }
-
-		public void ApplyTable()
+		protected override Global_ClubSkinItemSkillInfo ReadRow(string[] split)
 		{
-			lock (m_infoDic)
-			{
-				m_infoDic = m_infoDicMock;
-			}
+			Global_ClubSkinItemSkillInfo info = new Global_ClubSkinItemSkillInfo();
+			info.item_index = int.Parse(split[1]);
+			info.skill_index.Add(int.Parse(split[2]));
+			info.skill_name.Add(split[3]);
+			return info;
 		}
 
-		public bool OnReload()
+		public override void ApplyTable()
 		{
-			initialized = false;
-			m_infoDicMock = new Dictionary<int, Global_ClubSkinItemSkillInfo>();
-
-			string[] filelist = null;
-			if (!GetContext().LoadFile(sourceName, out filelist))
+			m_infoDic = rows.GroupBy(row => row.item_index).ToDictionary(group => group.Key, group => new Global_ClubSkinItemSkillInfo
 			{
-				LastError = string.Format("{0} - GetContext().LoadFile() Failed", ClassName);
-				GetContext().WriteLog(LastError);
-				return false;
-			}
-
-			int i = 0;
-			try
-			{
-				string[] lines = filelist[0].Split(new string[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
-				for (i = 0; i < lines.Length; i++)
-				{
-					string[] split = lines[i].Split('\t');
-					if (split[0] != "DATAROW") continue;
-
-					int item_index = int.Parse(split[1]);
-					Global_ClubSkinItemSkillInfo info = null;
-					if (!m_infoDicMock.TryGetValue(item_index, out info))
-					{
-						info = new Global_ClubSkinItemSkillInfo();
-						info.item_index = item_index;
-						m_infoDicMock.Add(item_index, info);
-					}
-					info.skill_index.Add(int.Parse(split[2]));
-					info.skill_name.Add(split[3]);
-				}
-			}
-			catch (Exception e)
-			{
-				LastError = string.Format("{0} ({1}번째 줄)", e.Message, i + 1);
-				return false;
-			}
-
-			initialized = true;
-			ApplyTable();
-			return initialized;
+				item_index = group.Key,
+				skill_index = group.SelectMany(row => row.skill_index).ToList(),
+				skill_name = group.SelectMany(row => row.skill_name).ToList()
+			});
 		}
 
 		/// <summary>
