@@ -55,8 +55,9 @@ namespace Shared
 					if (split[0] != "DATAROW")
 						continue;
 					TRow row = ReadRow(split);
-					if (RowKey(row) != null)
-						keys.Add(RowKey(row), row);
+					object key = RowKey(row);
+					if (key != null)
+						keys.Add(key, row);
 					read.Add(row);
 				}
 			}
