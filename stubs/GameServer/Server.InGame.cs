@@ -96,6 +96,8 @@ namespace GameServer
 			SC_StageModeShotResult reply = Result(r.packet_sequence, 0);
 			reply.bonus_exp = 10 * Stage.strokes.Count + 20 * reply.missionProgress.missions.FindAll(m => m.isClear).Count;
 			Player.exp += reply.bonus_exp;
+			if (reply.mission_complete && !Player.clearedSteps.Contains(Stage.game_idx))
+				Player.clearedSteps.Add(Stage.game_idx);
 			Stage = new StageGame();
 			return reply;
 		}

@@ -101,10 +101,7 @@ namespace GameServer
 				item = Player.items.Find(x => x.item_index == itemIndex);
 			if (item == null)
 			{
-				long seq = 1;
-				foreach (ItemInstance owned in Player.items)
-					seq = Math.Max(seq, owned.item_seq + 1);
-				item = new ItemInstance { item_index = itemIndex, item_seq = seq };
+				item = new ItemInstance { item_index = itemIndex, item_seq = Player.nextItemSeq++ };
 				Player.items.Add(item);
 			}
 			item.remain_count += qty;

@@ -29,6 +29,7 @@ namespace GameServer
 
 			Player.teepeg -= step.playToken;
 			Player.gameSeq++;
+			Stage = new StageGame { game_idx = r.gameId, skillsLeft = Player.stageSkillCount };
 			List<int> bots = r.loadBotSeqs != null ? r.loadBotSeqs.Select(b => b.botSeq).ToList() : Player.stageBots;
 			var reply = new SC_StartStageGlobal
 			{
