@@ -10,7 +10,7 @@ public class PVPInGameProcessor : IInGameProcessor
 		{
 			PVPConnector.Instance.SendRetireGame();
 		}
-		else if (CommonDataCenter.Provider.FinishHoleCount < CommonDataCenter.Provider.GetMapIndices(0, -1).Count)
+		else if (CommonDataCenter.Provider.FinishHoleCount < CommonDataCenter.Provider.TotalHoleCount)
 		{
 			SceneChanger.instance.LoadLevel("Scene_InGameGlobal");
 			return;

@@ -1,5 +1,4 @@
 using System;
-using System.Security.Cryptography;
 using System.Text;
 
 /// <summary>
@@ -10,11 +9,6 @@ public static class PacketEncrypt
 {
 	public static string AES_decrypt(string text, string key)
 	{
-		byte[] bytes = Convert.FromBase64String(text);
-		using (Aes aes = Aes.Create())
-		{
-			aes.Key = SHA256.HashData(Encoding.UTF8.GetBytes(key ?? string.Empty));
-			return Encoding.UTF8.GetString(aes.DecryptCbc(bytes.AsSpan(16).ToArray(), bytes.AsSpan(0, 16).ToArray()));
-		}
+		return Encoding.UTF8.GetString(PacketJsonMapper.Aes(key, Convert.FromBase64String(text), false));
 	}
 }

@@ -15,8 +15,7 @@ public static class SoundBundle
 	/// <summary>The clip of an effect sound (a blank placeholder named after it where the bundle holds none).</summary>
 	public static AudioClip GetAudioClip( eEffectSound sound )
 	{
-		AudioClip clip = Resources.Load<AudioClip>( "Sound/" + sound );
-		return clip != null ? clip : new AudioClip { name = sound.ToString() };
+		return SoundManager.GetClip( sound.ToString() );
 	}
 
 	public static void SetBundle( AssetBundle bundle )

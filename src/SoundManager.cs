@@ -20,7 +20,8 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 		m_Effect = gameObject.AddComponent<AudioSource>();
 	}
 
-	private static AudioClip GetClip( string name )
+	/// <summary>The clip of a sound (a blank placeholder named after it where the bundle holds none).</summary>
+	public static AudioClip GetClip( string name )
 	{
 		AudioClip clip = Resources.Load<AudioClip>( "Sound/" + name );
 		return clip != null ? clip : new AudioClip { name = name };
@@ -43,8 +44,14 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 
 	public static void StopBGMLobby()
 	{
+		StopBGM( CLIP_BGM_LOBBY );
+	}
+
+	/// <summary>Stops the music if it is that clip.</summary>
+	static void StopBGM( string name )
+	{
 		AudioSource bgm = Instance.m_BGM;
-		if ( bgm.clip != null && bgm.clip.name == CLIP_BGM_LOBBY )
+		if ( bgm.clip != null && bgm.clip.name == name )
 			bgm.Stop();
 	}
 
@@ -132,15 +139,11 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 
 	public static void StartBGMStageMain()
 	{
-		AudioSource bgm = Instance.m_BGM;
-		bgm.clip = GetClip( CLIP_BGM_STAGE_MAIN );
-		bgm.Play();
+		StartBGM( CLIP_BGM_STAGE_MAIN );
 	}
 
 	public static void StopBGMStageMain()
 	{
-		AudioSource bgm = Instance.m_BGM;
-		if ( bgm.clip != null && bgm.clip.name == CLIP_BGM_STAGE_MAIN )
-			bgm.Stop();
+		StopBGM( CLIP_BGM_STAGE_MAIN );
 	}
 }

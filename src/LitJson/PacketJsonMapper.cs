@@ -113,7 +113,7 @@ public static class PacketJsonMapper
 	/// <summary>
 	/// AES-256-CBC with the SHA-256 of the session key; the random IV leads the encrypted bytes.
 	/// </summary>
-	static byte[] Aes(string key, byte[] bytes, bool encrypt)
+	internal static byte[] Aes(string key, byte[] bytes, bool encrypt)
 	{
 		using (System.Security.Cryptography.Aes aes = System.Security.Cryptography.Aes.Create())
 		{
