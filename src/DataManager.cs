@@ -5,10 +5,10 @@ using UnityEngine;
 /// </summary>
 public static class DataManager
 {
-	/// <summary>Returns null when nothing is stored under the key.</summary>
-	public static string GetData_String( string key )
+	/// <summary>Returns def when nothing is stored under the key.</summary>
+	public static string GetData_String( string key, string def = null )
 	{
-		return PlayerPrefs.HasKey( key ) ? PlayerPrefs.GetString( key ) : null;
+		return PlayerPrefs.HasKey( key ) ? PlayerPrefs.GetString( key ) : def;
 	}
 
 	public static void PutData_String( string key, string value )
@@ -32,7 +32,7 @@ public static class DataManager
 	}
 
 	/// <summary>Returns def when nothing is stored under the key.</summary>
-	public static byte GetData_Byte( string key, byte def )
+	public static byte GetData_Byte( string key, byte def = 0 )
 	{
 		return (byte)PlayerPrefs.GetInt( key, def );
 	}

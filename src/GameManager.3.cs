@@ -108,7 +108,7 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage> {
 			string sFirstGameNick = CommonDataCenter.m_userInfo.gameNick +
 				eStoryScriptShowType.FIRST_START_GAME.ToString() + CommonDataCenter.m_GlobalStageModeData.game_idx;
 			
-			bool bFirstGame = DataManager.GetData_Byte(sFirstGameNick, 0) == 0 ? true : false;
+			bool bFirstGame = DataManager.GetData_Byte(sFirstGameNick) == 0 ? true : false;
 			if (bFirstGame)
 				bFirstGame = StoryScriptManager.Instance.isStoryExist(eStoryScriptShowType.FIRST_START_GAME,
 			                                                      CommonDataCenter.m_GlobalStageModeData.game_idx);

@@ -236,7 +236,7 @@ public class InGameUI_StageResult : MonoBehaviour
 
 				// Local record of stage steps played in VS mode, saved as a JSON list of steps;
 				// each step is stored once.
-				string json = DataManager.GetData_String( "VS_MODE_CHECK" );
+				string json = DataManager.GetData_String( "VS_MODE_CHECK", null );
 
 				if( json == null ) // 처음 한 경우
 				{

@@ -173,7 +173,7 @@ public class Loader_InGame : Loader
         if (Popup_ViewMission != null)
         {
             // The only popup shown at load rather than hidden, displayed by its registered name.
-            PanelManager.ShowPanel("Popup_ViewMission", true);
+            PanelManager.ShowPanel("Popup_ViewMission");
         }
 		UIPanel Popup_Advice = PanelManager.CreatePanel(pfPopupAdvice, "InGame_Popup_Advice", false, eCameraType.UI);
 		if ( Popup_Advice != null )

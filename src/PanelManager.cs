@@ -44,7 +44,7 @@ public static class PanelManager
 		s_panels[ panelName ] = panel;
 	}
 
-	public static void ShowPanel( string panelName, bool show )
+	public static void ShowPanel( string panelName, bool show = true )
 	{
 		UIPanel panel = GetPanel( panelName );
 		if ( panel != null )

@@ -348,7 +348,7 @@ public class Panel_MailBox : MonoBehaviour
 		List<long> already_read_list = new List<long>();
 		// The read notices are stored locally as a comma-separated id list, for example "12,40"
 		// gives [12, 40]. Parts that do not parse are skipped.
-		string cur_read_list = DataManager.GetData_String(KEY_ALREADY_READ_NOTICE);
+		string cur_read_list = DataManager.GetData_String(KEY_ALREADY_READ_NOTICE, null);
 		if (string.IsNullOrEmpty(cur_read_list) == false)
 		{
 			// long.MaxValue serves as a "no id" value here, so an id equal to it is never treated
@@ -1218,7 +1218,7 @@ public class Panel_MailBox : MonoBehaviour
 					NoticeInfo temp_info = CommonDataCenter.m_NoticeList[j];
 					if( temp_info.seqNoticeID == info.seqMailID )
 					{
-						string go_read_list = DataManager.GetData_String(KEY_ALREADY_READ_NOTICE);
+						string go_read_list = DataManager.GetData_String(KEY_ALREADY_READ_NOTICE, null);
 
 						string push_str = string.Empty;
 						if (string.IsNullOrEmpty(go_read_list) == true)

@@ -215,7 +215,7 @@ public class Panel_MainGlobal : MonoBehaviour {
         if(GameServerInfo.CurrentUpdateState != eClientUpdateState.INREVIEW && GameServerInfo.serverInfo.useReview && !CommonDataCenter.m_alreadyDidReview) {
             // With no cancel time saved, this 25-hour default passes the one-day check below.
             System.TimeSpan elapsed = new System.TimeSpan(25, 0, 0);
-            string savedTime = DataManager.GetData_String(KEY_REVIEW_DATETIME);
+            string savedTime = DataManager.GetData_String(KEY_REVIEW_DATETIME, null);
             if(savedTime != null) {
                 long binaryTime = System.Convert.ToInt64(savedTime);
                 System.DateTime cancelledTime = System.DateTime.FromBinary(binaryTime);
@@ -624,7 +624,7 @@ public class Panel_MainGlobal : MonoBehaviour {
     }
 
     private void InitMain() {
-        m_userInfo = CommonDataCenter.m_userInfo;
+        m_userInfo = CommonDataCenter.m_Main.user_info;
         levelbox.SetLevelBox(m_userInfo.gameNick, m_userInfo.GetLevel(), m_userInfo.exp, NSUtils.GetGrade(m_userInfo.golfTournament.prizeMoney));
         LevelDetail.Hide();
         Obj_LeftMenu.SetActive(true);

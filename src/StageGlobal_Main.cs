@@ -910,7 +910,7 @@ public class StageGlobal_Main : MonoBehaviour
     public void OnBtn_ChallengeMode()
     {
         SoundManager.PlayEffectSound(eEffectSound.BUTTON_GAMESTART);
-        PanelManager.ShowPanel("Panel_ChallengeMode", true);
+        PanelManager.ShowPanel("Panel_ChallengeMode");
     }
 
     public void OnBtn_Mail()
