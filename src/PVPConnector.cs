@@ -1432,7 +1432,7 @@ public class PVPConnector : MonoBehaviour, PVPNetwork.PacketSeqAllocator
             m_SocketException = true;
             // Only a refused connection clears the recommended and last endpoints and starts the
             // reconnect check. Other socket errors just return.
-            if (e.ErrorCode == (int)SocketError.ConnectionRefused)
+            if (e.SocketErrorCode == SocketError.ConnectionRefused)
             {
                 if (GameServerInfo.RecommendPvpServer == m_ServerID ) {
                     GameServerInfo.RecommendPvpServer = string.Empty;
@@ -1482,7 +1482,7 @@ public class PVPConnector : MonoBehaviour, PVPNetwork.PacketSeqAllocator
         m_ProcessCallBack = null;
         m_DisconnectCallBack = null;
         m_LastestConnInfo.Reset();
-        lock (PVPNetwork.PVPClient.s_UnansweredPackets) PVPNetwork.PVPClient.s_UnansweredPackets.Clear();
+        PVPNetwork.PVPClient.ClearUnanswered();
         
         
         Disconnect();

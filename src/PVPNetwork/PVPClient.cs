@@ -15,7 +15,7 @@ namespace PVPNetwork
     /// </summary>
     public class PVPClient : Client
     {
-        internal static readonly List<Packet> s_UnansweredPackets = new List<Packet>();
+        private static readonly List<Packet> s_UnansweredPackets = new List<Packet>();
         private Queue<Packet> m_PacketQueue = new Queue<Packet>();
         private PacketSeqAllocator m_SeqAllocator;
         public Action m_DisconnectEvent;
@@ -56,6 +56,17 @@ namespace PVPNetwork
             lock (this.m_PacketQueue)
             {
                 this.m_PacketQueue.Enqueue(packet);
+            }
+        }
+
+        /// <summary>
+        /// Forgets the requests left unanswered, so a new session's link doesn't resend them.
+        /// </summary>
+        public static void ClearUnanswered()
+        {
+            lock (s_UnansweredPackets)
+            {
+                s_UnansweredPackets.Clear();
             }
         }
 
