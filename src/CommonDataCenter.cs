@@ -203,11 +203,16 @@ public static class CommonDataCenter
 	/// <summary>The stage clear events of the steps of a licence.</summary>
 	public static List<Shared.EventInfoStageClear> FindStageEventByLicenseIndex( int licenseIndex )
 	{
+		return FindStageEvents( clear => Shared.GlobalStageModeData.transfer_gameidx( clear.m_StepIndex, Shared.GlobalStageModeData.StageGameDigit.LICENSE ) == licenseIndex );
+	}
+
+	static List<Shared.EventInfoStageClear> FindStageEvents( System.Predicate<Shared.EventInfoStageClear> match )
+	{
 		List<Shared.EventInfoStageClear> list = new List<Shared.EventInfoStageClear>();
 		foreach ( Shared.EventInfoBase info in m_GlobalEventInfoList )
 		{
 			Shared.EventInfoStageClear clear = info as Shared.EventInfoStageClear;
-			if ( clear != null && Shared.GlobalStageModeData.transfer_gameidx( clear.m_StepIndex, Shared.GlobalStageModeData.StageGameDigit.LICENSE ) == licenseIndex )
+			if ( clear != null && match( clear ) )
 				list.Add( clear );
 		}
 		return list;
@@ -319,9 +324,8 @@ public static class CommonDataCenter
 	/// <summary>The events of the step (the clear rewards of a stage event).</summary>
 	public static List<EventInfoStageClear> FindStageEventByStepIndex( int step )
 	{
-		return m_StageEventList.FindAll( e => e.m_StepIndex == step );
+		return FindStageEvents( clear => clear.m_StepIndex == step );
 	}
-	public static List<EventInfoStageClear> m_StageEventList = new List<EventInfoStageClear>();
 
 	public static MainData m_Main = new MainData();
 

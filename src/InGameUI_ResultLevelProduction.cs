@@ -119,8 +119,8 @@ public class InGameUI_ResultLevelProduction : MonoBehaviour
                 }
                 else
                 {
-                    // The per-frame step is the gained exp times the frame time, truncated to a
-                    // whole number.
+                    // The per-frame step is the gained exp times the frame time, at least 1 so the
+                    // bar always moves.
                     expNow += Mathf.Max(1, (int)(Time.deltaTime * gaugeSpeed));
 
                     int expPrefix = UserInfo.GetPrevLevelExpByExp(expNow);

@@ -19,7 +19,7 @@ public class Panel_DailyBonus : MonoBehaviour
 		if (item != null)
 		{
 			ItemInfo info = Global_ItemTable.GetItemInfo(item.itemindex);
-			Label_Item.text = info != null ? info.item_name : string.Empty;
+			Label_Item.text = info != null ? Localization.Get(info.item_name) : string.Empty;
 			Label_Qty.text = string.Format("x{0}", item.qty);
 		}
 		else

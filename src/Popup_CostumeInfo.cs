@@ -11,7 +11,7 @@ public class Popup_CostumeInfo : MonoBehaviour
 	public void ShowPopup_Info(int itemIndex, int level)
 	{
 		Shared.ItemInfo info = Shared.Global_ItemTable.GetItemInfo(itemIndex);
-		Label_Name.text = info != null ? info.item_name : string.Empty;
+		Label_Name.text = info != null ? Localization.Get(info.item_name) : string.Empty;
 		Label_Level.text = string.Format("+{0}", level);
 		gameObject.SetActive(true);
 	}

@@ -14,7 +14,7 @@ public class Slot_ReleaseEquip : MonoBehaviour
 	public void SetEquipSlot(int itemIndex)
 	{
 		Shared.ItemInfo info = Shared.Global_ItemTable.GetItemInfo(itemIndex);
-		Label_Name.text = info != null ? info.item_name : string.Empty;
+		Label_Name.text = info != null ? Localization.Get(info.item_name) : string.Empty;
 		Label_Level.text = string.Format("Lv.{0}", Shared.Global_BuyItemTable.GetBuyItemInfo(itemIndex).limit_level);
 		if (Obj_Item != null)
 			DestroyImmediate(Obj_Item);
