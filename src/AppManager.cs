@@ -141,8 +141,6 @@ public class AppManager : MonoBehaviour
 			case eAppState.COMPLETE:
 				SceneChanger.instance.LoadLevel( m_newAccount ? "Scene_CreateCharacterGlobal" : "Scene_MainGlobal" );
 				ChatConnector.Instance.ConnectToRandomServer();
-				// CHAT: the chat connection starts with the lobby (ChatConnector, issue 6).
-				// ChatConnector.Instance.ConnectToRandomServer();
 				PVPConnector.Instance.ConnectToRandomServer();
 				break;
 		}

@@ -68,7 +68,6 @@ public class UserInventory
 	Dictionary<long, ItemInstance> m_enchantStones = new Dictionary<long, ItemInstance>();
 	Dictionary<long, InventoryItem<ItemInfo, ItemInstance>> m_clothesPacks = new Dictionary<long, InventoryItem<ItemInfo, ItemInstance>>();
 	Dictionary<int, InventoryItem<BuffItemInfo, ItemInstance>> m_buffs = new Dictionary<int, InventoryItem<BuffItemInfo, ItemInstance>>();
-	Dictionary<eGlobal_ItemType, List<ItemInstance>> m_itemLists = new Dictionary<eGlobal_ItemType, List<ItemInstance>>();
 
 	public ItemInstance GetEnchantStone(long itemSeq)
 	{
@@ -142,9 +141,6 @@ public class UserInventory
 			m_buffs.Clear();
 			foreach (ItemInstance item in items)
 				AddBuffItemFromInstance(item, true);
-			break;
-		default:
-			m_itemLists[itemType] = items;
 			break;
 		}
 	}
