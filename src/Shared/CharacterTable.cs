@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 
 namespace Shared
 {
@@ -22,7 +21,7 @@ namespace Shared
 
 		public override void ApplyTable()
 		{
-			m_infoDic = rows.GroupBy(info => info.character_index).ToDictionary(group => group.Key, group => group.First());
+			m_infoDic = FirstRowsByKey(info => info.character_index);
 		}
 
 		public static Dictionary<int, BaseCharacterInfo> GetAllInfos()

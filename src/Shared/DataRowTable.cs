@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Shared
 {
@@ -17,9 +18,6 @@ namespace Shared
 		protected abstract string FileName { get; }
 		protected abstract TRow ReadRow(string[] split);
 
-		/// <summary>The line the rows start at (1 skips a header line).</summary>
-		protected virtual int FirstLine { get { return 0; } }
-
 		/// <summary>The key of a row, or null: a second row with a key fails the load at its line.</summary>
 		protected virtual object RowKey(TRow row) { return null; }
 
@@ -31,6 +29,12 @@ namespace Shared
 		public IScriptContext GetContext() { return scriptContext; }
 		public void SetContext(IScriptContext context) { scriptContext = context; }
 		public virtual void ApplyTable() { }
+
+		/// <summary>The rows by a key of theirs, the first row of a key winning.</summary>
+		protected Dictionary<int, TRow> FirstRowsByKey(Func<TRow, int> key)
+		{
+			return rows.GroupBy(key).ToDictionary(group => group.Key, group => group.First());
+		}
 
 		public bool OnReload()
 		{
@@ -49,7 +53,7 @@ namespace Shared
 			int i = 0;
 			try
 			{
-				for (i = FirstLine; i < lines.Length; i++)
+				for (i = 0; i < lines.Length; i++)
 				{
 					string[] split = lines[i].Split('\t');
 					if (split[0] != "DATAROW")

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 
 namespace Shared
 {
@@ -26,7 +25,7 @@ namespace Shared
 
 		public override void ApplyTable()
 		{
-			m_beautyInfoDic = rows.GroupBy(info => info.item_index).ToDictionary(group => group.Key, group => group.First());
+			m_beautyInfoDic = FirstRowsByKey(info => info.item_index);
 		}
 
 		public static SkinColor GetSkinColor(int item_index)

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 
 namespace Shared
 {
@@ -31,7 +30,7 @@ namespace Shared
 
 		public override void ApplyTable()
 		{
-			m_infoDic = rows.GroupBy(info => info.item_index).ToDictionary(group => group.Key, group => group.First());
+			m_infoDic = FirstRowsByKey(info => info.item_index);
 		}
 
 		public static Dictionary<int, Global_ClothesItemInfo> GetAllItemInfo()

@@ -12,8 +12,6 @@ namespace Shared
 		private static Dictionary<eEnchantBonusType, InGameStatVars> m_varsDic = new Dictionary<eEnchantBonusType, InGameStatVars>();
 
 		protected override string FileName { get { return "Global_InGameStatVars.txt"; } }
-		protected override int FirstLine { get { return 1; } }
-
 		protected override InGameStatVars ReadRow(string[] split)
 		{
 			InGameStatVars vars = new InGameStatVars();

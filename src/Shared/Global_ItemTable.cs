@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 
 namespace Shared
 {
@@ -24,7 +23,7 @@ namespace Shared
 
 		public override void ApplyTable()
 		{
-			m_itemInfoDic = rows.GroupBy(info => info.item_index).ToDictionary(group => group.Key, group => group.First());
+			m_itemInfoDic = FirstRowsByKey(info => info.item_index);
 		}
 
 		public static ItemInfo GetItemInfo(int item_index)

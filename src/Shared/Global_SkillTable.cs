@@ -11,8 +11,6 @@ namespace Shared
 		private static Dictionary<int, List<Global_SkillInfo>> m_skillDic = new Dictionary<int, List<Global_SkillInfo>>();
 
 		protected override string FileName { get { return "Global_Skill.txt"; } }
-		protected override int FirstLine { get { return 1; } }
-
 		protected override Global_SkillInfo ReadRow(string[] split)
 		{
 			int idx = 1;
