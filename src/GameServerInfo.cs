@@ -42,6 +42,12 @@ public static class GameServerInfo
 		s_recommendPvpServer = (string)settings["RecommendPvpServer"];
 		s_pvpServers = LitJson.JsonMapper.ToObject<Dictionary<string, List<string>>>(settings["PvpServers"].ToJson());
 		s_dirtyPvpServer = false;
+		s_cdnAddress = (string)settings["CdnAddress"];
+		s_logAddress = (string)settings["LogAddress"];
+		s_helpAddress = (string)settings["HelpAddress"];
+		s_updateState = (eClientUpdateState)Enum.Parse(typeof(eClientUpdateState), (string)settings["CurrentUpdateState"]);
+		s_updateUrl = (string)settings["UpdateUrl"];
+		s_updateNotice = (string)settings["UpdateNotice"];
 	}
 
 	static string s_serviceZone;
@@ -134,33 +140,45 @@ public static class GameServerInfo
 	}
 
 	static string s_cdnAddress, s_logAddress, s_helpAddress, s_updateUrl, s_updateNotice;
-	static eClientUpdateState? s_updateState;
-
-	/// <summary>
-	/// A value of the settings file beside the game server's.
-	/// </summary>
-	static string Setting(string name)
-	{
-		return (string)LitJson.JsonMapper.ToObject(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, SETTINGS_FILE)))[name];
-	}
+	static eClientUpdateState s_updateState;
 
 	/// <summary>
 	/// The CDN of the resources, the BI log service and the help pages (the terms), each ending with "/".
 	/// </summary>
-	public static string CdnAddress { get { return s_cdnAddress ?? (s_cdnAddress = Setting("CdnAddress")); } set { s_cdnAddress = value; } }
-	public static string LogAddress { get { return s_logAddress ?? (s_logAddress = Setting("LogAddress")); } set { s_logAddress = value; } }
-	public static string HelpAddress { get { return s_helpAddress ?? (s_helpAddress = Setting("HelpAddress")); } set { s_helpAddress = value; } }
+	public static string CdnAddress
+	{
+		get { if (s_serverInfo == null) Load(); return s_cdnAddress; }
+		set { if (s_serverInfo == null) Load(); s_cdnAddress = value; }
+	}
+	public static string LogAddress
+	{
+		get { if (s_serverInfo == null) Load(); return s_logAddress; }
+		set { if (s_serverInfo == null) Load(); s_logAddress = value; }
+	}
+	public static string HelpAddress
+	{
+		get { if (s_serverInfo == null) Load(); return s_helpAddress; }
+		set { if (s_serverInfo == null) Load(); s_helpAddress = value; }
+	}
 
 	/// <summary>
 	/// Whether this client may or must update, the store page of the update and the localization key of its notice.
 	/// </summary>
 	public static eClientUpdateState CurrentUpdateState
 	{
-		get { if (s_updateState == null) s_updateState = (eClientUpdateState)Enum.Parse(typeof(eClientUpdateState), Setting("CurrentUpdateState")); return s_updateState.Value; }
-		set { s_updateState = value; }
+		get { if (s_serverInfo == null) Load(); return s_updateState; }
+		set { if (s_serverInfo == null) Load(); s_updateState = value; }
 	}
-	public static string UpdateUrl { get { return s_updateUrl ?? (s_updateUrl = Setting("UpdateUrl")); } set { s_updateUrl = value; } }
-	public static string UpdateNotice { get { return s_updateNotice ?? (s_updateNotice = Setting("UpdateNotice")); } set { s_updateNotice = value; } }
+	public static string UpdateUrl
+	{
+		get { if (s_serverInfo == null) Load(); return s_updateUrl; }
+		set { if (s_serverInfo == null) Load(); s_updateUrl = value; }
+	}
+	public static string UpdateNotice
+	{
+		get { if (s_serverInfo == null) Load(); return s_updateNotice; }
+		set { if (s_serverInfo == null) Load(); s_updateNotice = value; }
+	}
 
 	/// <summary>
 	/// The PVP and chat servers the login recommends, "ip:port", or empty.
