@@ -78,7 +78,7 @@ public static class GameServerInfo
 
 	public static bool IsChatExists(ServerConnectInfo info)
 	{
-		return info.IsValid && ChatServers(GetServiceZone()).Contains(info.IP + ":" + info.PORT);
+		return IsListed(ChatServers(GetServiceZone()), info);
 	}
 
 	/// <summary>
@@ -86,10 +86,7 @@ public static class GameServerInfo
 	/// </summary>
 	public static ServerConnectInfo GetRandomChatConnectInfo()
 	{
-		List<string> servers = ChatServers(GetServiceZone());
-		if (servers.Count == 0)
-			return ServerConnectInfo.nullObject;
-		return new ServerConnectInfo(servers[UnityEngine.Random.Range(0, servers.Count)]);
+		return RandomConnectInfo(ChatServers(GetServiceZone()));
 	}
 
 	public static void RemoveChatEndpointFromList(string zone, string ip, int port)
@@ -102,11 +99,7 @@ public static class GameServerInfo
 	/// </summary>
 	public static void OverwriteChatEndpointList(string zone, List<Shared.ConnectedServerInfo> servers)
 	{
-		List<string> list = ChatServers(zone);
-		list.Clear();
-		foreach (Shared.ConnectedServerInfo server in servers)
-			list.Add(server.ip + ":" + server.port);
-		s_dirtyChatServer = true;
+		Overwrite(ChatServers(zone), servers, ref s_dirtyChatServer);
 	}
 
 	/// <summary>
@@ -114,10 +107,7 @@ public static class GameServerInfo
 	/// </summary>
 	public static bool IsDirtyChatServer(bool clear)
 	{
-		bool dirty = s_dirtyChatServer;
-		if (clear)
-			s_dirtyChatServer = false;
-		return dirty;
+		return IsDirty(ref s_dirtyChatServer, clear);
 	}
 
 	/// <summary>
@@ -133,10 +123,7 @@ public static class GameServerInfo
 	static List<string> ChatServers(string zone)
 	{
 		if (s_serverInfo == null) Load();
-		List<string> list;
-		if (s_chatServers.TryGetValue(zone, out list) == false)
-			s_chatServers[zone] = list = new List<string>();
-		return list;
+		return ZoneServers(s_chatServers, zone);
 	}
 
 	static string s_cdnAddress, s_logAddress, s_helpAddress, s_updateUrl, s_updateNotice;
@@ -199,7 +186,7 @@ public static class GameServerInfo
 
 	public static bool IsPVPExists(ServerConnectInfo info)
 	{
-		return info.IsValid && PvpServers(GetServiceZone()).Contains(info.IP + ":" + info.PORT);
+		return IsListed(PvpServers(GetServiceZone()), info);
 	}
 
 	/// <summary>
@@ -207,10 +194,7 @@ public static class GameServerInfo
 	/// </summary>
 	public static ServerConnectInfo GetRandomPVPConnectInfo()
 	{
-		List<string> servers = PvpServers(GetServiceZone());
-		if (servers.Count == 0)
-			return ServerConnectInfo.nullObject;
-		return new ServerConnectInfo(servers[UnityEngine.Random.Range(0, servers.Count)]);
+		return RandomConnectInfo(PvpServers(GetServiceZone()));
 	}
 
 	public static void RemovePvpEndpontFromList(string zone, string ip, int port)
@@ -223,11 +207,7 @@ public static class GameServerInfo
 	/// </summary>
 	public static void OverwritePvpEndpointList(string zone, List<Shared.ConnectedServerInfo> servers)
 	{
-		List<string> list = PvpServers(zone);
-		list.Clear();
-		foreach (Shared.ConnectedServerInfo server in servers)
-			list.Add(server.ip + ":" + server.port);
-		s_dirtyPvpServer = true;
+		Overwrite(PvpServers(zone), servers, ref s_dirtyPvpServer);
 	}
 
 	/// <summary>
@@ -235,10 +215,7 @@ public static class GameServerInfo
 	/// </summary>
 	public static bool IsDirtyPVPServer(bool clear)
 	{
-		bool dirty = s_dirtyPvpServer;
-		if (clear)
-			s_dirtyPvpServer = false;
-		return dirty;
+		return IsDirty(ref s_dirtyPvpServer, clear);
 	}
 
 	/// <summary>
@@ -247,9 +224,45 @@ public static class GameServerInfo
 	public static List<string> PvpServers(string zone)
 	{
 		if (s_serverInfo == null) Load();
+		return ZoneServers(s_pvpServers, zone);
+	}
+
+	static bool IsListed(List<string> servers, ServerConnectInfo info)
+	{
+		return info.IsValid && servers.Contains(info.IP + ":" + info.PORT);
+	}
+
+	static ServerConnectInfo RandomConnectInfo(List<string> servers)
+	{
+		if (servers.Count == 0)
+			return ServerConnectInfo.nullObject;
+		return new ServerConnectInfo(servers[UnityEngine.Random.Range(0, servers.Count)]);
+	}
+
+	static void Overwrite(List<string> list, List<Shared.ConnectedServerInfo> servers, ref bool dirty)
+	{
+		list.Clear();
+		foreach (Shared.ConnectedServerInfo server in servers)
+			list.Add(server.ip + ":" + server.port);
+		dirty = true;
+	}
+
+	static bool IsDirty(ref bool dirtyFlag, bool clear)
+	{
+		bool dirty = dirtyFlag;
+		if (clear)
+			dirtyFlag = false;
+		return dirty;
+	}
+
+	/// <summary>
+	/// The zone's list in the chat or PVP lists, made empty the first time it is asked for.
+	/// </summary>
+	static List<string> ZoneServers(Dictionary<string, List<string>> lists, string zone)
+	{
 		List<string> list;
-		if (s_pvpServers.TryGetValue(zone, out list) == false)
-			s_pvpServers[zone] = list = new List<string>();
+		if (lists.TryGetValue(zone, out list) == false)
+			lists[zone] = list = new List<string>();
 		return list;
 	}
 }
