@@ -42,6 +42,12 @@ public static class GameServerInfo
 		s_recommendPvpServer = (string)settings["RecommendPvpServer"];
 		s_pvpServers = LitJson.JsonMapper.ToObject<Dictionary<string, List<string>>>(settings["PvpServers"].ToJson());
 		s_dirtyPvpServer = false;
+		s_cdnAddress = (string)settings["CdnAddress"];
+		s_logAddress = (string)settings["LogAddress"];
+		s_helpAddress = (string)settings["HelpAddress"];
+		s_updateState = (eClientUpdateState)Enum.Parse(typeof(eClientUpdateState), (string)settings["CurrentUpdateState"]);
+		s_updateUrl = (string)settings["UpdateUrl"];
+		s_updateNotice = (string)settings["UpdateNotice"];
 	}
 
 	static string s_serviceZone;
@@ -72,7 +78,7 @@ public static class GameServerInfo
 
 	public static bool IsChatExists(ServerConnectInfo info)
 	{
-		return info.IsValid && ChatServers(GetServiceZone()).Contains(info.IP + ":" + info.PORT);
+		return IsListed(ChatServers(GetServiceZone()), info);
 	}
 
 	/// <summary>
@@ -80,10 +86,7 @@ public static class GameServerInfo
 	/// </summary>
 	public static ServerConnectInfo GetRandomChatConnectInfo()
 	{
-		List<string> servers = ChatServers(GetServiceZone());
-		if (servers.Count == 0)
-			return ServerConnectInfo.nullObject;
-		return new ServerConnectInfo(servers[UnityEngine.Random.Range(0, servers.Count)]);
+		return RandomConnectInfo(ChatServers(GetServiceZone()));
 	}
 
 	public static void RemoveChatEndpointFromList(string zone, string ip, int port)
@@ -96,11 +99,7 @@ public static class GameServerInfo
 	/// </summary>
 	public static void OverwriteChatEndpointList(string zone, List<Shared.ConnectedServerInfo> servers)
 	{
-		List<string> list = ChatServers(zone);
-		list.Clear();
-		foreach (Shared.ConnectedServerInfo server in servers)
-			list.Add(server.ip + ":" + server.port);
-		s_dirtyChatServer = true;
+		Overwrite(ChatServers(zone), servers, ref s_dirtyChatServer);
 	}
 
 	/// <summary>
@@ -108,10 +107,7 @@ public static class GameServerInfo
 	/// </summary>
 	public static bool IsDirtyChatServer(bool clear)
 	{
-		bool dirty = s_dirtyChatServer;
-		if (clear)
-			s_dirtyChatServer = false;
-		return dirty;
+		return IsDirty(ref s_dirtyChatServer, clear);
 	}
 
 	/// <summary>
@@ -127,40 +123,49 @@ public static class GameServerInfo
 	static List<string> ChatServers(string zone)
 	{
 		if (s_serverInfo == null) Load();
-		List<string> list;
-		if (s_chatServers.TryGetValue(zone, out list) == false)
-			s_chatServers[zone] = list = new List<string>();
-		return list;
+		return ZoneServers(s_chatServers, zone);
 	}
 
 	static string s_cdnAddress, s_logAddress, s_helpAddress, s_updateUrl, s_updateNotice;
-	static eClientUpdateState? s_updateState;
-
-	/// <summary>
-	/// A value of the settings file beside the game server's.
-	/// </summary>
-	static string Setting(string name)
-	{
-		return (string)LitJson.JsonMapper.ToObject(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, SETTINGS_FILE)))[name];
-	}
+	static eClientUpdateState s_updateState;
 
 	/// <summary>
 	/// The CDN of the resources, the BI log service and the help pages (the terms), each ending with "/".
 	/// </summary>
-	public static string CdnAddress { get { return s_cdnAddress ?? (s_cdnAddress = Setting("CdnAddress")); } set { s_cdnAddress = value; } }
-	public static string LogAddress { get { return s_logAddress ?? (s_logAddress = Setting("LogAddress")); } set { s_logAddress = value; } }
-	public static string HelpAddress { get { return s_helpAddress ?? (s_helpAddress = Setting("HelpAddress")); } set { s_helpAddress = value; } }
+	public static string CdnAddress
+	{
+		get { if (s_serverInfo == null) Load(); return s_cdnAddress; }
+		set { if (s_serverInfo == null) Load(); s_cdnAddress = value; }
+	}
+	public static string LogAddress
+	{
+		get { if (s_serverInfo == null) Load(); return s_logAddress; }
+		set { if (s_serverInfo == null) Load(); s_logAddress = value; }
+	}
+	public static string HelpAddress
+	{
+		get { if (s_serverInfo == null) Load(); return s_helpAddress; }
+		set { if (s_serverInfo == null) Load(); s_helpAddress = value; }
+	}
 
 	/// <summary>
 	/// Whether this client may or must update, the store page of the update and the localization key of its notice.
 	/// </summary>
 	public static eClientUpdateState CurrentUpdateState
 	{
-		get { if (s_updateState == null) s_updateState = (eClientUpdateState)Enum.Parse(typeof(eClientUpdateState), Setting("CurrentUpdateState")); return s_updateState.Value; }
-		set { s_updateState = value; }
+		get { if (s_serverInfo == null) Load(); return s_updateState; }
+		set { if (s_serverInfo == null) Load(); s_updateState = value; }
 	}
-	public static string UpdateUrl { get { return s_updateUrl ?? (s_updateUrl = Setting("UpdateUrl")); } set { s_updateUrl = value; } }
-	public static string UpdateNotice { get { return s_updateNotice ?? (s_updateNotice = Setting("UpdateNotice")); } set { s_updateNotice = value; } }
+	public static string UpdateUrl
+	{
+		get { if (s_serverInfo == null) Load(); return s_updateUrl; }
+		set { if (s_serverInfo == null) Load(); s_updateUrl = value; }
+	}
+	public static string UpdateNotice
+	{
+		get { if (s_serverInfo == null) Load(); return s_updateNotice; }
+		set { if (s_serverInfo == null) Load(); s_updateNotice = value; }
+	}
 
 	/// <summary>
 	/// The PVP and chat servers the login recommends, "ip:port", or empty.
@@ -181,7 +186,7 @@ public static class GameServerInfo
 
 	public static bool IsPVPExists(ServerConnectInfo info)
 	{
-		return info.IsValid && PvpServers(GetServiceZone()).Contains(info.IP + ":" + info.PORT);
+		return IsListed(PvpServers(GetServiceZone()), info);
 	}
 
 	/// <summary>
@@ -189,10 +194,7 @@ public static class GameServerInfo
 	/// </summary>
 	public static ServerConnectInfo GetRandomPVPConnectInfo()
 	{
-		List<string> servers = PvpServers(GetServiceZone());
-		if (servers.Count == 0)
-			return ServerConnectInfo.nullObject;
-		return new ServerConnectInfo(servers[UnityEngine.Random.Range(0, servers.Count)]);
+		return RandomConnectInfo(PvpServers(GetServiceZone()));
 	}
 
 	public static void RemovePvpEndpontFromList(string zone, string ip, int port)
@@ -205,11 +207,7 @@ public static class GameServerInfo
 	/// </summary>
 	public static void OverwritePvpEndpointList(string zone, List<Shared.ConnectedServerInfo> servers)
 	{
-		List<string> list = PvpServers(zone);
-		list.Clear();
-		foreach (Shared.ConnectedServerInfo server in servers)
-			list.Add(server.ip + ":" + server.port);
-		s_dirtyPvpServer = true;
+		Overwrite(PvpServers(zone), servers, ref s_dirtyPvpServer);
 	}
 
 	/// <summary>
@@ -217,10 +215,7 @@ public static class GameServerInfo
 	/// </summary>
 	public static bool IsDirtyPVPServer(bool clear)
 	{
-		bool dirty = s_dirtyPvpServer;
-		if (clear)
-			s_dirtyPvpServer = false;
-		return dirty;
+		return IsDirty(ref s_dirtyPvpServer, clear);
 	}
 
 	/// <summary>
@@ -229,9 +224,45 @@ public static class GameServerInfo
 	public static List<string> PvpServers(string zone)
 	{
 		if (s_serverInfo == null) Load();
+		return ZoneServers(s_pvpServers, zone);
+	}
+
+	static bool IsListed(List<string> servers, ServerConnectInfo info)
+	{
+		return info.IsValid && servers.Contains(info.IP + ":" + info.PORT);
+	}
+
+	static ServerConnectInfo RandomConnectInfo(List<string> servers)
+	{
+		if (servers.Count == 0)
+			return ServerConnectInfo.nullObject;
+		return new ServerConnectInfo(servers[UnityEngine.Random.Range(0, servers.Count)]);
+	}
+
+	static void Overwrite(List<string> list, List<Shared.ConnectedServerInfo> servers, ref bool dirty)
+	{
+		list.Clear();
+		foreach (Shared.ConnectedServerInfo server in servers)
+			list.Add(server.ip + ":" + server.port);
+		dirty = true;
+	}
+
+	static bool IsDirty(ref bool dirtyFlag, bool clear)
+	{
+		bool dirty = dirtyFlag;
+		if (clear)
+			dirtyFlag = false;
+		return dirty;
+	}
+
+	/// <summary>
+	/// The zone's list in the chat or PVP lists, made empty the first time it is asked for.
+	/// </summary>
+	static List<string> ZoneServers(Dictionary<string, List<string>> lists, string zone)
+	{
 		List<string> list;
-		if (s_pvpServers.TryGetValue(zone, out list) == false)
-			s_pvpServers[zone] = list = new List<string>();
+		if (lists.TryGetValue(zone, out list) == false)
+			lists[zone] = list = new List<string>();
 		return list;
 	}
 }
