@@ -167,10 +167,6 @@ public static class GameServerInfo
 		set { if (s_serverInfo == null) Load(); s_updateNotice = value; }
 	}
 
-	/// <summary>
-	/// The PVP and chat servers the login recommends, "ip:port", or empty.
-	/// </summary>
-
 	static string s_recommendPvpServer;
 	static Dictionary<string, List<string>> s_pvpServers;
 	static bool s_dirtyPvpServer;
