@@ -8,7 +8,7 @@ using UnityEngine;
 /// ask for an update and the terms on the first run, signs in through the platform's AppProcessor, logs in
 /// (CS_Authentification, CS_Login, then CS_NoticeList for the mailbox), runs the resource patch and loads the lobby.
 /// </summary>
-public class AppManager : MonoBehaviour
+public class AppManager : SingletonMonoBehaviour<AppManager>
 {
 	public const string KEY_AGREEMENT = "AGREEMENT_ACCEPTED";
 
@@ -16,24 +16,9 @@ public class AppManager : MonoBehaviour
 	public Panel_Notice notice;
 	public ResourceDownloadManager resourceDownload;
 
-	static AppManager s_instance;
 	readonly AppProcessor m_processor = Application.platform == RuntimePlatform.Android ? (AppProcessor)new AndroidAppProcessor() : new IOSAppProcessor();
 	eAppState m_state = eAppState.NONE;
 	bool m_newAccount;
-
-	public static AppManager Instance
-	{
-		get
-		{
-			if ( s_instance == null )
-			{
-				s_instance = FindObjectOfType<AppManager>();
-				if ( s_instance == null )
-					s_instance = new GameObject( "AppManager" ).AddComponent<AppManager>();
-			}
-			return s_instance;
-		}
-	}
 
 	public bool IsSignedGameCenter { get { return GameCenterManager.IsAuthenticated(); } }
 
@@ -57,9 +42,9 @@ public class AppManager : MonoBehaviour
 
 	public bool IsSignedGooglePlay { get { return GooglePlayManager.Instance.IsSigned; } }
 
-	void Awake()
+	/// <summary>Nothing to ready: the base registers the scene's driver as the instance.</summary>
+	public override void Init()
 	{
-		s_instance = this;
 	}
 
 	void Start()

@@ -5,10 +5,8 @@ using UnityEngine;
 /// changes, and the small busy indicator shown while requests wait (counted, so nested waits
 /// keep it up until the last one ends).
 /// </summary>
-public class LoadingPanelManager : MonoBehaviour
+public class LoadingPanelManager : SingletonMonoBehaviour<LoadingPanelManager>
 {
-	static LoadingPanelManager s_instance;
-
 	public GameObject loadingPanel;
 	public GameObject loadingMini;
 	public GameObject loadingTransparent;
@@ -17,21 +15,7 @@ public class LoadingPanelManager : MonoBehaviour
 
 	int m_loadingCount = 0;
 
-	static LoadingPanelManager Instance
-	{
-		get
-		{
-			if ( s_instance == null )
-			{
-				s_instance = FindObjectOfType<LoadingPanelManager>();
-				if ( s_instance == null )
-					s_instance = new GameObject( "LoadingPanelManager" ).AddComponent<LoadingPanelManager>();
-			}
-			return s_instance;
-		}
-	}
-
-	void Awake()
+	public override void Init()
 	{
 		DontDestroyOnLoad( this );
 		loadingPanel = MakePanel( "Panel_Loading" );
