@@ -1,19 +1,18 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
+using Shared;
 using UnityEngine;
 
 /// <summary>
-/// Plays the stories of the stage mode: the lines of a story (StoryScript.txt: DATAROW, show
-/// type, game or licence index, text key) are shown one at a time, each tap on OnBtn_Next goes
-/// on, and the callback runs after the last line, or at once when there is no such story.
+/// Plays the stories of the stage mode: the lines of a story (StoryScriptTable, loaded with the
+/// other tables) are shown one at a time, each tap on OnBtn_Next goes on, and the callback runs
+/// after the last line, or at once when there is no such story.
 /// </summary>
 public class StoryScriptManager : SingletonMonoBehaviour<StoryScriptManager>
 {
 	public UILabel Text_Story;
 	public bool isFirstVisit = false;
 
-	Dictionary<string, List<string>> m_stories = new Dictionary<string, List<string>>();
 	List<string> m_lines = null;
 	int m_line = 0;
 	Action m_callback = null;
@@ -26,25 +25,11 @@ public class StoryScriptManager : SingletonMonoBehaviour<StoryScriptManager>
 			Text_Story.transform.parent = transform;
 			Text_Story.gameObject.SetActive(false);
 		}
-
-		string path = Path.Combine(Application.dataPath, "Data", "StoryScript.txt");
-		if (!File.Exists(path)) return;
-
-		foreach (string line in File.ReadAllLines(path))
-		{
-			string[] split = line.Split('\t');
-			if (split[0] != "DATAROW") continue;
-
-			string key = split[1] + split[2];
-			if (!m_stories.ContainsKey(key))
-				m_stories.Add(key, new List<string>());
-			m_stories[key].Add(split[3]);
-		}
 	}
 
 	public bool isStoryExist(eStoryScriptShowType type, int index)
 	{
-		return m_stories.ContainsKey(type.ToString() + index);
+		return StoryScriptTable.GetLines(type, index) != null;
 	}
 
 	/// <summary>
@@ -53,7 +38,7 @@ public class StoryScriptManager : SingletonMonoBehaviour<StoryScriptManager>
 	public bool InitStory(eStoryScriptShowType type, int index, Action callback)
 	{
 		m_callback = callback;
-		m_stories.TryGetValue(type.ToString() + index, out m_lines);
+		m_lines = StoryScriptTable.GetLines(type, index);
 		m_line = 0;
 		return m_lines != null;
 	}

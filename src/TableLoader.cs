@@ -55,6 +55,7 @@ public static class TableLoader
 			Global_CountryInfoTable.Instance,
 			ProhibitChatWordTable.Instance,
 			CharacterDefaultEquipItemTable.Instance,
+			StoryScriptTable.Instance,
 		};
 	}
 
