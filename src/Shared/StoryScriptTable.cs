@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Shared
 {
@@ -19,14 +20,7 @@ namespace Shared
 
 		public override void ApplyTable()
 		{
-			Dictionary<string, List<string>> stories = new Dictionary<string, List<string>>();
-			foreach (KeyValuePair<string, string> row in rows)
-			{
-				if (!stories.ContainsKey(row.Key))
-					stories.Add(row.Key, new List<string>());
-				stories[row.Key].Add(row.Value);
-			}
-			m_stories = stories;
+			m_stories = rows.GroupBy(row => row.Key).ToDictionary(group => group.Key, group => group.Select(row => row.Value).ToList());
 		}
 
 		/// <summary>The text keys of a story's lines, or null when there is no such story.</summary>
