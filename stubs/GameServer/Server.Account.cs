@@ -35,8 +35,9 @@ namespace GameServer
 			Player.accessToken = s_random.NextInt64(1, long.MaxValue);
 			Player.sharedNode = 1;
 			Player.asy = Guid.NewGuid().ToString("N");
-			Chat.Users[Player.accessToken] = new ChatUser { Nick = Player.gameNick, Key = Player.asy, Compress = Player.compress };
-			PvpService.Users[Player.accessToken] = new PvpUser { Nick = Player.gameNick, Key = Player.asy, Compress = Player.compress, UserCode = Player.userCode, Cash = Player.cash, Gold = Player.gold, Tee = Player.teepeg };
+			var user = new PvpUser { Nick = Player.gameNick, Key = Player.asy, Compress = Player.compress, UserCode = Player.userCode, Player = Player };
+			Chat.Users[Player.accessToken] = user;
+			PvpService.Users[Player.accessToken] = user;
 			return new SC_Login(r.packet_sequence)
 			{
 				userCode = Player.userCode,

@@ -188,6 +188,7 @@ public class PvpTests : ServerTest
 		Assert.Equal( eFriendlyMatchState.WithChallengers, PVP_FriendlyMatch.instance.GetMatchState() );
 		Assert.Equal( 19, CommonDataCenter.GetTEEPEG() );
 		Assert.Equal( 900, CommonDataCenter.GetGOLD() );
+		Assert.True( Server.Player.teepeg == 19 && Server.Player.gold == 900 );
 		Assert.Equal( room.GameId, CommonDataCenter.m_PVPModeData.gameIndex );
 
 		Arrive( "Scene_InGameGlobal" );
