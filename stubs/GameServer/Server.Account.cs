@@ -13,7 +13,7 @@ namespace GameServer
 		{
 			Handle<CS_Authentification>(PACKET_URL.AUTHENTIFICATION, r => new SC_Authentification(r.packet_sequence) { error_info = Error(r.fenretoPlayerID == Player.playerID ? eErrorCode.SUCCESS : eErrorCode.ERR_NOTEXIST_USERCODE) });
 			Handle<CS_Login>(PACKET_URL.LOGIN, Login);
-			Handle<CS_Logout>(PACKET_URL.LOGOUT, r => { Player.accessToken = 0; Player.asy = string.Empty; return new SC_Logout(r.packet_sequence); });
+			Handle<CS_Logout>(PACKET_URL.LOGOUT, r => { EndSession(); return new SC_Logout(r.packet_sequence); });
 			Handle<CS_NoticeList>(PACKET_URL.NOTICE_LIST, r => new SC_NoticeList(r.packet_sequence) { notices = Player.notices });
 			Handle<CS_QueryPreviousUserInfo>(PACKET_URL.QUERY_PREVIOUS_USER_INFO, r => r.player_id == Player.playerID
 				? new SC_QueryPreviousUserInfo(r.packet_sequence) { nickname = Player.gameNick, level = Player.level }
@@ -32,6 +32,7 @@ namespace GameServer
 				return new SC_Login(r.packet_sequence) { error_info = Error(eErrorCode.ERR_NOTEXIST_USERCODE) };
 			if (Player.restrictReasonCD != 0)
 				return new SC_Login(r.packet_sequence) { accountStatus = AccountStatCode.RESTRICTED, restrictReasonCD = Player.restrictReasonCD, restrictedExpireTime = Player.restrictedExpireTime };
+			EndSession();
 			Player.accessToken = s_random.NextInt64(1, long.MaxValue);
 			Player.sharedNode = 1;
 			Player.asy = Guid.NewGuid().ToString("N");
@@ -48,6 +49,15 @@ namespace GameServer
 				isGuest = Player.isGuest,
 				asy = Player.asy,
 			};
+		}
+
+		/// <summary>The session's token no longer signs in to the chat and PVP servers.</summary>
+		void EndSession()
+		{
+			Chat.Users.TryRemove(Player.accessToken, out _);
+			PvpService.Users.TryRemove(Player.accessToken, out _);
+			Player.accessToken = 0;
+			Player.asy = string.Empty;
 		}
 
 		static ErrorInfo Error(eErrorCode code)

@@ -84,6 +84,10 @@ public class PacketTests : ServerTest
 		Assert.False( Server.Player.isGuest );
 		Assert.Equal( 3, CommonDataCenter.perfHistory.Count );
 		Assert.Equal( "SetRegisteredUser.aspx", CommonDataCenter.perfHistory[ 2 ].pname );
+
+		// A new login ends the session before: its token no longer signs in to chat or PVP.
+		Login();
+		Assert.False( Server.Chat.Users.ContainsKey( login.accessToken ) || GameServer.PvpService.Users.ContainsKey( login.accessToken ) );
 	}
 
 	[Fact]
