@@ -39,7 +39,7 @@ namespace GameServer
 			lock (s_running) s_running.Add(this);
 		}
 
-		Peer[] LoggedIn => m_socket.Peers.Where(p => p.State.ContainsKey("token")).ToArray();
+		Peer[] LoggedIn => m_socket.LoggedIn;
 
 		/// <summary>The clients logged in now.</summary>
 		public int UserCount => LoggedIn.Length;
@@ -52,29 +52,29 @@ namespace GameServer
 		void Handle(Peer peer, int sub, string message)
 		{
 			// Only the login is taken from a client not logged in.
-			if (sub != (int)ChatPacket.SUB.CS_AuthentificationReq && !peer.State.ContainsKey("token")) return;
+			if (sub != (int)ChatPacket.SUB.CS_AuthentificationReq && peer.User == null) return;
 			switch ((ChatPacket.SUB)sub)
 			{
-				case ChatPacket.SUB.CS_AuthentificationReq: Authenticate(peer, Read<CS_AuthentificationReq>(peer, message)); break;
+				case ChatPacket.SUB.CS_AuthentificationReq: Authenticate(peer, peer.Read<CS_AuthentificationReq>(message)); break;
 				case ChatPacket.SUB.CS_KeepAliveReq:
 					var res = new SC_KeepAliveRes { userCount = UserCount };
 					lock (s_running) res.serverInfo.AddRange(s_running.Select(s => new ConnectedServerInfo { ip = "127.0.0.1", port = s.m_socket.Port }));
 					Send(peer, ChatPacket.SUB.SC_KeepAliveRes, res);
 					break;
 				case ChatPacket.SUB.CS_EnterChannelReq:
-					peer.State["channel"] = Read<CS_EnterChannelReq>(peer, message).m_ChannelID;
-					Send(peer, ChatPacket.SUB.SC_EnterChannelRes, new SC_EnterChannelRes { m_ChannelID = (int)peer.State["channel"], m_ErrorCode = eChatErrorCode.ERR_NONE });
+					peer.Channel = peer.Read<CS_EnterChannelReq>(message).m_ChannelID;
+					Send(peer, ChatPacket.SUB.SC_EnterChannelRes, new SC_EnterChannelRes { m_ChannelID = peer.Channel, m_ErrorCode = eChatErrorCode.ERR_NONE });
 					break;
 				case ChatPacket.SUB.CS_SendChatReq:
-					string nick = User(peer).Nick;
-					int channel = (int)peer.State["channel"];
+					string nick = peer.User.Nick;
+					int channel = peer.Channel;
 					Send(peer, ChatPacket.SUB.SC_SendChatRes, new SC_SendChatRes { m_ErrorCode = eChatErrorCode.ERR_NONE });
-					var chat = new SC_BroadcastChatNotiAll { m_Nickname = nick, m_Message = "[CHAT]\t" + nick + " : " + Read<CS_SendChatReq>(peer, message).m_Message + "\t" + channel, m_ProfileImgUrl = "" };
-					foreach (Peer p in LoggedIn.Where(p => (int)p.State["channel"] == channel))
+					var chat = new SC_BroadcastChatNotiAll { m_Nickname = nick, m_Message = "[CHAT]\t" + nick + " : " + peer.Read<CS_SendChatReq>(message).m_Message + "\t" + channel, m_ProfileImgUrl = "" };
+					foreach (Peer p in LoggedIn.Where(p => p.Channel == channel))
 						SendPlain(p, ChatPacket.SUB.SC_BroadcastChatNotiAll, chat);
 					break;
 				case ChatPacket.SUB.CS_UserNotify:
-					var notify = new SC_UserNotifyBroadCast { userNotify = Read<CS_UserNotify>(peer, message).userNotify };
+					var notify = new SC_UserNotifyBroadCast { userNotify = peer.Read<CS_UserNotify>(message).userNotify };
 					foreach (Peer p in LoggedIn.Where(p => p != peer))
 						SendPlain(p, ChatPacket.SUB.SC_UserNotifyBroadCast, notify);
 					break;
@@ -87,7 +87,7 @@ namespace GameServer
 			var res = new SC_AuthentificationRes { m_ErrorCode = eChatErrorCode.ERR_NONE };
 			if (!Users.TryGetValue(req.m_AccessToken, out user))
 				res.m_ErrorCode = eChatErrorCode.ERR_CONN_REFUSE_FAILED;
-			else if (LoggedIn.Count(p => (long)p.State["token"] != req.m_AccessToken) >= m_capacity)
+			else if (LoggedIn.Count(p => p.Token != req.m_AccessToken) >= m_capacity)
 				res.m_ErrorCode = eChatErrorCode.ERR_CONN_EXCEED_COUNT_LIMITED;
 			if (res.m_ErrorCode != eChatErrorCode.ERR_NONE)
 			{
@@ -95,15 +95,9 @@ namespace GameServer
 				return;
 			}
 			// The same account on an older link: that one is told and closed.
-			foreach (Peer old in LoggedIn.Where(p => p != peer && (long)p.State["token"] == req.m_AccessToken))
-			{
-				old.State.Remove("token");
-				Send(old, user, ChatPacket.SUB.SC_AuthentificationNoti, new SC_AuthentificationNoti { m_ErrorCode = eChatErrorCode.ERR_LOGIN_DUPPLICATED });
-				old.Close();
-			}
+			SocketServer.LogIn(peer, req.m_AccessToken, user, new[] { m_socket }, (int)ChatPacket.SUB.SC_AuthentificationNoti, new SC_AuthentificationNoti { m_ErrorCode = eChatErrorCode.ERR_LOGIN_DUPPLICATED });
 			res.m_ChannelID = req.m_ChannelID >= 0 ? req.m_ChannelID : DEFAULT_CHANNEL;
-			peer.State["channel"] = res.m_ChannelID;
-			peer.State["token"] = req.m_AccessToken;
+			peer.Channel = res.m_ChannelID;
 			Send(peer, ChatPacket.SUB.SC_AuthentificationRes, res);
 		}
 
@@ -123,24 +117,9 @@ namespace GameServer
 					SendPlain(p, ChatPacket.SUB.SC_BroadcastChatNotiAll, new SC_BroadcastChatNotiAll { m_Nickname = string.Empty, m_Message = "[System] " + text, m_ProfileImgUrl = string.Empty });
 		}
 
-		ChatUser User(Peer peer)
+		static void Send(Peer peer, ChatPacket.SUB sub, object packet)
 		{
-			ChatUser user;
-			Users.TryGetValue((long)peer.State["token"], out user);
-			return user ?? new ChatUser();
-		}
-
-		T Read<T>(Peer peer, string message)
-		{
-			ChatUser user = peer.State.ContainsKey("token") ? User(peer) : new ChatUser();
-			return JsonMapper.ToPacketObject<T>(message, user.Key, user.Compress, false);
-		}
-
-		void Send(Peer peer, ChatPacket.SUB sub, object packet) { Send(peer, User(peer), sub, packet); }
-
-		static void Send(Peer peer, ChatUser user, ChatPacket.SUB sub, object packet)
-		{
-			peer.Send((int)sub, JsonMapper.ToPacketJson(packet, user.Key, user.Compress, false));
+			peer.SendPacket((int)sub, packet);
 		}
 
 		static void SendPlain(Peer peer, ChatPacket.SUB sub, object packet)

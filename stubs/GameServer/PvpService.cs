@@ -51,14 +51,10 @@ namespace GameServer
 		public PvpRoom[] Rooms { get { lock (s_lock) return m_rooms.ToArray(); } }
 		public int Waiting { get { lock (s_lock) return m_matchQueue.Count; } }
 
-		static Peer[] LoggedIn(PvpService service) => service.m_socket.Peers.Where(p => p.State.ContainsKey("token")).ToArray();
+		static Peer[] LoggedIn(PvpService service) => service.m_socket.LoggedIn;
 
-		static PvpUser User(Peer peer)
-		{
-			PvpUser user;
-			Users.TryGetValue((long)peer.State["token"], out user);
-			return user;
-		}
+		/// <summary>The account logged in on the link: a PVP server logs in only its own.</summary>
+		static PvpUser User(Peer peer) => (PvpUser)peer.User;
 
 		void Handle(Peer peer, ePVPCommand command, string message)
 		{
@@ -68,7 +64,7 @@ namespace GameServer
 				Login(peer, JsonMapper.ToPacketObject<CS_BattleLoginReq>(message, "", false, false));
 				return;
 			}
-			if (!peer.State.ContainsKey("token"))
+			if (peer.User == null)
 				return;
 			PvpUser user = User(peer);
 			PvpRoom room = m_rooms.FirstOrDefault(r => r.SlotOf(peer) >= 0);
@@ -79,7 +75,7 @@ namespace GameServer
 					lock (s_running) alive.m_ServerList.AddRange(s_running.Select(s => new ConnectedServerInfo { ip = "127.0.0.1", port = s.Port }));
 					Send(peer, ePVPCommand.PVPCMD_KEEP_ALIVE_RES, alive);
 					break;
-				case ePVPCommand.PVPCMD_RECONNECT_REQ: Reconnect(peer, Read<CS_BattleReconnectReq>(peer, message)); break;
+				case ePVPCommand.PVPCMD_RECONNECT_REQ: Reconnect(peer, peer.Read<CS_BattleReconnectReq>(message)); break;
 				case ePVPCommand.PVPCMD_DISCONNECT_REQ:
 					Send(peer, ePVPCommand.PVPCMD_DISCONNECT_RES, new SC_PVPResult());
 					peer.Close();
@@ -93,14 +89,14 @@ namespace GameServer
 					Send(peer, ePVPCommand.PVPCMD_CREATE_ROOM_RES, new SC_CreateRoomRes { m_SeqRoomID = room.Id });
 					SendRoomInfo(room, peer);
 					break;
-				case ePVPCommand.PVPCMD_JOIN_ROOM_REQ: Join(peer, Read<CS_JoinRoomReq>(peer, message)); break;
-				case ePVPCommand.PVPCMD_FRIEND_INVITE_REQ: Invite(peer, room, Read<CS_FriendInviteReq>(peer, message)); break;
+				case ePVPCommand.PVPCMD_JOIN_ROOM_REQ: Join(peer, peer.Read<CS_JoinRoomReq>(message)); break;
+				case ePVPCommand.PVPCMD_FRIEND_INVITE_REQ: Invite(peer, room, peer.Read<CS_FriendInviteReq>(message)); break;
 				case ePVPCommand.PVPCMD_INVITE_REJECT_REQ:
 					Send(peer, ePVPCommand.PVPCMD_INVITE_REJECT_RES, new SC_PVPResult());
-					if (peer.State.ContainsKey("invite"))
+					if (peer.Invite != null)
 					{
-						var invite = (Tuple<Peer, int>)peer.State["invite"];
-						peer.State.Remove("invite");
+						Tuple<Peer, int> invite = peer.Invite;
+						peer.Invite = null;
 						Send(invite.Item1, ePVPCommand.PVPCMD_FRIEND_INVITE_RES, new SC_FriendInviteRes { m_ErrorCode = ePVPErrorCode.ERR_INVITE_REJECTED, m_ReqSlotNum = invite.Item2, m_FriendNickname = user.Nick });
 					}
 					break;
@@ -111,7 +107,7 @@ namespace GameServer
 						Leave(room, peer, true);
 					break;
 				case ePVPCommand.PVPCMD_KICK_USER_REQ:
-					int kicked = Read<CS_KickUserReq>(peer, message).m_SlotNum;
+					int kicked = peer.Read<CS_KickUserReq>(message).m_SlotNum;
 					if (room == null || room.Master != room.SlotOf(peer) || kicked < 0 || kicked >= PvpRoom.SLOTS || room.Slots[kicked] == null || kicked == room.Master)
 					{
 						Send(peer, ePVPCommand.PVPCMD_KICK_USER_RES, new SC_PVPResult { m_ErrorCode = room == null || room.Master != room.SlotOf(peer) ? ePVPErrorCode.ERR_ROOM_NOTMASTER : ePVPErrorCode.ERR_INCORRECT_PARAM });
@@ -133,7 +129,7 @@ namespace GameServer
 					SendRoom(room, ePVPCommand.PVPCMD_READY_GAME_NOTI, new SC_ReadyGameNotiAll { m_IsReady = me.Ready, m_SlotNum = room.SlotOf(peer) });
 					break;
 				case ePVPCommand.PVPCMD_CHANGE_ROOM_INFO_REQ:
-					var change = Read<CS_ChangeRoomInfoReq>(peer, message);
+					var change = peer.Read<CS_ChangeRoomInfoReq>(message);
 					ePVPErrorCode changeError = room == null || room.Master != room.SlotOf(peer) ? ePVPErrorCode.ERR_ROOM_NOTMASTER
 						: room.Playing ? ePVPErrorCode.ERR_ROOM_ALREADY_STARTGAME
 						: change.m_HoleCount != 1 && change.m_HoleCount != 3 && change.m_HoleCount != 9 ? ePVPErrorCode.ERR_INCORRECT_PARAM : ePVPErrorCode.NO_ERROR;
@@ -145,7 +141,7 @@ namespace GameServer
 					SendRoom(room, ePVPCommand.PVPCMD_CHANGE_ROOM_INFO_NOTI, new SC_ChangeRoomInfoNotiAll { m_Theme = room.Theme, m_HoleCount = room.HoleCount });
 					break;
 				case ePVPCommand.PVPCMD_ROOM_CHAT_REQ:
-					string chat = Read<CS_RoomChatReq>(peer, message).m_Message;
+					string chat = peer.Read<CS_RoomChatReq>(message).m_Message;
 					if (room == null)
 						Send(peer, ePVPCommand.PVPCMD_ROOM_CHAT_NOTI, new SC_RoomChatNotiAll { m_ErrorCode = ePVPErrorCode.ERR_STATE_NOT_ALLOW });
 					else
@@ -162,7 +158,7 @@ namespace GameServer
 						StartGame(room);
 					break;
 				case ePVPCommand.PVPCMD_MATCH_ENTRANCE_REQ:
-					var entrance = Read<CS_MatchEntranceReq>(peer, message);
+					var entrance = peer.Read<CS_MatchEntranceReq>(message);
 					ePVPErrorCode entranceError = room != null || m_matchQueue.Any(w => w.Key == peer) ? ePVPErrorCode.ERR_STATE_NOT_ALLOW
 						: user.Tee < 1 ? ePVPErrorCode.ERR_GAME_NOT_ENOUGH_TEE
 						: user.Gold < MATCH_FEE_GOLD ? ePVPErrorCode.ERR_GAME_NOT_ENOUGH_GOLD : ePVPErrorCode.NO_ERROR;
@@ -176,7 +172,7 @@ namespace GameServer
 					bool waiting = m_matchQueue.RemoveAll(w => w.Key == peer) > 0;
 					Send(peer, ePVPCommand.PVPCMD_MATCH_CANCEL_RES, new SC_MatchCancelRes { m_ErrorCode = waiting ? ePVPErrorCode.NO_ERROR : ePVPErrorCode.ERR_ROOM_ISSUED_GAME_FAILED });
 					break;
-				case ePVPCommand.PVPCMD_USER_SHOT_RESULT_REQ: Shot(peer, room, Read<CS_UserShotResultReq>(peer, message)); break;
+				case ePVPCommand.PVPCMD_USER_SHOT_RESULT_REQ: Shot(peer, room, peer.Read<CS_UserShotResultReq>(message)); break;
 				case ePVPCommand.PVPCMD_RETIRE_GAME_REQ:
 					Send(peer, ePVPCommand.PVPCMD_RETIRE_GAME_RES, new SC_PVPResult { m_ErrorCode = room != null && room.Playing ? ePVPErrorCode.NO_ERROR : ePVPErrorCode.ERR_STATE_NOT_ALLOW });
 					if (room != null && room.Playing)
@@ -190,7 +186,8 @@ namespace GameServer
 
 		void Login(Peer peer, CS_BattleLoginReq req)
 		{
-			if (!Users.ContainsKey(req.m_AccessToken))
+			PvpUser user;
+			if (!Users.TryGetValue(req.m_AccessToken, out user))
 			{
 				peer.Send((int)ePVPCommand.PVPCMD_LOGIN_RES, JsonMapper.ToPacketJson(new SC_BattleLoginRes { m_ErrorCode = ePVPErrorCode.ERR_CONN_REFUSE_FAILED }, "", false, false));
 				return;
@@ -198,24 +195,18 @@ namespace GameServer
 			// The same account on an older link, of any PVP server: that one is told and closed.
 			PvpService[] services;
 			lock (s_running) services = s_running.ToArray();
-			foreach (Peer old in services.SelectMany(LoggedIn).Where(p => p != peer && (long)p.State["token"] == req.m_AccessToken))
-			{
-				Send(old, ePVPCommand.PVPCMD_LOGIN_NOTI, new SC_BattleLoginNoti { m_ErrorCode = ePVPErrorCode.ERR_LOGIN_DUPPLICATED });
-				old.State.Remove("token");
-				old.Close();
-			}
-			peer.State["token"] = req.m_AccessToken;
+			SocketServer.LogIn(peer, req.m_AccessToken, user, services.Select(s => s.m_socket), (int)ePVPCommand.PVPCMD_LOGIN_NOTI, new SC_BattleLoginNoti { m_ErrorCode = ePVPErrorCode.ERR_LOGIN_DUPPLICATED });
 			Send(peer, ePVPCommand.PVPCMD_LOGIN_RES, new SC_BattleLoginRes());
 		}
 
 		PvpMember Member(Peer peer)
 		{
-			return new PvpMember { Peer = peer, Token = (long)peer.State["token"], User = User(peer) };
+			return new PvpMember { Peer = peer, Token = peer.Token, User = User(peer) };
 		}
 
 		void Join(Peer peer, CS_JoinRoomReq req)
 		{
-			peer.State.Remove("invite");
+			peer.Invite = null;
 			PvpRoom room = m_rooms.FirstOrDefault(r => r.Id == req.m_SeqRoomID);
 			int slot = room == null ? -1 : req.m_SlotNum >= 0 && req.m_SlotNum < PvpRoom.SLOTS && room.Slots[req.m_SlotNum] == null ? req.m_SlotNum : Array.IndexOf(room.Slots, null);
 			ePVPErrorCode error = room == null ? ePVPErrorCode.ERR_STATE_NOT_ALLOW : room.Playing ? ePVPErrorCode.ERR_ROOM_ALREADY_STARTGAME : slot < 0 ? ePVPErrorCode.ERR_ROOM_PLAYERFULL : ePVPErrorCode.NO_ERROR;
@@ -239,7 +230,7 @@ namespace GameServer
 				return;
 			}
 			Peer friend = LoggedIn(service).First(p => User(p).Nick == req.m_FriendNickname);
-			friend.State["invite"] = Tuple.Create(peer, req.m_SlotNum);
+			friend.Invite = Tuple.Create(peer, req.m_SlotNum);
 			Send(peer, ePVPCommand.PVPCMD_FRIEND_INVITE_RES, new SC_FriendInviteRes { m_ReqSlotNum = req.m_SlotNum, m_FriendNickname = req.m_FriendNickname });
 			foreach (PvpMember m in room.Humans.Where(m => m.Peer != peer && m.Peer != null))
 				Send(m.Peer, ePVPCommand.PVPCMD_FRIEND_INVITE_NOTI_EVENT, new SC_FriendInviteNotiAll { m_InviteSlotNum = req.m_SlotNum });
@@ -429,7 +420,7 @@ namespace GameServer
 		void Reconnect(Peer peer, CS_BattleReconnectReq req)
 		{
 			PvpRoom room = m_rooms.FirstOrDefault(r => r.Id == req.m_SeqRoomID && r.GameId == req.m_SeqGameID && r.Playing);
-			PvpMember me = room?.Humans.FirstOrDefault(m => m.Token == (long)peer.State["token"]);
+			PvpMember me = room?.Humans.FirstOrDefault(m => m.Token == peer.Token);
 			if (me == null)
 			{
 				Send(peer, ePVPCommand.PVPCMD_RECONNECT_RES, new SC_BattleReconnectRes { m_ErrorCode = ePVPErrorCode.ERR_STATE_NOT_ALLOW });
@@ -510,16 +501,9 @@ namespace GameServer
 			timer = new Timer(_ => { lock (s_lock) action(); timer?.Dispose(); }, null, wait, Timeout.InfiniteTimeSpan);
 		}
 
-		T Read<T>(Peer peer, string message)
-		{
-			PvpUser user = User(peer);
-			return JsonMapper.ToPacketObject<T>(message, user.Key, user.Compress, false);
-		}
-
 		static void Send(Peer peer, ePVPCommand command, object packet)
 		{
-			PvpUser user = User(peer);
-			peer.Send((int)command, JsonMapper.ToPacketJson(packet, user.Key, user.Compress, false));
+			peer.SendPacket((int)command, packet);
 		}
 
 		public void Dispose()

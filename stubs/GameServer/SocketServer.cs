@@ -1,10 +1,12 @@
 // Plain stand-in for the game's socket servers (chat, PVP): a TCP listener on 127.0.0.1 that frames packets as the game's NetLib does (int32 LE length of the rest, int32 LE sub-id, UTF-8 message).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using LitJson;
 
 namespace GameServer
 {
@@ -31,6 +33,22 @@ namespace GameServer
 		}
 
 		public Peer[] Peers { get { lock (m_peers) return m_peers.ToArray(); } }
+
+		/// <summary>The clients logged in now.</summary>
+		public Peer[] LoggedIn => Peers.Where(p => p.User != null).ToArray();
+
+		/// <summary>Logs the client in as the token's account. The same account on an older link of these servers: that one is told (sub, notice) and closed.</summary>
+		public static void LogIn(Peer peer, long token, ChatUser user, IEnumerable<SocketServer> servers, int sub, object notice)
+		{
+			foreach (Peer old in servers.SelectMany(s => s.LoggedIn).Where(p => p != peer && p.Token == token))
+			{
+				old.SendPacket(sub, notice);
+				old.User = null;
+				old.Close();
+			}
+			peer.Token = token;
+			peer.User = user;
+		}
 
 		void Accept()
 		{
@@ -88,8 +106,27 @@ namespace GameServer
 	{
 		readonly object m_lock = new object();
 		public Socket Socket { get; }
-		public Dictionary<string, object> State { get; } = new Dictionary<string, object>();
+		/// <summary>The account logged in on this link and its access token; no account before the login.</summary>
+		public ChatUser User;
+		public long Token;
+		/// <summary>The chat channel the client is in.</summary>
+		public int Channel;
+		/// <summary>The PVP invite the client was sent and has not answered: who sent it, for which slot.</summary>
+		public Tuple<Peer, int> Invite;
+
 		public Peer(Socket socket) { Socket = socket; }
+
+		/// <summary>A packet of the client's, in the account's envelope (plain before the login).</summary>
+		public T Read<T>(string message)
+		{
+			return JsonMapper.ToPacketObject<T>(message, User?.Key ?? "", User?.Compress ?? false, false);
+		}
+
+		/// <summary>Sends the packet in the account's envelope (plain before the login).</summary>
+		public bool SendPacket(int sub, object packet)
+		{
+			return Send(sub, JsonMapper.ToPacketJson(packet, User?.Key ?? "", User?.Compress ?? false, false));
+		}
 
 		public bool Send(int sub, string message)
 		{
