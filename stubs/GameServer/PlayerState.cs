@@ -60,10 +60,9 @@ namespace GameServer
 		public int sharedNode;
 		public string asy = string.Empty;
 
-		public static PlayerState Load(string file = null)
+		public static PlayerState Load()
 		{
-			file = file ?? Path.Combine(AppContext.BaseDirectory, "Data", "Player.json");
-			return LitJson.JsonMapper.ToObject<PlayerState>(File.ReadAllText(file));
+			return LitJson.JsonMapper.ToObject<PlayerState>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "Player.json")));
 		}
 	}
 }

@@ -223,13 +223,13 @@ namespace GameServer
 		{
 			PvpService[] services;
 			lock (s_running) services = s_running.ToArray();
-			PvpService service = services.FirstOrDefault(s => LoggedIn(s).Any(p => User(p).Nick == req.m_FriendNickname));
-			if (room == null || service == null || req.m_SlotNum < 0 || req.m_SlotNum >= PvpRoom.SLOTS)
+			var found = services.SelectMany(LoggedIn, (s, p) => new { Service = s, Peer = p }).FirstOrDefault(f => User(f.Peer).Nick == req.m_FriendNickname);
+			if (room == null || found == null || req.m_SlotNum < 0 || req.m_SlotNum >= PvpRoom.SLOTS)
 			{
 				Send(peer, ePVPCommand.PVPCMD_FRIEND_INVITE_RES, new SC_FriendInviteRes { m_ErrorCode = room == null ? ePVPErrorCode.ERR_STATE_NOT_ALLOW : ePVPErrorCode.ERR_USER_NOT_FOUND, m_ReqSlotNum = req.m_SlotNum, m_FriendNickname = req.m_FriendNickname });
 				return;
 			}
-			Peer friend = LoggedIn(service).First(p => User(p).Nick == req.m_FriendNickname);
+			Peer friend = found.Peer;
 			friend.Invite = Tuple.Create(peer, req.m_SlotNum);
 			Send(peer, ePVPCommand.PVPCMD_FRIEND_INVITE_RES, new SC_FriendInviteRes { m_ReqSlotNum = req.m_SlotNum, m_FriendNickname = req.m_FriendNickname });
 			foreach (PvpMember m in room.Humans.Where(m => m.Peer != peer && m.Peer != null))
@@ -237,8 +237,8 @@ namespace GameServer
 			Send(friend, ePVPCommand.PVPCMD_FRIEND_INVITE_NOTI, new SC_FriendInviteNoti
 			{
 				m_HostNickname = User(peer).Nick,
-				m_ServerIP = service == this ? "" : "127.0.0.1",
-				m_ServerPort = service == this ? 0 : Port,
+				m_ServerIP = found.Service == this ? "" : "127.0.0.1",
+				m_ServerPort = found.Service == this ? 0 : Port,
 				m_InviteRoomNum = room.Id,
 				m_InviteSlotIndex = req.m_SlotNum,
 			});

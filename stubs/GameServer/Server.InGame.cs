@@ -87,13 +87,13 @@ namespace GameServer
 			Stage.pars[r.hole_number] = r.par;
 			if ((eShotResultType)r.shot_result == eShotResultType.HOLE_IN)
 				Stage.strokes[r.hole_number] = r.shot_number;
-			return Result(r.packet_sequence, 0);
+			return Result(r.packet_sequence);
 		}
 
 		/// <summary>The stage's end: the missions' final state and the experience won (10 a hole, 20 a mission).</summary>
 		SCPacket EndStageGame(CS_EndStageGame r)
 		{
-			SC_StageModeShotResult reply = Result(r.packet_sequence, 0);
+			SC_StageModeShotResult reply = Result(r.packet_sequence);
 			reply.bonus_exp = 10 * Stage.strokes.Count + 20 * reply.missionProgress.missions.FindAll(m => m.isClear).Count;
 			Player.exp += reply.bonus_exp;
 			if (reply.mission_complete && !Player.clearedSteps.Contains(Stage.game_idx))
@@ -106,9 +106,9 @@ namespace GameServer
 		/// The step's missions, counted from the holes played: the first (essential) is to hole every
 		/// hole of the step, the second to be at or under par on each, the third a birdie or better.
 		/// </summary>
-		SC_StageModeShotResult Result(long sequence, int exp)
+		SC_StageModeShotResult Result(long sequence)
 		{
-			var reply = new SC_StageModeShotResult { packet_sequence = sequence, bonus_exp = exp };
+			var reply = new SC_StageModeShotResult { packet_sequence = sequence };
 			StageStepInfo step = Global_StageTable.Instance.GetStepInfo(Stage.game_idx);
 			if (step == null)
 				return reply;

@@ -42,16 +42,20 @@ namespace GameServer
 		public List<Global_FriendlyMatchRankData> ranks = new List<Global_FriendlyMatchRankData>();
 		public List<Tour> tours = new List<Tour>();
 
+		/// <summary>Loads the lobby state as the server starts: each tour's close time is set from now.</summary>
 		public static PvpLobbyState Load()
 		{
-			return LitJson.JsonMapper.ToObject<PvpLobbyState>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "PvpLobby.json")));
+			var state = LitJson.JsonMapper.ToObject<PvpLobbyState>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "PvpLobby.json")));
+			DateTime started = DateTime.UtcNow;
+			foreach (Tour t in state.tours)
+				t.info.close_time = started.AddMinutes(t.closeInMinutes);
+			return state;
 		}
 	}
 
 	public partial class Server
 	{
 		public PvpLobbyState Lobby { get; } = PvpLobbyState.Load();
-		readonly DateTime m_started = DateTime.UtcNow;
 
 		void HandlePvpLobby()
 		{
@@ -69,7 +73,7 @@ namespace GameServer
 			Handle<CS_GetTourList>("GAME/GetTourList.aspx", r => new SC_GetTourList
 			{
 				server_time = DateTime.UtcNow,
-				tour_list = Lobby.tours.Select(t => { t.info.close_time = m_started.AddMinutes(t.closeInMinutes); return t.info; }).ToList(),
+				tour_list = Lobby.tours.Select(t => t.info).ToList(),
 			});
 		}
 
