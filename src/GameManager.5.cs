@@ -257,16 +257,7 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 	private void OnEnter_FLYING_END()
 	{
 		ball.rigidbody.Sleep();
-		eShotResultType result;
-		switch (ball.GetGroundTag())
-		{
-			case "Rough": result = eShotResultType.ROUGH; break;
-			case "Bunker": result = eShotResultType.BUNKER; break;
-			case "Green": result = eShotResultType.GREEN; break;
-			case "OB": result = eShotResultType.OB; break;
-			case "WaterHazard": result = eShotResultType.WATER_HAZARD; break;
-			default: result = eShotResultType.FAIRWAY; break;
-		}
+		eShotResultType result = Ball.RayCastGroundTagEnum_Static();
 		if (NSUtils.GetDistance2D(Ball.GetBallPos(), Ground.HOLECUP_POSITION) < Ball.HOLE_RADIUS)
 			result = eShotResultType.HOLE_IN;
 
