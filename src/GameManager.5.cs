@@ -332,7 +332,7 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 			PacketResult[2] = 1;
 			if (CommonDataCenter.Provider.FinishHoleCount + 1 < CommonDataCenter.Provider.TotalHoleCount)
 			{
-				NextHole();
+				LoadHole(CommonDataCenter.m_GlobalStageModeData.maplist_idx + 1, CommonDataCenter.Provider.FinishHoleCount + 1);
 				return;
 			}
 			// The last hole: the stage's end is sent, unless a bot's play is being recorded (its box sends it).
@@ -350,12 +350,15 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 		}
 	}
 
-	/// <summary>The next map of the step: the scene loads again with the next hole's data.</summary>
-	void NextHole()
+	/// <summary>
+	/// A map of the step from its first shot on the tee: the scene loads again with that hole's data.
+	/// The next hole (SHOT_RESULT) and the replay from the result screen (InGameUIGlobal) go through here.
+	/// </summary>
+	public static void LoadHole(int maplistIdx, int finishedHoles)
 	{
-		++CommonDataCenter.Provider.FinishHoleCount;
-		++CommonDataCenter.m_GlobalStageModeData.maplist_idx;
-		CommonDataCenter.m_progressHoleScore.Reset(CommonDataCenter.m_GlobalStageModeData.maplist_idx);
+		CommonDataCenter.Provider.FinishHoleCount = finishedHoles;
+		CommonDataCenter.m_GlobalStageModeData.maplist_idx = maplistIdx;
+		CommonDataCenter.m_progressHoleScore.Reset(maplistIdx);
 		CommonDataCenter.m_progressGameInfo.shot_init.start_x = CommonDataCenter.m_progressGameInfo.shot_init.start_y = CommonDataCenter.m_progressGameInfo.shot_init.start_z = 0f;
 		CommonDataCenter.m_progressGameInfo.shot_init.shot_number = 1;
 		SceneChanger.instance.LoadLevel("Scene_InGameGlobal");

@@ -251,11 +251,7 @@ public class InGameUIGlobal : MonoBehaviour
 	/// <summary>Replay from the result screen: the stage starts again from its first map.</summary>
 	public void ReStartBtnCallback()
 	{
-		CommonDataCenter.m_GlobalStageModeData.maplist_idx = 0;
-		CommonDataCenter.Provider.FinishHoleCount = 0;
-		CommonDataCenter.m_progressHoleScore.Reset(0);
-		CommonDataCenter.m_progressGameInfo.shot_init.start_x = CommonDataCenter.m_progressGameInfo.shot_init.start_z = 0f;
-		SceneChanger.instance.LoadLevel("Scene_InGameGlobal");
+		GameManager.LoadHole(0, 0);
 	}
 
 	#endregion
