@@ -2,8 +2,9 @@ using System.Collections.Generic;
 using Shared;
 
 /// <summary>
-/// The player's bonuses (by enchant bonus type) and stats, each kept by its name: what the equipment
-/// gives, plus what events and skills add and take back.
+/// The player's bonuses (by enchant bonus type) and stats, each by its name: the bonuses are what the
+/// equipment gives plus what events and skills add and take back; the stats are what the worn
+/// costumes give.
 /// </summary>
 public class AbilityData
 {
@@ -14,7 +15,30 @@ public class AbilityData
 	}
 
 	public Dictionary<string, Entry> Bonus = new Dictionary<string, Entry>();
-	public Dictionary<string, Entry> Stats = new Dictionary<string, Entry>();
+
+	/// <summary>
+	/// The stats by ability name, read from the worn costumes (CommonDataCenter.GetUserStats) each time:
+	/// power, control and impact; mental has no ability of its own. Empty before the character is known.
+	/// </summary>
+	public Dictionary<string, Entry> Stats
+	{
+		get
+		{
+			Dictionary<string, Entry> stats = new Dictionary<string, Entry>();
+			if (CommonDataCenter.GetCharacterDetail() == null)
+				return stats;
+			int[] worn = CommonDataCenter.GetUserStats();
+			AddStat(stats, eAbility.POWER, worn[0]);
+			AddStat(stats, eAbility.CONTROL, worn[3]);
+			AddStat(stats, eAbility.IMPACT, worn[2]);
+			return stats;
+		}
+	}
+
+	static void AddStat(Dictionary<string, Entry> stats, eAbility ability, int value)
+	{
+		stats[ability.ToString()] = new Entry { abilityType = (byte)ability, abilityValue = value };
+	}
 
 	public float GetBonus(eEnchantBonusType type)
 	{

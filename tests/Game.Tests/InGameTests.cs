@@ -108,6 +108,10 @@ public class InGameTests : ServerTest
 		CommonDataCenter.AddAbility( new AbilityHelper.AbilityBonus( eEnchantBonusType.GB_DEC_PER_LANDING_AREA_SKILL, 50f ) );
 		predictor.SetLandingArea( 0 );
 		Assert.Equal( 3.9f, predictor.landingArea.transform.localScale.x, 2 );
+		// The abilities it reads are the worn costumes' stats: the basic shirt gives a point of power.
+		CommonDataCenter.SetCharacterDetailInstance( new CharacterInstance { cloth_up = { index = 300001, seq = 2 } } );
+		CommonDataCenter.m_Inventory.AddClothesItemFromInstance( new Global_ClothesItemInstance { item_index = 300001, item_seq = 2 } );
+		Assert.Equal( 1f, GameManager.myAbility( eAbility.POWER ) );
 		GameManager.GetInGameUI().ClubChanger.OnBtn_Wedge();
 		Assert.Equal( 90f, GameManager.shot_max_distance );
 
