@@ -277,9 +277,13 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 		isDoCheatEnable = false;
 	}
 
+	/// <summary>
+	/// The result goes on once the server has taken the shot (1, or 2 with a mission completed), as the
+	/// putt's end does; a refused result (-1) leaves no reply to go on with, so the state waits.
+	/// </summary>
 	private void OnUpdate_FLYING_END()
 	{
-		if (PacketResult[4] != 0 && GetElapsedTimeInState() >= 1.0f)
+		if ((PacketResult[4] == 1 || PacketResult[4] == 2) && GetElapsedTimeInState() >= 1.0f)
 			SetState(InGameState.SHOT_RESULT);
 	}
 
