@@ -14,7 +14,6 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 {
 	const float PUTT_ROTATE_AMOUNT = 3.0f;
 	const float ROTATE_ACCEL = 3.0f;
-	const float TEE_SHOT_CLUB_MAX = 1.0f;
 
 	public static GameManager instance;
 	public static ShotPredictor shotPredictor;
