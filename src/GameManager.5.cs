@@ -14,7 +14,6 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 {
 	const float PUTT_ROTATE_AMOUNT = 3.0f;
 	const float ROTATE_ACCEL = 3.0f;
-	const float TEE_SHOT_CLUB_MAX = 1.0f;
 
 	public static GameManager instance;
 	public static ShotPredictor shotPredictor;
@@ -257,16 +256,7 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 	private void OnEnter_FLYING_END()
 	{
 		ball.rigidbody.Sleep();
-		eShotResultType result;
-		switch (ball.GetGroundTag())
-		{
-			case "Rough": result = eShotResultType.ROUGH; break;
-			case "Bunker": result = eShotResultType.BUNKER; break;
-			case "Green": result = eShotResultType.GREEN; break;
-			case "OB": result = eShotResultType.OB; break;
-			case "WaterHazard": result = eShotResultType.WATER_HAZARD; break;
-			default: result = eShotResultType.FAIRWAY; break;
-		}
+		eShotResultType result = Ball.RayCastGroundTagEnum_Static();
 		if (NSUtils.GetDistance2D(Ball.GetBallPos(), Ground.HOLECUP_POSITION) < Ball.HOLE_RADIUS)
 			result = eShotResultType.HOLE_IN;
 
@@ -286,9 +276,13 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 		isDoCheatEnable = false;
 	}
 
+	/// <summary>
+	/// The result goes on once the server has taken the shot (1, or 2 with a mission completed), as the
+	/// putt's end does; a refused result (-1) leaves no reply to go on with, so the state waits.
+	/// </summary>
 	private void OnUpdate_FLYING_END()
 	{
-		if (PacketResult[4] != 0 && GetElapsedTimeInState() >= 1.0f)
+		if ((PacketResult[4] == 1 || PacketResult[4] == 2) && GetElapsedTimeInState() >= 1.0f)
 			SetState(InGameState.SHOT_RESULT);
 	}
 
@@ -341,7 +335,7 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 			PacketResult[2] = 1;
 			if (CommonDataCenter.Provider.FinishHoleCount + 1 < CommonDataCenter.Provider.TotalHoleCount)
 			{
-				NextHole();
+				LoadHole(CommonDataCenter.m_GlobalStageModeData.maplist_idx + 1, CommonDataCenter.Provider.FinishHoleCount + 1);
 				return;
 			}
 			// The last hole: the stage's end is sent, unless a bot's play is being recorded (its box sends it).
@@ -359,12 +353,15 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 		}
 	}
 
-	/// <summary>The next map of the step: the scene loads again with the next hole's data.</summary>
-	void NextHole()
+	/// <summary>
+	/// A map of the step from its first shot on the tee: the scene loads again with that hole's data.
+	/// The next hole (SHOT_RESULT) and the replay from the result screen (InGameUIGlobal) go through here.
+	/// </summary>
+	public static void LoadHole(int maplistIdx, int finishedHoles)
 	{
-		++CommonDataCenter.Provider.FinishHoleCount;
-		++CommonDataCenter.m_GlobalStageModeData.maplist_idx;
-		CommonDataCenter.m_progressHoleScore.Reset(CommonDataCenter.m_GlobalStageModeData.maplist_idx);
+		CommonDataCenter.Provider.FinishHoleCount = finishedHoles;
+		CommonDataCenter.m_GlobalStageModeData.maplist_idx = maplistIdx;
+		CommonDataCenter.m_progressHoleScore.Reset(maplistIdx);
 		CommonDataCenter.m_progressGameInfo.shot_init.start_x = CommonDataCenter.m_progressGameInfo.shot_init.start_y = CommonDataCenter.m_progressGameInfo.shot_init.start_z = 0f;
 		CommonDataCenter.m_progressGameInfo.shot_init.shot_number = 1;
 		SceneChanger.instance.LoadLevel("Scene_InGameGlobal");
