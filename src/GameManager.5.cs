@@ -333,9 +333,9 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 		if (PacketResult[2] == 0)
 		{
 			PacketResult[2] = 1;
-			if (CommonDataCenter.Provider.FinishHoleCount + 1 < CommonDataCenter.Provider.TotalHoleCount)
+			if (CommonDataCenter.Provider.CurrentHoleOrder < CommonDataCenter.Provider.TotalHoleCount)
 			{
-				LoadHole(CommonDataCenter.m_GlobalStageModeData.maplist_idx + 1, CommonDataCenter.Provider.FinishHoleCount + 1);
+				LoadHole(CommonDataCenter.m_GlobalStageModeData.maplist_idx + 1);
 				return;
 			}
 			// The last hole: the stage's end is sent, unless a bot's play is being recorded (its box sends it).
@@ -355,11 +355,12 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 
 	/// <summary>
 	/// A map of the step from its first shot on the tee: the scene loads again with that hole's data.
-	/// The next hole (SHOT_RESULT) and the replay from the result screen (InGameUIGlobal) go through here.
+	/// The next hole (SHOT_RESULT) and the replay from the result screen (InGameUIGlobal) go through here;
+	/// the holes before it count as finished.
 	/// </summary>
-	public static void LoadHole(int maplistIdx, int finishedHoles)
+	public static void LoadHole(int maplistIdx)
 	{
-		CommonDataCenter.Provider.FinishHoleCount = finishedHoles;
+		CommonDataCenter.Provider.FinishHoleCount = maplistIdx;
 		CommonDataCenter.m_GlobalStageModeData.maplist_idx = maplistIdx;
 		CommonDataCenter.m_progressHoleScore.Reset(maplistIdx);
 		CommonDataCenter.m_progressGameInfo.shot_init.start_x = CommonDataCenter.m_progressGameInfo.shot_init.start_y = CommonDataCenter.m_progressGameInfo.shot_init.start_z = 0f;

@@ -251,7 +251,7 @@ public class InGameUIGlobal : MonoBehaviour
 	/// <summary>Replay from the result screen: the stage starts again from its first map.</summary>
 	public void ReStartBtnCallback()
 	{
-		GameManager.LoadHole(0, 0);
+		GameManager.LoadHole(0);
 	}
 
 	#endregion
