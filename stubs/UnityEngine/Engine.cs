@@ -33,7 +33,7 @@ namespace UnityEngine
 		/// <summary>Runs the builder when the scene of that name loads.</summary>
 		public static void RegisterScene(string name, Action build) { s_scenes[name] = build; }
 
-		/// <summary>Destroys every object and clears time, input, prefs cache and scenes: a fresh player.</summary>
+		/// <summary>Destroys every object and clears time, input, prefs cache, scenes, the random stream and the platform SDKs' state: a fresh player.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject go in s_objects.ToList()) go.DestroyNow();
@@ -47,6 +47,13 @@ namespace UnityEngine
 			PlayerPrefs.Reload();
 			Resources.Reset();
 			Localization.Reset();
+			Random.InitState(0);
+			NMSession.Reset();
+			GameCenterManager.Reset();
+			GooglePlayGames.PlayGamesPlatform.Reset();
+			NMFacebook.Reset();
+			NMShare.Reset();
+			NMUiView.Reset();
 		}
 
 		/// <summary>Runs frames one after another.</summary>

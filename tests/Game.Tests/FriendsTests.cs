@@ -87,17 +87,9 @@ public class FriendsTests : ServerTest
 {
 	public FriendsTests()
 	{
-		NMSession.GetInstance().connectedChannels.Clear();
 		CommonDataCenter.m_userInfo = new Shared.UserInfo { gameNick = Server.Player.gameNick };
 		Ui.Texts( "MAIN_FRIENDS_DESC_FB_FRIENDS", "{0} friends", "MAIN_FRIENDS_DESC_FRIENDS_LIST_COUNT", "{0} friends",
 			"MAIN_DESC_LEVEL", "Lv.{0}", "SOCIAL_INVITE_FRIENDS_MESSAGE", "{0} invites you" );
-	}
-
-	/// <summary>The platform's session outlives the engine: the next test starts with Facebook unlinked.</summary>
-	public override void Dispose()
-	{
-		NMSession.GetInstance().connectedChannels.Clear();
-		base.Dispose();
 	}
 
 	[Fact]
@@ -187,7 +179,6 @@ public class FriendsTests : ServerTest
 		tab.OnButton_SearchSuggest();
 		Assert.Equal( "ERR_SOCIAL_ALREADY_RECOMMENDED_DEVICE", Ui.Top<Popup1>().contentLabel.text );
 
-		NMShare.shared.Clear();
 		tab.OnButton_InviteFriends();
 		Assert.Equal( new KeyValuePair<string, string>( "DEFAULT", "Golfer invites you" ), NMShare.shared.Single() );
 	}

@@ -308,9 +308,6 @@ public class LobbyTests : ServerTest
 	{
 		Application.platform = RuntimePlatform.Android;
 		NMSession session = NMSession.GetInstance();
-		session.connectedChannels.Clear();
-		GooglePlayGames.PlayGamesPlatform.deviceAccount = string.Empty;
-		GooglePlayManager.Instance.Authenticate( ok => { } );
 		GooglePlayGames.PlayGamesPlatform.deviceAccount = "golfer@example";
 		Panel_MainGlobal main = Lobby();
 		main.OnBtn_GameCenter1();
@@ -324,7 +321,6 @@ public class LobbyTests : ServerTest
 		session.connectedChannels.Clear();
 		session.channelOwners[ NMChannel.GooglePlus ] = "another-player";
 		main.OnBtn_GameCenter1();
-		session.channelOwners.Clear();
 		Engine.Step();
 		Popup_SelectChannelOption option = UnityEngine.Object.FindObjectOfType<Popup_SelectChannelOption>();
 		Assert.Contains( "another-player", option.contentLabel.text );

@@ -13,14 +13,6 @@ public class LoginTests : ServerTest
 		GameServerInfo.LogAddress = Server.ServerAddress + "log/";
 		GameServerInfo.HelpAddress = Server.ServerAddress + "help/";
 		GameServerInfo.CurrentUpdateState = eClientUpdateState.NORMAL;
-		NMSession.GetInstance().connectedChannels.Clear();
-	}
-
-	public override void Dispose()
-	{
-		NMSession.localPlayerID = "local-player";
-		GameCenterManager.localPlayerID = string.Empty;
-		base.Dispose();
 	}
 
 	static AppManager Driver( bool agreed = true )

@@ -8,6 +8,14 @@ public static class GameCenterManager
 
 	static bool s_authenticated;
 
+	/// <summary>A fresh launch: no Game Center player on the device, nobody authenticated, nothing reported.</summary>
+	internal static void Reset()
+	{
+		localPlayerID = string.Empty;
+		s_authenticated = false;
+		reportedAchievements.Clear();
+	}
+
 	public static bool IsAuthenticated() { return s_authenticated; }
 
 	public static void Authenticate(Action<bool> callback)

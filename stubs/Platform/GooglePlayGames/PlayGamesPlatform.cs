@@ -9,7 +9,16 @@ namespace GooglePlayGames
 		static PlayGamesPlatform s_instance;
 
 		/// <summary>The Google account on the device (env GAME_GOOGLE_ACCOUNT, else the local player); none when empty.</summary>
-		public static string deviceAccount = Environment.GetEnvironmentVariable("GAME_GOOGLE_ACCOUNT") ?? "local-player";
+		public static string deviceAccount;
+
+		static PlayGamesPlatform() { Reset(); }
+
+		/// <summary>A fresh launch: nobody signed in, nothing reported, and the device's own Google account.</summary>
+		internal static void Reset()
+		{
+			s_instance = null;
+			deviceAccount = Environment.GetEnvironmentVariable("GAME_GOOGLE_ACCOUNT") ?? "local-player";
+		}
 
 		public static PlayGamesPlatform Instance { get { return s_instance ?? (s_instance = new PlayGamesPlatform()); } }
 

@@ -7,6 +7,9 @@ public static class NMFacebook
 	/// <summary>The friends of the linked Facebook account (set by the host or a test; none by default).</summary>
 	public static List<NMFacebookProfile> friends = new List<NMFacebookProfile>();
 
+	/// <summary>A fresh launch: no friends until the host or a test sets them.</summary>
+	internal static void Reset() { friends = new List<NMFacebookProfile>(); }
+
 	/// <summary>Hands a copy of the friends to the callback; it fails while Facebook is not linked to the session.</summary>
 	public static void RequestFriends(Action<NMResult, List<NMFacebookProfile>> callback)
 	{

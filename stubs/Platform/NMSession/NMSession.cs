@@ -7,7 +7,16 @@ public class NMSession
 	static NMSession s_instance;
 
 	/// <summary>The device's local player, whom sign-in signs in (env GAME_PLAYER_ID, else the servers stand-in's seeded player).</summary>
-	public static string localPlayerID = Environment.GetEnvironmentVariable("GAME_PLAYER_ID") ?? "local-player";
+	public static string localPlayerID;
+
+	static NMSession() { Reset(); }
+
+	/// <summary>A fresh launch: no session yet, and the device's own local player.</summary>
+	internal static void Reset()
+	{
+		s_instance = null;
+		localPlayerID = Environment.GetEnvironmentVariable("GAME_PLAYER_ID") ?? "local-player";
+	}
 
 	/// <summary>The player id of the session; empty until someone signs in.</summary>
 	public string playerID = string.Empty;

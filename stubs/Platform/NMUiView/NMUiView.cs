@@ -16,6 +16,9 @@ public static class NMUiView
 	/// <summary>True while a review view waits for the player's answer.</summary>
 	public static bool isShowing { get { return s_callback != null; } }
 
+	/// <summary>A fresh launch: no review view open.</summary>
+	internal static void Reset() { s_callback = null; }
+
 	public static void ShowGameReviewView(Action<NMUiViewState> callback)
 	{
 		s_callback = callback;
