@@ -31,7 +31,8 @@ public class UIWrapContent : MonoBehaviour
 		if (mScroll == null) mScroll = GetComponentInParent<UIScrollView>();
 		mChildren.Clear();
 		foreach (Transform child in transform) mChildren.Add(child);
-		if (resetPosition && mScroll != null) mScroll.ResetPosition();
+		// The scroll view goes to its top as ResetPosition puts it, without ResetPosition's own WrapContent: the items are filled once, here.
+		if (resetPosition && mScroll != null) mScroll.transform.localPosition = Vector3.zero;
 		WrapContent();
 	}
 
