@@ -7,7 +7,7 @@ namespace UnityEngine
 		static bool s_inFixed;
 
 		public static float time => s_inFixed ? s_fixedTime : s_time;
-		public static float deltaTime => s_inFixed ? fixedDeltaTime * timeScale : s_delta;
+		public static float deltaTime => s_inFixed ? fixedDeltaTime : s_delta;
 		public static float smoothDeltaTime => deltaTime;
 		public static float unscaledTime => s_unscaled;
 		public static float unscaledDeltaTime => Engine.frameDelta;
