@@ -53,9 +53,6 @@ public class EventDelegate
 		}
 	}
 
-	public MonoBehaviour target { get { return mTarget; } }
-	public string methodName { get { return mMethodName; } }
-
 	public bool Execute()
 	{
 		if (mCallback != null) { mCallback(); return true; }

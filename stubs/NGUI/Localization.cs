@@ -67,8 +67,6 @@ public static class Localization
 		return cells.Select(s => s.Replace("\\n", "\n")).ToArray();
 	}
 
-	public static bool Exists(string key) { Ensure(); return s_texts.ContainsKey(key); }
-
 	public static string Get(string key)
 	{
 		Ensure();

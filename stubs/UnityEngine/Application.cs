@@ -11,12 +11,8 @@ namespace UnityEngine
 		public static string loadedLevelName { get; internal set; } = "";
 		public static bool isLoadingLevel => Engine.IsLoading;
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
 		public static bool isPlaying => true;
-		public static bool isEditor => false;
-		public static bool isMobilePlatform => true;
 		public static string version { get; set; } = "1.0.0";
-		public static string bundleIdentifier { get; set; } = "com.game.golf";
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.IPhonePlayer;
@@ -39,9 +35,7 @@ namespace UnityEngine
 			}
 		}
 
-		public static string temporaryCachePath => persistentDataPath;
 		public static string dataPath => AppContext.BaseDirectory;
-		public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
 
 		public static void LoadLevel(string name) { Engine.LoadScene(name, false); }
 		public static AsyncOperation LoadLevelAsync(string name) { return Engine.LoadScene(name, true); }
@@ -83,8 +77,6 @@ namespace UnityEngine
 		internal static void Reload() { s_values = null; }
 
 		public static bool HasKey(string key) => Values.ContainsKey(key);
-		public static void DeleteKey(string key) { Values.Remove(key); }
-		public static void DeleteAll() { Values.Clear(); }
 		public static string GetString(string key) => GetString(key, "");
 		public static string GetString(string key, string def) => Values.TryGetValue(key, out string v) ? v : def;
 		public static void SetString(string key, string value) { Values[key] = value ?? ""; }
@@ -93,7 +85,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { Values[key] = value.ToString(); }
 		public static float GetFloat(string key) => GetFloat(key, 0f);
 		public static float GetFloat(string key, float def) => Values.TryGetValue(key, out string v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float f) ? f : def;
-		public static void SetFloat(string key, float value) { Values[key] = value.ToString(System.Globalization.CultureInfo.InvariantCulture); }
 
 		public static void Save()
 		{

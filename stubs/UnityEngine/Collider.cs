@@ -98,8 +98,6 @@ namespace UnityEngine
 	/// <summary>The course's mesh: its art is missing, so it is the flat plane through its transform (local y = 0), facing its up.</summary>
 	public class MeshCollider : Collider
 	{
-		public bool convex;
-
 		internal override bool Intersect(Ray ray, out float distance, out Vector3 normal)
 		{
 			normal = transform.up;

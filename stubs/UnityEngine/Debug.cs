@@ -8,24 +8,17 @@ namespace UnityEngine
 	{
 		/// <summary>Where log lines go; null drops them.</summary>
 		public static TextWriter output = Console.Out;
-		public static bool isDebugBuild => true;
-		public static bool developerConsoleVisible { get; set; }
 
 		static void Write(string level, object message) { output?.WriteLine(level + message); }
 
 		public static void Log(object message) { Write("", message); }
 		public static void Log(object message, Object context) { Write("", message); }
-		public static void LogFormat(string format, params object[] args) { Write("", string.Format(format, args)); }
 		public static void LogWarning(object message) { Write("Warning: ", message); }
 		public static void LogWarning(object message, Object context) { Write("Warning: ", message); }
-		public static void LogWarningFormat(string format, params object[] args) { Write("Warning: ", string.Format(format, args)); }
 		public static void LogError(object message) { Write("Error: ", message); }
 		public static void LogError(object message, Object context) { Write("Error: ", message); }
-		public static void LogErrorFormat(string format, params object[] args) { Write("Error: ", string.Format(format, args)); }
-		public static void LogException(Exception e) { Write("Exception: ", e); }
 		public static void Assert(bool condition) { if (!condition) Write("Assertion failed", ""); }
 		public static void Assert(bool condition, object message) { if (!condition) Write("Assertion failed: ", message); }
-		public static void Break() { }
 		public static void DrawLine(Vector3 a, Vector3 b) { }
 		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
 		public static void DrawLine(Vector3 a, Vector3 b, Color c, float d) { }

@@ -14,6 +14,5 @@ namespace UnityEngine
 		}
 
 		public Vector3 MultiplyPoint(Vector3 p) { return m_t + m_r * Vector3.Scale(m_s, p); }
-		public Vector3 MultiplyPoint3x4(Vector3 p) { return MultiplyPoint(p); }
 	}
 }

@@ -15,8 +15,6 @@ namespace UnityEngine
 		string m_name = "";
 
 		public virtual string name { get { return m_name; } set { m_name = value; } }
-		public HideFlags hideFlags { get; set; }
-		public int GetInstanceID() { return m_id; }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.m_destroyed; }
@@ -77,14 +75,6 @@ namespace UnityEngine
 		}
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-
-		public static T Instantiate<T>(T original, Transform parent) where T : Object
-		{
-			T clone = Instantiate(original);
-			GameObject go = clone as GameObject ?? (clone as Component)?.gameObject;
-			go.transform.SetParent(parent, false);
-			return clone;
-		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
@@ -166,6 +156,4 @@ namespace UnityEngine
 			return value;
 		}
 	}
-
-	public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52, HideAndDontSave = 61 }
 }

@@ -4,8 +4,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-
 	public class Rigidbody : Component
 	{
 		static readonly List<Rigidbody> s_all = new List<Rigidbody>();
@@ -17,7 +15,6 @@ namespace UnityEngine
 		public bool isKinematic;
 		public float mass = 1f;
 		public float drag;
-		public float angularDrag = 0.05f;
 		public Vector3 angularVelocity;
 		public float sleepVelocity = 0.05f;
 
@@ -26,13 +23,6 @@ namespace UnityEngine
 		public bool IsSleeping() { return m_sleeping; }
 		public void Sleep() { m_sleeping = true; m_velocity = Vector3.zero; angularVelocity = Vector3.zero; }
 		public void WakeUp() { m_sleeping = false; m_restFrames = 0; }
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-
-		public void AddForce(Vector3 force, ForceMode mode)
-		{
-			float dt = Time.fixedDeltaTime;
-			velocity += mode == ForceMode.Force ? force * dt / mass : mode == ForceMode.Acceleration ? force * dt : mode == ForceMode.Impulse ? force / mass : force;
-		}
 
 		public Rigidbody() { s_all.Add(this); }
 

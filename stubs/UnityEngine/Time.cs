@@ -12,10 +12,8 @@ namespace UnityEngine
 		public static float unscaledTime => s_unscaled;
 		public static float unscaledDeltaTime => Engine.frameDelta;
 		public static float realtimeSinceStartup => s_unscaled;
-		public static float timeSinceLevelLoad => s_time;
 		public static float fixedTime => s_fixedTime;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float maximumDeltaTime { get; set; } = 0.3333333f;
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
 

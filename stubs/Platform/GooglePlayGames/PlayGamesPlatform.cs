@@ -57,6 +57,7 @@ namespace GooglePlayGames
 
 namespace GooglePlayGames.BasicApi
 {
+	/// <summary>Nothing calls it: it is here so that the namespace exists for GPGSIDs' using of it.</summary>
 	public class PlayGamesClientConfiguration
 	{
 	}
