@@ -15,7 +15,7 @@ namespace UnityEngine
 		static readonly List<Object> s_destroyQueue = new List<Object>();
 		static readonly List<KeyValuePair<float, Object>> s_delayedDestroys = new List<KeyValuePair<float, Object>>();
 		static readonly Dictionary<string, Action> s_scenes = new Dictionary<string, Action>();
-		static readonly Dictionary<(Type, string), MethodInfo> s_methods = new Dictionary<(Type, string), MethodInfo>();
+		static readonly Dictionary<(Type, string, int), MethodInfo> s_methods = new Dictionary<(Type, string, int), MethodInfo>();
 		static string s_pendingScene;
 		static AsyncOperation s_pendingOperation;
 		static bool s_pendingArmed;
@@ -188,13 +188,13 @@ namespace UnityEngine
 
 		static MethodInfo Find(Type type, string name, int argCount)
 		{
-			if (s_methods.TryGetValue((type, name + argCount), out MethodInfo cached)) return cached;
+			if (s_methods.TryGetValue((type, name, argCount), out MethodInfo cached)) return cached;
 			MethodInfo found = null;
 			for (Type t = type; t != null && found == null; t = t.BaseType)
 				found = t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
 					.Where(m => m.Name == name && m.GetParameters().Length <= 1)
 					.OrderBy(m => m.GetParameters().Length == argCount ? 0 : 1).FirstOrDefault();
-			s_methods[(type, name + argCount)] = found;
+			s_methods[(type, name, argCount)] = found;
 			return found;
 		}
 
