@@ -23,7 +23,7 @@ namespace UnityEngine
 		/// <summary>Simulated seconds of one frame (unscaled).</summary>
 		public static float frameDelta = 0.02f;
 
-		/// <summary>Called once a frame after LateUpdate, for physics stand-ins and the host.</summary>
+		/// <summary>Called on every fixed step, after the FixedUpdate pass and the rigidbodies' step and before that step's coroutines (so before the frame's Update), for the host and the tests to watch.</summary>
 		public static event Action FixedStep;
 
 		internal static void Register(GameObject go) { s_objects.Add(go); }
@@ -204,7 +204,7 @@ namespace UnityEngine
 			MethodInfo m = Find(mb.GetType(), name, arg == null ? 0 : 1);
 			if (m == null) return false;
 			object r = InvokeMethod(mb, m, arg);
-			if (r is IEnumerator e && name != "Start") StartCoroutine(mb, e, name);
+			if (r is IEnumerator e) StartCoroutine(mb, e, name);
 			return true;
 		}
 

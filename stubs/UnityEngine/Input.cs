@@ -41,7 +41,6 @@ namespace UnityEngine
 			s_down.Clear(); s_up.Clear();
 			foreach (KeyCode k in s_releaseNext) Release(k);
 			s_releaseNext.Clear();
-			s_down.Clear();
 		}
 
 		internal static void Reset()

@@ -98,7 +98,6 @@ namespace UnityEngine
 				if (pair.Key is Component from && !(from is Transform))
 					CopyFields(from, (Component)pair.Value, map);
 			foreach (Object o in map.Values) if (o is GameObject g) g.m_asset = false;
-			clone.transform.localPosition = source.transform.localPosition;
 			clone.ActivateTree();
 			return original is GameObject ? clone : map[original];
 		}
