@@ -6,7 +6,7 @@ public class UIWidget : MonoBehaviour
 	public Color color { get; set; } = Color.white;
 	public float alpha { get { return color.a; } set { Color c = color; c.a = value; color = c; } }
 	public int width { get; set; } = 100;
-	public int height { get; set; } = 100;
+	public virtual int height { get; set; } = 100;
 	public int depth { get; set; }
 	public Pivot pivot { get; set; } = Pivot.Center;
 
@@ -22,7 +22,7 @@ public class UILabel : UIWidget
 	public Overflow overflowMethod { get; set; }
 
 	/// <summary>With ResizeHeight the height follows the text: a line of fontSize for each width's worth of characters (fontSize / 2 wide each).</summary>
-	public new int height
+	public override int height
 	{
 		get
 		{
