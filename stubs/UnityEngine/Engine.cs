@@ -15,7 +15,7 @@ namespace UnityEngine
 		static readonly List<Object> s_destroyQueue = new List<Object>();
 		static readonly List<KeyValuePair<float, Object>> s_delayedDestroys = new List<KeyValuePair<float, Object>>();
 		static readonly Dictionary<string, Action> s_scenes = new Dictionary<string, Action>();
-		static readonly Dictionary<(Type, string), MethodInfo> s_methods = new Dictionary<(Type, string), MethodInfo>();
+		static readonly Dictionary<(Type, string, int), MethodInfo> s_methods = new Dictionary<(Type, string, int), MethodInfo>();
 		static string s_pendingScene;
 		static AsyncOperation s_pendingOperation;
 		static bool s_pendingArmed;
@@ -23,7 +23,7 @@ namespace UnityEngine
 		/// <summary>Simulated seconds of one frame (unscaled).</summary>
 		public static float frameDelta = 0.02f;
 
-		/// <summary>Called once a frame after LateUpdate, for physics stand-ins and the host.</summary>
+		/// <summary>Called on every fixed step, after the FixedUpdate pass and the rigidbodies' step and before that step's coroutines (so before the frame's Update), for the host and the tests to watch.</summary>
 		public static event Action FixedStep;
 
 		internal static void Register(GameObject go) { s_objects.Add(go); }
@@ -33,7 +33,7 @@ namespace UnityEngine
 		/// <summary>Runs the builder when the scene of that name loads.</summary>
 		public static void RegisterScene(string name, Action build) { s_scenes[name] = build; }
 
-		/// <summary>Destroys every object and clears time, input, prefs cache and scenes: a fresh player.</summary>
+		/// <summary>Destroys every object and clears time, input, prefs cache, scenes, the random stream and the platform SDKs' state: a fresh player.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject go in s_objects.ToList()) go.DestroyNow();
@@ -47,6 +47,13 @@ namespace UnityEngine
 			PlayerPrefs.Reload();
 			Resources.Reset();
 			Localization.Reset();
+			Random.InitState(0);
+			NMSession.Reset();
+			GameCenterManager.Reset();
+			GooglePlayGames.PlayGamesPlatform.Reset();
+			NMFacebook.Reset();
+			NMShare.Reset();
+			NMUiView.Reset();
 		}
 
 		/// <summary>Runs frames one after another.</summary>
@@ -181,13 +188,13 @@ namespace UnityEngine
 
 		static MethodInfo Find(Type type, string name, int argCount)
 		{
-			if (s_methods.TryGetValue((type, name + argCount), out MethodInfo cached)) return cached;
+			if (s_methods.TryGetValue((type, name, argCount), out MethodInfo cached)) return cached;
 			MethodInfo found = null;
 			for (Type t = type; t != null && found == null; t = t.BaseType)
 				found = t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
 					.Where(m => m.Name == name && m.GetParameters().Length <= 1)
 					.OrderBy(m => m.GetParameters().Length == argCount ? 0 : 1).FirstOrDefault();
-			s_methods[(type, name + argCount)] = found;
+			s_methods[(type, name, argCount)] = found;
 			return found;
 		}
 
@@ -197,7 +204,7 @@ namespace UnityEngine
 			MethodInfo m = Find(mb.GetType(), name, arg == null ? 0 : 1);
 			if (m == null) return false;
 			object r = InvokeMethod(mb, m, arg);
-			if (r is IEnumerator e && name != "Start") StartCoroutine(mb, e, name);
+			if (r is IEnumerator e) StartCoroutine(mb, e, name);
 			return true;
 		}
 

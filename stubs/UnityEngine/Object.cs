@@ -15,8 +15,6 @@ namespace UnityEngine
 		string m_name = "";
 
 		public virtual string name { get { return m_name; } set { m_name = value; } }
-		public HideFlags hideFlags { get; set; }
-		public int GetInstanceID() { return m_id; }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.m_destroyed; }
@@ -78,14 +76,6 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 
-		public static T Instantiate<T>(T original, Transform parent) where T : Object
-		{
-			T clone = Instantiate(original);
-			GameObject go = clone as GameObject ?? (clone as Component)?.gameObject;
-			go.transform.SetParent(parent, false);
-			return clone;
-		}
-
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			Object clone = Instantiate(original);
@@ -108,7 +98,6 @@ namespace UnityEngine
 				if (pair.Key is Component from && !(from is Transform))
 					CopyFields(from, (Component)pair.Value, map);
 			foreach (Object o in map.Values) if (o is GameObject g) g.m_asset = false;
-			clone.transform.localPosition = source.transform.localPosition;
 			clone.ActivateTree();
 			return original is GameObject ? clone : map[original];
 		}
@@ -166,6 +155,4 @@ namespace UnityEngine
 			return value;
 		}
 	}
-
-	public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52, HideAndDontSave = 61 }
 }

@@ -7,15 +7,13 @@ namespace UnityEngine
 		static bool s_inFixed;
 
 		public static float time => s_inFixed ? s_fixedTime : s_time;
-		public static float deltaTime => s_inFixed ? fixedDeltaTime * timeScale : s_delta;
+		public static float deltaTime => s_inFixed ? fixedDeltaTime : s_delta;
 		public static float smoothDeltaTime => deltaTime;
 		public static float unscaledTime => s_unscaled;
 		public static float unscaledDeltaTime => Engine.frameDelta;
 		public static float realtimeSinceStartup => s_unscaled;
-		public static float timeSinceLevelLoad => s_time;
 		public static float fixedTime => s_fixedTime;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float maximumDeltaTime { get; set; } = 0.3333333f;
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
 
