@@ -36,6 +36,7 @@ public static class Scenes
 		biObject.SetActive( false );
 		var bi = biObject.AddComponent<FenretoBI>();
 		bi.m_sprite = Widget<UISprite>( biObject, "Sprite_BI" );
+		bi.m_sprite.spriteName = "BI_00";
 		bi.Sprite_BiText = Widget<UISprite>( biObject, "Sprite_BiText" );
 		bi.m_spriteNames = new string[ 25 ];
 		bi.m_playTime = new float[ 25 ];

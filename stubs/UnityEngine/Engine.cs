@@ -102,20 +102,27 @@ namespace UnityEngine
 			while (Time.fixedTime + Time.fixedDeltaTime <= Time.time + 1e-6f)
 			{
 				Time.BeginFixed();
-				foreach (MonoBehaviour mb in Live()) Call(mb, "FixedUpdate", null);
+				CallStarted("FixedUpdate");
 				Rigidbody.StepAll();
 				FixedStep?.Invoke();
 				RunCoroutines(Coroutine.Phase.FixedUpdate);
 				Time.EndFixed();
 			}
-			foreach (MonoBehaviour mb in Live()) Call(mb, "Update", null);
+			CallStarted("Update");
 			RunInvokes();
 			RunCoroutines(Coroutine.Phase.Update);
-			foreach (MonoBehaviour mb in Live()) Call(mb, "LateUpdate", null);
+			CallStarted("LateUpdate");
 			RunCoroutines(Coroutine.Phase.EndOfFrame);
 			Input.EndFrame();
 			FlushDestroys();
 			LoadPendingScene();
+		}
+
+		/// <summary>Calls an update pass on the live behaviours whose Start has run; one made or enabled since the frame's Start pass waits for the next frame's, as in Unity.</summary>
+		static void CallStarted(string name)
+		{
+			foreach (MonoBehaviour mb in Live())
+				if (mb.m_engineStarted) Call(mb, name, null);
 		}
 
 		static void CallStart(MonoBehaviour mb)
