@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
-using System.Net.Sockets;
 using ChatServer;
 using GameServer;
 using LitJson;
@@ -33,70 +31,17 @@ public class ChatTests : ServerTest
 		base.Dispose();
 	}
 
-	static void UseChatServers( params string[] endpoints )
-	{
-		GameServerInfo.OverwriteChatEndpointList( GameServerInfo.GetServiceZone(), endpoints.Select( e => new Shared.ConnectedServerInfo { ip = e.Split( ':' )[ 0 ], port = int.Parse( e.Split( ':' )[ 1 ] ) } ).ToList() );
-		GameServerInfo.IsDirtyChatServer( true );
-	}
-
-	/// <summary>Runs frames until the condition holds, giving the socket threads real time; false after 5 s.</summary>
-	static bool Pump( Func<bool> condition )
-	{
-		var watch = Stopwatch.StartNew();
-		while ( !condition() )
-		{
-			if ( watch.Elapsed.TotalSeconds > 5 ) return false;
-			Engine.Step();
-			System.Threading.Thread.Sleep( 1 );
-		}
-		return true;
-	}
-
 	static ChatConnector LogIn()
 	{
 		ChatConnector chat = ChatConnector.Instance;
 		chat.ConnectToRandomServer();
-		Assert.True( Pump( () => chat.m_Initialized ) );
+		Assert.True( Pump( () => chat.m_Initialized, 5 ) );
 		return chat;
 	}
 
 	List<T> Received<T>( ChatPacket.SUB sub )
 	{
 		return received.Where( p => p.m_SUB == (int)sub ).Select( p => JsonMapper.ToPacketObject<T>( p.m_Message, PacketManager.Instance.asy, PacketManager.Instance.compressCD, false ) ).ToList();
-	}
-
-	/// <summary>Bob on a second link, through the game's ChatClient and NetLib.</summary>
-	class Bob
-	{
-		public readonly ChatClient client = new ChatClient();
-		public readonly List<Packet> packets = new List<Packet>();
-
-		public Bob( string endpoint, long token = BOB )
-		{
-			var socket = new Socket( AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp );
-			socket.Connect( "127.0.0.1", int.Parse( endpoint.Split( ':' )[ 1 ] ) );
-			client.SetConnection( new Connection( socket, client, null, null ) );
-			client.Listen();
-			Send( ChatPacket.SUB.CS_AuthentificationReq, new CS_AuthentificationReq { m_AccessToken = token, m_LangCode = "en" } );
-			Assert.NotNull( Wait( ChatPacket.SUB.SC_AuthentificationRes ) );
-		}
-
-		public void Send( ChatPacket.SUB sub, object packet ) { client.SendPacket( sub, packet, false, false ); }
-
-		public Packet Wait( ChatPacket.SUB sub )
-		{
-			Packet found = null;
-			Pump( () =>
-			{
-				for ( Packet p = client.GetPacketFromQueue(); p != null; p = client.GetPacketFromQueue() ) packets.Add( p );
-				found = packets.FirstOrDefault( p => p.m_SUB == (int)sub );
-				if ( found != null ) packets.Remove( found );
-				return found != null;
-			} );
-			return found;
-		}
-
-		public T Read<T>( Packet p ) { return JsonMapper.ToPacketObject<T>( p.m_Message, "bob-key", false, false ); }
 	}
 
 	[Fact]
@@ -121,7 +66,7 @@ public class ChatTests : ServerTest
 			Engine.Step();
 			UseChatServers( full.Endpoint );
 			chat.ConnectToRandomServer();
-			Assert.True( Pump( () => GameServerInfo.GetChatServerList( GameServerInfo.GetServiceZone() ).Length == 0 ) );
+			Assert.True( Pump( () => GameServerInfo.GetChatServerList( GameServerInfo.GetServiceZone() ).Length == 0, 5 ) );
 			Assert.False( chat.IsAlive );
 		}
 
@@ -138,7 +83,7 @@ public class ChatTests : ServerTest
 	public void MainChatReachesEveryClientOfTheChannel()
 	{
 		ChatConnector chat = LogIn();
-		var bob = new Bob( Server.Chat.Endpoint );
+		var bob = new ChatPeer( Server.Chat.Endpoint, BOB );
 
 		chat.SendMainChat( "hello everyone" );
 		SC_BroadcastChatNotiAll atBob = bob.Read<SC_BroadcastChatNotiAll>( bob.Wait( ChatPacket.SUB.SC_BroadcastChatNotiAll ) );
@@ -146,7 +91,7 @@ public class ChatTests : ServerTest
 		Assert.StartsWith( "[CHAT]\tGolfer : hello everyone\t", atBob.m_Message );
 
 		bob.Send( ChatPacket.SUB.CS_SendChatReq, new CS_SendChatReq { m_Message = "hi Alice" } );
-		Assert.True( Pump( () => Received<SC_BroadcastChatNotiAll>( ChatPacket.SUB.SC_BroadcastChatNotiAll ).Count == 2 ) );
+		Assert.True( Pump( () => Received<SC_BroadcastChatNotiAll>( ChatPacket.SUB.SC_BroadcastChatNotiAll ).Count == 2, 5 ) );
 		Assert.Equal( new[] { "Golfer", "Bob" }, Received<SC_BroadcastChatNotiAll>( ChatPacket.SUB.SC_BroadcastChatNotiAll ).Select( b => b.m_Nickname ) );
 	}
 
@@ -154,21 +99,21 @@ public class ChatTests : ServerTest
 	public void AfterEnteringAChannelBroadcastsComeFromItOnly()
 	{
 		ChatConnector chat = LogIn();
-		var bob = new Bob( Server.Chat.Endpoint );
+		var bob = new ChatPeer( Server.Chat.Endpoint, BOB );
 
 		chat.SendCS_EnterChannel( 7 );
-		Assert.True( Pump( () => Received<SC_EnterChannelRes>( ChatPacket.SUB.SC_EnterChannelRes ).Any( r => r.m_ChannelID == 7 ) ) );
+		Assert.True( Pump( () => Received<SC_EnterChannelRes>( ChatPacket.SUB.SC_EnterChannelRes ).Any( r => r.m_ChannelID == 7 ), 5 ) );
 
 		bob.Send( ChatPacket.SUB.CS_SendChatReq, new CS_SendChatReq { m_Message = "in channel 1" } );
 		Assert.NotNull( bob.Wait( ChatPacket.SUB.SC_BroadcastChatNotiAll ) );
 		chat.SendMainChat( "in channel 7" );
-		Assert.True( Pump( () => Received<SC_BroadcastChatNotiAll>( ChatPacket.SUB.SC_BroadcastChatNotiAll ).Count == 1 ) );
+		Assert.True( Pump( () => Received<SC_BroadcastChatNotiAll>( ChatPacket.SUB.SC_BroadcastChatNotiAll ).Count == 1, 5 ) );
 		Assert.Equal( "Golfer", Received<SC_BroadcastChatNotiAll>( ChatPacket.SUB.SC_BroadcastChatNotiAll )[ 0 ].m_Nickname );
 
 		bob.Send( ChatPacket.SUB.CS_EnterChannelReq, new CS_EnterChannelReq { m_ChannelID = 7 } );
 		Assert.NotNull( bob.Wait( ChatPacket.SUB.SC_EnterChannelRes ) );
 		bob.Send( ChatPacket.SUB.CS_SendChatReq, new CS_SendChatReq { m_Message = "now in 7" } );
-		Assert.True( Pump( () => Received<SC_BroadcastChatNotiAll>( ChatPacket.SUB.SC_BroadcastChatNotiAll ).Count == 2 ) );
+		Assert.True( Pump( () => Received<SC_BroadcastChatNotiAll>( ChatPacket.SUB.SC_BroadcastChatNotiAll ).Count == 2, 5 ) );
 		Assert.Contains( "now in 7", Received<SC_BroadcastChatNotiAll>( ChatPacket.SUB.SC_BroadcastChatNotiAll )[ 1 ].m_Message );
 	}
 
@@ -180,7 +125,7 @@ public class ChatTests : ServerTest
 		ChatConnector chat = LogIn();
 		Engine.RunFor( 19.5f );
 		Assert.Empty( Received<SC_KeepAliveRes>( ChatPacket.SUB.SC_KeepAliveRes ) );
-		Assert.True( Pump( () => Received<SC_KeepAliveRes>( ChatPacket.SUB.SC_KeepAliveRes ).Count > 0 ) );
+		Assert.True( Pump( () => Received<SC_KeepAliveRes>( ChatPacket.SUB.SC_KeepAliveRes ).Count > 0, 5 ) );
 		Assert.Equal( new[] { Server.Chat.Endpoint }, GameServerInfo.GetChatServerList( GameServerInfo.GetServiceZone() ) );
 		Assert.True( chat.IsAlive );
 
@@ -197,14 +142,14 @@ public class ChatTests : ServerTest
 				peer.Send( (int)ChatPacket.SUB.SC_AuthentificationRes, JsonMapper.ToPacketJson( new SC_AuthentificationRes { m_ErrorCode = eChatErrorCode.ERR_NONE }, "", false, false ) );
 			};
 			chat.ConnectToAnotherServer( "127.0.0.1", silent.Port, -1 );
-			Assert.True( Pump( () => chat.m_Initialized ) );
+			Assert.True( Pump( () => chat.m_Initialized, 5 ) );
 			float loggedIn = Time.time;
 			Engine.RunFor( 39.5f );
 			Assert.Single( links );
 			// Dropped at 40 s, and the disconnect callbacks run.
-			Assert.True( Pump( () => disconnects == 1 ) );
+			Assert.True( Pump( () => disconnects == 1, 5 ) );
 			Assert.InRange( Time.time - loggedIn, 39.9f, 40.5f );
-			Assert.True( Pump( () => closed.Contains( links[ 0 ] ) ) );
+			Assert.True( Pump( () => closed.Contains( links[ 0 ] ), 5 ) );
 			Assert.False( ChatConnector.isConnected );
 			Engine.Step( 10 );
 			Assert.Single( links );
@@ -215,7 +160,7 @@ public class ChatTests : ServerTest
 	public void UserNotificationsReachTheOthersNoticesAndDuplicateLoginsShowTheirPopups()
 	{
 		ChatConnector chat = LogIn();
-		var bob = new Bob( Server.Chat.Endpoint );
+		var bob = new ChatPeer( Server.Chat.Endpoint, BOB );
 
 		chat.SendCS_UserNotify_Item( Shared.eNotifyType.ITEM_GAIN_REWARD, Shared.eClothesGrade.S_GRADE, "ITEM_NAME", 0, string.Empty, 0, 0, 9999 );
 		UserNotifyClass notify = bob.Read<SC_UserNotifyBroadCast>( bob.Wait( ChatPacket.SUB.SC_UserNotifyBroadCast ) ).userNotify;
@@ -230,18 +175,18 @@ public class ChatTests : ServerTest
 		Assert.Equal( 41, notify.pvpGradeKey );
 		// The sender gets none of its own: the chat it sends next is the first broadcast it reads.
 		chat.SendMainChat( "after the notices" );
-		Assert.True( Pump( () => Received<SC_BroadcastChatNotiAll>( ChatPacket.SUB.SC_BroadcastChatNotiAll ).Count == 1 ) );
+		Assert.True( Pump( () => Received<SC_BroadcastChatNotiAll>( ChatPacket.SUB.SC_BroadcastChatNotiAll ).Count == 1, 5 ) );
 		Assert.DoesNotContain( received, p => p.m_SUB == (int)ChatPacket.SUB.SC_UserNotifyBroadCast );
 
 		Server.Chat.NotifyAll( "Maintenance at noon" );
 		Popup_InGameNotify notice = null;
-		Assert.True( Pump( () => ( notice = UnityEngine.Object.FindObjectOfType<Popup_InGameNotify>() ) != null ) );
+		Assert.True( Pump( () => ( notice = UnityEngine.Object.FindObjectOfType<Popup_InGameNotify>() ) != null, 5 ) );
 		Assert.Equal( "Maintenance at noon", notice.contentLabel.text );
 
 		// The same account logs in on another link.
-		new Bob( Server.Chat.Endpoint, PacketManager.Instance.accessToken );
+		new ChatPeer( Server.Chat.Endpoint, PacketManager.Instance.accessToken );
 		Popup1 popup = null;
-		Assert.True( Pump( () => ( popup = UnityEngine.Object.FindObjectOfType<Popup1>() ) != null ) );
+		Assert.True( Pump( () => ( popup = UnityEngine.Object.FindObjectOfType<Popup1>() ) != null, 5 ) );
 		Assert.Equal( Localization.Get( "POPUP1_43" ), popup.contentLabel.text );
 		Assert.False( GameServerInfo.serverInfo.chatAvailable );
 		Assert.False( GameServerInfo.serverInfo.pvpAvailable );
@@ -262,13 +207,13 @@ public class ChatTests : ServerTest
 			Assert.False( ChatConnector.isConnected );
 			Assert.False( chat.m_Initialized );
 			Assert.Equal( 1, disconnects );
-			Assert.True( Pump( () => Server.Chat.UserCount == 0 ) );
+			Assert.True( Pump( () => Server.Chat.UserCount == 0, 5 ) );
 			Engine.Step( 10 );
 			Assert.False( chat.IsAlive );
 
 			string[] endpoint = other.Endpoint.Split( ':' );
 			chat.ConnectToAnotherServer( endpoint[ 0 ], int.Parse( endpoint[ 1 ] ), 3 );
-			Assert.True( Pump( () => chat.m_Initialized ) );
+			Assert.True( Pump( () => chat.m_Initialized, 5 ) );
 			Assert.Equal( 3, chat.m_RecentlyChannelID );
 			Assert.Equal( other.Endpoint, chat.m_ServerID );
 
@@ -276,7 +221,7 @@ public class ChatTests : ServerTest
 			chat.Disconnect();
 			Assert.False( chat.IsAlive );
 			chat.ReconnectRecentlyServer();
-			Assert.True( Pump( () => chat.m_Initialized ) );
+			Assert.True( Pump( () => chat.m_Initialized, 5 ) );
 			Assert.Equal( 3, chat.m_RecentlyChannelID );
 			Assert.Equal( 1, other.UserCount );
 
@@ -284,12 +229,12 @@ public class ChatTests : ServerTest
 			received.Clear();
 			Assert.Null( chat.m_ChatClient );
 			Assert.False( ChatConnector.isConnected );
-			Assert.True( Pump( () => other.UserCount == 0 ) );
+			Assert.True( Pump( () => other.UserCount == 0, 5 ) );
 			// The callbacks went with the reset.
 			var fresh = new List<Packet>();
 			ChatConnector.AddProcessCallBack( p => fresh.Add( p ) );
 			LogIn().SendMainChat( "after the reset" );
-			Assert.True( Pump( () => fresh.Any( p => p.m_SUB == (int)ChatPacket.SUB.SC_BroadcastChatNotiAll ) ) );
+			Assert.True( Pump( () => fresh.Any( p => p.m_SUB == (int)ChatPacket.SUB.SC_BroadcastChatNotiAll ), 5 ) );
 			Assert.Empty( received );
 		}
 	}

@@ -340,18 +340,17 @@ public class LobbyTests : ServerTest
 		PacketManager pm = PacketManager.Instance;
 		Server.Chat.Users[ pm.accessToken ] = new GameServer.ChatUser { Nick = "Golfer", Key = pm.asy, Compress = pm.compressCD };
 		Server.Chat.Users[ 7 ] = new GameServer.ChatUser { Nick = "Rival", Key = "rival-key" };
-		GameServerInfo.OverwriteChatEndpointList( GameServerInfo.GetServiceZone(), new List<ConnectedServerInfo> { new ConnectedServerInfo { ip = "127.0.0.1", port = int.Parse( Server.Chat.Endpoint.Split( ':' )[ 1 ] ) } } );
-		GameServerInfo.IsDirtyChatServer( true );
+		UseChatServers( Server.Chat.Endpoint );
 		Panel_MainGlobal main = Lobby();
 		ChatConnector.Instance.ConnectToRandomServer();
-		Assert.True( Pump( () => ChatConnector.Instance.m_Initialized ) );
+		Assert.True( Pump( () => ChatConnector.Instance.m_Initialized, 5 ) );
 
 		ChatConnector.Instance.SendMainChat( "hello" );
-		Assert.True( Pump( () => main.Label_Chat.text.Contains( "hello" ) ) );
+		Assert.True( Pump( () => main.Label_Chat.text.Contains( "hello" ), 5 ) );
 		Assert.StartsWith( "[b4d6f6]Golfer[-] : hello", main.Label_Chat.text );
 
 		Server.Chat.AnnounceAll( "Maintenance at noon" );
-		Assert.True( Pump( () => main.Label_Chat.text.Contains( "Maintenance" ) ) );
+		Assert.True( Pump( () => main.Label_Chat.text.Contains( "Maintenance" ), 5 ) );
 		Assert.Equal( "[dc143c]Maintenance at noon[-]", main.Label_Chat.text );
 
 		main.OnBtn_Chat();
@@ -363,17 +362,5 @@ public class LobbyTests : ServerTest
 		Assert.Equal( "MAIN_CHATTING_AVAILABLE_FAILED", TopPopup1().contentLabel.text );
 		ChatConnector.Instance.Reset();
 		GameServerInfo.Load();
-	}
-
-	static bool Pump( System.Func<bool> condition )
-	{
-		var watch = System.Diagnostics.Stopwatch.StartNew();
-		while ( !condition() )
-		{
-			if ( watch.Elapsed.TotalSeconds > 5 ) return false;
-			Engine.Step();
-			System.Threading.Thread.Sleep( 1 );
-		}
-		return true;
 	}
 }

@@ -1,8 +1,18 @@
+using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Net.Sockets;
+using ChatServer;
 using JALMETEC_PACKET;
 using LitJson;
+using NetLib;
+using PVPNetwork;
+using PVPServer;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 /// <summary>A test with the servers stand-in on a free port, the settings pointed at it, and the kept objects of Scene_Login.</summary>
 public abstract class ServerTest : EngineTest
@@ -59,6 +69,101 @@ public abstract class ServerTest : EngineTest
 	{
 		Engine.Step();
 		return Object.FindObjectOfType<Popup1>();
+	}
+
+	/// <summary>Runs frames until the condition holds, giving the socket threads and the servers real time; false after the seconds.</summary>
+	protected static bool Pump( Func<bool> condition, double seconds = 10 )
+	{
+		var watch = Stopwatch.StartNew();
+		while ( !condition() )
+		{
+			if ( watch.Elapsed.TotalSeconds > seconds ) return false;
+			Engine.Step();
+			System.Threading.Thread.Sleep( 1 );
+		}
+		return true;
+	}
+
+	/// <summary>The game's chat server list for its zone, as the servers' list would set it.</summary>
+	protected static void UseChatServers( params string[] endpoints )
+	{
+		GameServerInfo.OverwriteChatEndpointList( GameServerInfo.GetServiceZone(), endpoints.Select( e => new Shared.ConnectedServerInfo { ip = e.Split( ':' )[ 0 ], port = int.Parse( e.Split( ':' )[ 1 ] ) } ).ToList() );
+		GameServerInfo.IsDirtyChatServer( true );
+	}
+
+	/// <summary>The game's PVP server list for its zone, as the servers' list would set it.</summary>
+	protected static void UsePvpServers( params string[] endpoints )
+	{
+		GameServerInfo.OverwritePvpEndpointList( GameServerInfo.GetServiceZone(), endpoints.Select( e => new Shared.ConnectedServerInfo { ip = "127.0.0.1", port = int.Parse( e.Split( ':' )[ 1 ] ) } ).ToList() );
+		GameServerInfo.IsDirtyPVPServer( true );
+	}
+
+	/// <summary>Another player on a second chat link, through the game's ChatClient and NetLib.</summary>
+	protected class ChatPeer
+	{
+		public readonly ChatClient client = new ChatClient();
+		public readonly List<Packet> packets = new List<Packet>();
+
+		public ChatPeer( string endpoint, long token )
+		{
+			var socket = new Socket( AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp );
+			socket.Connect( "127.0.0.1", int.Parse( endpoint.Split( ':' )[ 1 ] ) );
+			client.SetConnection( new Connection( socket, client, null, null ) );
+			client.Listen();
+			Send( ChatPacket.SUB.CS_AuthentificationReq, new CS_AuthentificationReq { m_AccessToken = token, m_LangCode = "en" } );
+			Assert.NotNull( Wait( ChatPacket.SUB.SC_AuthentificationRes ) );
+		}
+
+		public void Send( ChatPacket.SUB sub, object packet ) { client.SendPacket( sub, packet, false, false ); }
+
+		public Packet Wait( ChatPacket.SUB sub )
+		{
+			Packet found = null;
+			Pump( () =>
+			{
+				for ( Packet p = client.GetPacketFromQueue(); p != null; p = client.GetPacketFromQueue() ) packets.Add( p );
+				found = packets.FirstOrDefault( p => p.m_SUB == (int)sub );
+				if ( found != null ) packets.Remove( found );
+				return found != null;
+			}, 5 );
+			return found;
+		}
+
+		public T Read<T>( Packet p ) { return JsonMapper.ToPacketObject<T>( p.m_Message, "bob-key", false, false ); }
+	}
+
+	/// <summary>Another player on a second PVP link, through the game's PVPClient and NetLib.</summary>
+	protected class PvpPeer : PacketSeqAllocator
+	{
+		public readonly PVPClient client = new PVPClient();
+		readonly List<Packet> packets = new List<Packet>();
+		long seq;
+
+		public PvpPeer( string endpoint, long token )
+		{
+			var socket = new Socket( AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp );
+			socket.Connect( "127.0.0.1", int.Parse( endpoint.Split( ':' )[ 1 ] ) );
+			client.SetSeqAllocator( this );
+			client.SetConnection( new Connection( socket, client, null, null ) );
+			client.Listen();
+			client.SendCS_Init( token, 1 );
+			Assert.Equal( ePVPErrorCode.NO_ERROR, Wait<SC_BattleLoginRes>( ePVPCommand.PVPCMD_LOGIN_RES ).m_ErrorCode );
+		}
+
+		public long GetPacketSeq() { return ++seq; }
+
+		public T Wait<T>( ePVPCommand command )
+		{
+			Packet found = null;
+			Assert.True( Pump( () =>
+			{
+				for ( Packet p = client.GetPacketFromQueue(); p != null; p = client.GetPacketFromQueue() ) packets.Add( p );
+				found = packets.FirstOrDefault( p => p.m_SUB == (int)command );
+				packets.Remove( found );
+				return found != null;
+			} ) );
+			return JsonMapper.ToPacketObject<T>( found.m_Message, PacketManager.Instance.asy, PacketManager.Instance.compressCD, false );
+		}
 	}
 }
 

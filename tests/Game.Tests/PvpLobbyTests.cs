@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
 using GameServer;
 using PVPServer;
@@ -36,18 +35,6 @@ public class PvpLobbyTests : ServerTest
 		base.Dispose();
 	}
 
-	/// <summary>Runs frames until the condition holds, giving the sockets and the server real time; false after 10 s.</summary>
-	static bool Pump( Func<bool> condition )
-	{
-		var watch = Stopwatch.StartNew();
-		while ( !condition() )
-		{
-			if ( watch.Elapsed.TotalSeconds > 10 ) return false;
-			Engine.Step();
-			System.Threading.Thread.Sleep( 1 );
-		}
-		return true;
-	}
 
 	/// <summary>Opens the PVP lobby and waits for its records and missions.</summary>
 	PVP_MainGlobal OpenLobby( bool withRecords = true )
@@ -64,46 +51,6 @@ public class PvpLobbyTests : ServerTest
 	static T Panel<T>( string name ) where T : Component
 	{
 		return PanelManager.GetPanel( name ).GetComponent<T>();
-	}
-
-	void UsePvpServer()
-	{
-		GameServerInfo.OverwritePvpEndpointList( GameServerInfo.GetServiceZone(), new List<ConnectedServerInfo> { new ConnectedServerInfo { ip = "127.0.0.1", port = int.Parse( Server.Pvp.Endpoint.Split( ':' )[ 1 ] ) } } );
-		GameServerInfo.IsDirtyPVPServer( true );
-	}
-
-	/// <summary>A second player on his own link, through the game's PVPClient and NetLib.</summary>
-	class PvpLink : PVPNetwork.PacketSeqAllocator
-	{
-		public readonly PVPNetwork.PVPClient client = new PVPNetwork.PVPClient();
-		readonly List<NetLib.Packet> packets = new List<NetLib.Packet>();
-		long seq;
-
-		public PvpLink( string endpoint, long token )
-		{
-			var socket = new System.Net.Sockets.Socket( System.Net.Sockets.AddressFamily.InterNetwork, System.Net.Sockets.SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp );
-			socket.Connect( "127.0.0.1", int.Parse( endpoint.Split( ':' )[ 1 ] ) );
-			client.SetSeqAllocator( this );
-			client.SetConnection( new NetLib.Connection( socket, client, null, null ) );
-			client.Listen();
-			client.SendCS_Init( token, 1 );
-			Wait<SC_BattleLoginRes>( ePVPCommand.PVPCMD_LOGIN_RES );
-		}
-
-		public long GetPacketSeq() { return ++seq; }
-
-		public T Wait<T>( ePVPCommand command )
-		{
-			NetLib.Packet found = null;
-			Assert.True( Pump( () =>
-			{
-				for ( NetLib.Packet p = client.GetPacketFromQueue(); p != null; p = client.GetPacketFromQueue() ) packets.Add( p );
-				found = packets.FirstOrDefault( p => p.m_SUB == (int)command );
-				packets.Remove( found );
-				return found != null;
-			} ) );
-			return LitJson.JsonMapper.ToPacketObject<T>( found.m_Message, PacketManager.Instance.asy, PacketManager.Instance.compressCD, false );
-		}
 	}
 
 	[Fact]
@@ -218,7 +165,7 @@ public class PvpLobbyTests : ServerTest
 
 		// Enough: the link comes up first, then the match is asked for and its popup's cancel leaves the queue.
 		CommonDataCenter.SetTEEPEG( 20 );
-		UsePvpServer();
+		UsePvpServers( Server.Pvp.Endpoint );
 		main.OnClick_3HoleStart();
 		Assert.True( Pump( () => Server.Pvp.Waiting == 1 ) );
 		PVP_Popup_Match match = Panel<PVP_Popup_Match>( "Popup_PVPMatch" );
@@ -233,7 +180,7 @@ public class PvpLobbyTests : ServerTest
 	{
 		const long BOB = 3003;
 		PvpService.Users[ BOB ] = new PvpUser { Nick = "Bob", UserCode = 2002, Key = PacketManager.Instance.asy, Compress = PacketManager.Instance.compressCD };
-		UsePvpServer();
+		UsePvpServers( Server.Pvp.Endpoint );
 		PVP_MainGlobal main = OpenLobby();
 		main.OnClick_FriendlyStart();
 		PVP_FriendlyMatch room = PVP_FriendlyMatch.instance;
@@ -255,7 +202,7 @@ public class PvpLobbyTests : ServerTest
 		Assert.True( inviteButton.isEnabled );
 
 		// Online, Bob lets the invite run out: the seat counts down from 10 and gives the row back.
-		var bob = new PvpLink( Server.Pvp.Endpoint, BOB );
+		var bob = new PvpPeer( Server.Pvp.Endpoint, BOB );
 		room.friendItems[ 0 ].OnClick_Invite();
 		Assert.True( Pump( () => room.m_InviteNicknames[ 1 ] == "Bob" ) );
 		Engine.RunFor( 5f );

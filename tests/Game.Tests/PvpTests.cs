@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
-using System.Net.Sockets;
 using GameServer;
-using LitJson;
-using NetLib;
 using PVPNetwork;
 using PVPServer;
 using Shared;
@@ -40,25 +36,6 @@ public class PvpTests : ServerTest
 		base.Dispose();
 	}
 
-	static void UsePvpServers( params string[] endpoints )
-	{
-		GameServerInfo.OverwritePvpEndpointList( GameServerInfo.GetServiceZone(), endpoints.Select( e => new ConnectedServerInfo { ip = "127.0.0.1", port = int.Parse( e.Split( ':' )[ 1 ] ) } ).ToList() );
-		GameServerInfo.IsDirtyPVPServer( true );
-	}
-
-	/// <summary>Runs frames until the condition holds, giving the socket threads real time; false after 10 s.</summary>
-	static bool Pump( Func<bool> condition )
-	{
-		var watch = Stopwatch.StartNew();
-		while ( !condition() )
-		{
-			if ( watch.Elapsed.TotalSeconds > 10 ) return false;
-			Engine.Step();
-			System.Threading.Thread.Sleep( 1 );
-		}
-		return true;
-	}
-
 	void LogIn()
 	{
 		pvp.ConnectToRandomServer();
@@ -68,40 +45,6 @@ public class PvpTests : ServerTest
 	static void Arrive( string scene )
 	{
 		Assert.True( Pump( () => Application.loadedLevelName == scene && !Application.isLoadingLevel ) );
-	}
-
-	/// <summary>Bob on a second link, through the game's PVPClient and NetLib.</summary>
-	class Bob : PacketSeqAllocator
-	{
-		public readonly PVPClient client = new PVPClient();
-		readonly List<Packet> packets = new List<Packet>();
-		long seq;
-
-		public Bob( string endpoint )
-		{
-			var socket = new Socket( AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp );
-			socket.Connect( "127.0.0.1", int.Parse( endpoint.Split( ':' )[ 1 ] ) );
-			client.SetSeqAllocator( this );
-			client.SetConnection( new Connection( socket, client, null, null ) );
-			client.Listen();
-			client.SendCS_Init( BOB, 1 );
-			Assert.Equal( ePVPErrorCode.NO_ERROR, Wait<SC_BattleLoginRes>( ePVPCommand.PVPCMD_LOGIN_RES ).m_ErrorCode );
-		}
-
-		public long GetPacketSeq() { return ++seq; }
-
-		public T Wait<T>( ePVPCommand command )
-		{
-			Packet found = null;
-			Assert.True( Pump( () =>
-			{
-				for ( Packet p = client.GetPacketFromQueue(); p != null; p = client.GetPacketFromQueue() ) packets.Add( p );
-				found = packets.FirstOrDefault( p => p.m_SUB == (int)command );
-				packets.Remove( found );
-				return found != null;
-			} ) );
-			return JsonMapper.ToPacketObject<T>( found.m_Message, PacketManager.Instance.asy, PacketManager.Instance.compressCD, false );
-		}
 	}
 
 	[Fact]
@@ -207,7 +150,7 @@ public class PvpTests : ServerTest
 		Assert.Equal( eFriendlyMatchState.WithFriends, room.GetMatchState() );
 
 		// An invite Bob turns down: the host's slot tells why.
-		var bob = new Bob( Server.Pvp.Endpoint );
+		var bob = new PvpPeer( Server.Pvp.Endpoint, BOB );
 		pvp.SendFriendInvite( "Bob", 1 );
 		Assert.True( Pump( () => room.m_InviteNicknames[ 1 ] == "Bob" ) );
 		SC_FriendInviteNoti invite = bob.Wait<SC_FriendInviteNoti>( ePVPCommand.PVPCMD_FRIEND_INVITE_NOTI );
@@ -260,7 +203,7 @@ public class PvpTests : ServerTest
 		int tees = CommonDataCenter.GetTEEPEG();
 		using ( var other = new PvpService() )
 		{
-			var bob = new Bob( other.Endpoint );
+			var bob = new PvpPeer( other.Endpoint, BOB );
 			bob.client.SendCS_CreateRoom();
 			long roomId = bob.Wait<SC_CreateRoomRes>( ePVPCommand.PVPCMD_CREATE_ROOM_RES ).m_SeqRoomID;
 

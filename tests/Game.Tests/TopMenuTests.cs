@@ -1,11 +1,7 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
-using System.Net.Sockets;
 using ChatServer;
 using GameServer;
-using NetLib;
-using PVPNetwork;
 using Shared;
 using UnityEngine;
 using Xunit;
@@ -74,7 +70,7 @@ public class TopMenuTests : ServerTest
 		Login();
 		Localization.LoadCSV( System.Text.Encoding.UTF8.GetBytes( "KEY,English\nNOTIFY_PVP_WIN,{0} won {1} matches in a row!\n" ) );
 		CommonDataCenter.m_userInfo = new UserInfo { gameNick = Server.Player.gameNick };
-		GameServerInfo.OverwriteChatEndpointList( GameServerInfo.GetServiceZone(), new System.Collections.Generic.List<ConnectedServerInfo> { new ConnectedServerInfo { ip = "127.0.0.1", port = int.Parse( Server.Chat.Endpoint.Split( ':' )[ 1 ] ) } } );
+		UseChatServers( Server.Chat.Endpoint );
 		CommonTopMenuGlobal menu = BuildMenu( 1000, 50, 20 );
 		var lobbyChat = new GameObject( "Main_LobbyChat" );
 		lobbyChat.AddComponent<UIPanel>();
@@ -84,14 +80,7 @@ public class TopMenuTests : ServerTest
 
 		// Bob, on a second chat link, tells everyone of his wins.
 		Server.Chat.Users[ 2002 ] = new ChatUser { Nick = "Bob" };
-		var client = new ChatClient();
-		var socket = new Socket( AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp );
-		socket.Connect( "127.0.0.1", int.Parse( Server.Chat.Endpoint.Split( ':' )[ 1 ] ) );
-		client.SetConnection( new Connection( socket, client, null, null ) );
-		client.Listen();
-		client.SendPacket( ChatPacket.SUB.CS_AuthentificationReq, new CS_AuthentificationReq { m_AccessToken = 2002, m_LangCode = "en" }, false, false );
-		Assert.True( Pump( () => client.GetPacketFromQueue() != null ) );
-		client.SendPacket( ChatPacket.SUB.CS_UserNotify, new CS_UserNotify { userNotify = new UserNotifyClass { userName = "Bob", notifyType = eNotifyType.PVP_WIN, winCount = 5 } }, false, false );
+		new ChatPeer( Server.Chat.Endpoint, 2002 ).Send( ChatPacket.SUB.CS_UserNotify, new CS_UserNotify { userNotify = new UserNotifyClass { userName = "Bob", notifyType = eNotifyType.PVP_WIN, winCount = 5 } } );
 
 		Assert.True( Pump( () => CommonDataCenter.notifyQueue.Count == 1 ) );
 		Assert.Equal( "Bob won 5 matches in a row!", CommonDataCenter.notifyQueue.Peek() );
@@ -107,15 +96,4 @@ public class TopMenuTests : ServerTest
 		ChatConnector.Instance.Reset();
 	}
 
-	static bool Pump( Func<bool> condition )
-	{
-		var watch = Stopwatch.StartNew();
-		while ( !condition() )
-		{
-			if ( watch.Elapsed.TotalSeconds > 10 ) return false;
-			Engine.Step();
-			System.Threading.Thread.Sleep( 1 );
-		}
-		return true;
-	}
 }
