@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using Xunit;
 
 [assembly: Xunit.CollectionBehavior( DisableTestParallelization = true )]
 
@@ -16,6 +17,15 @@ public abstract class EngineTest : IDisposable
 		Environment.SetEnvironmentVariable( "GAME_PERSISTENT_DATA_PATH", DataFolder );
 		Debug.output = null;
 		Engine.Reset();
+	}
+
+	/// <summary>The tables the game ships, copied beside the tests.</summary>
+	protected static readonly string ShippedTables = Path.Combine( AppContext.BaseDirectory, "Data" );
+
+	/// <summary>Loads the shipped tables afresh, so none keeps what another test changed or loaded in it.</summary>
+	protected static void LoadTables()
+	{
+		Assert.True( TableLoader.Load( ShippedTables ) );
 	}
 
 	/// <summary>A new launch of the program on the same device: objects and caches go, the data folder stays.</summary>

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Shared;
 using UnityEngine;
 using Xunit;
@@ -16,7 +15,7 @@ public class InGameTests : ServerTest
 	GameManager StartStage( int step = 11010, float startX = 0f, float startZ = 0f, bool loadTables = true )
 	{
 		if ( loadTables )
-			Assert.True( TableLoader.Load( Path.Combine( AppContext.BaseDirectory, "Data" ) ) );
+			LoadTables();
 		Scenes.Register();
 		Login();
 		CommonDataCenter.m_userInfo = new UserInfo { gameNick = "tester" };
@@ -237,7 +236,7 @@ public class InGameTests : ServerTest
 	[Fact]
 	public void ChallengeHudShowsTheEssentialMissionsTargetAndScoreAndTheTimeLimit()
 	{
-		Assert.True( TableLoader.Load( Path.Combine( AppContext.BaseDirectory, "Data" ) ) );
+		LoadTables();
 		StageMissionInfo essential = Global_StageTable.Instance.GetStepInfo( 11010 ).mission[ 0 ];
 		essential.is_Essential = true;
 		essential.mission = new StageMission { missionCode = eStageMissionCode.SCORE_UPPER, arg1 = 50 };

@@ -13,7 +13,7 @@ public class LobbyTests : ServerTest
 
 	public LobbyTests()
 	{
-		Assert.True( TableLoader.Load( System.IO.Path.Combine( AppContext.BaseDirectory, "Data" ) ) );
+		LoadTables();
 		Login();
 		CommonDataCenter.m_userInfo = new UserInfo { gameNick = "Golfer", exp = 450, caddieCode = 2 };
 		CommonDataCenter.m_userInfo.golfTournament.prizeMoney = 1500;

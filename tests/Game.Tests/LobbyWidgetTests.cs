@@ -10,7 +10,7 @@ public class LobbyWidgetTests : EngineTest
 {
 	public LobbyWidgetTests()
 	{
-		Assert.True( TableLoader.Load( System.IO.Path.Combine( AppContext.BaseDirectory, "Data" ) ) );
+		LoadTables();
 		Localization.LoadCSV( Encoding.UTF8.GetBytes( "KEY,English\nMAIN_FRIENDS_DESC_TIME_DAY,{0}d\nMAIL_BOX_REMAINHOURS,{0}h {1}m\nTIP_CAT,Putting\nTIP_TITLE,Read the green\nTIP_DESC,Line one\\nLine two\\nLine three\nHELP_KEY,Help text\n" ) );
 		CommonDataCenter.m_userInfo = new UserInfo { gameNick = "Golfer", exp = 450 };
 		CommonDataCenter.m_userInfo.golfTournament.prizeMoney = 1500;

@@ -13,7 +13,7 @@ public class PvpLobbyTests : ServerTest
 	public PvpLobbyTests()
 	{
 		Login();
-		TableLoader.IsInitialized();
+		LoadTables();
 		CommonDataCenter.m_userInfo = new UserInfo { gameNick = Server.Player.gameNick };
 		GolfTournament record = CommonDataCenter.m_userInfo.golfTournament;
 		record.prizeMoney = 30000;

@@ -280,7 +280,7 @@ public class PvpTests : ServerTest
 	[Fact]
 	public void HolesFollowTheRoomsMapsAndATimeOutRetiresTheGameBackToTheLobbyWhereTheResultsCome()
 	{
-		Assert.True( TableLoader.Load( System.IO.Path.Combine( AppContext.BaseDirectory, "Data" ) ) );
+		LoadTables();
 		Scenes.Register();
 		CommonDataCenter.SetCharacterDetailInstance( new CharacterInstance() );
 		Application.LoadLevel( "Scene_PVPMainGlobal" );

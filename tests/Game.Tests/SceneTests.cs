@@ -144,7 +144,7 @@ public class SceneTests : EngineTest
 		Assert.False( PopupManager.IsPopupActive() );
 		Tutorial_Manager.Instance.is_tutorial = false;
 
-		Assert.True( TableLoader.Load( System.IO.Path.Combine( System.AppContext.BaseDirectory, "Data" ) ) );
+		LoadTables();
 		CommonDataCenter.GameModeGlobal = Shared.eGameModeGlobal.STAGE;
 		CommonDataCenter.m_GlobalStageModeData.game_idx = 11010;
 		Engine.RegisterScene( InGameScene.NAME, () => InGameScene.Build() );

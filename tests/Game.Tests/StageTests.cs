@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using JALMETEC_PACKET;
 using Shared;
@@ -12,7 +11,7 @@ public class StageTests : ServerTest
 	public StageTests()
 	{
 		Scenes.Register();
-		Assert.True( TableLoader.Load( Path.Combine( AppContext.BaseDirectory, "Data" ) ) );
+		LoadTables();
 		Login();
 		GameServerInfo.LogAddress = Server.ServerAddress + "log/";
 		CommonDataCenter.m_userInfo = new UserInfo { gameNick = "Golfer" };

@@ -8,8 +8,6 @@ using Xunit;
 
 public class TableTests : EngineTest
 {
-	static readonly string Shipped = Path.Combine( AppContext.BaseDirectory, "Data" );
-
 	string Folder( params string[] nameAndText )
 	{
 		string folder = Path.Combine( DataFolder, "tables-" + Guid.NewGuid().ToString( "N" ) );
@@ -31,7 +29,7 @@ public class TableTests : EngineTest
 		StringWriter log = new StringWriter();
 		Debug.output = log;
 		string broken = Folder();
-		foreach ( string file in Directory.GetFiles( Shipped ) )
+		foreach ( string file in Directory.GetFiles( ShippedTables ) )
 			File.Copy( file, Path.Combine( broken, Path.GetFileName( file ) ) );
 		File.WriteAllText( Path.Combine( broken, "Global_SellItem.txt" ), "#\titemIndex\tsellGold\nDATAROW\t100002\t500\nDATAROW\tgold\t1\n" );
 		File.Delete( Path.Combine( broken, "Global_BallItem.txt" ) );
@@ -43,14 +41,14 @@ public class TableTests : EngineTest
 		Assert.Contains( "Error: TableLoader: Shared.Global_BallItemTable failed: Shared.Global_BallItemTable - GetContext().LoadFile() Failed", log.ToString() );
 		Assert.DoesNotContain( "Global_BuyItemTable", log.ToString() );
 
-		Assert.True( TableLoader.Load( Shipped ) );
+		LoadTables();
 		Assert.True( TableLoader.IsInitialized() );
 	}
 
 	[Fact]
 	public void ShippedTablesAnswerTheItemCourseChallengeAndAttendanceLookups()
 	{
-		Assert.True( TableLoader.Load( Shipped ) );
+		LoadTables();
 
 		Assert.Equal( 2000, Global_BuyItemTable.GetInfoByItemIndex( 100003 ).buy_price );
 		Assert.Equal( new[] { 1002, 1003, 100002, 100003, 200002 }, Global_BuyItemTable.GetBuyItemIndexesList().OrderBy( x => x ).ToArray() );
@@ -163,7 +161,7 @@ public class TableTests : EngineTest
 		Assert.Throws<ArgumentException>( () => PVPMissionConditionFactory.Generate( "RANK>3" ) );
 		Assert.Throws<ArgumentException>( () => PVPMissionConditionFactory.Generate( "SPEED=3" ) );
 
-		Assert.True( TableLoader.Load( Shipped ) );
+		LoadTables();
 		context.Clear();
 		context.SetValue( PVPMissionOperandType.RANK, "3" );
 		context.SetValue( PVPMissionOperandType.MODE, "PVP" );
