@@ -11,7 +11,7 @@ public class LobbyWidgetTests : EngineTest
 	public LobbyWidgetTests()
 	{
 		LoadTables();
-		Localization.LoadCSV( Encoding.UTF8.GetBytes( "KEY,English\nMAIN_FRIENDS_DESC_TIME_DAY,{0}d\nMAIL_BOX_REMAINHOURS,{0}h {1}m\nTIP_CAT,Putting\nTIP_TITLE,Read the green\nTIP_DESC,Line one\\nLine two\\nLine three\nHELP_KEY,Help text\n" ) );
+		Localization.LoadCSV( Encoding.UTF8.GetBytes( "KEY,English\nMAIN_FRIENDS_DESC_TIME_DAY,{0}d\nMAIL_BOX_REMAINHOURS,{0}h {1}m\nTIP_CAT,Putting\nTIP_TITLE,Read the green\nTIP_DESC,Line one\\nLine two\\nLine three\nHELP_KEY,Help text\nCHALLENGE_REMAIN_TIME,Ends in {0}\n" ) );
 		CommonDataCenter.m_userInfo = new UserInfo { gameNick = "Golfer", exp = 450 };
 		CommonDataCenter.m_userInfo.golfTournament.prizeMoney = 1500;
 	}
@@ -204,5 +204,28 @@ public class LobbyWidgetTests : EngineTest
 		Assert.Equal( new[] { "1홀", "파3", "3타" }, new[] { status.Label_MapName.text, status.Label_MapPar.text, status.Label_CurrentShot.text } );
 		CommonDataCenter.GameMode = eGameMode.StageModeGame;
 		CommonDataCenter.m_StageModeData.current_hole_idx = 0;
+	}
+
+	[Fact]
+	public void TheRemainingTimeSlotCountsDownAndCallsBackOnceAtTheEnd()
+	{
+		var slot = new GameObject( "Slot_RemainTime" ).AddComponent<Slot_RemainTime>();
+		slot.Text_RemainTime = slot.gameObject.AddComponent<UILabel>();
+		int calls = 0;
+		slot.SetRemainTime( Time_Handler.ServerTime.AddHours( 26 ).AddMinutes( 3 ).AddSeconds( 30 ) );
+		slot.SetCallback( () => calls++ );
+		Engine.Step();
+		Assert.StartsWith( "Ends in [FFF000]02 : 03 : 2", slot.Text_RemainTime.text );
+
+		Time_Handler.serverTimeOffset = TimeSpan.FromHours( 27 );
+		try
+		{
+			Engine.Step( 3 );
+		}
+		finally
+		{
+			Time_Handler.serverTimeOffset = TimeSpan.Zero;
+		}
+		Assert.Equal( 1, calls );
 	}
 }

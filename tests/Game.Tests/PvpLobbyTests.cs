@@ -393,18 +393,5 @@ public class PvpLobbyTests : ServerTest
 		unlock.text_UnlockDesc = new GameObject( "desc" ).AddComponent<UILabel>();
 		unlock.SetDesc( "Reach the Pro grade" );
 		Assert.Equal( "Reach the Pro grade", unlock.text_UnlockDesc.text );
-
-		var remain = new GameObject( "remain" ).AddComponent<Slot_RemainTime>();
-		remain.Text_RemainTime = new GameObject( "time" ).AddComponent<UILabel>();
-		Localization.LoadCSV( System.Text.Encoding.UTF8.GetBytes( "KEY,English\nCHALLENGE_REMAIN_TIME,Ends in {0}\n" ) );
-		int ended = 0;
-		remain.SetRemainTime( Time_Handler.ServerTime.AddHours( 26 ).AddMinutes( 3 ).AddSeconds( 30 ) );
-		remain.SetCallback( () => ended++ );
-		Engine.Step();
-		Assert.StartsWith( "Ends in [FFF000]02 : 03 : ", remain.Text_RemainTime.text );
-		Time_Handler.serverTimeOffset = TimeSpan.FromDays( 2 );
-		Engine.Step( 3 );
-		Time_Handler.serverTimeOffset = TimeSpan.Zero;
-		Assert.Equal( 1, ended );
 	}
 }

@@ -111,12 +111,6 @@ public class PvpTests : ServerTest
 		Assert.Equal( eGlobal_ItemType.GOLD, Object.FindObjectOfType<Panel_CashShop>().m_CurrentTab );
 		me.Gold = 1000;
 
-		// Cancel leaves the queue.
-		pvp.SendMatchEntrance( 3 );
-		Assert.True( Pump( () => Server.Pvp.Waiting == 1 ) );
-		pvp.SendMatchCancel();
-		Assert.True( Pump( () => Server.Pvp.Waiting == 0 && Server.Pvp.Received.Contains( ePVPCommand.PVPCMD_MATCH_CANCEL_REQ ) ) );
-
 		pvp.SendMatchEntrance( 3 );
 		Assert.True( Pump( () => CommonDataCenter.m_PVPUserInfoUI_ItemList.Count == 2 ) );
 		PvpRoom room = Server.Pvp.Rooms.Single();

@@ -313,27 +313,4 @@ public class StageTests : ServerTest
 		Assert.True( CommonDataCenter.isEditingBotData );
 		Assert.Equal( new[] { "BOT_7", "BOT_9" }, CommonDataCenter.m_BotDataList[ 0 ].Select( b => b.nick ) );
 	}
-
-	[Fact]
-	public void TheRemainingTimeSlotCountsDownAndCallsBackOnceAtTheEnd()
-	{
-		var slot = new GameObject( "Slot_RemainTime" ).AddComponent<Slot_RemainTime>();
-		slot.Text_RemainTime = slot.gameObject.AddComponent<UILabel>();
-		int calls = 0;
-		slot.SetRemainTime( Time_Handler.ServerTime.AddHours( 26 ).AddMinutes( 3 ).AddSeconds( 30 ) );
-		slot.SetCallback( () => calls++ );
-		Engine.Step();
-		Assert.Contains( "[FFF000]02 : 03 : 2", slot.Text_RemainTime.text );
-
-		Time_Handler.serverTimeOffset = TimeSpan.FromHours( 27 );
-		try
-		{
-			Engine.Step( 3 );
-		}
-		finally
-		{
-			Time_Handler.serverTimeOffset = TimeSpan.Zero;
-		}
-		Assert.Equal( 1, calls );
-	}
 }
