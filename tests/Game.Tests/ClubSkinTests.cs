@@ -44,7 +44,7 @@ public class ClubSkinTests : ServerTest
 	public void CarouselShowsConditionsSkillsAndButtonsObtainsAndEquipsAfterTheTutorialQuestion()
 	{
 		m_panel.ShowPopup( 1000 );
-		Ui.Top<Popup_AskTutorial>().OnButton_Confirm();
+		TopPopup<Popup_AskTutorial>().OnButton_Confirm();
 		Engine.Step();
 		Assert.Equal( eTutorialState_Global.CLUB_SKIN_CHANGE_INTRO, Tutorial_Manager.Instance.tutorial_state );
 		m_panel.Tutorial_OnExit();
@@ -87,12 +87,12 @@ public class ClubSkinTests : ServerTest
 		m_panel.OnButton_Right();
 
 		m_panel.OnButton_OK();
-		Popup2 equip = Ui.Top<Popup2>();
+		Popup2 equip = TopPopup<Popup2>();
 		Assert.Equal( "LOCKER_DESC_POPUP_CLUB_SKIN_OBTAINED_QUESTION", equip.contentLabel.text );
 		Assert.True( Card( 1001 ).IsPossessedClubSkin );
 		Assert.Equal( 1001, Server.Player.clubSkins[ 1 ].item_index );
 		equip.OnButton_Confirm();
-		Assert.Equal( "LOCKER_DESC_POPUP_CLUB_SKIN_CHANGED", Ui.Top<Popup1>().contentLabel.text );
+		Assert.Equal( "LOCKER_DESC_POPUP_CLUB_SKIN_CHANGED", TopPopup<Popup1>().contentLabel.text );
 		Assert.Equal( 1001, CommonDataCenter.GetCharacterDetail().club_skin_instance.item_index );
 		Assert.Equal( 1001, Server.Player.character.club_skin.index );
 		Assert.Equal( 1001, m_changedTo );
@@ -110,8 +110,8 @@ public class ClubSkinTests : ServerTest
 		Assert.Equal( "gold", m_panel.Sprite_OKTrophy.spriteName );
 		Assert.Equal( "5,000", m_panel.Label_OKButton.text );
 		m_panel.OnButton_OK();
-		Assert.Equal( "POPUP1_13", Ui.Top<Popup1>().contentLabel.text );
-		Ui.Top<Popup1>().OnButton_Confirm();
+		Assert.Equal( "POPUP1_13", TopPopup<Popup1>().contentLabel.text );
+		TopPopup<Popup1>().OnButton_Confirm();
 
 		Server.Player.gold = 6000;
 		CommonDataCenter.SetGOLD( 6000 );
@@ -120,7 +120,7 @@ public class ClubSkinTests : ServerTest
 		Assert.True( confirm.GameObject_NotEnoughStar.activeSelf );
 		Assert.True( confirm.GameObject_NotEnoughGearScore.activeSelf );
 		confirm.OnButton_OK();
-		Popup2 next = Ui.Top<Popup2>();
+		Popup2 next = TopPopup<Popup2>();
 		Assert.Equal( "LOCKER_DESC_POPUP_CLUB_SKIN_OBTAINED\nLOCKER_DESC_MOVE_CLUB_ENCHANT", next.contentLabel.text );
 		Assert.Equal( 1000, CommonDataCenter.GetGOLD() );
 		Assert.Equal( "LOCKER_TITLE_BUTTON_EQUIP_CLUB_SKIN", m_panel.Label_OKButton.text );
@@ -130,12 +130,12 @@ public class ClubSkinTests : ServerTest
 		m_panel.OnButton_Right();
 		Assert.Equal( "trohpy", m_panel.Sprite_OKTrophy.spriteName );
 		m_panel.OnButton_OK();
-		Assert.Equal( "POPUP1_86", Ui.Top<Popup1>().contentLabel.text );
-		Ui.Top<Popup1>().OnButton_Confirm();
+		Assert.Equal( "POPUP1_86", TopPopup<Popup1>().contentLabel.text );
+		TopPopup<Popup1>().OnButton_Confirm();
 		Server.Player.cash = 60;
 		CommonDataCenter.SetCASH( 60 );
 		m_panel.OnButton_OK();
-		Ui.Top<Popup2>().OnButton_Confirm();
+		TopPopup<Popup2>().OnButton_Confirm();
 		Engine.RunUntil( () => CommonDataCenter.GetCASH() == 10, 5f );
 		Assert.Equal( 10, Server.Player.cash );
 		Assert.Equal( 3, CommonDataCenter.m_Inventory.GetPlayerClubSkins().Count );

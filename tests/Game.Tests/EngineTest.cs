@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 [assembly: Xunit.CollectionBehavior( DisableTestParallelization = true )]
 
@@ -26,6 +27,14 @@ public abstract class EngineTest : IDisposable
 	protected static void LoadTables()
 	{
 		Assert.True( TableLoader.Load( ShippedTables ) );
+	}
+
+	/// <summary>The pop-up of the kind once it shows (a reply may come first), or null if none shows within 5 s.</summary>
+	protected static T TopPopup<T>() where T : Component
+	{
+		Engine.Step();
+		Engine.RunUntil( () => Object.FindObjectOfType<T>() != null, 5f );
+		return Object.FindObjectOfType<T>();
 	}
 
 	/// <summary>A new launch of the program on the same device: objects and caches go, the data folder stays.</summary>

@@ -69,14 +69,6 @@ static class Ui
 		Localization.LoadCSV( Encoding.UTF8.GetBytes( csv.ToString() ) );
 	}
 
-	/// <summary>The pop-up of the kind once it shows (a reply may come first).</summary>
-	public static T Top<T>() where T : Component
-	{
-		Engine.Step();
-		Engine.RunUntil( () => Object.FindObjectOfType<T>() != null, 5f );
-		return Object.FindObjectOfType<T>();
-	}
-
 	public static string[] Shown( Component wrap )
 	{
 		return wrap.GetComponentsInChildren<FriendDetailItem>().Select( row => row.Label_Nickname.text ).ToArray();
@@ -117,7 +109,7 @@ public class FriendsTests : ServerTest
 		Assert.True( AppManager.Instance.IsSignedFacebook );
 		Assert.True( tab.GameObject_FBFriendList.activeSelf );
 		Assert.Equal( new[] { "Eagle", "Birdie" }, Ui.Shown( tab.WC_FriendDetail ) );
-		Assert.Equal( "POPUP_DESC_FB_LOGIN_SUCCESS", Ui.Top<Popup1>().contentLabel.text );
+		Assert.Equal( "POPUP_DESC_FB_LOGIN_SUCCESS", TopPopup<Popup1>().contentLabel.text );
 	}
 
 	[Fact]
@@ -136,14 +128,14 @@ public class FriendsTests : ServerTest
 
 		FriendDetailItem bogey = tab.WC_FriendList.GetComponentsInChildren<FriendDetailItem>()[ 0 ];
 		bogey.OnButton_Delete();
-		Ui.Top<Popup2>().OnButton_Cancel();
+		TopPopup<Popup2>().OnButton_Cancel();
 		Engine.Step();
 		bogey.OnButton_Delete();
-		Ui.Top<Popup2>().OnButton_Confirm();
+		TopPopup<Popup2>().OnButton_Confirm();
 		Engine.RunUntil( () => tab.Label_Acceptance.text == "2 friends", 5f );
 		Assert.Equal( new[] { "Birdie", "Eagle" }, Server.Player.friends.ToArray() );
 		Assert.Equal( new[] { "Birdie", "Eagle" }, Ui.Shown( tab.WC_FriendList ) );
-		Assert.Equal( "POPUP_DESC_FRIEND_DELETE_SUCCESS", Ui.Top<Popup1>().contentLabel.text );
+		Assert.Equal( "POPUP_DESC_FRIEND_DELETE_SUCCESS", TopPopup<Popup1>().contentLabel.text );
 
 		// Reopened within 10 s, the tab keeps its list rather than asking again.
 		Server.Player.friends.Add( "Albatross" );
@@ -164,9 +156,9 @@ public class FriendsTests : ServerTest
 
 		tab.Input_Nickname.value = "Nobody";
 		tab.OnButton_Search();
-		Assert.Equal( "ERR_SOCIAL_TARG_USER_NOT_FOUND", Ui.Top<Popup1>().contentLabel.text );
+		Assert.Equal( "ERR_SOCIAL_TARG_USER_NOT_FOUND", TopPopup<Popup1>().contentLabel.text );
 		Assert.False( tab.Button_Suggest.gameObject.activeSelf );
-		Ui.Top<Popup1>().OnButton_Confirm();
+		TopPopup<Popup1>().OnButton_Confirm();
 
 		tab.Input_Nickname.value = "Albatross";
 		tab.OnButton_Search();
@@ -175,17 +167,17 @@ public class FriendsTests : ServerTest
 		Assert.Equal( "Albatross", tab.Label_SResultNickname.text );
 
 		tab.OnButton_SearchSuggest();
-		Assert.Equal( "POPUP_DESC_FRIEND_RECOMMEND_SUCCESS", Ui.Top<Popup1>().contentLabel.text );
+		Assert.Equal( "POPUP_DESC_FRIEND_RECOMMEND_SUCCESS", TopPopup<Popup1>().contentLabel.text );
 		Assert.Equal( "(1 / 1)", tab.Label_NicknameCount.text );
 		Assert.Equal( "Albatross", Server.Player.recommendedNick );
-		Ui.Top<Popup1>().OnButton_Confirm();
+		TopPopup<Popup1>().OnButton_Confirm();
 
 		tab.OnButton_SearchSuggest();
-		Assert.Equal( "ERR_SOCIAL_ALREADY_RECOMMENDED_USER", Ui.Top<Popup1>().contentLabel.text );
-		Ui.Top<Popup1>().OnButton_Confirm();
+		Assert.Equal( "ERR_SOCIAL_ALREADY_RECOMMENDED_USER", TopPopup<Popup1>().contentLabel.text );
+		TopPopup<Popup1>().OnButton_Confirm();
 		Server.Player.recommendedNick = string.Empty;
 		tab.OnButton_SearchSuggest();
-		Assert.Equal( "ERR_SOCIAL_ALREADY_RECOMMENDED_DEVICE", Ui.Top<Popup1>().contentLabel.text );
+		Assert.Equal( "ERR_SOCIAL_ALREADY_RECOMMENDED_DEVICE", TopPopup<Popup1>().contentLabel.text );
 
 		NMShare.shared.Clear();
 		tab.OnButton_InviteFriends();

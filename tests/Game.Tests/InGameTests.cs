@@ -384,7 +384,7 @@ public class InGameTests : ServerTest
 		cheat.OnBtn_OK();
 		Assert.False( CheatWorld.is_cheat );
 		Assert.True( cheat.gameObject.activeSelf );
-		Assert.NotNull( TopPopup1() );
+		Assert.NotNull( TopPopup<Popup1>() );
 
 		cheat.labels[ (int)CheatWorld.Cheat_Type.Distance ].text = "300";
 		cheat.labels[ (int)CheatWorld.Cheat_Type.Landing_Area ].text = "5";

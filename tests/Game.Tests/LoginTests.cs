@@ -29,12 +29,6 @@ public class LoginTests : ServerTest
 		return Scenes.BuildLoginDriver();
 	}
 
-	static string PopupText()
-	{
-		Popup1 popup = Object.FindObjectOfType<Popup1>();
-		return popup == null ? null : popup.contentLabel.text;
-	}
-
 	[Fact]
 	public void TermsLoadAndOkGoesOnOnlyWithBothBoxesTickedAndTheChoiceIsKept()
 	{
@@ -48,7 +42,7 @@ public class LoginTests : ServerTest
 		terms.OnButton_CheckboxLeft();
 		terms.OnButton_OK();
 		Engine.Step( 2 );
-		Assert.Equal( Localization.Get( "POPUP_NEED_AGREEMENT" ), PopupText() );
+		Assert.Equal( Localization.Get( "POPUP_NEED_AGREEMENT" ), TopPopup<Popup1>().contentLabel.text );
 		Assert.True( terms.gameObject.activeSelf );
 		Assert.Equal( eAppState.AGREEMENT, driver.GetState() );
 
@@ -109,7 +103,7 @@ public class LoginTests : ServerTest
 		Server.Player.restrictReasonCD = 3;
 		AppManager driver = Driver();
 		Engine.RunFor( 2f );
-		Assert.Contains( "restricted (reason 3)", PopupText() );
+		Assert.Contains( "restricted (reason 3)", TopPopup<Popup1>().contentLabel.text );
 		Assert.Equal( eAppState.LOGIN, driver.GetState() );
 		Assert.Equal( 0, PacketManager.Instance.accessToken );
 
@@ -118,7 +112,7 @@ public class LoginTests : ServerTest
 		NMSession.localPlayerID = "someone-else";
 		driver = Driver();
 		Engine.RunFor( 2f );
-		Assert.Equal( Localization.Get( Shared.eErrorCode.ERR_NOTEXIST_USERCODE.ToString() ), PopupText() );
+		Assert.Equal( Localization.Get( Shared.eErrorCode.ERR_NOTEXIST_USERCODE.ToString() ), TopPopup<Popup1>().contentLabel.text );
 		Assert.Equal( eAppState.LOGIN, driver.GetState() );
 	}
 
@@ -153,7 +147,7 @@ public class LoginTests : ServerTest
 		GameServerInfo.CdnAddress = "http://127.0.0.1:" + GameServer.Server.FreePort() + "/cdn/";
 		AppManager driver = Driver();
 		Engine.RunFor( 2f );
-		Assert.Equal( Localization.Get( "LOGIN_MSG_NETWORK_DISCONNECTED" ), PopupText() );
+		Assert.Equal( Localization.Get( "LOGIN_MSG_NETWORK_DISCONNECTED" ), TopPopup<Popup1>().contentLabel.text );
 		Assert.Single( Object.FindObjectsOfType<Popup1>() );
 		Assert.NotEqual( eResourceDownloadManagerState.END, driver.resourceDownload.GetState() );
 	}

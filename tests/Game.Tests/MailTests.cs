@@ -212,8 +212,7 @@ public class MailTests : ServerTest
 		Server.Player.mails.RemoveAll( m => m.seqMailID == 104 );
 
 		Row( "Gold" ).OnBtn_OK();
-		Engine.RunUntil( () => TopPopup1() != null, 5f );
-		Assert.Equal( "ERR_WRONG_PARAMS", TopPopup1().contentLabel.text );
+		Assert.Equal( "ERR_WRONG_PARAMS", TopPopup<Popup1>().contentLabel.text );
 		Assert.Equal( 1000, CommonDataCenter.GetGOLD() );
 		Assert.False( box.Popup_ReceiveAll.activeSelf );
 		Assert.Equal( 7, Rows().Count );

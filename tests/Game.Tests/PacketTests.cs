@@ -65,12 +65,6 @@ public abstract class ServerTest : EngineTest
 		return login;
 	}
 
-	protected Popup1 TopPopup1()
-	{
-		Engine.Step();
-		return Object.FindObjectOfType<Popup1>();
-	}
-
 	/// <summary>Runs frames until the condition holds, giving the socket threads and the servers real time; false after the seconds.</summary>
 	protected static bool Pump( Func<bool> condition, double seconds = 10 )
 	{
@@ -231,19 +225,19 @@ public class PacketFailureTests : ServerTest
 		string json = JsonMapper.ToPacketJson( new CS_Login { fenretoPlayerID = Server.Player.playerID }, "", false );
 		PacketManager.Instance.SendMsgAndWaitResponse( GameServerInfo.ServerAddress + PACKET_URL.LOGIN, json, www => OnLogin( www, r => reply = r ) );
 		Assert.True( Engine.RunUntil( () => Object.FindObjectOfType<Popup1>() != null, 30f ) );
-		Assert.Equal( "Retry 1 (P3)", TopPopup1().contentLabel.text );
+		Assert.Equal( "Retry 1 (P3)", TopPopup<Popup1>().contentLabel.text );
 		Assert.True( Time.time >= 25f );
 
-		TopPopup1().OnButton_Confirm();
+		TopPopup<Popup1>().OnButton_Confirm();
 		Engine.Step();
 		Assert.True( Engine.RunUntil( () => Object.FindObjectOfType<Popup1>() != null, 30f ) );
-		Assert.Equal( "Retry 2 (P3)", TopPopup1().contentLabel.text );
+		Assert.Equal( "Retry 2 (P3)", TopPopup<Popup1>().contentLabel.text );
 
 		// The servers come back: the confirm resends the same request, and its reply is handled.
 		using ( var again = new GameServer.Server() )
 		{
 			again.Start( port );
-			TopPopup1().OnButton_Confirm();
+			TopPopup<Popup1>().OnButton_Confirm();
 			Assert.True( Engine.RunUntil( () => reply != null, 5f ) );
 			Assert.Equal( again.Player.userCode, reply.userCode );
 			Assert.Equal( 1, PACKET_CONFIG.m_clientPacketSequence );
@@ -261,10 +255,10 @@ public class PacketFailureTests : ServerTest
 
 		string json = JsonMapper.ToPacketJson( new CS_NoticeList(), "", false );
 		PacketManager.Instance.SendMsgAndWaitResponse( GameServerInfo.ServerAddress + PACKET_URL.NOTICE_LIST, json, Never );
-		Assert.Equal( "Retry 1 (P1)", TopPopup1().contentLabel.text );
-		TopPopup1().OnButton_Confirm();
-		Assert.Equal( "Lost P1: Never", TopPopup1().contentLabel.text );
-		TopPopup1().OnButton_Confirm();
+		Assert.Equal( "Retry 1 (P1)", TopPopup<Popup1>().contentLabel.text );
+		TopPopup<Popup1>().OnButton_Confirm();
+		Assert.Equal( "Lost P1: Never", TopPopup<Popup1>().contentLabel.text );
+		TopPopup<Popup1>().OnButton_Confirm();
 		Assert.True( Engine.RunUntil( () => Application.loadedLevelName == "Scene_Login", 5f ) );
 	}
 
@@ -318,18 +312,18 @@ public class ReportAndServerCheckTests : ServerTest
 		Server.ServerStatus = 1;
 		GameServerInfo.serverInfo.whitelist.Add( Server.Player.playerID );
 		Send<SC_NoticeList>( PACKET_URL.NOTICE_LIST, new CS_NoticeList() );
-		Assert.Null( TopPopup1() );
+		Assert.Null( TopPopup<Popup1>() );
 
 		GameServerInfo.serverInfo.whitelist.Clear();
 		Send<SC_NoticeList>( PACKET_URL.NOTICE_LIST, new CS_NoticeList() );
-		Assert.Equal( "Under maintenance", TopPopup1().contentLabel.text );
-		TopPopup1().OnButton_Confirm();
+		Assert.Equal( "Under maintenance", TopPopup<Popup1>().contentLabel.text );
+		TopPopup<Popup1>().OnButton_Confirm();
 		Assert.True( Engine.RunUntil( () => Application.loadedLevelName == "Scene_Login", 5f ) );
 		Assert.Equal( 0, PacketManager.Instance.accessToken );
 
 		Server.ServerStatus = 2;
 		GameServerInfo.serverInfo.whitelist.Add( Server.Player.playerID );
 		Login();
-		Assert.Equal( "Under maintenance", TopPopup1().contentLabel.text );
+		Assert.Equal( "Under maintenance", TopPopup<Popup1>().contentLabel.text );
 	}
 }

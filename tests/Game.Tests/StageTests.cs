@@ -238,17 +238,15 @@ public class StageTests : ServerTest
 		Assert.True( panel.Slot_AllClear.Button.isEnabled );
 
 		panel.OnBtn_AllClear();
-		Engine.RunUntil( () => TopPopup1() != null, 5f );
-		Assert.Equal( "SELECT_STEP_ALL_CLEAR_SUCCESS", TopPopup1().contentLabel.text );
-		TopPopup1().OnButton_Confirm();
+		Assert.Equal( "SELECT_STEP_ALL_CLEAR_SUCCESS", TopPopup<Popup1>().contentLabel.text );
+		TopPopup<Popup1>().OnButton_Confirm();
 		Assert.True( CommonDataCenter.m_GlobalStageModeData.get_license_info( 11000 ).isReceiveAllClearReward );
 		Assert.False( panel.Slot_AllClear.Button.isEnabled );
 		Assert.True( panel.Slot_AllClear.EF_Clear.activeSelf && panel.Slot_AllClear.Obj_Received.activeSelf );
 		Assert.Equal( new[] { 11000 }, Server.Player.allClearRewards );
 
 		panel.OnBtn_AllClear();
-		Engine.RunUntil( () => TopPopup1() != null, 5f );
-		Assert.Equal( "ERR_WRONG_PARAMS", TopPopup1().contentLabel.text );
+		Assert.Equal( "ERR_WRONG_PARAMS", TopPopup<Popup1>().contentLabel.text );
 		Assert.Single( Server.Player.allClearRewards );
 	}
 
