@@ -1,79 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
-using System.Text;
 using UnityEngine;
 using Xunit;
-using Object = UnityEngine.Object;
-
-/// <summary>Builds what a scene holds for a screen: the component on a panel, each of its own widget and object fields a child (game parts wired the same way).</summary>
-static class Ui
-{
-	public static T Build<T>( string name, Transform parent = null, bool activate = true ) where T : Component
-	{
-		var go = new GameObject( name );
-		go.SetActive( false );
-		if ( parent != null )
-			go.transform.SetParent( parent, false );
-		go.AddComponent<UIPanel>();
-		T component = go.AddComponent<T>();
-		Wire( component );
-		if ( activate )
-			go.SetActive( true );
-		return component;
-	}
-
-	static void Wire( Component component )
-	{
-		foreach ( FieldInfo f in component.GetType().GetFields( BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly ) )
-		{
-			if ( f.Name.StartsWith( "Prefab" ) || ( f.GetValue( component ) as Object ) != null )
-				continue;
-			if ( f.FieldType != typeof( GameObject ) && !typeof( Component ).IsAssignableFrom( f.FieldType ) )
-				continue;
-			var child = new GameObject( f.Name );
-			child.transform.SetParent( component.transform, false );
-			if ( f.FieldType == typeof( GameObject ) )
-			{
-				f.SetValue( component, child );
-				continue;
-			}
-			Component part = child.AddComponent( f.FieldType );
-			if ( f.FieldType.Assembly == typeof( Panel_ClubSkinChange ).Assembly )
-				Wire( part );
-			f.SetValue( component, part );
-		}
-	}
-
-	/// <summary>Rows of a list: count children of the wrap content, each with the row component.</summary>
-	public static void Rows<T>( Component wrap, int count ) where T : Component
-	{
-		for ( int i = 0; i < count; i++ )
-			Build<T>( "Row" + i, wrap.transform );
-	}
-
-	/// <summary>A prefab the scene's code instantiates.</summary>
-	public static GameObject Prefab<T>( string name ) where T : Component
-	{
-		T component = Build<T>( name );
-		Resources.Register( "Prefabs/" + name, component.gameObject );
-		return component.gameObject;
-	}
-
-	/// <summary>UI texts for the keys whose numbers a test reads.</summary>
-	public static void Texts( params string[] keyAndText )
-	{
-		var csv = new StringBuilder( "KEY,English\n" );
-		for ( int i = 0; i < keyAndText.Length; i += 2 )
-			csv.Append( keyAndText[ i ] ).Append( ",\"" ).Append( keyAndText[ i + 1 ] ).Append( "\"\n" );
-		Localization.LoadCSV( Encoding.UTF8.GetBytes( csv.ToString() ) );
-	}
-
-	public static string[] Shown( Component wrap )
-	{
-		return wrap.GetComponentsInChildren<FriendDetailItem>().Select( row => row.Label_Nickname.text ).ToArray();
-	}
-}
 
 public class FriendsTests : ServerTest
 {

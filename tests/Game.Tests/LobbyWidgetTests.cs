@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Text;
 using Shared;
 using UnityEngine;
 using Xunit;
@@ -11,7 +10,8 @@ public class LobbyWidgetTests : EngineTest
 	public LobbyWidgetTests()
 	{
 		LoadTables();
-		Localization.LoadCSV( Encoding.UTF8.GetBytes( "KEY,English\nMAIN_FRIENDS_DESC_TIME_DAY,{0}d\nMAIL_BOX_REMAINHOURS,{0}h {1}m\nTIP_CAT,Putting\nTIP_TITLE,Read the green\nTIP_DESC,Line one\\nLine two\\nLine three\nHELP_KEY,Help text\nCHALLENGE_REMAIN_TIME,Ends in {0}\n" ) );
+		Ui.Texts( "MAIN_FRIENDS_DESC_TIME_DAY", "{0}d", "MAIL_BOX_REMAINHOURS", "{0}h {1}m", "TIP_CAT", "Putting", "TIP_TITLE", "Read the green",
+			"TIP_DESC", "Line one\\nLine two\\nLine three", "HELP_KEY", "Help text", "CHALLENGE_REMAIN_TIME", "Ends in {0}" );
 		CommonDataCenter.m_userInfo = new UserInfo { gameNick = "Golfer", exp = 450 };
 		CommonDataCenter.m_userInfo.golfTournament.prizeMoney = 1500;
 	}

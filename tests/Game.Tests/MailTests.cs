@@ -3,14 +3,6 @@ using Shared;
 using UnityEngine;
 using Xunit;
 
-public static class LobbyUi
-{
-	public static List<T> Active<T>( Component list ) where T : Component
-	{
-		return new List<T>( list.GetComponentsInChildren<T>() );
-	}
-}
-
 public class MailTests : ServerTest
 {
 	Panel_MailBox box;

@@ -216,7 +216,7 @@ public class PacketFailureTests : ServerTest
 	[Fact]
 	public void FailedRequestOffersRetriesThatResendThenGoesToLogin()
 	{
-		Localization.LoadCSV( System.Text.Encoding.UTF8.GetBytes( "KEY,English\nPOPUP1_1,Lost {0}: \nPOPUP1_2,Retry {0} ({1})\n" ) );
+		Ui.Texts( "POPUP1_1", "Lost {0}: ", "POPUP1_2", "Retry {0} ({1})" );
 		GameServerInfo.serverInfo.packetRetry = 2;
 		int port = Server.HttpPort;
 		Server.Dispose();
@@ -247,7 +247,7 @@ public class PacketFailureTests : ServerTest
 	[Fact]
 	public void RetriesUsedUpLeadToTheLoginScene()
 	{
-		Localization.LoadCSV( System.Text.Encoding.UTF8.GetBytes( "KEY,English\nPOPUP1_1,Lost {0}: \nPOPUP1_2,Retry {0} ({1})\n" ) );
+		Ui.Texts( "POPUP1_1", "Lost {0}: ", "POPUP1_2", "Retry {0} ({1})" );
 		GameServerInfo.serverInfo.packetRetry = 1;
 		Application.internetReachability = NetworkReachability.NotReachable;
 		Application.LoadLevel( "Scene_MainGlobal" );
@@ -305,7 +305,7 @@ public class ReportAndServerCheckTests : ServerTest
 	[Fact]
 	public void MaintenanceSendsPlayersToLoginUnlessWhitelisted()
 	{
-		Localization.LoadCSV( System.Text.Encoding.UTF8.GetBytes( "KEY,English\nSERVER_DOWN_MESSAGE_KEY,Under maintenance\n" ) );
+		Ui.Texts( "SERVER_DOWN_MESSAGE_KEY", "Under maintenance" );
 		Application.LoadLevel( "Scene_MainGlobal" );
 		Login();
 

@@ -306,7 +306,7 @@ public class PvpLobbyTests : ServerTest
 	[Fact]
 	public void TourListShowsEachTourAndASlotOpensItsInfo()
 	{
-		Localization.LoadCSV( System.Text.Encoding.UTF8.GetBytes( "KEY,English\nPVP_DESC_CLOSE_IN_TIME,{0:D2} : {1:D2} : {2:D2}\n" ) );
+		Ui.Texts( "PVP_DESC_CLOSE_IN_TIME", "{0:D2} : {1:D2} : {2:D2}" );
 		PVP_MainGlobal main = OpenLobby();
 		main.OnClick_TourGameStart();
 		Popup_TourGameList list = Panel<Popup_TourGameList>( "Popup_PVPTourGameList" );

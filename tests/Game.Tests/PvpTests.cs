@@ -18,7 +18,8 @@ public class PvpTests : ServerTest
 	{
 		Login();
 		PacketManager.Instance.userCode.Set( Server.Player.userCode );
-		Localization.LoadCSV( System.Text.Encoding.UTF8.GetBytes( "KEY,English\nPOPUP1_44,You were put out by the operator.\nPVP_NOTI_FINISH_HOLE,{0} finished hole {1}.\nNOTICE_EVENT,Event {0} starts at {1}.\n" ) );
+		Ui.Texts( "POPUP1_44", "You were put out by the operator.",
+			"PVP_NOTI_FINISH_HOLE", "{0} finished hole {1}.", "NOTICE_EVENT", "Event {0} starts at {1}." );
 		CommonDataCenter.m_userInfo = new UserInfo { gameNick = Server.Player.gameNick };
 		CommonDataCenter.SetTEEPEG( Server.Player.teepeg );
 		CommonDataCenter.SetGOLD( Server.Player.gold );

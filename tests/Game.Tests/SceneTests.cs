@@ -11,7 +11,7 @@ public class SceneTests : EngineTest
 		foreach ( string scene in new[] { "Scene_Login", "Scene_Empty", "Scene_MainGlobal", "Scene_ShopGlobal", "Scene_LockerRoom", "Scene_InGameGlobal" } )
 			Engine.RegisterScene( scene, () => { m_loaded.Add( scene ); new GameObject( "SceneObject" ).AddComponent<UIPanel>(); } );
 		Scenes.BuildKeptObjects();
-		Localization.LoadCSV( System.Text.Encoding.UTF8.GetBytes( "KEY,English\nPOPUP2_11,Quit the game?\nPOPUP1_196,Finish the tutorial first\n" ) );
+		Ui.Texts( "POPUP2_11", "Quit the game?", "POPUP1_196", "Finish the tutorial first" );
 		Application.LoadLevel( "Scene_MainGlobal" );
 		Engine.Step();
 	}

@@ -68,7 +68,7 @@ public class TopMenuTests : ServerTest
 	public void BragNoticesFromChatAreQueuedAndShown()
 	{
 		Login();
-		Localization.LoadCSV( System.Text.Encoding.UTF8.GetBytes( "KEY,English\nNOTIFY_PVP_WIN,{0} won {1} matches in a row!\n" ) );
+		Ui.Texts( "NOTIFY_PVP_WIN", "{0} won {1} matches in a row!" );
 		CommonDataCenter.m_userInfo = new UserInfo { gameNick = Server.Player.gameNick };
 		UseChatServers( Server.Chat.Endpoint );
 		CommonTopMenuGlobal menu = BuildMenu( 1000, 50, 20 );
