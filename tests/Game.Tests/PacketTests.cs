@@ -48,7 +48,7 @@ public abstract class ServerTest : EngineTest
 		return reply;
 	}
 
-	static IEnumerator Decode<T>( WWW www, System.Action<T> done )
+	protected static IEnumerator Decode<T>( WWW www, System.Action<T> done )
 	{
 		yield return www;
 		done( JsonMapper.ToPacketObject<T>( www.text, PacketManager.Instance.asy, PacketManager.Instance.compressCD ) );
@@ -223,7 +223,7 @@ public class PacketFailureTests : ServerTest
 
 		SC_Login reply = null;
 		string json = JsonMapper.ToPacketJson( new CS_Login { fenretoPlayerID = Server.Player.playerID }, "", false );
-		PacketManager.Instance.SendMsgAndWaitResponse( GameServerInfo.ServerAddress + PACKET_URL.LOGIN, json, www => OnLogin( www, r => reply = r ) );
+		PacketManager.Instance.SendMsgAndWaitResponse( GameServerInfo.ServerAddress + PACKET_URL.LOGIN, json, www => Decode<SC_Login>( www, r => reply = r ) );
 		Assert.True( Engine.RunUntil( () => Object.FindObjectOfType<Popup1>() != null, 30f ) );
 		Assert.Equal( "Retry 1 (P3)", TopPopup<Popup1>().contentLabel.text );
 		Assert.True( Time.time >= 25f );
@@ -260,12 +260,6 @@ public class PacketFailureTests : ServerTest
 		Assert.Equal( "Lost P1: Never", TopPopup<Popup1>().contentLabel.text );
 		TopPopup<Popup1>().OnButton_Confirm();
 		Assert.True( Engine.RunUntil( () => Application.loadedLevelName == "Scene_Login", 5f ) );
-	}
-
-	static IEnumerator OnLogin( WWW www, System.Action<SC_Login> done )
-	{
-		yield return www;
-		done( JsonMapper.ToPacketObject<SC_Login>( www.text, "", false ) );
 	}
 
 	static IEnumerator Never( WWW www )
