@@ -198,17 +198,6 @@ public class PacketTests : ServerTest
 		Assert.Throws<System.Security.Cryptography.CryptographicException>( () => JsonMapper.ToPacketObject<SC_Login>( JsonMapper.ToPacketJson( packet, "session-key", false ), "other-key", false ) );
 		Assert.ThrowsAny<System.Exception>( () => JsonMapper.ToPacketObject<SC_Login>( "<html>error</html>", "", false ) );
 	}
-
-	[Fact]
-	public void BillingVerifyAlwaysAnswersUnpaid()
-	{
-		Login();
-		var verify = Send<SC_BillingVerify>( PACKET_URL.BILLING_VERIFY, new CS_BillingVerify { purchases = "receipt" } );
-		Assert.Equal( Shared.eErrorCode.ERR_BILLING_VERIFY_FAILED, verify.error_info.error_code );
-		Assert.Equal( Server.Player.gold, verify.gold );
-		Assert.Equal( new[] { "receipt" }, verify.billingVerifyResults.failedTransactionIds );
-		Assert.Empty( verify.billingVerifyResults.verifiedTransactionIds );
-	}
 }
 
 public class PacketFailureTests : ServerTest

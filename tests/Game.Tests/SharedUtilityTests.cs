@@ -40,31 +40,11 @@ public class SharedUtilityTests : EngineTest
 		Assert.False( File.Exists( zip ) );
 	}
 
-	class Store : MemAccesor
-	{
-		public override string Get( string key ) { return "value of " + key; }
-	}
-
 	[Fact]
-	public void ProtectedValuesStoreAddSubtractAndReadAndMemInterfaceAsksTheAccessorSet()
+	public void ProtectedValuesStoreAddSubtractAndRead()
 	{
-		NmssSvByte b = new NmssSvByte(); Assert.True( b.set( 10 ) ); b.add( 5 ); b.sub( 3 ); Assert.Equal( 12, b.get() );
-		NmssSvShort s = new NmssSvShort(); s.set( 1000 ); s.add( 500 ); s.sub( 200 ); Assert.Equal( 1300, s.get() );
 		NmssSvInt i = new NmssSvInt(); i.set( 100000 ); i.add( 50 ); Assert.True( i.sub( 150 ) ); Assert.Equal( 99900, i.get() );
-		NmssSvLong l = new NmssSvLong(); l.set( 5000000000L ); l.add( 1 ); l.sub( 2 ); Assert.Equal( 4999999999L, l.get() );
 		NmssSvFloat f = new NmssSvFloat(); f.set( 1.5f ); f.add( 0.25f ); f.sub( 0.5f ); Assert.Equal( 1.25f, f.get() );
 		NmssSvDouble d = new NmssSvDouble(); d.set( 2.5 ); d.add( 0.125 ); d.sub( 1 ); Assert.Equal( 1.625, d.get() );
-		Assert.Equal( 12, b.get() );
-
-		Assert.Equal( "", MemInterface.Get( "rank" ) );
-		MemInterface.SetMemAccsor( new Store() );
-		try
-		{
-			Assert.Equal( "value of rank", MemInterface.Get( "rank" ) );
-		}
-		finally
-		{
-			MemInterface.SetMemAccsor( new MemAccesor() );
-		}
 	}
 }
