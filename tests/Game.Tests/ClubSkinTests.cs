@@ -15,7 +15,6 @@ public class ClubSkinTests : ServerTest
 		CommonDataCenter.m_GlobalStageModeData.aquired_star = Server.Player.star;
 		CommonDataCenter.SetGOLD( Server.Player.gold );
 		CommonDataCenter.SetCASH( (short)Server.Player.cash );
-		CommonDataCenter.m_Inventory = new UserInventory();
 		for ( int i = 1; i <= 4; i++ )
 			CommonDataCenter.m_Inventory.AddBaseClubFromInstance( new Global_BaseClubItemInstance { item_index = 100000 + i, item_seq = i } );
 		foreach ( Global_ClubSkinItemInstance skin in Server.Player.clubSkins )
@@ -27,11 +26,10 @@ public class ClubSkinTests : ServerTest
 		m_panel.Action_OnChangedClubSkin = index => m_changedTo = index;
 	}
 
-	/// <summary>The tutorial manager and the inventory outlive the engine: the next test starts without them.</summary>
+	/// <summary>The tutorial manager outlives the engine: the next test starts without it.</summary>
 	public override void Dispose()
 	{
 		Tutorial_Manager.Instance.is_tutorial = false;
-		CommonDataCenter.m_Inventory = new UserInventory();
 		base.Dispose();
 	}
 

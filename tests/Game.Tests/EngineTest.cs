@@ -22,6 +22,25 @@ public abstract class EngineTest : IDisposable
 		Environment.SetEnvironmentVariable( "GAME_PERSISTENT_DATA_PATH", DataFolder );
 		Debug.output = null;
 		Engine.Reset();
+		ResetPlayerData();
+	}
+
+	/// <summary>The player's data outlives the engine: CommonDataCenter.Clear, then the fields it leaves that tests set, at their start values.</summary>
+	static void ResetPlayerData()
+	{
+		CommonDataCenter.Clear();
+		CommonDataCenter.m_PVPUserInfoUI_ItemList.Clear();
+		CommonDataCenter.m_Inventory = new UserInventory();
+		CommonDataCenter.m_SocialAttendance = null;
+		CommonDataCenter.is_SocialAttendancePass = false;
+		CommonDataCenter.isPopupPackageMainEntered = false;
+		CommonDataCenter.IsNeedToShowMailbox = CommonDataCenter.IsNeedToShowAchievement = false;
+		CommonDataCenter.m_alreadyDidReview = false;
+		CommonDataCenter.m_playGameCount = 0;
+		CommonDataCenter.mail_count = CommonDataCenter.achivement_complete_count = 0;
+		CommonDataCenter.isNewEvent = CommonDataCenter.isNewShop = false;
+		CommonDataCenter.m_GlobalEventInfoList.Clear();
+		CommonDataCenter.m_GlobalPremiumOwnList.Clear();
 	}
 
 	/// <summary>The tables the game ships, copied beside the tests.</summary>

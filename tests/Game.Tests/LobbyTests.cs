@@ -23,19 +23,8 @@ public class LobbyTests : ServerTest
 		character.body.index = 2;
 		CommonDataCenter.m_currentCharacterInstance = character;
 		CommonDataCenter.m_characterCustomize.char_cd = CharacterCode.DEFAULT_GIRL;
-		CommonDataCenter.m_Inventory = new UserInventory();
 		CommonDataCenter.m_Inventory.AddBaseClubFromInstance( new Global_BaseClubItemInstance { item_index = 100004, item_seq = 1 } );
 		CommonDataCenter.m_Inventory.AddBaseClubFromInstance( new Global_BaseClubItemInstance { item_index = 100002, item_seq = 2 } );
-		CommonDataCenter.m_SocialAttendance = null;
-		CommonDataCenter.is_SocialAttendancePass = false;
-		CommonDataCenter.isPopupPackageMainEntered = false;
-		CommonDataCenter.IsNeedToShowMailbox = CommonDataCenter.IsNeedToShowAchievement = false;
-		CommonDataCenter.m_alreadyDidReview = false;
-		CommonDataCenter.m_playGameCount = 0;
-		CommonDataCenter.mail_count = CommonDataCenter.achivement_complete_count = 0;
-		CommonDataCenter.isNewEvent = CommonDataCenter.isNewShop = false;
-		CommonDataCenter.m_GlobalEventInfoList.Clear();
-		CommonDataCenter.m_GlobalPremiumOwnList.Clear();
 		foreach ( string scene in new[] { "Scene_GameChoice", "Scene_PVPMainGlobal", "Scene_ProfileInfo", "Scene_ShopGlobal", "Scene_LockerRoom", "Scene_Empty" } )
 			Engine.RegisterScene( scene, () => { } );
 		Engine.RegisterScene( "Scene_MainGlobal", () => Scenes.BuildLobby() );

@@ -45,7 +45,6 @@ public class LobbyWidgetTests : EngineTest
 		CommonDataCenter.m_GlobalPremiumOwnList[ 0 ].m_ExpireTime = Time_Handler.ServerTime + new TimeSpan( 0, 5, 6, 30 );
 		Engine.Step();
 		Assert.Equal( "5h 6m", vip.Text_Vip.text );
-		CommonDataCenter.m_GlobalPremiumOwnList.Clear();
 
 		var character = new CharacterInstance();
 		character.cloth_up.index = 300001;
@@ -53,7 +52,6 @@ public class LobbyWidgetTests : EngineTest
 		character.cloth_down.index = 300002;
 		character.cloth_down.seq = 12;
 		CommonDataCenter.SetCharacterDetailInstance( character );
-		CommonDataCenter.m_Inventory = new UserInventory();
 		CommonDataCenter.m_Inventory.AddClothesItemFromInstance( new Global_ClothesItemInstance { item_index = 300001, item_seq = 11 } );
 		CommonDataCenter.m_Inventory.AddClothesItemFromInstance( new Global_ClothesItemInstance { item_index = 300002, item_seq = 12 } );
 		var profile = Scenes.Panel<Popup_MiniProfile>( "Popup_MiniProfile", false );

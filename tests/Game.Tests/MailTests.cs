@@ -12,7 +12,6 @@ public class MailTests : ServerTest
 	{
 		Login();
 		CommonDataCenter.m_userInfo = new UserInfo { gameNick = Server.Player.gameNick };
-		CommonDataCenter.m_Inventory = new UserInventory();
 		CommonDataCenter.SetGOLD( Server.Player.gold );
 		CommonDataCenter.SetCASH( (short)Server.Player.cash );
 		CommonDataCenter.SetTEEPEG( Server.Player.teepeg );

@@ -24,8 +24,6 @@ public abstract class ServerTest : EngineTest
 		Server.Start();
 		GameServerInfo.Load();
 		GameServerInfo.ServerAddress = Server.ServerAddress;
-		CommonDataCenter.Clear();
-		CommonDataCenter.m_PVPUserInfoUI_ItemList.Clear();
 		NMSession.GetInstance().playerID = Server.Player.playerID;
 		Scenes.BuildKeptObjects();
 		SceneChanger.instance.Initialize();

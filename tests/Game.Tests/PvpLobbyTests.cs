@@ -31,7 +31,6 @@ public class PvpLobbyTests : ServerTest
 	public override void Dispose()
 	{
 		PVPConnector.Instance.Reset();
-		CommonDataCenter.m_GlobalEventInfoList.Clear();
 		base.Dispose();
 	}
 
