@@ -136,7 +136,6 @@ public class InGameTests : ServerTest
 	{
 		StartStage();
 		SkipToAim();
-		float angle = GameManager.current_angle;
 		Swing( 0.8f, 0.5f );
 		// A nice shot off the tee: the swing freezes at the hit, then the ball flies.
 		Assert.True( Engine.RunUntil( () => Gm.GetState() == InGameState.NICESHOT_STOP, 5f ) );

@@ -48,6 +48,17 @@ public class PvpTests : ServerTest
 		Assert.True( Pump( () => Application.loadedLevelName == scene && !Application.isLoadingLevel ) );
 	}
 
+	/// <summary>From the PVP lobby, a ranked match of the holes with a bot, the waits shortened, until the in-game scene is loaded.</summary>
+	void StartGame( byte holes )
+	{
+		Application.LoadLevel( "Scene_PVPMainGlobal" );
+		Engine.Step( 2 );
+		LogIn();
+		Server.Pvp.MatchWait = Server.Pvp.GameStartWait = TimeSpan.FromSeconds( 0.1 );
+		pvp.SendMatchEntrance( holes );
+		Arrive( "Scene_InGameGlobal" );
+	}
+
 	[Fact]
 	public void LoginHeartbeatReconnectWithResendAndOperatorKick()
 	{
@@ -242,12 +253,7 @@ public class PvpTests : ServerTest
 	[Fact]
 	public void GameEndResultsAreKeptAndNoticesShowOnTopAndInTheLobbyChat()
 	{
-		Application.LoadLevel( "Scene_PVPMainGlobal" );
-		Engine.Step( 2 );
-		LogIn();
-		Server.Pvp.MatchWait = Server.Pvp.GameStartWait = TimeSpan.FromSeconds( 0.1 );
-		pvp.SendMatchEntrance( 1 );
-		Arrive( "Scene_InGameGlobal" );
+		StartGame( 1 );
 
 		// The player's last shot ends his game; the bot has finished already, so the results come.
 		pvp.SendUserShotResult( Vector3.zero, Vector3.one, eShotResultType.GREEN, eShotResultType.HOLE_IN, eShotType.NORMALSHOT, 0, 0, 0, 0, 0, 0, 0, 1, new List<int> { -5 }, false );
@@ -278,12 +284,7 @@ public class PvpTests : ServerTest
 		LoadTables();
 		Scenes.Register();
 		CommonDataCenter.SetCharacterDetailInstance( new CharacterInstance() );
-		Application.LoadLevel( "Scene_PVPMainGlobal" );
-		Engine.Step( 2 );
-		LogIn();
-		Server.Pvp.MatchWait = Server.Pvp.GameStartWait = TimeSpan.FromSeconds( 0.1 );
-		pvp.SendMatchEntrance( 3 );
-		Arrive( "Scene_InGameGlobal" );
+		StartGame( 3 );
 		Assert.True( Pump( () => GameManager.instance != null && GameManager.instance.GetState() != InGameState.INIT && SceneChanger.instance.m_strDestLevel == null ) );
 		// The holes are the room's maps, the first one first.
 		List<int> maps = Server.Pvp.Rooms.Single().Maps;
@@ -307,12 +308,7 @@ public class PvpTests : ServerTest
 	[Fact]
 	public void ALostLinkInAGameRejoinsItOnTheSameServer()
 	{
-		Application.LoadLevel( "Scene_PVPMainGlobal" );
-		Engine.Step( 2 );
-		LogIn();
-		Server.Pvp.MatchWait = Server.Pvp.GameStartWait = TimeSpan.FromSeconds( 0.1 );
-		pvp.SendMatchEntrance( 1 );
-		Arrive( "Scene_InGameGlobal" );
+		StartGame( 1 );
 		CommonDataCenter.GameMode = eGameMode.PvpModeGame;
 		CommonDataCenter.m_PVPUserInfoUI_ItemList.Clear();
 

@@ -41,7 +41,7 @@ public class StartTests : EngineTest
 
 	static void Launch( SystemLanguage device )
 	{
-		Localization.LoadCSV( Encoding.UTF8.GetBytes( "KEY,English,Korean\nHELLO,Hello,Annyeong\n" ) );
+		LoadLanguages();
 		Application.systemLanguage = device;
 		Scenes.BuildLogin();
 		Engine.Step();
