@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Shared;
 using UnityEngine;
 using Xunit;
@@ -16,7 +15,7 @@ public class InGameTests : ServerTest
 	GameManager StartStage( int step = 11010, float startX = 0f, float startZ = 0f, bool loadTables = true )
 	{
 		if ( loadTables )
-			Assert.True( TableLoader.Load( Path.Combine( AppContext.BaseDirectory, "Data" ) ) );
+			LoadTables();
 		Scenes.Register();
 		Login();
 		CommonDataCenter.m_userInfo = new UserInfo { gameNick = "tester" };
@@ -141,7 +140,6 @@ public class InGameTests : ServerTest
 	{
 		StartStage();
 		SkipToAim();
-		float angle = GameManager.current_angle;
 		Swing( 0.8f, 0.5f );
 		// A nice shot off the tee: the swing freezes at the hit, then the ball flies.
 		Assert.True( Engine.RunUntil( () => Gm.GetState() == InGameState.NICESHOT_STOP, 5f ) );
@@ -241,7 +239,7 @@ public class InGameTests : ServerTest
 	[Fact]
 	public void ChallengeHudShowsTheEssentialMissionsTargetAndScoreAndTheTimeLimit()
 	{
-		Assert.True( TableLoader.Load( Path.Combine( AppContext.BaseDirectory, "Data" ) ) );
+		LoadTables();
 		StageMissionInfo essential = Global_StageTable.Instance.GetStepInfo( 11010 ).mission[ 0 ];
 		essential.is_Essential = true;
 		essential.mission = new StageMission { missionCode = eStageMissionCode.SCORE_UPPER, arg1 = 50 };
@@ -389,7 +387,7 @@ public class InGameTests : ServerTest
 		cheat.OnBtn_OK();
 		Assert.False( CheatWorld.is_cheat );
 		Assert.True( cheat.gameObject.activeSelf );
-		Assert.NotNull( TopPopup1() );
+		Assert.NotNull( TopPopup<Popup1>() );
 
 		cheat.labels[ (int)CheatWorld.Cheat_Type.Distance ].text = "300";
 		cheat.labels[ (int)CheatWorld.Cheat_Type.Landing_Area ].text = "5";

@@ -13,7 +13,7 @@ public class LobbyTests : ServerTest
 
 	public LobbyTests()
 	{
-		Assert.True( TableLoader.Load( System.IO.Path.Combine( AppContext.BaseDirectory, "Data" ) ) );
+		LoadTables();
 		Login();
 		CommonDataCenter.m_userInfo = new UserInfo { gameNick = "Golfer", exp = 450, caddieCode = 2 };
 		CommonDataCenter.m_userInfo.golfTournament.prizeMoney = 1500;
@@ -23,19 +23,8 @@ public class LobbyTests : ServerTest
 		character.body.index = 2;
 		CommonDataCenter.m_currentCharacterInstance = character;
 		CommonDataCenter.m_characterCustomize.char_cd = CharacterCode.DEFAULT_GIRL;
-		CommonDataCenter.m_Inventory = new UserInventory();
 		CommonDataCenter.m_Inventory.AddBaseClubFromInstance( new Global_BaseClubItemInstance { item_index = 100004, item_seq = 1 } );
 		CommonDataCenter.m_Inventory.AddBaseClubFromInstance( new Global_BaseClubItemInstance { item_index = 100002, item_seq = 2 } );
-		CommonDataCenter.m_SocialAttendance = null;
-		CommonDataCenter.is_SocialAttendancePass = false;
-		CommonDataCenter.isPopupPackageMainEntered = false;
-		CommonDataCenter.IsNeedToShowMailbox = CommonDataCenter.IsNeedToShowAchievement = false;
-		CommonDataCenter.m_alreadyDidReview = false;
-		CommonDataCenter.m_playGameCount = 0;
-		CommonDataCenter.mail_count = CommonDataCenter.achivement_complete_count = 0;
-		CommonDataCenter.isNewEvent = CommonDataCenter.isNewShop = false;
-		CommonDataCenter.m_GlobalEventInfoList.Clear();
-		CommonDataCenter.m_GlobalPremiumOwnList.Clear();
 		foreach ( string scene in new[] { "Scene_GameChoice", "Scene_PVPMainGlobal", "Scene_ProfileInfo", "Scene_ShopGlobal", "Scene_LockerRoom", "Scene_Empty" } )
 			Engine.RegisterScene( scene, () => { } );
 		Engine.RegisterScene( "Scene_MainGlobal", () => Scenes.BuildLobby() );
@@ -313,7 +302,7 @@ public class LobbyTests : ServerTest
 		main.OnBtn_GameCenter1();
 		Assert.True( AppManager.Instance.IsSignedGooglePlay );
 		Assert.Contains( NMChannel.GooglePlus, session.connectedChannels );
-		Assert.Equal( "LOGIN_MSG_SUCCESS_CHANNEL_CHANGE_NO_RESTART", TopPopup1().contentLabel.text );
+		Assert.Equal( "LOGIN_MSG_SUCCESS_CHANNEL_CHANGE_NO_RESTART", TopPopup<Popup1>().contentLabel.text );
 
 		GooglePlayGames.PlayGamesPlatform.deviceAccount = string.Empty;
 		GooglePlayManager.Instance.Authenticate( ok => { } );
@@ -336,18 +325,17 @@ public class LobbyTests : ServerTest
 		PacketManager pm = PacketManager.Instance;
 		Server.Chat.Users[ pm.accessToken ] = new GameServer.ChatUser { Nick = "Golfer", Key = pm.asy, Compress = pm.compressCD };
 		Server.Chat.Users[ 7 ] = new GameServer.ChatUser { Nick = "Rival", Key = "rival-key" };
-		GameServerInfo.OverwriteChatEndpointList( GameServerInfo.GetServiceZone(), new List<ConnectedServerInfo> { new ConnectedServerInfo { ip = "127.0.0.1", port = int.Parse( Server.Chat.Endpoint.Split( ':' )[ 1 ] ) } } );
-		GameServerInfo.IsDirtyChatServer( true );
+		UseChatServers( Server.Chat.Endpoint );
 		Panel_MainGlobal main = Lobby();
 		ChatConnector.Instance.ConnectToRandomServer();
-		Assert.True( Pump( () => ChatConnector.Instance.m_Initialized ) );
+		Assert.True( Pump( () => ChatConnector.Instance.m_Initialized, 5 ) );
 
 		ChatConnector.Instance.SendMainChat( "hello" );
-		Assert.True( Pump( () => main.Label_Chat.text.Contains( "hello" ) ) );
+		Assert.True( Pump( () => main.Label_Chat.text.Contains( "hello" ), 5 ) );
 		Assert.StartsWith( "[b4d6f6]Golfer[-] : hello", main.Label_Chat.text );
 
 		Server.Chat.AnnounceAll( "Maintenance at noon" );
-		Assert.True( Pump( () => main.Label_Chat.text.Contains( "Maintenance" ) ) );
+		Assert.True( Pump( () => main.Label_Chat.text.Contains( "Maintenance" ), 5 ) );
 		Assert.Equal( "[dc143c]Maintenance at noon[-]", main.Label_Chat.text );
 
 		main.OnBtn_Chat();
@@ -356,20 +344,8 @@ public class LobbyTests : ServerTest
 		PanelManager.ShowPanel( "Main_LobbyChat", false );
 		main.OnBtn_Chat();
 		Assert.False( Shown( "Main_LobbyChat" ) );
-		Assert.Equal( "MAIN_CHATTING_AVAILABLE_FAILED", TopPopup1().contentLabel.text );
+		Assert.Equal( "MAIN_CHATTING_AVAILABLE_FAILED", TopPopup<Popup1>().contentLabel.text );
 		ChatConnector.Instance.Reset();
 		GameServerInfo.Load();
-	}
-
-	static bool Pump( System.Func<bool> condition )
-	{
-		var watch = System.Diagnostics.Stopwatch.StartNew();
-		while ( !condition() )
-		{
-			if ( watch.Elapsed.TotalSeconds > 5 ) return false;
-			Engine.Step();
-			System.Threading.Thread.Sleep( 1 );
-		}
-		return true;
 	}
 }

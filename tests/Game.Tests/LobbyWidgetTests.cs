@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Text;
 using Shared;
 using UnityEngine;
 using Xunit;
@@ -10,8 +9,9 @@ public class LobbyWidgetTests : EngineTest
 {
 	public LobbyWidgetTests()
 	{
-		Assert.True( TableLoader.Load( System.IO.Path.Combine( AppContext.BaseDirectory, "Data" ) ) );
-		Localization.LoadCSV( Encoding.UTF8.GetBytes( "KEY,English\nMAIN_FRIENDS_DESC_TIME_DAY,{0}d\nMAIL_BOX_REMAINHOURS,{0}h {1}m\nTIP_CAT,Putting\nTIP_TITLE,Read the green\nTIP_DESC,Line one\\nLine two\\nLine three\nHELP_KEY,Help text\n" ) );
+		LoadTables();
+		Ui.Texts( "MAIN_FRIENDS_DESC_TIME_DAY", "{0}d", "MAIL_BOX_REMAINHOURS", "{0}h {1}m", "TIP_CAT", "Putting", "TIP_TITLE", "Read the green",
+			"TIP_DESC", "Line one\\nLine two\\nLine three", "HELP_KEY", "Help text", "CHALLENGE_REMAIN_TIME", "Ends in {0}" );
 		CommonDataCenter.m_userInfo = new UserInfo { gameNick = "Golfer", exp = 450 };
 		CommonDataCenter.m_userInfo.golfTournament.prizeMoney = 1500;
 	}
@@ -45,7 +45,6 @@ public class LobbyWidgetTests : EngineTest
 		CommonDataCenter.m_GlobalPremiumOwnList[ 0 ].m_ExpireTime = Time_Handler.ServerTime + new TimeSpan( 0, 5, 6, 30 );
 		Engine.Step();
 		Assert.Equal( "5h 6m", vip.Text_Vip.text );
-		CommonDataCenter.m_GlobalPremiumOwnList.Clear();
 
 		var character = new CharacterInstance();
 		character.cloth_up.index = 300001;
@@ -53,7 +52,6 @@ public class LobbyWidgetTests : EngineTest
 		character.cloth_down.index = 300002;
 		character.cloth_down.seq = 12;
 		CommonDataCenter.SetCharacterDetailInstance( character );
-		CommonDataCenter.m_Inventory = new UserInventory();
 		CommonDataCenter.m_Inventory.AddClothesItemFromInstance( new Global_ClothesItemInstance { item_index = 300001, item_seq = 11 } );
 		CommonDataCenter.m_Inventory.AddClothesItemFromInstance( new Global_ClothesItemInstance { item_index = 300002, item_seq = 12 } );
 		var profile = Scenes.Panel<Popup_MiniProfile>( "Popup_MiniProfile", false );
@@ -204,5 +202,28 @@ public class LobbyWidgetTests : EngineTest
 		Assert.Equal( new[] { "1홀", "파3", "3타" }, new[] { status.Label_MapName.text, status.Label_MapPar.text, status.Label_CurrentShot.text } );
 		CommonDataCenter.GameMode = eGameMode.StageModeGame;
 		CommonDataCenter.m_StageModeData.current_hole_idx = 0;
+	}
+
+	[Fact]
+	public void TheRemainingTimeSlotCountsDownAndCallsBackOnceAtTheEnd()
+	{
+		var slot = new GameObject( "Slot_RemainTime" ).AddComponent<Slot_RemainTime>();
+		slot.Text_RemainTime = slot.gameObject.AddComponent<UILabel>();
+		int calls = 0;
+		slot.SetRemainTime( Time_Handler.ServerTime.AddHours( 26 ).AddMinutes( 3 ).AddSeconds( 30 ) );
+		slot.SetCallback( () => calls++ );
+		Engine.Step();
+		Assert.StartsWith( "Ends in [FFF000]02 : 03 : 2", slot.Text_RemainTime.text );
+
+		Time_Handler.serverTimeOffset = TimeSpan.FromHours( 27 );
+		try
+		{
+			Engine.Step( 3 );
+		}
+		finally
+		{
+			Time_Handler.serverTimeOffset = TimeSpan.Zero;
+		}
+		Assert.Equal( 1, calls );
 	}
 }

@@ -3,14 +3,6 @@ using Shared;
 using UnityEngine;
 using Xunit;
 
-public static class LobbyUi
-{
-	public static List<T> Active<T>( Component list ) where T : Component
-	{
-		return new List<T>( list.GetComponentsInChildren<T>() );
-	}
-}
-
 public class MailTests : ServerTest
 {
 	Panel_MailBox box;
@@ -20,7 +12,6 @@ public class MailTests : ServerTest
 	{
 		Login();
 		CommonDataCenter.m_userInfo = new UserInfo { gameNick = Server.Player.gameNick };
-		CommonDataCenter.m_Inventory = new UserInventory();
 		CommonDataCenter.SetGOLD( Server.Player.gold );
 		CommonDataCenter.SetCASH( (short)Server.Player.cash );
 		CommonDataCenter.SetTEEPEG( Server.Player.teepeg );
@@ -212,8 +203,7 @@ public class MailTests : ServerTest
 		Server.Player.mails.RemoveAll( m => m.seqMailID == 104 );
 
 		Row( "Gold" ).OnBtn_OK();
-		Engine.RunUntil( () => TopPopup1() != null, 5f );
-		Assert.Equal( "ERR_WRONG_PARAMS", TopPopup1().contentLabel.text );
+		Assert.Equal( "ERR_WRONG_PARAMS", TopPopup<Popup1>().contentLabel.text );
 		Assert.Equal( 1000, CommonDataCenter.GetGOLD() );
 		Assert.False( box.Popup_ReceiveAll.activeSelf );
 		Assert.Equal( 7, Rows().Count );

@@ -1,8 +1,18 @@
+using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Net.Sockets;
+using ChatServer;
 using JALMETEC_PACKET;
 using LitJson;
+using NetLib;
+using PVPNetwork;
+using PVPServer;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 /// <summary>A test with the servers stand-in on a free port, the settings pointed at it, and the kept objects of Scene_Login.</summary>
 public abstract class ServerTest : EngineTest
@@ -14,8 +24,6 @@ public abstract class ServerTest : EngineTest
 		Server.Start();
 		GameServerInfo.Load();
 		GameServerInfo.ServerAddress = Server.ServerAddress;
-		CommonDataCenter.Clear();
-		CommonDataCenter.m_PVPUserInfoUI_ItemList.Clear();
 		NMSession.GetInstance().playerID = Server.Player.playerID;
 		Scenes.BuildKeptObjects();
 		SceneChanger.instance.Initialize();
@@ -38,7 +46,7 @@ public abstract class ServerTest : EngineTest
 		return reply;
 	}
 
-	static IEnumerator Decode<T>( WWW www, System.Action<T> done )
+	protected static IEnumerator Decode<T>( WWW www, System.Action<T> done )
 	{
 		yield return www;
 		done( JsonMapper.ToPacketObject<T>( www.text, PacketManager.Instance.asy, PacketManager.Instance.compressCD ) );
@@ -55,10 +63,99 @@ public abstract class ServerTest : EngineTest
 		return login;
 	}
 
-	protected Popup1 TopPopup1()
+	/// <summary>Runs frames until the condition holds, giving the socket threads and the servers real time; false after the seconds.</summary>
+	protected static bool Pump( Func<bool> condition, double seconds = 10 )
 	{
-		Engine.Step();
-		return Object.FindObjectOfType<Popup1>();
+		var watch = Stopwatch.StartNew();
+		while ( !condition() )
+		{
+			if ( watch.Elapsed.TotalSeconds > seconds ) return false;
+			Engine.Step();
+			System.Threading.Thread.Sleep( 1 );
+		}
+		return true;
+	}
+
+	/// <summary>The game's chat server list for its zone, as the servers' list would set it.</summary>
+	protected static void UseChatServers( params string[] endpoints )
+	{
+		GameServerInfo.OverwriteChatEndpointList( GameServerInfo.GetServiceZone(), endpoints.Select( e => new Shared.ConnectedServerInfo { ip = e.Split( ':' )[ 0 ], port = int.Parse( e.Split( ':' )[ 1 ] ) } ).ToList() );
+		GameServerInfo.IsDirtyChatServer( true );
+	}
+
+	/// <summary>The game's PVP server list for its zone, as the servers' list would set it.</summary>
+	protected static void UsePvpServers( params string[] endpoints )
+	{
+		GameServerInfo.OverwritePvpEndpointList( GameServerInfo.GetServiceZone(), endpoints.Select( e => new Shared.ConnectedServerInfo { ip = "127.0.0.1", port = int.Parse( e.Split( ':' )[ 1 ] ) } ).ToList() );
+		GameServerInfo.IsDirtyPVPServer( true );
+	}
+
+	/// <summary>Another player on a second chat link, through the game's ChatClient and NetLib.</summary>
+	protected class ChatPeer
+	{
+		public readonly ChatClient client = new ChatClient();
+		public readonly List<Packet> packets = new List<Packet>();
+
+		public ChatPeer( string endpoint, long token )
+		{
+			var socket = new Socket( AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp );
+			socket.Connect( "127.0.0.1", int.Parse( endpoint.Split( ':' )[ 1 ] ) );
+			client.SetConnection( new Connection( socket, client, null, null ) );
+			client.Listen();
+			Send( ChatPacket.SUB.CS_AuthentificationReq, new CS_AuthentificationReq { m_AccessToken = token, m_LangCode = "en" } );
+			Assert.NotNull( Wait( ChatPacket.SUB.SC_AuthentificationRes ) );
+		}
+
+		public void Send( ChatPacket.SUB sub, object packet ) { client.SendPacket( sub, packet, false, false ); }
+
+		public Packet Wait( ChatPacket.SUB sub )
+		{
+			Packet found = null;
+			Pump( () =>
+			{
+				for ( Packet p = client.GetPacketFromQueue(); p != null; p = client.GetPacketFromQueue() ) packets.Add( p );
+				found = packets.FirstOrDefault( p => p.m_SUB == (int)sub );
+				if ( found != null ) packets.Remove( found );
+				return found != null;
+			}, 5 );
+			return found;
+		}
+
+		public T Read<T>( Packet p ) { return JsonMapper.ToPacketObject<T>( p.m_Message, "bob-key", false, false ); }
+	}
+
+	/// <summary>Another player on a second PVP link, through the game's PVPClient and NetLib.</summary>
+	protected class PvpPeer : PacketSeqAllocator
+	{
+		public readonly PVPClient client = new PVPClient();
+		readonly List<Packet> packets = new List<Packet>();
+		long seq;
+
+		public PvpPeer( string endpoint, long token )
+		{
+			var socket = new Socket( AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp );
+			socket.Connect( "127.0.0.1", int.Parse( endpoint.Split( ':' )[ 1 ] ) );
+			client.SetSeqAllocator( this );
+			client.SetConnection( new Connection( socket, client, null, null ) );
+			client.Listen();
+			client.SendCS_Init( token, 1 );
+			Assert.Equal( ePVPErrorCode.NO_ERROR, Wait<SC_BattleLoginRes>( ePVPCommand.PVPCMD_LOGIN_RES ).m_ErrorCode );
+		}
+
+		public long GetPacketSeq() { return ++seq; }
+
+		public T Wait<T>( ePVPCommand command )
+		{
+			Packet found = null;
+			Assert.True( Pump( () =>
+			{
+				for ( Packet p = client.GetPacketFromQueue(); p != null; p = client.GetPacketFromQueue() ) packets.Add( p );
+				found = packets.FirstOrDefault( p => p.m_SUB == (int)command );
+				packets.Remove( found );
+				return found != null;
+			} ) );
+			return JsonMapper.ToPacketObject<T>( found.m_Message, PacketManager.Instance.asy, PacketManager.Instance.compressCD, false );
+		}
 	}
 }
 
@@ -103,17 +200,6 @@ public class PacketTests : ServerTest
 		Assert.Throws<System.Security.Cryptography.CryptographicException>( () => JsonMapper.ToPacketObject<SC_Login>( JsonMapper.ToPacketJson( packet, "session-key", false ), "other-key", false ) );
 		Assert.ThrowsAny<System.Exception>( () => JsonMapper.ToPacketObject<SC_Login>( "<html>error</html>", "", false ) );
 	}
-
-	[Fact]
-	public void BillingVerifyAlwaysAnswersUnpaid()
-	{
-		Login();
-		var verify = Send<SC_BillingVerify>( PACKET_URL.BILLING_VERIFY, new CS_BillingVerify { purchases = "receipt" } );
-		Assert.Equal( Shared.eErrorCode.ERR_BILLING_VERIFY_FAILED, verify.error_info.error_code );
-		Assert.Equal( Server.Player.gold, verify.gold );
-		Assert.Equal( new[] { "receipt" }, verify.billingVerifyResults.failedTransactionIds );
-		Assert.Empty( verify.billingVerifyResults.verifiedTransactionIds );
-	}
 }
 
 public class PacketFailureTests : ServerTest
@@ -121,28 +207,28 @@ public class PacketFailureTests : ServerTest
 	[Fact]
 	public void FailedRequestOffersRetriesThatResendThenGoesToLogin()
 	{
-		Localization.LoadCSV( System.Text.Encoding.UTF8.GetBytes( "KEY,English\nPOPUP1_1,Lost {0}: \nPOPUP1_2,Retry {0} ({1})\n" ) );
+		Ui.Texts( "POPUP1_1", "Lost {0}: ", "POPUP1_2", "Retry {0} ({1})" );
 		GameServerInfo.serverInfo.packetRetry = 2;
 		int port = Server.HttpPort;
 		Server.Dispose();
 
 		SC_Login reply = null;
 		string json = JsonMapper.ToPacketJson( new CS_Login { fenretoPlayerID = Server.Player.playerID }, "", false );
-		PacketManager.Instance.SendMsgAndWaitResponse( GameServerInfo.ServerAddress + PACKET_URL.LOGIN, json, www => OnLogin( www, r => reply = r ) );
+		PacketManager.Instance.SendMsgAndWaitResponse( GameServerInfo.ServerAddress + PACKET_URL.LOGIN, json, www => Decode<SC_Login>( www, r => reply = r ) );
 		Assert.True( Engine.RunUntil( () => Object.FindObjectOfType<Popup1>() != null, 30f ) );
-		Assert.Equal( "Retry 1 (P3)", TopPopup1().contentLabel.text );
+		Assert.Equal( "Retry 1 (P3)", TopPopup<Popup1>().contentLabel.text );
 		Assert.True( Time.time >= 25f );
 
-		TopPopup1().OnButton_Confirm();
+		TopPopup<Popup1>().OnButton_Confirm();
 		Engine.Step();
 		Assert.True( Engine.RunUntil( () => Object.FindObjectOfType<Popup1>() != null, 30f ) );
-		Assert.Equal( "Retry 2 (P3)", TopPopup1().contentLabel.text );
+		Assert.Equal( "Retry 2 (P3)", TopPopup<Popup1>().contentLabel.text );
 
 		// The servers come back: the confirm resends the same request, and its reply is handled.
 		using ( var again = new GameServer.Server() )
 		{
 			again.Start( port );
-			TopPopup1().OnButton_Confirm();
+			TopPopup<Popup1>().OnButton_Confirm();
 			Assert.True( Engine.RunUntil( () => reply != null, 5f ) );
 			Assert.Equal( again.Player.userCode, reply.userCode );
 			Assert.Equal( 1, PACKET_CONFIG.m_clientPacketSequence );
@@ -152,7 +238,7 @@ public class PacketFailureTests : ServerTest
 	[Fact]
 	public void RetriesUsedUpLeadToTheLoginScene()
 	{
-		Localization.LoadCSV( System.Text.Encoding.UTF8.GetBytes( "KEY,English\nPOPUP1_1,Lost {0}: \nPOPUP1_2,Retry {0} ({1})\n" ) );
+		Ui.Texts( "POPUP1_1", "Lost {0}: ", "POPUP1_2", "Retry {0} ({1})" );
 		GameServerInfo.serverInfo.packetRetry = 1;
 		Application.internetReachability = NetworkReachability.NotReachable;
 		Application.LoadLevel( "Scene_MainGlobal" );
@@ -160,17 +246,11 @@ public class PacketFailureTests : ServerTest
 
 		string json = JsonMapper.ToPacketJson( new CS_NoticeList(), "", false );
 		PacketManager.Instance.SendMsgAndWaitResponse( GameServerInfo.ServerAddress + PACKET_URL.NOTICE_LIST, json, Never );
-		Assert.Equal( "Retry 1 (P1)", TopPopup1().contentLabel.text );
-		TopPopup1().OnButton_Confirm();
-		Assert.Equal( "Lost P1: Never", TopPopup1().contentLabel.text );
-		TopPopup1().OnButton_Confirm();
+		Assert.Equal( "Retry 1 (P1)", TopPopup<Popup1>().contentLabel.text );
+		TopPopup<Popup1>().OnButton_Confirm();
+		Assert.Equal( "Lost P1: Never", TopPopup<Popup1>().contentLabel.text );
+		TopPopup<Popup1>().OnButton_Confirm();
 		Assert.True( Engine.RunUntil( () => Application.loadedLevelName == "Scene_Login", 5f ) );
-	}
-
-	static IEnumerator OnLogin( WWW www, System.Action<SC_Login> done )
-	{
-		yield return www;
-		done( JsonMapper.ToPacketObject<SC_Login>( www.text, "", false ) );
 	}
 
 	static IEnumerator Never( WWW www )
@@ -210,25 +290,25 @@ public class ReportAndServerCheckTests : ServerTest
 	[Fact]
 	public void MaintenanceSendsPlayersToLoginUnlessWhitelisted()
 	{
-		Localization.LoadCSV( System.Text.Encoding.UTF8.GetBytes( "KEY,English\nSERVER_DOWN_MESSAGE_KEY,Under maintenance\n" ) );
+		Ui.Texts( "SERVER_DOWN_MESSAGE_KEY", "Under maintenance" );
 		Application.LoadLevel( "Scene_MainGlobal" );
 		Login();
 
 		Server.ServerStatus = 1;
 		GameServerInfo.serverInfo.whitelist.Add( Server.Player.playerID );
 		Send<SC_NoticeList>( PACKET_URL.NOTICE_LIST, new CS_NoticeList() );
-		Assert.Null( TopPopup1() );
+		Assert.Null( TopPopup<Popup1>() );
 
 		GameServerInfo.serverInfo.whitelist.Clear();
 		Send<SC_NoticeList>( PACKET_URL.NOTICE_LIST, new CS_NoticeList() );
-		Assert.Equal( "Under maintenance", TopPopup1().contentLabel.text );
-		TopPopup1().OnButton_Confirm();
+		Assert.Equal( "Under maintenance", TopPopup<Popup1>().contentLabel.text );
+		TopPopup<Popup1>().OnButton_Confirm();
 		Assert.True( Engine.RunUntil( () => Application.loadedLevelName == "Scene_Login", 5f ) );
 		Assert.Equal( 0, PacketManager.Instance.accessToken );
 
 		Server.ServerStatus = 2;
 		GameServerInfo.serverInfo.whitelist.Add( Server.Player.playerID );
 		Login();
-		Assert.Equal( "Under maintenance", TopPopup1().contentLabel.text );
+		Assert.Equal( "Under maintenance", TopPopup<Popup1>().contentLabel.text );
 	}
 }

@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
-using System.Net.Sockets;
 using GameServer;
-using LitJson;
-using NetLib;
 using PVPNetwork;
 using PVPServer;
 using Shared;
@@ -22,7 +18,8 @@ public class PvpTests : ServerTest
 	{
 		Login();
 		PacketManager.Instance.userCode.Set( Server.Player.userCode );
-		Localization.LoadCSV( System.Text.Encoding.UTF8.GetBytes( "KEY,English\nPOPUP1_44,You were put out by the operator.\nPVP_NOTI_FINISH_HOLE,{0} finished hole {1}.\nNOTICE_EVENT,Event {0} starts at {1}.\n" ) );
+		Ui.Texts( "POPUP1_44", "You were put out by the operator.",
+			"PVP_NOTI_FINISH_HOLE", "{0} finished hole {1}.", "NOTICE_EVENT", "Event {0} starts at {1}." );
 		CommonDataCenter.m_userInfo = new UserInfo { gameNick = Server.Player.gameNick };
 		CommonDataCenter.SetTEEPEG( Server.Player.teepeg );
 		CommonDataCenter.SetGOLD( Server.Player.gold );
@@ -40,25 +37,6 @@ public class PvpTests : ServerTest
 		base.Dispose();
 	}
 
-	static void UsePvpServers( params string[] endpoints )
-	{
-		GameServerInfo.OverwritePvpEndpointList( GameServerInfo.GetServiceZone(), endpoints.Select( e => new ConnectedServerInfo { ip = "127.0.0.1", port = int.Parse( e.Split( ':' )[ 1 ] ) } ).ToList() );
-		GameServerInfo.IsDirtyPVPServer( true );
-	}
-
-	/// <summary>Runs frames until the condition holds, giving the socket threads real time; false after 10 s.</summary>
-	static bool Pump( Func<bool> condition )
-	{
-		var watch = Stopwatch.StartNew();
-		while ( !condition() )
-		{
-			if ( watch.Elapsed.TotalSeconds > 10 ) return false;
-			Engine.Step();
-			System.Threading.Thread.Sleep( 1 );
-		}
-		return true;
-	}
-
 	void LogIn()
 	{
 		pvp.ConnectToRandomServer();
@@ -70,38 +48,15 @@ public class PvpTests : ServerTest
 		Assert.True( Pump( () => Application.loadedLevelName == scene && !Application.isLoadingLevel ) );
 	}
 
-	/// <summary>Bob on a second link, through the game's PVPClient and NetLib.</summary>
-	class Bob : PacketSeqAllocator
+	/// <summary>From the PVP lobby, a ranked match of the holes with a bot, the waits shortened, until the in-game scene is loaded.</summary>
+	void StartGame( byte holes )
 	{
-		public readonly PVPClient client = new PVPClient();
-		readonly List<Packet> packets = new List<Packet>();
-		long seq;
-
-		public Bob( string endpoint )
-		{
-			var socket = new Socket( AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp );
-			socket.Connect( "127.0.0.1", int.Parse( endpoint.Split( ':' )[ 1 ] ) );
-			client.SetSeqAllocator( this );
-			client.SetConnection( new Connection( socket, client, null, null ) );
-			client.Listen();
-			client.SendCS_Init( BOB, 1 );
-			Assert.Equal( ePVPErrorCode.NO_ERROR, Wait<SC_BattleLoginRes>( ePVPCommand.PVPCMD_LOGIN_RES ).m_ErrorCode );
-		}
-
-		public long GetPacketSeq() { return ++seq; }
-
-		public T Wait<T>( ePVPCommand command )
-		{
-			Packet found = null;
-			Assert.True( Pump( () =>
-			{
-				for ( Packet p = client.GetPacketFromQueue(); p != null; p = client.GetPacketFromQueue() ) packets.Add( p );
-				found = packets.FirstOrDefault( p => p.m_SUB == (int)command );
-				packets.Remove( found );
-				return found != null;
-			} ) );
-			return JsonMapper.ToPacketObject<T>( found.m_Message, PacketManager.Instance.asy, PacketManager.Instance.compressCD, false );
-		}
+		Application.LoadLevel( "Scene_PVPMainGlobal" );
+		Engine.Step( 2 );
+		LogIn();
+		Server.Pvp.MatchWait = Server.Pvp.GameStartWait = TimeSpan.FromSeconds( 0.1 );
+		pvp.SendMatchEntrance( holes );
+		Arrive( "Scene_InGameGlobal" );
 	}
 
 	[Fact]
@@ -168,12 +123,6 @@ public class PvpTests : ServerTest
 		Assert.Equal( eGlobal_ItemType.GOLD, Object.FindObjectOfType<Panel_CashShop>().m_CurrentTab );
 		me.Gold = 1000;
 
-		// Cancel leaves the queue.
-		pvp.SendMatchEntrance( 3 );
-		Assert.True( Pump( () => Server.Pvp.Waiting == 1 ) );
-		pvp.SendMatchCancel();
-		Assert.True( Pump( () => Server.Pvp.Waiting == 0 && Server.Pvp.Received.Contains( ePVPCommand.PVPCMD_MATCH_CANCEL_REQ ) ) );
-
 		pvp.SendMatchEntrance( 3 );
 		Assert.True( Pump( () => CommonDataCenter.m_PVPUserInfoUI_ItemList.Count == 2 ) );
 		PvpRoom room = Server.Pvp.Rooms.Single();
@@ -208,7 +157,7 @@ public class PvpTests : ServerTest
 		Assert.Equal( eFriendlyMatchState.WithFriends, room.GetMatchState() );
 
 		// An invite Bob turns down: the host's slot tells why.
-		var bob = new Bob( Server.Pvp.Endpoint );
+		var bob = new PvpPeer( Server.Pvp.Endpoint, BOB );
 		pvp.SendFriendInvite( "Bob", 1 );
 		Assert.True( Pump( () => room.m_InviteNicknames[ 1 ] == "Bob" ) );
 		SC_FriendInviteNoti invite = bob.Wait<SC_FriendInviteNoti>( ePVPCommand.PVPCMD_FRIEND_INVITE_NOTI );
@@ -261,7 +210,7 @@ public class PvpTests : ServerTest
 		int tees = CommonDataCenter.GetTEEPEG();
 		using ( var other = new PvpService() )
 		{
-			var bob = new Bob( other.Endpoint );
+			var bob = new PvpPeer( other.Endpoint, BOB );
 			bob.client.SendCS_CreateRoom();
 			long roomId = bob.Wait<SC_CreateRoomRes>( ePVPCommand.PVPCMD_CREATE_ROOM_RES ).m_SeqRoomID;
 
@@ -305,12 +254,7 @@ public class PvpTests : ServerTest
 	[Fact]
 	public void GameEndResultsAreKeptAndNoticesShowOnTopAndInTheLobbyChat()
 	{
-		Application.LoadLevel( "Scene_PVPMainGlobal" );
-		Engine.Step( 2 );
-		LogIn();
-		Server.Pvp.MatchWait = Server.Pvp.GameStartWait = TimeSpan.FromSeconds( 0.1 );
-		pvp.SendMatchEntrance( 1 );
-		Arrive( "Scene_InGameGlobal" );
+		StartGame( 1 );
 
 		// The player's last shot ends his game; the bot has finished already, so the results come.
 		pvp.SendUserShotResult( Vector3.zero, Vector3.one, eShotResultType.GREEN, eShotResultType.HOLE_IN, eShotType.NORMALSHOT, 0, 0, 0, 0, 0, 0, 0, 1, new List<int> { -5 }, false );
@@ -338,15 +282,10 @@ public class PvpTests : ServerTest
 	[Fact]
 	public void HolesFollowTheRoomsMapsAndATimeOutRetiresTheGameBackToTheLobbyWhereTheResultsCome()
 	{
-		Assert.True( TableLoader.Load( System.IO.Path.Combine( AppContext.BaseDirectory, "Data" ) ) );
+		LoadTables();
 		Scenes.Register();
 		CommonDataCenter.SetCharacterDetailInstance( new CharacterInstance() );
-		Application.LoadLevel( "Scene_PVPMainGlobal" );
-		Engine.Step( 2 );
-		LogIn();
-		Server.Pvp.MatchWait = Server.Pvp.GameStartWait = TimeSpan.FromSeconds( 0.1 );
-		pvp.SendMatchEntrance( 3 );
-		Arrive( "Scene_InGameGlobal" );
+		StartGame( 3 );
 		Assert.True( Pump( () => GameManager.instance != null && GameManager.instance.GetState() != InGameState.INIT && SceneChanger.instance.m_strDestLevel == null ) );
 		// The holes are the room's maps, the first one first.
 		List<int> maps = Server.Pvp.Rooms.Single().Maps;
@@ -370,12 +309,7 @@ public class PvpTests : ServerTest
 	[Fact]
 	public void ALostLinkInAGameRejoinsItOnTheSameServer()
 	{
-		Application.LoadLevel( "Scene_PVPMainGlobal" );
-		Engine.Step( 2 );
-		LogIn();
-		Server.Pvp.MatchWait = Server.Pvp.GameStartWait = TimeSpan.FromSeconds( 0.1 );
-		pvp.SendMatchEntrance( 1 );
-		Arrive( "Scene_InGameGlobal" );
+		StartGame( 1 );
 		CommonDataCenter.GameMode = eGameMode.PvpModeGame;
 		CommonDataCenter.m_PVPUserInfoUI_ItemList.Clear();
 

@@ -11,7 +11,7 @@ public class SceneTests : EngineTest
 		foreach ( string scene in new[] { "Scene_Login", "Scene_Empty", "Scene_MainGlobal", "Scene_ShopGlobal", "Scene_LockerRoom", "Scene_InGameGlobal" } )
 			Engine.RegisterScene( scene, () => { m_loaded.Add( scene ); new GameObject( "SceneObject" ).AddComponent<UIPanel>(); } );
 		Scenes.BuildKeptObjects();
-		Localization.LoadCSV( System.Text.Encoding.UTF8.GetBytes( "KEY,English\nPOPUP2_11,Quit the game?\nPOPUP1_196,Finish the tutorial first\n" ) );
+		Ui.Texts( "POPUP2_11", "Quit the game?", "POPUP1_196", "Finish the tutorial first" );
 		Application.LoadLevel( "Scene_MainGlobal" );
 		Engine.Step();
 	}
@@ -144,7 +144,7 @@ public class SceneTests : EngineTest
 		Assert.False( PopupManager.IsPopupActive() );
 		Tutorial_Manager.Instance.is_tutorial = false;
 
-		Assert.True( TableLoader.Load( System.IO.Path.Combine( System.AppContext.BaseDirectory, "Data" ) ) );
+		LoadTables();
 		CommonDataCenter.GameModeGlobal = Shared.eGameModeGlobal.STAGE;
 		CommonDataCenter.m_GlobalStageModeData.game_idx = 11010;
 		Engine.RegisterScene( InGameScene.NAME, () => InGameScene.Build() );

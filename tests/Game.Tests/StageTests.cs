@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using JALMETEC_PACKET;
 using Shared;
@@ -12,7 +11,7 @@ public class StageTests : ServerTest
 	public StageTests()
 	{
 		Scenes.Register();
-		Assert.True( TableLoader.Load( Path.Combine( AppContext.BaseDirectory, "Data" ) ) );
+		LoadTables();
 		Login();
 		GameServerInfo.LogAddress = Server.ServerAddress + "log/";
 		CommonDataCenter.m_userInfo = new UserInfo { gameNick = "Golfer" };
@@ -239,17 +238,15 @@ public class StageTests : ServerTest
 		Assert.True( panel.Slot_AllClear.Button.isEnabled );
 
 		panel.OnBtn_AllClear();
-		Engine.RunUntil( () => TopPopup1() != null, 5f );
-		Assert.Equal( "SELECT_STEP_ALL_CLEAR_SUCCESS", TopPopup1().contentLabel.text );
-		TopPopup1().OnButton_Confirm();
+		Assert.Equal( "SELECT_STEP_ALL_CLEAR_SUCCESS", TopPopup<Popup1>().contentLabel.text );
+		TopPopup<Popup1>().OnButton_Confirm();
 		Assert.True( CommonDataCenter.m_GlobalStageModeData.get_license_info( 11000 ).isReceiveAllClearReward );
 		Assert.False( panel.Slot_AllClear.Button.isEnabled );
 		Assert.True( panel.Slot_AllClear.EF_Clear.activeSelf && panel.Slot_AllClear.Obj_Received.activeSelf );
 		Assert.Equal( new[] { 11000 }, Server.Player.allClearRewards );
 
 		panel.OnBtn_AllClear();
-		Engine.RunUntil( () => TopPopup1() != null, 5f );
-		Assert.Equal( "ERR_WRONG_PARAMS", TopPopup1().contentLabel.text );
+		Assert.Equal( "ERR_WRONG_PARAMS", TopPopup<Popup1>().contentLabel.text );
 		Assert.Single( Server.Player.allClearRewards );
 	}
 
@@ -313,28 +310,5 @@ public class StageTests : ServerTest
 
 		Assert.True( CommonDataCenter.isEditingBotData );
 		Assert.Equal( new[] { "BOT_7", "BOT_9" }, CommonDataCenter.m_BotDataList[ 0 ].Select( b => b.nick ) );
-	}
-
-	[Fact]
-	public void TheRemainingTimeSlotCountsDownAndCallsBackOnceAtTheEnd()
-	{
-		var slot = new GameObject( "Slot_RemainTime" ).AddComponent<Slot_RemainTime>();
-		slot.Text_RemainTime = slot.gameObject.AddComponent<UILabel>();
-		int calls = 0;
-		slot.SetRemainTime( Time_Handler.ServerTime.AddHours( 26 ).AddMinutes( 3 ).AddSeconds( 30 ) );
-		slot.SetCallback( () => calls++ );
-		Engine.Step();
-		Assert.Contains( "[FFF000]02 : 03 : 2", slot.Text_RemainTime.text );
-
-		Time_Handler.serverTimeOffset = TimeSpan.FromHours( 27 );
-		try
-		{
-			Engine.Step( 3 );
-		}
-		finally
-		{
-			Time_Handler.serverTimeOffset = TimeSpan.Zero;
-		}
-		Assert.Equal( 1, calls );
 	}
 }
