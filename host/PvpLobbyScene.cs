@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -59,7 +58,7 @@ public static class PvpLobbyScene
 		prefab.SetActive( false );
 		prefab.AddComponent<UIPanel>();
 		T component = prefab.AddComponent<T>();
-		Fill( component );
+		Scenes.Fill( component, s_arrayLengths, s_sceneLinks );
 		return component;
 	}
 
@@ -70,42 +69,7 @@ public static class PvpLobbyScene
 		{
 			var row = new GameObject( typeof( T ).Name + i );
 			row.transform.SetParent( list.transform );
-			Fill( row.AddComponent<T>() );
+			Scenes.Fill( row.AddComponent<T>(), s_arrayLengths, s_sceneLinks );
 		}
-	}
-
-	static void Fill( Component component )
-	{
-		foreach ( var field in component.GetType().GetFields( System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance ) )
-		{
-			if ( s_sceneLinks.Contains( field.Name ) || field.GetValue( component ) != null && !( field.GetValue( component ) is Array array && array.Length == 0 ) )
-				continue;
-			if ( field.FieldType == typeof( GameObject ) )
-				field.SetValue( component, Child( component, field.Name ) );
-			else if ( typeof( Component ).IsAssignableFrom( field.FieldType ) )
-				field.SetValue( component, Make( component, field.Name, field.FieldType ) );
-			else if ( field.FieldType.IsArray && s_arrayLengths.ContainsKey( field.Name ) )
-			{
-				Type kind = field.FieldType.GetElementType();
-				var items = Array.CreateInstance( kind, s_arrayLengths[ field.Name ] );
-				for ( int i = 0; i < items.Length; i++ )
-					items.SetValue( kind == typeof( GameObject ) ? (object)Child( component, field.Name + i ) : Make( component, field.Name + i, kind ), i );
-				field.SetValue( component, items );
-			}
-		}
-	}
-
-	static GameObject Child( Component parent, string name )
-	{
-		var go = new GameObject( name );
-		go.transform.SetParent( parent.transform );
-		return go;
-	}
-
-	static Component Make( Component parent, string name, Type kind )
-	{
-		Component value = Child( parent, name ).AddComponent( kind );
-		Fill( value );
-		return value;
 	}
 }

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -70,44 +73,54 @@ public static class Scenes
 		var go = new GameObject( name );
 		go.SetActive( false );
 		T component = go.AddComponent<T>();
-		FillFields( component );
+		Fill( component );
 		go.SetActive( active );
 		return component;
 	}
 
-	static void FillFields( Component component )
+	/// <summary>
+	/// Gives each empty public game object or component field of the component a child of its own, filled the same way,
+	/// and each empty slot of an array field one; an array with no slots gets the length arrayLengths gives its name.
+	/// Fields named in sceneLinks point at other objects of the scene and are left.
+	/// </summary>
+	public static void Fill( Component component, Dictionary<string, int> arrayLengths = null, HashSet<string> sceneLinks = null )
 	{
-		foreach ( var field in component.GetType().GetFields( System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance ) )
+		foreach ( var field in component.GetType().GetFields( BindingFlags.Public | BindingFlags.Instance ) )
 		{
-			if ( typeof( Component ).IsAssignableFrom( field.FieldType ) && field.GetValue( component ) == null )
+			if ( sceneLinks != null && sceneLinks.Contains( field.Name ) )
+				continue;
+			object value = field.GetValue( component );
+			if ( IsPart( field.FieldType ) && value == null )
+				field.SetValue( component, Child( component, field.Name, field.FieldType, arrayLengths, sceneLinks ) );
+			else if ( field.FieldType.IsArray && IsPart( field.FieldType.GetElementType() ) )
 			{
-				field.SetValue( component, Child( component, field.Name, field.FieldType ) );
-			}
-			else if ( field.FieldType == typeof( GameObject ) && field.GetValue( component ) == null )
-			{
-				var child = new GameObject( field.Name );
-				child.transform.SetParent( component.transform );
-				field.SetValue( component, child );
-			}
-			else if ( field.FieldType.IsArray && typeof( Component ).IsAssignableFrom( field.FieldType.GetElementType() ) && field.GetValue( component ) != null )
-			{
-				// An array the class sizes itself gets a child for each of its empty slots.
-				var array = (System.Array)field.GetValue( component );
-				for ( int i = 0; i < array.Length; i++ )
+				var array = (Array)value;
+				int length;
+				if ( ( array == null || array.Length == 0 ) && arrayLengths != null && arrayLengths.TryGetValue( field.Name, out length ) )
+					field.SetValue( component, array = Array.CreateInstance( field.FieldType.GetElementType(), length ) );
+				for ( int i = 0; array != null && i < array.Length; i++ )
 				{
 					if ( array.GetValue( i ) == null )
-						array.SetValue( Child( component, field.Name + i, field.FieldType.GetElementType() ), i );
+						array.SetValue( Child( component, field.Name + i, field.FieldType.GetElementType(), arrayLengths, sceneLinks ), i );
 				}
 			}
 		}
 	}
 
-	static Component Child( Component parent, string name, System.Type type )
+	static bool IsPart( Type type )
+	{
+		return type == typeof( GameObject ) || typeof( Component ).IsAssignableFrom( type );
+	}
+
+	/// <summary>A child of the component: a game object, or the component of the type on it, filled.</summary>
+	static object Child( Component parent, string name, Type type, Dictionary<string, int> arrayLengths, HashSet<string> sceneLinks )
 	{
 		var child = new GameObject( name );
 		child.transform.SetParent( parent.transform );
+		if ( type == typeof( GameObject ) )
+			return child;
 		Component value = child.AddComponent( type );
-		FillFields( value );
+		Fill( value, arrayLengths, sceneLinks );
 		return value;
 	}
 
@@ -131,7 +144,7 @@ public static class Scenes
 		var go = new GameObject( "Panel_MainGlobal" );
 		go.SetActive( false );
 		Panel_MainGlobal main = go.AddComponent<Panel_MainGlobal>();
-		FillFields( main );
+		Fill( main );
 		main.Sprite_CharNotiBG.gameObject.AddComponent<TweenScale>();
 		main.Sprite_CharNotiBG.gameObject.AddComponent<TweenAlpha>();
 		main.Sprite_CharNotiBG.gameObject.SetActive( false );

@@ -20,7 +20,7 @@ public static class StageScene
 		// The club skin carousel, with its card prefab and the popups it opens.
 		var clubSkin = Panel<Panel_ClubSkinChange>( "Panel_ClubSkinChange" );
 		var skinCard = Prefab( "ClubSkinCard" );
-		Fill( skinCard.AddComponent<ClubSkinCard>() );
+		Scenes.Fill( skinCard.AddComponent<ClubSkinCard>() );
 		clubSkin.Prefab_ClubSkinCard = skinCard;
 		Panel<Popup_BuyClubSkin>( "Popup_BuyClubSkin" );
 		Panel<Popup_ClubSkinSkillInfo>( "Popup_ClubSkinSkillInfo" );
@@ -34,13 +34,13 @@ public static class StageScene
 		stepGo.AddComponent<UIPanel>();
 		var step = stepGo.AddComponent<Panel_SelectStep>();
 		var stepButton = Prefab( "Btn_Step" );
-		Fill( stepButton.AddComponent<Btn_Step>() );
+		Scenes.Fill( stepButton.AddComponent<Btn_Step>() );
 		stepButton.AddComponent<UIButton>();
 		stepButton.AddComponent<UIDragCamera>();
 		step.Btn_Step = stepButton;
 		step.Obj_ViewCamera = Child( stepGo, "Obj_ViewCamera" );
 		step.Obj_ViewCamera.AddComponent<UIDraggableCamera>();
-		Fill( step );
+		Scenes.Fill( step );
 		step.Mission.MissionSlot = Slots<MissionSlot>( step.Mission.gameObject, 3 );
 		step.MissionSlot = step.Mission.MissionSlot;
 		step.PopUp_InputBotSeq.Input_BotSeq = Slots<UIInput>( step.PopUp_InputBotSeq.gameObject, 3 );
@@ -56,10 +56,10 @@ public static class StageScene
 		hole.sprite_HoleImg = Child( holeGo, "sprite_HoleImg" ).AddComponent<UISprite>();
 		hole.sprite_HoleImg.gameObject.AddComponent<UIButton>();
 		hole.sprite_HoleImg.gameObject.AddComponent<BoxCollider>();
-		Fill( hole );
+		Scenes.Fill( hole );
 		hole.tween_position.enabled = false;
 		main.Hole_Item = hole;
-		Fill( main );
+		Scenes.Fill( main );
 		mainGo.SetActive( true );
 		return main;
 	}
@@ -72,26 +72,8 @@ public static class StageScene
 		if ( typeof( T ) != typeof( UIPanel ) )
 			go.AddComponent<UIPanel>();
 		T component = go.AddComponent<T>();
-		Fill( component );
+		Scenes.Fill( component );
 		return component;
-	}
-
-	/// <summary>Gives each empty public widget, component or object field of the component a child of its own, filled the same way.</summary>
-	static void Fill( Component component )
-	{
-		foreach ( var field in component.GetType().GetFields() )
-		{
-			if ( field.IsStatic || field.GetValue( component ) != null )
-				continue;
-			if ( field.FieldType == typeof( GameObject ) )
-				field.SetValue( component, Child( component.gameObject, field.Name ) );
-			else if ( typeof( Component ).IsAssignableFrom( field.FieldType ) )
-			{
-				Component value = Child( component.gameObject, field.Name ).AddComponent( field.FieldType );
-				field.SetValue( component, value );
-				Fill( value );
-			}
-		}
 	}
 
 	/// <summary>A prefab: an object kept out of the scene, that the scene's objects clone.</summary>
@@ -115,7 +97,7 @@ public static class StageScene
 		for ( int i = 0; i < count; i++ )
 		{
 			slots[ i ] = Child( parent, typeof( T ).Name + i ).AddComponent<T>();
-			Fill( slots[ i ] );
+			Scenes.Fill( slots[ i ] );
 		}
 		return slots;
 	}
