@@ -1,7 +1,5 @@
 // Plain stand-in for the game's PVP server: a seat of a room, a player's link or a bot, and his game so far.
 using System;
-using System.Collections.Generic;
-using Shared;
 
 namespace GameServer
 {

@@ -7,7 +7,6 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using JALMETEC_PACKET;
-using Shared;
 
 namespace GameServer
 {
@@ -17,7 +16,7 @@ namespace GameServer
 		Thread m_thread;
 
 		/// <summary>The request handlers by page ("DIR/Name.aspx"): each gets the request's message and returns the reply.</summary>
-		readonly Dictionary<string, Func<Request, SCPacket>> m_handlers = new Dictionary<string, Func<Request, SCPacket>>(StringComparer.OrdinalIgnoreCase);
+		readonly Dictionary<string, Func<string, SCPacket>> m_handlers = new Dictionary<string, Func<string, SCPacket>>(StringComparer.OrdinalIgnoreCase);
 
 		/// <summary>The player's state.</summary>
 		public PlayerState Player { get; } = PlayerState.Load();
@@ -57,7 +56,7 @@ namespace GameServer
 		/// <summary>Answers the page with the handler: the request is decoded as TRequest.</summary>
 		public void Handle<TRequest>(string page, Func<TRequest, SCPacket> handler)
 		{
-			m_handlers[page] = request => handler(LitJson.JsonMapper.ToPacketObject<TRequest>(request.message, Player.asy, request.compress, false));
+			m_handlers[page] = message => handler(LitJson.JsonMapper.ToPacketObject<TRequest>(message, Player.asy, false, false));
 		}
 
 		/// <summary>Starts listening; port 0 takes a free one.</summary>
@@ -92,14 +91,6 @@ namespace GameServer
 			}
 		}
 
-		/// <summary>A decoded request: the form's message and what its envelope says of it.</summary>
-		public class Request
-		{
-			public string message;
-			public bool compress;
-			public bool encrypted;
-		}
-
 		void Answer(HttpListenerContext context)
 		{
 			string page = context.Request.Url.AbsolutePath.Replace("//", "/").TrimStart('/');
@@ -108,18 +99,17 @@ namespace GameServer
 			string text = "unknown request " + page;
 			try
 			{
-				Func<Request, SCPacket> handler;
+				Func<string, SCPacket> handler;
 				if (m_handlers.TryGetValue(page, out handler))
 				{
 					string form;
 					using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8)) form = reader.ReadToEnd();
-					var request = new Request { message = Field(form, "message") };
-					LitJson.JsonData envelope = LitJson.JsonMapper.ToObject(request.message);
-					request.compress = (int)envelope["z"] != 0;
-					request.encrypted = (int)envelope["e"] != 0;
+					string message = Field(form, "message");
+					// The reply is packed as the request's envelope says it was: encrypted, compressed.
+					LitJson.JsonData envelope = LitJson.JsonMapper.ToObject(message);
 					SCPacket reply;
-					lock (Player) reply = handler(request);
-					text = PacketJsonMapper.Pack(reply.GetType().Name, LitJson.JsonMapper.ToJson(reply), request.encrypted ? Player.asy : "", request.compress, ServerStatus);
+					lock (Player) reply = handler(message);
+					text = PacketJsonMapper.Pack(reply.GetType().Name, LitJson.JsonMapper.ToJson(reply), (int)envelope["e"] != 0 ? Player.asy : "", (int)envelope["z"] != 0, ServerStatus);
 					status = 200;
 				}
 			}
