@@ -4,7 +4,6 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using ChatServer;
-using LitJson;
 using Shared;
 
 namespace GameServer
@@ -71,12 +70,12 @@ namespace GameServer
 					Send(peer, ChatPacket.SUB.SC_SendChatRes, new SC_SendChatRes { m_ErrorCode = eChatErrorCode.ERR_NONE });
 					var chat = new SC_BroadcastChatNotiAll { m_Nickname = nick, m_Message = "[CHAT]\t" + nick + " : " + peer.Read<CS_SendChatReq>(message).m_Message + "\t" + channel, m_ProfileImgUrl = "" };
 					foreach (Peer p in LoggedIn.Where(p => p.Channel == channel))
-						SendPlain(p, ChatPacket.SUB.SC_BroadcastChatNotiAll, chat);
+						p.SendPlain((int)ChatPacket.SUB.SC_BroadcastChatNotiAll, chat);
 					break;
 				case ChatPacket.SUB.CS_UserNotify:
 					var notify = new SC_UserNotifyBroadCast { userNotify = peer.Read<CS_UserNotify>(message).userNotify };
 					foreach (Peer p in LoggedIn.Where(p => p != peer))
-						SendPlain(p, ChatPacket.SUB.SC_UserNotifyBroadCast, notify);
+						p.SendPlain((int)ChatPacket.SUB.SC_UserNotifyBroadCast, notify);
 					break;
 			}
 		}
@@ -91,7 +90,7 @@ namespace GameServer
 				res.m_ErrorCode = eChatErrorCode.ERR_CONN_EXCEED_COUNT_LIMITED;
 			if (res.m_ErrorCode != eChatErrorCode.ERR_NONE)
 			{
-				peer.Send((int)ChatPacket.SUB.SC_AuthentificationRes, JsonMapper.ToPacketJson(res, "", false, false));
+				peer.SendPlain((int)ChatPacket.SUB.SC_AuthentificationRes, res);
 				return;
 			}
 			// The same account on an older link: that one is told and closed.
@@ -114,17 +113,12 @@ namespace GameServer
 		{
 			lock (this)
 				foreach (Peer p in LoggedIn)
-					SendPlain(p, ChatPacket.SUB.SC_BroadcastChatNotiAll, new SC_BroadcastChatNotiAll { m_Nickname = string.Empty, m_Message = "[System] " + text, m_ProfileImgUrl = string.Empty });
+					p.SendPlain((int)ChatPacket.SUB.SC_BroadcastChatNotiAll, new SC_BroadcastChatNotiAll { m_Nickname = string.Empty, m_Message = "[System] " + text, m_ProfileImgUrl = string.Empty });
 		}
 
 		static void Send(Peer peer, ChatPacket.SUB sub, object packet)
 		{
 			peer.SendPacket((int)sub, packet);
-		}
-
-		static void SendPlain(Peer peer, ChatPacket.SUB sub, object packet)
-		{
-			peer.Send((int)sub, JsonMapper.ToPacketJson(packet, "", false, false));
 		}
 
 		public void Dispose()

@@ -189,7 +189,7 @@ namespace GameServer
 			PvpUser user;
 			if (!Users.TryGetValue(req.m_AccessToken, out user))
 			{
-				peer.Send((int)ePVPCommand.PVPCMD_LOGIN_RES, JsonMapper.ToPacketJson(new SC_BattleLoginRes { m_ErrorCode = ePVPErrorCode.ERR_CONN_REFUSE_FAILED }, "", false, false));
+				peer.SendPlain((int)ePVPCommand.PVPCMD_LOGIN_RES, new SC_BattleLoginRes { m_ErrorCode = ePVPErrorCode.ERR_CONN_REFUSE_FAILED });
 				return;
 			}
 			// The same account on an older link, of any PVP server: that one is told and closed.
@@ -477,7 +477,7 @@ namespace GameServer
 		{
 			lock (s_lock)
 				foreach (Peer p in LoggedIn(this))
-					p.Send((int)ePVPCommand.PVPCMD_NOTIFY_BROADCAST, JsonMapper.ToPacketJson(new SC_NotifyBroadcast { m_Contents = contents }, "", false, false));
+					p.SendPlain((int)ePVPCommand.PVPCMD_NOTIFY_BROADCAST, new SC_NotifyBroadcast { m_Contents = contents });
 		}
 
 		/// <summary>The operator puts a player out: he is told so.</summary>

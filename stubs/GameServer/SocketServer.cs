@@ -128,6 +128,12 @@ namespace GameServer
 			return Send(sub, JsonMapper.ToPacketJson(packet, User?.Key ?? "", User?.Compress ?? false, false));
 		}
 
+		/// <summary>Sends the packet in a plain envelope, whatever the account's.</summary>
+		public bool SendPlain(int sub, object packet)
+		{
+			return Send(sub, JsonMapper.ToPacketJson(packet, "", false, false));
+		}
+
 		public bool Send(int sub, string message)
 		{
 			byte[] body = Encoding.UTF8.GetBytes(message ?? "");
