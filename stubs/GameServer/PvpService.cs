@@ -68,6 +68,8 @@ namespace GameServer
 				return;
 			PvpUser user = User(peer);
 			PvpRoom room = m_rooms.FirstOrDefault(r => r.SlotOf(peer) >= 0);
+			int slot = room?.SlotOf(peer) ?? -1;
+			bool master = room != null && room.Master == slot;
 			switch (command)
 			{
 				case ePVPCommand.PVPCMD_KEEP_ALIVE_REQ:
@@ -108,9 +110,9 @@ namespace GameServer
 					break;
 				case ePVPCommand.PVPCMD_KICK_USER_REQ:
 					int kicked = peer.Read<CS_KickUserReq>(message).m_SlotNum;
-					if (room == null || room.Master != room.SlotOf(peer) || kicked < 0 || kicked >= PvpRoom.SLOTS || room.Slots[kicked] == null || kicked == room.Master)
+					if (!master || kicked < 0 || kicked >= PvpRoom.SLOTS || room.Slots[kicked] == null || kicked == room.Master)
 					{
-						Send(peer, ePVPCommand.PVPCMD_KICK_USER_RES, new SC_PVPResult { m_ErrorCode = room == null || room.Master != room.SlotOf(peer) ? ePVPErrorCode.ERR_ROOM_NOTMASTER : ePVPErrorCode.ERR_INCORRECT_PARAM });
+						Send(peer, ePVPCommand.PVPCMD_KICK_USER_RES, new SC_PVPResult { m_ErrorCode = !master ? ePVPErrorCode.ERR_ROOM_NOTMASTER : ePVPErrorCode.ERR_INCORRECT_PARAM });
 						break;
 					}
 					Send(peer, ePVPCommand.PVPCMD_KICK_USER_RES, new SC_PVPResult());
@@ -123,14 +125,14 @@ namespace GameServer
 						Send(peer, ePVPCommand.PVPCMD_READY_GAME_RES, new SC_PVPResult { m_ErrorCode = ePVPErrorCode.ERR_STATE_NOT_ALLOW });
 						break;
 					}
-					PvpMember me = room.Slots[room.SlotOf(peer)];
+					PvpMember me = room.Slots[slot];
 					me.Ready = !me.Ready;
 					Send(peer, ePVPCommand.PVPCMD_READY_GAME_RES, new SC_PVPResult());
-					SendRoom(room, ePVPCommand.PVPCMD_READY_GAME_NOTI, new SC_ReadyGameNotiAll { m_IsReady = me.Ready, m_SlotNum = room.SlotOf(peer) });
+					SendRoom(room, ePVPCommand.PVPCMD_READY_GAME_NOTI, new SC_ReadyGameNotiAll { m_IsReady = me.Ready, m_SlotNum = slot });
 					break;
 				case ePVPCommand.PVPCMD_CHANGE_ROOM_INFO_REQ:
 					var change = peer.Read<CS_ChangeRoomInfoReq>(message);
-					ePVPErrorCode changeError = room == null || room.Master != room.SlotOf(peer) ? ePVPErrorCode.ERR_ROOM_NOTMASTER
+					ePVPErrorCode changeError = !master ? ePVPErrorCode.ERR_ROOM_NOTMASTER
 						: room.Playing ? ePVPErrorCode.ERR_ROOM_ALREADY_STARTGAME
 						: change.m_HoleCount != 1 && change.m_HoleCount != 3 && change.m_HoleCount != 9 ? ePVPErrorCode.ERR_INCORRECT_PARAM : ePVPErrorCode.NO_ERROR;
 					Send(peer, ePVPCommand.PVPCMD_CHANGE_ROOM_INFO_RES, new SC_ChangeRoomInfoRes { m_ErrorCode = changeError });
@@ -148,7 +150,7 @@ namespace GameServer
 						SendRoom(room, ePVPCommand.PVPCMD_ROOM_CHAT_NOTI, new SC_RoomChatNotiAll { m_Message = chat, m_ChatUserCode = user.UserCode });
 					break;
 				case ePVPCommand.PVPCMD_START_GAME_REQ:
-					ePVPErrorCode startError = room == null || room.Master != room.SlotOf(peer) ? ePVPErrorCode.ERR_ROOM_NOTMASTER
+					ePVPErrorCode startError = !master ? ePVPErrorCode.ERR_ROOM_NOTMASTER
 						: room.Playing ? ePVPErrorCode.ERR_ROOM_ALREADY_STARTGAME
 						: room.Members.Count() < 2 ? ePVPErrorCode.ERR_ROOM_EMPTY
 						: room.Members.Any(m => m.Peer != peer && !m.Ready) ? ePVPErrorCode.ERR_ROOM_NOT_ALLREADYUSER
@@ -177,7 +179,7 @@ namespace GameServer
 					Send(peer, ePVPCommand.PVPCMD_RETIRE_GAME_RES, new SC_PVPResult { m_ErrorCode = room != null && room.Playing ? ePVPErrorCode.NO_ERROR : ePVPErrorCode.ERR_STATE_NOT_ALLOW });
 					if (room != null && room.Playing)
 					{
-						room.Slots[room.SlotOf(peer)].Finished = true;
+						room.Slots[slot].Finished = true;
 						EndGameIfOver(room);
 					}
 					break;
