@@ -41,6 +41,7 @@ public abstract class EngineTest : IDisposable
 		CommonDataCenter.isNewEvent = CommonDataCenter.isNewShop = false;
 		CommonDataCenter.m_GlobalEventInfoList.Clear();
 		CommonDataCenter.m_GlobalPremiumOwnList.Clear();
+		CommonDataCenter.m_GlobalStageModeData = new Shared.GlobalStageModeData();
 	}
 
 	/// <summary>The tables the game ships, copied beside the tests.</summary>
