@@ -56,7 +56,7 @@ public static class InGameScene
 		gm.PuttingBallPredictor.line = gm.PuttingBallPredictor.gameObject.AddComponent<LineRenderer>();
 		Child( gm.eventObject, "Event", true ).AddComponent<Animation>();
 		gm.eventObject.SetActive( false );
-		gm.warnningEffect = Prefab<ParticleEffectManager>( "WarningEffect" ).gameObject;
+		gm.warnningEffect = Prefab( typeof( ParticleEffectManager ), "WarningEffect" ).gameObject;
 		Child( world, "CameraDrag", true ).AddComponent<CameraDrag>();
 		gmObject.SetActive( true );
 
@@ -96,11 +96,6 @@ public static class InGameScene
 		if ( !s_panelTypes.TryGetValue( name, out type ) )
 			type = typeof( UIPanel );
 		return Prefab( type, name ).gameObject;
-	}
-
-	static T Prefab<T>( string name ) where T : Component
-	{
-		return (T)Prefab( typeof( T ), name );
 	}
 
 	static Component Prefab( Type type, string name )

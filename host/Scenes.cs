@@ -141,20 +141,18 @@ public static class Scenes
 		MailPanels.AchievementList( "Main_Achievement" );
 		LobbyPanel<Panel_LobbyChat>( "Main_LobbyChat" );
 
-		var go = new GameObject( "Panel_MainGlobal" );
-		go.SetActive( false );
-		Panel_MainGlobal main = go.AddComponent<Panel_MainGlobal>();
-		Fill( main );
+		Panel_MainGlobal main = Panel<Panel_MainGlobal>( "Panel_MainGlobal", false );
 		main.Sprite_CharNotiBG.gameObject.AddComponent<TweenScale>();
 		main.Sprite_CharNotiBG.gameObject.AddComponent<TweenAlpha>();
 		main.Sprite_CharNotiBG.gameObject.SetActive( false );
 		foreach ( string clip in new[] { "Ani_OpenGameCenter", "Ani_CloseGameCenter" } )
 			main.Ani_Main.AddClip( new AnimationClip { name = clip, length = 0.5f }, clip );
-		go.SetActive( true );
+		main.gameObject.SetActive( true );
 		return main;
 	}
 
-	static T LobbyPanel<T>( string name ) where T : Component
+	/// <summary>A panel the scene holds hidden until it is shown: a UIPanel with the component and its widgets.</summary>
+	public static T LobbyPanel<T>( string name ) where T : Component
 	{
 		T panel = Panel<T>( name, false );
 		if ( panel.GetComponent<UIPanel>() == null )

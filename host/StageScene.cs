@@ -10,22 +10,22 @@ public static class StageScene
 
 	public static StageGlobal_Main Build()
 	{
-		Panel<Panel_ChallengeModeLevel>( "Panel_ChallengeModeLevel" );
-		Panel<Popup_License>( "Popup_License" );
-		Panel<Popup_GetLicense>( "Popup_GetLicense" );
-		Panel<Popup_ResourceDownload>( "Panel_ResourceDownload" );
-		Panel<Panel_TotalHelp>( "Panel_TotalHelp" );
+		Scenes.LobbyPanel<Panel_ChallengeModeLevel>( "Panel_ChallengeModeLevel" );
+		Scenes.LobbyPanel<Popup_License>( "Popup_License" );
+		Scenes.LobbyPanel<Popup_GetLicense>( "Popup_GetLicense" );
+		Scenes.LobbyPanel<Popup_ResourceDownload>( "Panel_ResourceDownload" );
+		Scenes.LobbyPanel<Panel_TotalHelp>( "Panel_TotalHelp" );
 		MailPanels.MailBox();
 		MailPanels.AchievementList();
 		// The club skin carousel, with its card prefab and the popups it opens.
-		var clubSkin = Panel<Panel_ClubSkinChange>( "Panel_ClubSkinChange" );
+		var clubSkin = Scenes.LobbyPanel<Panel_ClubSkinChange>( "Panel_ClubSkinChange" );
 		var skinCard = Prefab( "ClubSkinCard" );
 		Scenes.Fill( skinCard.AddComponent<ClubSkinCard>() );
 		clubSkin.Prefab_ClubSkinCard = skinCard;
-		Panel<Popup_BuyClubSkin>( "Popup_BuyClubSkin" );
-		Panel<Popup_ClubSkinSkillInfo>( "Popup_ClubSkinSkillInfo" );
-		Panel<Popup_ShopNew>( "Popup_ShopNew" );
-		Panel<UIPanel>( "Panel_ChallengeMode" );
+		Scenes.LobbyPanel<Popup_BuyClubSkin>( "Popup_BuyClubSkin" );
+		Scenes.LobbyPanel<Popup_ClubSkinSkillInfo>( "Popup_ClubSkinSkillInfo" );
+		Scenes.LobbyPanel<Popup_ShopNew>( "Popup_ShopNew" );
+		Scenes.LobbyPanel<UIPanel>( "Panel_ChallengeMode" );
 		new GameObject( "StoryScriptManager" ).AddComponent<StoryScriptManager>();
 
 		// The step panel: its step button prefab is a button that drags the strip's camera.
@@ -62,18 +62,6 @@ public static class StageScene
 		Scenes.Fill( main );
 		mainGo.SetActive( true );
 		return main;
-	}
-
-	/// <summary>A panel of the scene, hidden until it is shown, with its widgets.</summary>
-	static T Panel<T>( string name ) where T : Component
-	{
-		var go = new GameObject( name );
-		go.SetActive( false );
-		if ( typeof( T ) != typeof( UIPanel ) )
-			go.AddComponent<UIPanel>();
-		T component = go.AddComponent<T>();
-		Scenes.Fill( component );
-		return component;
 	}
 
 	/// <summary>A prefab: an object kept out of the scene, that the scene's objects clone.</summary>
