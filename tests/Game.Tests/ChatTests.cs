@@ -1,11 +1,9 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using ChatServer;
 using GameServer;
 using LitJson;
 using NetLib;
-using PVPNetwork;
 using UnityEngine;
 using Xunit;
 

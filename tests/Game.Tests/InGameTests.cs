@@ -1,4 +1,3 @@
-using System;
 using Shared;
 using UnityEngine;
 using Xunit;
@@ -217,26 +216,6 @@ public class InGameTests : ServerTest
 	}
 
 	[Fact]
-	public void MissionsClearedInPlayShowTheirToastAndThePopupListsTheStepsMissionsWithTheirState()
-	{
-		StartStage( 11010, 2f, 290f );
-		InGameUI_MissionInfo toast = GameManager.GetInGameUI().MissionInfo;
-		HoleOutWithAPutt();
-		Assert.True( Engine.RunUntil( () => toast.Obj_MissionBox.activeSelf, 20f ) );
-		Assert.Equal( "MISSION_DESC_1101001 MISSION_DATACENTER_COMPLETE", toast.Text_MissionDesc.text );
-		Assert.True( toast.Sprite_NoticeNew.gameObject.activeSelf );
-		Engine.RunFor( 2.5f );
-		Assert.False( toast.Obj_MissionBox.activeSelf );
-
-		InGameUI_Popup_MissionInfo popup = PanelManager.GetPanel( "Popup_MissionInfo" ).GetComponent<InGameUI_Popup_MissionInfo>();
-		popup.Show();
-		Assert.Equal( "MISSION_DESC_1101001", popup.MissionSlot[ 0 ].label_Desc.text );
-		Assert.Equal( "MISSION_DESC_1101002", popup.MissionSlot[ 1 ].label_Desc.text );
-		Assert.True( popup.MissionSlot[ 1 ].sprite_ClearBox.gameObject.activeSelf );
-		Assert.Equal( eMissionSlotState.EMPTY, popup.MissionSlot[ 2 ].state );
-	}
-
-	[Fact]
 	public void ChallengeHudShowsTheEssentialMissionsTargetAndScoreAndTheTimeLimit()
 	{
 		LoadTables();
@@ -256,11 +235,25 @@ public class InGameTests : ServerTest
 	}
 
 	[Fact]
-	public void StageEndShowsTheMissionsStarsAndExperienceWithTheLevelUpThenLeavesOnOk()
+	public void ClearedMissionsShowTheirToastAndPopupThenTheStageEndShowsStarsAndExperienceWithTheLevelUpAndLeavesOnOk()
 	{
 		StartStage( 11010, 2f, 290f );
 		CommonDataCenter.m_userInfo.exp = 90;
+		InGameUI_MissionInfo toast = GameManager.GetInGameUI().MissionInfo;
 		HoleOutWithAPutt();
+		Assert.True( Engine.RunUntil( () => toast.Obj_MissionBox.activeSelf, 20f ) );
+		Assert.Equal( "MISSION_DESC_1101001 MISSION_DATACENTER_COMPLETE", toast.Text_MissionDesc.text );
+		Assert.True( toast.Sprite_NoticeNew.gameObject.activeSelf );
+		Engine.RunFor( 2.5f );
+		Assert.False( toast.Obj_MissionBox.activeSelf );
+
+		InGameUI_Popup_MissionInfo popup = PanelManager.GetPanel( "Popup_MissionInfo" ).GetComponent<InGameUI_Popup_MissionInfo>();
+		popup.Show();
+		Assert.Equal( "MISSION_DESC_1101001", popup.MissionSlot[ 0 ].label_Desc.text );
+		Assert.Equal( "MISSION_DESC_1101002", popup.MissionSlot[ 1 ].label_Desc.text );
+		Assert.True( popup.MissionSlot[ 1 ].sprite_ClearBox.gameObject.activeSelf );
+		Assert.Equal( eMissionSlotState.EMPTY, popup.MissionSlot[ 2 ].state );
+
 		InGameUI_StageResult result = PanelManager.GetPanel( "InGameUI_StageResult" ).GetComponent<InGameUI_StageResult>();
 		Assert.True( Engine.RunUntil( () => result.gameObject.activeSelf, 30f ) );
 

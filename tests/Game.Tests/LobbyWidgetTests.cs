@@ -86,8 +86,7 @@ public class LobbyWidgetTests : EngineTest
 		club.Set_ClubInfo( 1000 );
 		Assert.Equal( "fgs_01", club.sprite_gearscore.spriteName );
 
-		var info = Scenes.Panel<Popup_CostumeInfo>( "Popup_CostumeInfo", false );
-		info.gameObject.AddComponent<UIPanel>();
+		var info = Scenes.LobbyPanel<Popup_CostumeInfo>( "Popup_CostumeInfo" );
 		var costume = Widget<CostumeBox>();
 		costume.costumes = new[] { Widget<CostumeCard_BigNew>(), Widget<CostumeCard_BigNew>(), Widget<CostumeCard_BigNew>(), Widget<CostumeCard_BigNew>() };
 		foreach ( var card in costume.costumes ) card.gameObject.SetActive( false );

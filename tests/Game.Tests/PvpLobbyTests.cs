@@ -378,8 +378,7 @@ public class PvpLobbyTests : ServerTest
 	public void SmallRowsShowTheirData()
 	{
 		var grade = new GameObject( "grade" ).AddComponent<PVP_GradeListItem>();
-		foreach ( var f in typeof( PVP_GradeListItem ).GetFields() )
-			f.SetValue( grade, f.FieldType == typeof( GameObject ) ? (object)new GameObject( f.Name ) : new GameObject( f.Name ).AddComponent( f.FieldType ) );
+		Scenes.Fill( grade );
 		grade.SetData( "grade_02", "grade_lv_01", "Amateur", "Win 3", 1, 1500, true );
 		Assert.Equal( "icon_big_gold", grade.sprite_RewardIcon.spriteName );
 		Assert.Equal( "X 1,500", grade.text_RewardQty.text );

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GameServer;
-using PVPNetwork;
 using PVPServer;
 using Shared;
 using UnityEngine;
@@ -267,9 +266,7 @@ public class PvpTests : ServerTest
 		Assert.Equal( 1, CommonDataCenter.m_PVPUserInfoUI_ItemList.Single( i => i.self ).playHoleCount );
 
 		// An operator's notice shows on top and in the lobby chat; a broadcast waits until it has gone.
-		var lobbyChat = new GameObject( "Main_LobbyChat" );
-		lobbyChat.AddComponent<UIPanel>();
-		Panel_LobbyChat chat = lobbyChat.AddComponent<Panel_LobbyChat>();
+		Panel_LobbyChat chat = Scenes.LobbyPanel<Panel_LobbyChat>( "Main_LobbyChat" );
 		Server.Pvp.NotifyAll( IngameNotifyType.FINISH_HOLE, "PVP_NOTI_FINISH_HOLE", "Bob", "3" );
 		Assert.True( Pump( () => Object.FindObjectOfType<Popup_InGameNotify>() != null ) );
 		Assert.Equal( "Bob finished hole 3.", Object.FindObjectOfType<Popup_InGameNotify>().contentLabel.text );

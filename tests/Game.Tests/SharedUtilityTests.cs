@@ -2,7 +2,6 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using NMSSSV;
-using Shared;
 using Xunit;
 
 public class SharedUtilityTests : EngineTest

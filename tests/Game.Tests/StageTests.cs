@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using JALMETEC_PACKET;
 using Shared;
 using UnityEngine;
 using Xunit;

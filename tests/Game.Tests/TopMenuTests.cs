@@ -5,7 +5,6 @@ using GameServer;
 using Shared;
 using UnityEngine;
 using Xunit;
-using Object = UnityEngine.Object;
 
 public class TopMenuTests : ServerTest
 {
@@ -72,9 +71,7 @@ public class TopMenuTests : ServerTest
 		CommonDataCenter.m_userInfo = new UserInfo { gameNick = Server.Player.gameNick };
 		UseChatServers( Server.Chat.Endpoint );
 		CommonTopMenuGlobal menu = BuildMenu( 1000, 50, 20 );
-		var lobbyChat = new GameObject( "Main_LobbyChat" );
-		lobbyChat.AddComponent<UIPanel>();
-		Panel_LobbyChat chat = lobbyChat.AddComponent<Panel_LobbyChat>();
+		Panel_LobbyChat chat = Scenes.LobbyPanel<Panel_LobbyChat>( "Main_LobbyChat" );
 		ChatConnector.Instance.ConnectToRandomServer();
 		Assert.True( Pump( () => ChatConnector.Instance.m_Initialized ) );
 
