@@ -21,10 +21,7 @@ public class EventDelegate
 		get
 		{
 			if (mParameters == null)
-			{
-				System.Reflection.MethodInfo m = mTarget == null ? null : mTarget.GetType().GetMethod(mMethodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-				mParameters = new Parameter[m == null ? 0 : m.GetParameters().Length];
-			}
+				mParameters = new Parameter[mTarget == null ? 0 : Engine.Find(mTarget.GetType(), mMethodName, 1)?.GetParameters().Length ?? 0];
 			return mParameters;
 		}
 	}

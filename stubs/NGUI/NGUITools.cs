@@ -4,5 +4,4 @@ using UnityEngine;
 public static class NGUITools
 {
 	public static void SetActive(GameObject go, bool state) { if (go) go.SetActive(state); }
-	public static void SetActive(GameObject go, bool state, bool compatibilityMode) { SetActive(go, state); }
 }

@@ -3,7 +3,6 @@ using UnityEngine;
 
 public class UIPanel : MonoBehaviour
 {
-	public float alpha { get; set; } = 1f;
 	public int depth { get; set; }
 	public Vector4 baseClipRegion { get; set; }
 }

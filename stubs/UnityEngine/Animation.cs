@@ -21,7 +21,6 @@ namespace UnityEngine
 		public string name;
 		public AnimationClip clip;
 		public float speed = 1f;
-		public float weight = 1f;
 		public bool enabled;
 		public WrapMode wrapMode;
 		public float length { get { return clip.length; } }
@@ -32,7 +31,6 @@ namespace UnityEngine
 			get { return m_playing ? m_offset + (Time.time - m_startedAt) * speed : m_offset; }
 			set { m_offset = value; m_startedAt = Time.time; }
 		}
-		public float normalizedTime { get { return time / length; } set { time = value * length; } }
 		internal bool Running { get { return m_playing && (Loops || time < length); } }
 	}
 
@@ -40,13 +38,11 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, AnimationState> m_states = new Dictionary<string, AnimationState>();
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		public WrapMode wrapMode;
 
 		public AnimationState this[string name] { get { return m_states.TryGetValue(name, out AnimationState s) ? s : null; } }
 		public bool isPlaying { get { return m_states.Values.Any(s => s.Running); } }
 		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.Running; }
-		public int GetClipCount() { return m_states.Count; }
 		public IEnumerator GetEnumerator() { return m_states.Values.ToList().GetEnumerator(); }
 
 		public void AddClip(AnimationClip c, string name)
@@ -70,10 +66,6 @@ namespace UnityEngine
 		}
 
 		public void CrossFade(string name) { Play(name); }
-		public void CrossFade(string name, float fadeLength) { Play(name); }
-		public void CrossFade(string name, float fadeLength, PlayMode mode) { Play(name); }
 		public void Stop() { foreach (AnimationState s in m_states.Values) { s.m_offset = s.time; s.m_playing = s.enabled = false; } }
-		public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.m_offset = s.time; s.m_playing = s.enabled = false; } }
-		public void Sample() { }
 	}
 }

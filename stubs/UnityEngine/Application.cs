@@ -11,8 +11,6 @@ namespace UnityEngine
 		public static string loadedLevelName { get; internal set; } = "";
 		public static bool isLoadingLevel => Engine.IsLoading;
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool isPlaying => true;
-		public static string version { get; set; } = "1.0.0";
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.IPhonePlayer;
@@ -80,11 +78,8 @@ namespace UnityEngine
 		public static string GetString(string key) => GetString(key, "");
 		public static string GetString(string key, string def) => Values.TryGetValue(key, out string v) ? v : def;
 		public static void SetString(string key, string value) { Values[key] = value ?? ""; }
-		public static int GetInt(string key) => GetInt(key, 0);
 		public static int GetInt(string key, int def) => Values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : def;
 		public static void SetInt(string key, int value) { Values[key] = value.ToString(); }
-		public static float GetFloat(string key) => GetFloat(key, 0f);
-		public static float GetFloat(string key, float def) => Values.TryGetValue(key, out string v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float f) ? f : def;
 
 		public static void Save()
 		{

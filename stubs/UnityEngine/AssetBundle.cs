@@ -3,16 +3,14 @@ namespace UnityEngine
 {
 	public class AssetBundle : Object
 	{
-		public byte[] bytes { get; private set; }
 
 		public static AssetBundleCreateRequest CreateFromMemory(byte[] binary)
 		{
-			return new AssetBundleCreateRequest { assetBundle = new AssetBundle { bytes = binary }, isDone = true, progress = 1f };
+			return new AssetBundleCreateRequest { assetBundle = new AssetBundle(), isDone = true };
 		}
 
 		public void Unload(bool unloadAllLoadedObjects)
 		{
-			bytes = null;
 		}
 	}
 

@@ -34,8 +34,7 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
-		public static void UnloadAsset(Object o) { }
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
 
 		/// <summary>Every loaded object of the type, active or not (prefabs and assets left out).</summary>
 		public static T[] FindObjectsOfTypeAll<T>() where T : Object
@@ -57,36 +56,23 @@ namespace UnityEngine
 		public TextAsset(byte[] bytes) { m_bytes = bytes; }
 		public TextAsset(string text) : this(System.Text.Encoding.UTF8.GetBytes(text)) { }
 		public byte[] bytes => m_bytes;
-		public string text => System.Text.Encoding.UTF8.GetString(m_bytes);
 	}
 
 	public class AudioClip : Object
 	{
 		public float length { get; set; }
-		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-		{
-			return new AudioClip { name = name, length = (float)lengthSamples / frequency };
-		}
 	}
 
 	public class AudioSource : Behaviour
 	{
-		float m_startedAt;
 		bool m_playing;
 
 		public AudioClip clip { get; set; }
-		public float volume { get; set; } = 1f;
-		public float pitch { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool mute { get; set; }
-		public bool playOnAwake { get; set; }
-		public bool isPlaying => m_playing && (loop || clip == null || clip.length <= 0f || Time.time - m_startedAt < clip.length);
-		public float time => Time.time - m_startedAt;
+		public bool isPlaying => m_playing;
 
-		public void Play() { m_playing = true; m_startedAt = Time.time; }
-		public void Play(ulong delay) { Play(); }
+		public void Play() { m_playing = true; }
 		public void Stop() { m_playing = false; }
-		public void Pause() { m_playing = false; }
 		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
 		public void PlayOneShot(AudioClip c, float volumeScale) { lastOneShot = c; }
 

@@ -8,10 +8,6 @@ namespace UnityEngine
 		public float fieldOfView = 60f;
 		public bool orthographic;
 		public float orthographicSize = 5f;
-		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
-		public float depth;
-		public int cullingMask = -1;
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
 		/// <summary>The enabled camera tagged MainCamera.</summary>

@@ -12,14 +12,13 @@ namespace UnityEngine
 		public bool enabled { get { return m_enabled; } set { m_enabled = value; } }
 		public bool isTrigger { get; set; }
 		public PhysicMaterial material = new PhysicMaterial();
-		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 
 		protected Collider() { s_all.Add(this); }
 
 		internal static IEnumerable<Collider> Live()
 		{
 			s_all.RemoveAll(c => !c);
-			return s_all.Where(c => c.m_enabled && c.gameObject != null && c.gameObject.activeInHierarchy).ToList();
+			return s_all.Where(c => c.m_enabled && c.gameObject.activeInHierarchy);
 		}
 
 		/// <summary>Where the ray first meets the shape, in world distance, and the surface normal there.</summary>

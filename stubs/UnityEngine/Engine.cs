@@ -193,7 +193,7 @@ namespace UnityEngine
 			CancelInvoke(mb, null);
 		}
 
-		static MethodInfo Find(Type type, string name, int argCount)
+		internal static MethodInfo Find(Type type, string name, int argCount)
 		{
 			if (s_methods.TryGetValue((type, name, argCount), out MethodInfo cached)) return cached;
 			MethodInfo found = null;
@@ -318,7 +318,7 @@ namespace UnityEngine
 		static void LoadPendingScene()
 		{
 			if (s_pendingScene == null) return;
-			if (!s_pendingArmed) { s_pendingArmed = true; s_pendingOperation.progress = 0.9f; return; }
+			if (!s_pendingArmed) { s_pendingArmed = true; return; }
 			string name = s_pendingScene;
 			AsyncOperation op = s_pendingOperation;
 			s_pendingScene = null;
@@ -326,7 +326,6 @@ namespace UnityEngine
 				if (!go.m_destroyed && go.transform.parent == null && !go.m_keepOnLoad && !go.m_asset) go.DestroyNow();
 			Application.loadedLevelName = name;
 			if (s_scenes.TryGetValue(name, out Action build)) build();
-			op.progress = 1f;
 			op.isDone = true;
 		}
 	}

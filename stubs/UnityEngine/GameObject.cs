@@ -38,9 +38,7 @@ namespace UnityEngine
 		public Transform transform { get { return m_transform; } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 		public bool activeSelf { get { return m_selfActive; } }
 
 		public bool activeInHierarchy
@@ -53,8 +51,6 @@ namespace UnityEngine
 				return true;
 			}
 		}
-
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
 		public void SetActive(bool value)
 		{
@@ -92,10 +88,6 @@ namespace UnityEngine
 				if (type.IsInstanceOfType(c) && c) return c;
 			return null;
 		}
-
-		public Component GetComponent(string type) { return m_components.FirstOrDefault(c => c.GetType().Name == type && c); }
-
-		public T[] GetComponents<T>() { return m_components.Where(c => c is T && c).Cast<T>().ToArray(); }
 
 		public Component[] GetComponents(Type type) { return m_components.Where(c => type.IsInstanceOfType(c) && c).ToArray(); }
 
@@ -135,8 +127,6 @@ namespace UnityEngine
 		}
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
@@ -167,8 +157,6 @@ namespace UnityEngine
 			}
 			return Engine.AllObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 		}
-
-		public static GameObject FindGameObjectWithTag(string tag) { return Engine.AllObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
 
 		internal override void DestroyNow()
 		{

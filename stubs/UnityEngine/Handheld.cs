@@ -3,9 +3,8 @@ namespace UnityEngine
 {
 	public static class Handheld
 	{
-		public static bool activityIndicatorShown { get; private set; }
 
-		public static void StartActivityIndicator() { activityIndicatorShown = true; }
-		public static void StopActivityIndicator() { activityIndicatorShown = false; }
+		public static void StartActivityIndicator() { }
+		public static void StopActivityIndicator() { }
 	}
 }

@@ -9,7 +9,6 @@ namespace UnityEngine
 		public int positionCount { get { return m_positions.Length; } }
 		public void SetVertexCount(int count) { System.Array.Resize(ref m_positions, count); }
 		public void SetPosition(int index, Vector3 position) { m_positions[index] = position; }
-		public Vector3 GetPosition(int index) { return m_positions[index]; }
 		public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
 	}
 }

@@ -10,8 +10,6 @@ namespace UnityEngine
 		public static float bounceThreshold = 2f;
 		public const int DefaultRaycastLayers = -5;
 
-		public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Raycast(ray, out hit, distance, DefaultRaycastLayers); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask) { return Raycast(new Ray(origin, direction), out hit, distance, layerMask); }
 
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask)
@@ -42,7 +40,7 @@ namespace UnityEngine
 	{
 		Vector3 m_direction;
 		public Vector3 origin;
-		public Vector3 direction { get { return m_direction; } set { m_direction = value.normalized; } }
+		public Vector3 direction { get { return m_direction; } }
 
 		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; m_direction = direction.normalized; }
 		public Vector3 GetPoint(float distance) { return origin + m_direction * distance; }
@@ -54,7 +52,5 @@ namespace UnityEngine
 		public Vector3 normal;
 		public float distance;
 		public Collider collider;
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 	}
 }

@@ -13,13 +13,11 @@ namespace UnityEngine
 
 		public bool useGravity = true;
 		public bool isKinematic;
-		public float mass = 1f;
 		public float drag;
 		public Vector3 angularVelocity;
 		public float sleepVelocity = 0.05f;
 
 		public Vector3 velocity { get { return m_velocity; } set { m_velocity = value; if (value != Vector3.zero) WakeUp(); } }
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public bool IsSleeping() { return m_sleeping; }
 		public void Sleep() { m_sleeping = true; m_velocity = Vector3.zero; angularVelocity = Vector3.zero; }
 		public void WakeUp() { m_sleeping = false; m_restFrames = 0; }
@@ -30,7 +28,7 @@ namespace UnityEngine
 		internal static void StepAll()
 		{
 			s_all.RemoveAll(b => !b);
-			foreach (Rigidbody b in s_all.ToList())
+			foreach (Rigidbody b in s_all)
 				if (!b.isKinematic && !b.m_sleeping && b.gameObject.activeInHierarchy) b.Step(Time.fixedDeltaTime);
 		}
 

@@ -10,7 +10,6 @@ namespace UnityEngine
 		public static float deltaTime => s_inFixed ? fixedDeltaTime : s_delta;
 		public static float smoothDeltaTime => deltaTime;
 		public static float unscaledTime => s_unscaled;
-		public static float unscaledDeltaTime => Engine.frameDelta;
 		public static float realtimeSinceStartup => s_unscaled;
 		public static float fixedTime => s_fixedTime;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
