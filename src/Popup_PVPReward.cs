@@ -44,11 +44,7 @@ public class Popup_PVPReward : MonoBehaviour
 		CommonTopMenuGlobal.UpdateTopMenu();
 		if (PVP_MainGlobal.instance != null && PVP_MainGlobal.instance.pvpRecordList != null)
 		{
-			foreach (Global_BattleRecord record in PVP_MainGlobal.instance.pvpRecordList)
-			{
-				if (packet.rewards.Exists(reward => reward.seqGameID == record.seqGameID))
-					record.takeEnable = false;
-			}
+			PVP_MainGlobal.instance.SendMessage("GetRewardSuccessList", packet.rewards, SendMessageOptions.RequireReceiver);
 			PVP_MainGlobal.instance.CheckRemainReward();
 		}
 
