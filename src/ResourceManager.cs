@@ -11,26 +11,17 @@ using UnityEngine;
 /// holds the version the CDN's version list gives. Progress is reported per resource; a failed request reports a lost
 /// network to the login driver.
 /// </summary>
-public class ResourceManager : MonoBehaviour
+public class ResourceManager : SingletonMonoBehaviour<ResourceManager>
 {
 	const string VERSION_FILE = "version.txt";
 
-	static ResourceManager s_instance;
 	Dictionary<string, string> m_serverVersions;
 	Dictionary<string, string> m_localVersions;
 	readonly Dictionary<string, float> m_progress = new Dictionary<string, float>();
 
-	static ResourceManager Instance
+	public override void Init()
 	{
-		get
-		{
-			if ( s_instance == null )
-			{
-				s_instance = new GameObject( "ResourceManager" ).AddComponent<ResourceManager>();
-				DontDestroyOnLoad( s_instance.gameObject );
-			}
-			return s_instance;
-		}
+		DontDestroyOnLoad( gameObject );
 	}
 
 	static string LocalPath( string file )

@@ -7,7 +7,7 @@ using UnityEngine;
 /// Fetches web pages one at a time, in the order asked, and hands each page's text to its callback;
 /// a page that still fails after its tries goes to the error callback.
 /// </summary>
-public class WebManager : MonoBehaviour
+public class WebManager : SingletonMonoBehaviour<WebManager>
 {
 	class WebRequest
 	{
@@ -17,20 +17,20 @@ public class WebManager : MonoBehaviour
 		public int tries;
 	}
 
-	static WebManager s_instance;
 	readonly Queue<WebRequest> m_queue = new Queue<WebRequest>();
 	bool m_running;
 
 	public static void EnqueueWebRequestCallback( string url, Action<string> onSuccess, Action<string> onError, int tries )
 	{
-		if ( s_instance == null )
-		{
-			s_instance = new GameObject( "WebManager" ).AddComponent<WebManager>();
-			DontDestroyOnLoad( s_instance.gameObject );
-		}
-		s_instance.m_queue.Enqueue( new WebRequest { url = url, onSuccess = onSuccess, onError = onError, tries = tries } );
-		if ( !s_instance.m_running )
-			s_instance.StartCoroutine( s_instance.Process() );
+		WebManager manager = Instance;
+		manager.m_queue.Enqueue( new WebRequest { url = url, onSuccess = onSuccess, onError = onError, tries = tries } );
+		if ( !manager.m_running )
+			manager.StartCoroutine( manager.Process() );
+	}
+
+	public override void Init()
+	{
+		DontDestroyOnLoad( gameObject );
 	}
 
 	IEnumerator Process()
