@@ -9,10 +9,8 @@ public class Character : FaceMaker.Character
 {
 	public Color skinColor = Color.white;
 	public float skinFactor = 0f;
-	public int characterIndex;
 	public int bodyIndex;
 	public int character_code;
-	public float transparency = 1f;
 
 	private eAnimation m_currentAnimation = eAnimation.LOBBY_IDLE_1;
 
@@ -33,7 +31,6 @@ public class Character : FaceMaker.Character
 
 	public void SetBody(int character, int body)
 	{
-		characterIndex = character;
 		bodyIndex = body;
 	}
 
@@ -95,7 +92,6 @@ public class Character : FaceMaker.Character
 	/// <summary>The character fades (while a putt is aimed) and comes back.</summary>
 	public void SetTransparency(float alpha)
 	{
-		transparency = alpha;
 		foreach (Renderer r in GetComponentsInChildren<Renderer>())
 		{
 			Color c = r.material.color;

@@ -410,10 +410,6 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 		SetState(is_start_green ? InGameState.READY_TO_PUTT : InGameState.READY_TO_SHOT);
 	}
 
-	private void OnExit_PVP_USER_SHOT_SCENE()
-	{
-	}
-
 	/// <summary>The player gives the game up: the retire is sent and its reply leaves the game.</summary>
 	private void OnEnter_RETIRE()
 	{

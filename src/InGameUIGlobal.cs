@@ -86,10 +86,6 @@ public class InGameUIGlobal : MonoBehaviour
 		ShotButton.SetActive(true);
 	}
 
-	void onMsg_READY_TO_SHOT_EXIT()
-	{
-	}
-
 	public void OnMsg_ShotStep1()
 	{
 		ShotButton.SetActive(true);

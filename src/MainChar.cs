@@ -36,7 +36,6 @@ public class MainChar : MonoBehaviour
 
 	public GameObject clubEffect;
 	public GameObject clubTrailEffect;
-	public eClubDetailType toolType;
 
 	/// <summary>The selected club in hand ('isEnter': for the entrance).</summary>
 	public void ActiveTool(bool isEnter)
@@ -46,7 +45,6 @@ public class MainChar : MonoBehaviour
 
 	public void ActiveTool(eClubDetailType type, bool isEnter)
 	{
-		toolType = type;
 		if (putter_bone != null)
 			putter_bone.gameObject.SetActive(true);
 	}

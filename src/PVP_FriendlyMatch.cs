@@ -203,17 +203,13 @@ public class PVP_FriendlyMatch : MonoBehaviour
 		m_InviteIndexes[slot] = index;
 	}
 
-	/// <summary>A lost streak was won back: the panel shows the reward now and next, and what the next recovery costs.</summary>
+	/// <summary>A lost streak was won back: its failed production ends and the next win's reward is kept.</summary>
 	public void SetRecover(int rewardItemQty, int recoverTrophyCount, bool isFreeRecover, int nextRewardQty)
 	{
 		failedProductionIndex = -1;
-		m_RewardItemQty = rewardItemQty;
-		m_RecoverTrophyCount = recoverTrophyCount;
-		m_IsFreeRecover = isFreeRecover;
 		m_NextRewardQty = nextRewardQty;
 	}
 
-	/// <summary>The streak's reward now and after the next win, and what winning a lost streak back costs.</summary>
-	public int m_RewardItemQty, m_NextRewardQty, m_RecoverTrophyCount;
-	public bool m_IsFreeRecover;
+	/// <summary>The streak's reward after the next win.</summary>
+	public int m_NextRewardQty;
 }

@@ -8,8 +8,6 @@ public class Time_Handler : SingletonMonoBehaviour<Time_Handler>
 	/// <summary>Set when the friend list is to be fetched before a scene loads.</summary>
 	public bool m_is_new_frnd = false;
 
-	public float m_frndListTime = 0f;
-
 	/// <summary>A shot is sent and its reply awaited; the reply came well.</summary>
 	public bool m_isSendDoShot = false;
 	public bool m_isDoShotResponseSucceed = false;
@@ -34,7 +32,6 @@ public class Time_Handler : SingletonMonoBehaviour<Time_Handler>
 	/// <summary>Starts the friend list timer over.</summary>
 	public void Init_FrndListtime()
 	{
-		m_frndListTime = Time.time;
 		m_is_new_frnd = false;
 	}
 

@@ -35,11 +35,6 @@ namespace NetLib
             }
         }
 
-        internal void Receive(Packet packet)
-        {
-            this.ProcessPacket(packet);
-        }
-
         /// <summary>
         /// Called on the receiving thread for each packet.
         /// </summary>

@@ -100,7 +100,7 @@ namespace NetLib
                     {
                         break;
                     }
-                    this.m_Client.Receive(new Packet(sub, Encoding.UTF8.GetString(message)));
+                    this.m_Client.ProcessPacket(new Packet(sub, Encoding.UTF8.GetString(message)));
                 }
             }
             catch (Exception e)
