@@ -739,6 +739,12 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage> {
             }
         }
 				
+		SendShotResult(shot_result);
+	}
+
+	/// <summary>The shot's result is kept and sent: the putt's end and the flight's end both end here.</summary>
+	void SendShotResult(eShotResultType shot_result)
+	{
 		GameManager.shot_result = shot_result;
 		ShotInfo.shot_result = (byte)shot_result;
 		

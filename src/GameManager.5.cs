@@ -260,20 +260,8 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 		if (NSUtils.GetDistance2D(Ball.GetBallPos(), Ground.HOLECUP_POSITION) < Ball.HOLE_RADIUS)
 			result = eShotResultType.HOLE_IN;
 
-		shot_result = result;
-		ShotInfo.shot_result = (byte)result;
-		switch (result)
-		{
-			case eShotResultType.BUNKER: ShotLandType = eShotLandType.BUNKER; break;
-			case eShotResultType.FAIRWAY: ShotLandType = eShotLandType.FAIRWAY; break;
-			case eShotResultType.GREEN: ShotLandType = eShotLandType.GREEN; break;
-			case eShotResultType.ROUGH: ShotLandType = eShotLandType.ROUGH; break;
-		}
 		InGameUI.OnMsg_ShotResult(result);
-
-		Flying_ItemManager.CheckTargetPoint_All();
-		SendPK_CS_SHOT_RESULT(Ball.GetBallPos(), result, Flying_ItemManager.GetEatList(), isDoCheatEnable);
-		isDoCheatEnable = false;
+		SendShotResult(result);
 	}
 
 	/// <summary>
