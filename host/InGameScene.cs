@@ -6,7 +6,7 @@ using UnityEngine;
 /// <summary>
 /// Builds what Scene_InGameGlobal holds, as the Unity player would load it: the course objects (the
 /// game manager, the camera, the ball, the character, the aim and putting helpers) and the scene's
-/// loader with the prefabs of its panels. Art is a blank placeholder: objects, colliders and named
+/// loader with the prefabs of its panels (the in-game UI holds the putt gauge). Art is a blank placeholder: objects, colliders and named
 /// animation clips of set lengths.
 /// </summary>
 public static class InGameScene
@@ -115,6 +115,11 @@ public static class InGameScene
 			var slow = ui.Effect_SlowMotion.AddComponent<InGameUI_SlowEffect>();
 			slow.effectObject = Child( ui.Effect_SlowMotion, "Effect", true );
 			slow.effectObject.AddComponent<MeshRenderer>();
+			// The putt gauge with its turn buttons; its effects are plain children.
+			var putt = Child( go, "PuttGauge", true ).AddComponent<InGameUI_PuttGauge>();
+			putt.Putting_Gauge_Effect = Child( putt.gameObject, "Putting_Gauge_Effect", true ).transform;
+			putt.Putting_Select_Effect = Child( putt.gameObject, "Putting_Select_Effect", true ).transform;
+			Fill( putt, new List<Component>() );
 		}
 		Resources.Register( "Prefabs/InGame/" + name, go );
 		return c;

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Plays the Unity player's part: loads the first scene and runs frames, printing what a player would see and hear, and
 /// taps what a player must tap on the way to the lobby (the terms' boxes and OK), printing each tap.
-/// It stops once the lobby has loaded or the app quits. Options: --language NAME sets the device language; --seconds N
+/// Once the lobby has loaded it prints what the lobby shows of the player and stops; it stops too if the app quits. Options: --language NAME sets the device language; --seconds N
 /// runs at most that long (60 by default).
 /// </summary>
 public static class Program
@@ -25,9 +25,22 @@ public static class Program
 		var watcher = new Watcher();
 		Engine.FixedStep += watcher.Observe;
 		Engine.RunUntil( () => Application.loadedLevelName == Scenes.LOBBY || Application.quitRequested, seconds );
-		Engine.RunFor( 0.5f );
+		// The top menu counts its amounts up over four seconds.
+		Engine.RunFor( 5f );
+		PrintLobby();
 		Console.WriteLine( string.Format( "{0:0.00}s: stopped", Time.time ) );
 		return 0;
+	}
+
+	/// <summary>What the lobby shows of the player: nickname and level, gold, gems and tee pegs.</summary>
+	static void PrintLobby()
+	{
+		Panel_MainGlobal main = Panel_MainGlobal.instance;
+		CommonTopMenuGlobal menu = UnityEngine.Object.FindObjectOfType<CommonTopMenuGlobal>();
+		if ( main == null || menu == null )
+			return;
+		Console.WriteLine( string.Format( "{0:0.00}s: lobby: {1} {2}, gold {3}, gems {4}, tee pegs {5}", Time.time, main.levelbox.Label_NickName.text,
+			main.levelbox.Label_Level.text, menu.Text_Gold.text, menu.Text_Gem.text, menu.Text_Teepeg.text ) );
 	}
 
 	/// <summary>Prints each change of what the player sees or hears.</summary>

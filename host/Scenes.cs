@@ -18,7 +18,7 @@ public static class Scenes
 		Engine.RegisterScene( LOGIN, () => { BuildLogin(); BuildLoginDriver(); } );
 		Engine.RegisterScene( EMPTY, () => { } );
 		Engine.RegisterScene( StageScene.NAME, () => StageScene.Build() );
-		Engine.RegisterScene( LOBBY, () => { BuildTopMenu(); } );
+		Engine.RegisterScene( LOBBY, () => { BuildTopMenu(); BuildLobby(); } );
 		Engine.RegisterScene( PvpLobbyScene.NAME, () => PvpLobbyScene.Build() );
 		Engine.RegisterScene( InGameScene.NAME, () => InGameScene.Build() );
 	}
@@ -125,14 +125,15 @@ public static class Scenes
 	}
 
 	/// <summary>
-	/// Scene_MainGlobal, the lobby: the main panel with its widgets, the panels it opens (hidden), the chat panel and the
-	/// box that takes the character's shadow. It needs the player's data in CommonDataCenter.
+	/// Scene_MainGlobal, the lobby (beside the top menu): the main panel with its widgets, the panels it opens (hidden), the
+	/// chat panel and the box that takes the character's shadow. It needs the player's data in CommonDataCenter.
 	/// </summary>
 	public static Panel_MainGlobal BuildLobby()
 	{
 		new GameObject( "ShadowReceiveBox" ).AddComponent<ShadowReceiveBox>();
-		foreach ( string name in new[] { "Popup_FriendsInfo", "Panel_MainSetting", "Panel_EventList" } )
-			Panel<UIPanel>( name, false );
+		Panel<UIPanel>( "Panel_EventList", false );
+		LobbyPanel<Panel_MainSetting>( "Panel_MainSetting" );
+		BuildFriends();
 		LobbyPanel<Panel_DailyBonus>( "Panel_DailyBonus" );
 		LobbyPanel<Panel_AttendanceReward>( "Panel_AttendanceReward" );
 		LobbyPanel<Popup_ShopNew>( "Popup_ShopNew" );
@@ -149,6 +150,40 @@ public static class Scenes
 			main.Ani_Main.AddClip( new AnimationClip { name = clip, length = 0.5f }, clip );
 		main.gameObject.SetActive( true );
 		return main;
+	}
+
+	/// <summary>
+	/// The friends pop-up (hidden): its three tabs, the friends list shown first; each tab's list holds its rows under its
+	/// scroll view.
+	/// </summary>
+	public static UIPanel BuildFriends()
+	{
+		UIPanel popup = Panel<UIPanel>( "Popup_FriendsInfo", false );
+		FriendsTab<Popup_FriendsInfo_FriendsList>( popup, "WC_FriendList" ).gameObject.SetActive( true );
+		FriendsTab<Popup_FriendsInfo_Facebook>( popup, "WC_FriendDetail" );
+		FriendsTab<Popup_FriendsInfo_Invite>( popup, null );
+		return popup;
+	}
+
+	static T FriendsTab<T>( UIPanel popup, string list ) where T : Component
+	{
+		var go = new GameObject( typeof( T ).Name );
+		go.SetActive( false );
+		go.transform.SetParent( popup.transform );
+		T tab = go.AddComponent<T>();
+		if ( list != null )
+		{
+			var scroll = new GameObject( "ScrollView" );
+			scroll.transform.SetParent( go.transform );
+			scroll.AddComponent<UIScrollView>();
+			var wrap = new GameObject( list );
+			wrap.transform.SetParent( scroll.transform );
+			typeof( T ).GetField( list ).SetValue( tab, wrap.AddComponent<UIWrapContent_FriendDetail>() );
+			for ( int i = 0; i < 5; i++ )
+				Fill( Widget<FriendDetailItem>( wrap, "FriendDetailItem" + i ) );
+		}
+		Fill( tab );
+		return tab;
 	}
 
 	/// <summary>A panel the scene holds hidden until it is shown: a UIPanel with the component and its widgets.</summary>

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Builds Scene_GameChoice, the stage map, as the Unity player would load it: the map with its licence node and line
-/// prefabs, the step panel of a licence with its step button prefab, and the panels and popups the two open.
+/// Builds Scene_GameChoice, the stage map, as the Unity player would load it: the top menu, the map with its licence node
+/// and line prefabs, the step panel of a licence with its step button prefab, and the panels and popups the two open.
 /// </summary>
 public static class StageScene
 {
@@ -10,6 +10,7 @@ public static class StageScene
 
 	public static StageGlobal_Main Build()
 	{
+		Scenes.BuildTopMenu();
 		Scenes.LobbyPanel<Panel_ChallengeModeLevel>( "Panel_ChallengeModeLevel" );
 		Scenes.LobbyPanel<Popup_License>( "Popup_License" );
 		Scenes.LobbyPanel<Popup_GetLicense>( "Popup_GetLicense" );

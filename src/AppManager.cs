@@ -6,7 +6,8 @@ using UnityEngine;
 /// <summary>
 /// The game's login driver, held by Scene_Login. After the launch logo it shows the update notice when the settings
 /// ask for an update and the terms on the first run, signs in through the platform's AppProcessor, logs in
-/// (CS_Authentification, CS_Login, then CS_NoticeList for the mailbox), runs the resource patch and loads the lobby.
+/// (CS_Authentification, CS_Login, then CS_NoticeList for the mailbox), runs the resource patch, keeps the player's data
+/// (CS_GetUserInfo and the item lists) and loads the lobby.
 /// </summary>
 public class AppManager : SingletonMonoBehaviour<AppManager>
 {
@@ -49,9 +50,12 @@ public class AppManager : SingletonMonoBehaviour<AppManager>
 
 	void Start()
 	{
-		// Only the login scene's driver, which holds its panels, starts the login.
+		// Only the login scene's driver, which holds its panels, starts the login, with the settings read afresh.
 		if ( resourceDownload != null )
+		{
+			GameServerInfo.Load();
 			SetState( eAppState.INIT );
+		}
 	}
 
 	/// <summary>Drops the login session, so the next login starts over.</summary>
@@ -123,6 +127,10 @@ public class AppManager : SingletonMonoBehaviour<AppManager>
 				Send( PACKET_URL.NOTICE_LIST, new CS_NoticeList(), NoticeListResponseFunc );
 				break;
 
+			case eAppState.USER_DATA:
+				Send( PACKET_URL.GET_USER_INFO, new CS_GetUserInfo(), UserInfoResponseFunc );
+				break;
+
 			case eAppState.COMPLETE:
 				SceneChanger.instance.LoadLevel( m_newAccount ? "Scene_CreateCharacterGlobal" : "Scene_MainGlobal" );
 				ChatConnector.Instance.ConnectToRandomServer();
@@ -155,7 +163,7 @@ public class AppManager : SingletonMonoBehaviour<AppManager>
 				if ( resourceDownload.GetState() == eResourceDownloadManagerState.READY )
 					resourceDownload.SendMessage( eResourceDownloadManagerMessage.RESOURCE_START );
 				else if ( resourceDownload.GetState() == eResourceDownloadManagerState.END )
-					SetState( eAppState.COMPLETE );
+					SetState( eAppState.USER_DATA );
 				break;
 		}
 	}
@@ -236,6 +244,36 @@ public class AppManager : SingletonMonoBehaviour<AppManager>
 		// The notices are kept for the mailbox.
 		CommonDataCenter.m_NoticeList = spacket.notices;
 		SetState( eAppState.RESOURCE );
+	}
+
+	/// <summary>Keeps the player's data, then the items owned (the worn ones are taken from them) before the lobby loads.</summary>
+	IEnumerator UserInfoResponseFunc( WWW www )
+	{
+		yield return www;
+		SC_GetUserInfo spacket = LitJson.JsonMapper.ToPacketObject<SC_GetUserInfo>( www.text, PacketManager.Instance.asy, PacketManager.Instance.compressCD, true );
+		if ( ShowError( spacket.error_info ) )
+			yield break;
+
+		CommonDataCenter.m_userInfo = spacket.user_info;
+		CommonDataCenter.SetGOLD( spacket.gold );
+		CommonDataCenter.SetCASH( spacket.cash );
+		CommonDataCenter.SetTEEPEG( spacket.teepeg );
+		CommonDataCenter.m_characterCustomize = spacket.customize;
+		CommonDataCenter.m_GlobalStageModeData = spacket.stage;
+		foreach ( int step in spacket.clearedSteps )
+			spacket.stage.set_step_clear( step );
+		foreach ( int licence in spacket.allClearRewards )
+			spacket.stage.get_license_info( licence ).isReceiveAllClearReward = true;
+		CommonDataCenter.m_playGameCount = spacket.playCount;
+		CommonDataCenter.SendPKGetUserBaseClubItemList();
+		CommonDataCenter.SendPKGetUserClubSkinItemList();
+		CommonDataCenter.SendPKGetUserClothesPackItemList();
+		CommonDataCenter.SendPKGetUserBuffItemList();
+		CommonDataCenter.SendPKGetUserClothesItemList( () =>
+		{
+			CommonDataCenter.SetCharacterDetailInstance( spacket.character );
+			SetState( eAppState.COMPLETE );
+		} );
 	}
 
 	/// <summary>The guest has linked a channel: the server keeps the account as a registered one.</summary>

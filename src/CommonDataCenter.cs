@@ -103,13 +103,16 @@ public static class CommonDataCenter
 		return m_characterDetail;
 	}
 
-	/// <summary>Resolves the equipped slots into the items the character wears.</summary>
+	/// <summary>Resolves the equipped slots into the items the character wears: the inventory's own club skin, with its skills, where it holds it.</summary>
 	public static void SetCharacterDetailInstance( Shared.CharacterInstance instance )
 	{
 		m_currentCharacterInstance = instance;
 		Shared.CharacterInstanceDetail detail = new Shared.CharacterInstanceDetail();
 		if ( instance.club_skin.index != 0 )
-			detail.club_skin_instance = new Shared.Global_ClubSkinItemInstance { item_index = instance.club_skin.index, item_seq = instance.club_skin.seq };
+		{
+			Shared.InventoryItem<Shared.Global_ClubSkinItemInfo, Shared.Global_ClubSkinItemInstance> held = m_Inventory.GetClubSkin( instance.club_skin.seq );
+			detail.club_skin_instance = held != null ? held.instance : new Shared.Global_ClubSkinItemInstance { item_index = instance.club_skin.index, item_seq = instance.club_skin.seq };
+		}
 		foreach ( Shared.CharacterEquipSlot slot in new Shared.CharacterEquipSlot[] { instance.cloth_up, instance.cloth_down, instance.hand, instance.foot } )
 		{
 			if ( slot.index != 0 )
@@ -286,6 +289,8 @@ public static class CommonDataCenter
 		}
 
 		m_Inventory.SetItemList( itemType, spacket.items );
+		foreach ( Shared.Global_ClubSkinItemInstance skin in spacket.club_skins )
+			m_Inventory.AddClubSkinFromInstance( skin, false );
 		if ( onLoaded != null )
 			onLoaded();
 	}

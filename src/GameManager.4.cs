@@ -52,6 +52,7 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
             // used for logbody.Result.
             CommonDataCenter.m_slog_RStageResult = packet.resentlyStageResult ? "S" : "F";
             CommonDataCenter.m_slog_TotalPlayCnt = packet.totalPlayCount;
+            CommonDataCenter.m_playGameCount = packet.totalPlayCount;
 
             StringBuilder sb = new StringBuilder();
             //FenretoLog stage ending

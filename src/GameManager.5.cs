@@ -475,6 +475,7 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 			yield break;
 		}
 		CommonDataCenter.m_shot_progressed = true;
+		CommonDataCenter.m_playGameCount++;
 		UIPanel panel = PanelManager.GetPanel("InGameUI_StageResult");
 		InGameUI_StageResult result = panel.GetComponent<InGameUI_StageResult>();
 		result.SetData(packet);

@@ -4,7 +4,7 @@ using System.IO;
 
 /// <summary>
 /// Where the game servers are and how they serve, read from Data/GameServerInfo.json beside the
-/// program on first use.
+/// program (or the file that the environment variable GAME_SERVER_INFO names) on first use.
 /// </summary>
 public static class GameServerInfo
 {
@@ -32,7 +32,8 @@ public static class GameServerInfo
 	/// </summary>
 	public static void Load()
 	{
-		LitJson.JsonData settings = LitJson.JsonMapper.ToObject(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, SETTINGS_FILE)));
+		string path = Environment.GetEnvironmentVariable("GAME_SERVER_INFO") ?? Path.Combine(AppContext.BaseDirectory, SETTINGS_FILE);
+		LitJson.JsonData settings = LitJson.JsonMapper.ToObject(File.ReadAllText(path));
 		s_serverAddress = (string)settings["ServerAddress"];
 		s_serverInfo = LitJson.JsonMapper.ToObject<ServerInfo>(settings["serverInfo"].ToJson());
 		s_serviceZone = (string)settings["ServiceZone"];

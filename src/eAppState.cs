@@ -12,5 +12,6 @@ public enum eAppState
 	LOGIN,
 	LOGIN_COMPLETE,
 	RESOURCE,
+	USER_DATA,
 	COMPLETE,
 }

@@ -8,6 +8,7 @@ namespace JALMETEC_PACKET
 	{
 		public const string AUTHENTIFICATION = "ACCOUNT/Authentification.aspx";
 		public const string LOGIN = "ACCOUNT/Login.aspx";
+		public const string GET_USER_INFO = "ACCOUNT/GetUserInfo.aspx";
 		public const string STAGE_SHOT_RESULT = "GAME/StageShotResult.aspx";
 		public const string END_STAGE_GAME = "GAME/EndStageGame.aspx";
 		public const string RETIRE_STAGE_GAME = "GAME/RetireStageGame.aspx";

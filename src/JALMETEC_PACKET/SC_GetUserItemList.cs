@@ -10,5 +10,7 @@ namespace JALMETEC_PACKET
 	{
 		public ErrorInfo error_info = new ErrorInfo();
 		public List<ItemInstance> items = new List<ItemInstance>();
+		/// <summary>The club skins, with their skills, when the kind asked for is the club skin.</summary>
+		public List<Global_ClubSkinItemInstance> club_skins = new List<Global_ClubSkinItemInstance>();
 	}
 }

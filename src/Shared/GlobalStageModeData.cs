@@ -70,6 +70,16 @@ namespace Shared
 			themes[themeIdx].licences[licence.index] = licence;
 		}
 
+		/// <summary>Records a cleared step in its licence's record, which opens the licence's next step.</summary>
+		public void set_step_clear(int stepIdx)
+		{
+			int licenceIdx = transfer_gameidx(stepIdx, StageGameDigit.LICENSE);
+			Global_StageLicence licence = get_license_info(licenceIdx) ?? new Global_StageLicence { index = licenceIdx };
+			licence.steps[stepIdx] = new Global_StageStep { index = stepIdx, isClear = true };
+			licence.progress = (byte)(licence.steps.Count + 1);
+			set_license_info(licence);
+		}
+
 		public Global_StageStep get_step_info(int stepIdx)
 		{
 			Global_StageLicence licence = get_license_info(transfer_gameidx(stepIdx, StageGameDigit.LICENSE));

@@ -16,6 +16,9 @@ namespace GameServer
 		public int gold;
 		public int cash;
 		public int teepeg;
+		/// <summary>When the tee peg being refilled started to charge; MinValue while they are full.</summary>
+		public DateTime teepegChargeStart = DateTime.MinValue;
+		public Shared.GolfTournament golfTournament = new Shared.GolfTournament();
 		public int exp;
 		public int playCount;
 		/// <summary>The hash of the genuine package; the security check passes only on it, never on an empty one.</summary>
@@ -47,6 +50,7 @@ namespace GameServer
 		/// <summary>The club skins owned and what the character wears; new items take nextItemSeq.</summary>
 		public List<Shared.Global_ClubSkinItemInstance> clubSkins = new List<Shared.Global_ClubSkinItemInstance>();
 		public Shared.CharacterInstance character = new Shared.CharacterInstance();
+		public Shared.CharacterCustomize customize = new Shared.CharacterCustomize();
 		public long nextItemSeq = 1;
 		/// <summary>The other players, the nicknames of the player's friends among them, whom the player named as recommender (empty: nobody), how many named the player, and the devices that recommended.</summary>
 		public List<SocialUser> users = new List<SocialUser>();
@@ -59,6 +63,21 @@ namespace GameServer
 		public long accessToken;
 		public int sharedNode;
 		public string asy = string.Empty;
+
+		/// <summary>Adds the tee pegs the game counts as refilled (Time_Handler): one each TEEPEG_CHARGE_SECONDS spent short of TEEPEG_MAX.</summary>
+		public void RefillTeepegs()
+		{
+			DateTime now = DateTime.Now;
+			if (teepeg < Time_Handler.TEEPEG_MAX && teepegChargeStart == DateTime.MinValue)
+				teepegChargeStart = now;
+			while (teepeg < Time_Handler.TEEPEG_MAX && (now - teepegChargeStart).TotalSeconds >= Time_Handler.TEEPEG_CHARGE_SECONDS)
+			{
+				teepeg++;
+				teepegChargeStart = teepegChargeStart.AddSeconds(Time_Handler.TEEPEG_CHARGE_SECONDS);
+			}
+			if (teepeg >= Time_Handler.TEEPEG_MAX)
+				teepegChargeStart = DateTime.MinValue;
+		}
 
 		public static PlayerState Load()
 		{

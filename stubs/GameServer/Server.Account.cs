@@ -1,5 +1,6 @@
 // Plain stand-in for the game's servers: the account, notice, billing and test mail requests of the login.
 using System;
+using System.Linq;
 using JALMETEC_PACKET;
 using Shared;
 
@@ -13,6 +14,21 @@ namespace GameServer
 		{
 			Handle<CS_Authentification>(PACKET_URL.AUTHENTIFICATION, r => new SC_Authentification(r.packet_sequence) { error_info = Error(r.fenretoPlayerID == Player.playerID ? eErrorCode.SUCCESS : eErrorCode.ERR_NOTEXIST_USERCODE) });
 			Handle<CS_Login>(PACKET_URL.LOGIN, Login);
+			Handle<CS_GetUserInfo>(PACKET_URL.GET_USER_INFO, r => new SC_GetUserInfo
+			{
+				user_info = new UserInfo { gameNick = Player.gameNick, exp = Player.exp, golfTournament = Player.golfTournament },
+				gold = Player.gold,
+				cash = (short)Player.cash,
+				teepeg = Player.teepeg,
+				character = Player.character,
+				customize = Player.customize,
+				stage = new GlobalStageModeData { aquired_star = Player.star, aquired_license = Player.clearedSteps
+					.GroupBy(step => GlobalStageModeData.transfer_gameidx(step, GlobalStageModeData.StageGameDigit.LICENSE))
+					.Count(steps => steps.Count() == Global_StageTable.Instance.GetLicenceInfo(steps.Key).step.Count) },
+				clearedSteps = Player.clearedSteps,
+				allClearRewards = Player.allClearRewards,
+				playCount = Player.playCount,
+			});
 			Handle<CS_Logout>(PACKET_URL.LOGOUT, r => { EndSession(); return new SC_Logout(r.packet_sequence); });
 			Handle<CS_NoticeList>(PACKET_URL.NOTICE_LIST, r => new SC_NoticeList(r.packet_sequence) { notices = Player.notices });
 			Handle<CS_QueryPreviousUserInfo>(PACKET_URL.QUERY_PREVIOUS_USER_INFO, r => r.player_id == Player.playerID

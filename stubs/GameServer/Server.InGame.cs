@@ -90,12 +90,13 @@ namespace GameServer
 			return Result(r.packet_sequence);
 		}
 
-		/// <summary>The stage's end: the missions' final state and the experience won (10 a hole, 20 a mission).</summary>
+		/// <summary>The stage's end: the missions' final state and the experience won (10 a hole, 20 a mission); a game played.</summary>
 		SCPacket EndStageGame(CS_EndStageGame r)
 		{
 			SC_StageModeShotResult reply = Result(r.packet_sequence);
 			reply.bonus_exp = 10 * Stage.strokes.Count + 20 * reply.missionProgress.missions.FindAll(m => m.isClear).Count;
 			Player.exp += reply.bonus_exp;
+			Player.playCount++;
 			if (reply.mission_complete && !Player.clearedSteps.Contains(Stage.game_idx))
 				Player.clearedSteps.Add(Stage.game_idx);
 			Stage = new StageGame();

@@ -21,7 +21,8 @@ namespace GameServer
 			Handle<CS_TakeMailOne>("MAIL/TakeMailOne.aspx", TakeMailOne);
 			Handle<CS_TakeMailAll>("MAIL/TakeMailAll.aspx", TakeMailAll);
 			Handle<CS_Test_Mail_Add>("MAIL/AddMailOne.aspx", AddMailOne);
-			Handle<CS_GetUserItemList>("ITEM/GetUserItemList.aspx", r => new SC_GetUserItemList { packet_sequence = r.packet_sequence, items = Player.items.FindAll(x => NSUtils.GetItemTypeFromIndex(x.item_index) == (eGlobal_ItemType)r.itemType) });
+			Handle<CS_GetUserItemList>("ITEM/GetUserItemList.aspx", r => new SC_GetUserItemList { packet_sequence = r.packet_sequence, items = Player.items.FindAll(x => NSUtils.GetItemTypeFromIndex(x.item_index) == (eGlobal_ItemType)r.itemType),
+				club_skins = (eGlobal_ItemType)r.itemType == eGlobal_ItemType.CLUB_SKIN ? Player.clubSkins : new List<Global_ClubSkinItemInstance>() });
 			Handle<CS_GameMissionInfoGet>("MISSION/GameMissionInfoGet.aspx", r => new SC_GameMissionInfoGet
 			{
 				packet_sequence = r.packet_sequence,

@@ -92,6 +92,7 @@ public class ClubSkinTests : ServerTest
 		equip.OnButton_Confirm();
 		Assert.Equal( "LOCKER_DESC_POPUP_CLUB_SKIN_CHANGED", TopPopup<Popup1>().contentLabel.text );
 		Assert.Equal( 1001, CommonDataCenter.GetCharacterDetail().club_skin_instance.item_index );
+		Assert.Equal( new[] { 501, 502 }, CommonDataCenter.GetCharacterDetail().club_skin_instance.skill_index );
 		Assert.Equal( 1001, Server.Player.character.club_skin.index );
 		Assert.Equal( 1001, m_changedTo );
 		Assert.Equal( "LOCKER_TITLE_BUTTON_EQUIPPED_CLUB_SKIN", m_panel.Label_OKButton.text );

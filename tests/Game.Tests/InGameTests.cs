@@ -184,11 +184,12 @@ public class InGameTests : ServerTest
 		Assert.True( Gm.PuttingGrid.gameObject.activeSelf );
 		Assert.True( Gm.PuttingBallPredictor.gameObject.activeSelf );
 
-		// The left button turns the aim while held; back to the cup for the putt.
+		// The putt gauge's left button turns the aim while held; back to the cup for the putt.
 		float angle = GameManager.current_angle;
-		GameManager.SendMessageStatic( InGameMessage.ON_PRESS_BTN_ROTATE_LEFT );
+		InGameUI_PuttGauge gauge = Object.FindObjectOfType<InGameUI_PuttGauge>();
+		gauge.OnPress_Btn_RotateLeft();
 		Engine.RunFor( 0.3f );
-		GameManager.SendMessageStatic( InGameMessage.ON_RELEASE_BTN_ROTATE_LEFT );
+		gauge.OnRelease_Btn_RotateLeft();
 		Assert.True( GameManager.current_angle > angle );
 		Gm.ShotInfo.shot_angle = angle;
 

@@ -7,14 +7,6 @@ using Xunit;
 /// <summary>The login flow of Scene_Login, against the sign-in stand-in and the servers stand-in.</summary>
 public class LoginTests : ServerTest
 {
-	public LoginTests()
-	{
-		GameServerInfo.CdnAddress = Server.ServerAddress + "cdn/";
-		GameServerInfo.LogAddress = Server.ServerAddress + "log/";
-		GameServerInfo.HelpAddress = Server.ServerAddress + "help/";
-		GameServerInfo.CurrentUpdateState = eClientUpdateState.NORMAL;
-	}
-
 	static AppManager Driver( bool agreed = true )
 	{
 		if ( agreed ) DataManager.PutData_String( AppManager.KEY_AGREEMENT, "1" );
@@ -49,7 +41,7 @@ public class LoginTests : ServerTest
 	[Fact]
 	public void ForcedUpdateOpensTheStoreAndQuitsOnCloseAndAnOptionalOneGoesOn()
 	{
-		GameServerInfo.CurrentUpdateState = eClientUpdateState.FORCE_UPDATE;
+		EditSettings( "\"NORMAL\"", "\"FORCE_UPDATE\"" );
 		AppManager driver = Driver();
 		Engine.Step( 2 );
 		Assert.True( driver.notice.gameObject.activeSelf );
@@ -62,7 +54,7 @@ public class LoginTests : ServerTest
 		Assert.Equal( eAppState.UPDATE_NOTICE, driver.GetState() );
 
 		Relaunch();
-		GameServerInfo.CurrentUpdateState = eClientUpdateState.UPDATE;
+		EditSettings( "\"FORCE_UPDATE\"", "\"UPDATE\"" );
 		driver = Driver( false );
 		Engine.Step( 2 );
 		driver.notice.OnBtn_Close();
@@ -136,7 +128,7 @@ public class LoginTests : ServerTest
 	[Fact]
 	public void ALostNetworkDuringThePatchShowsItsMessage()
 	{
-		GameServerInfo.CdnAddress = "http://127.0.0.1:" + GameServer.Server.FreePort() + "/cdn/";
+		EditSettings( Server.ServerAddress + "cdn/", "http://127.0.0.1:" + GameServer.Server.FreePort() + "/cdn/" );
 		AppManager driver = Driver();
 		Engine.RunFor( 2f );
 		Assert.Equal( Localization.Get( "LOGIN_MSG_NETWORK_DISCONNECTED" ), TopPopup<Popup1>().contentLabel.text );
@@ -145,7 +137,7 @@ public class LoginTests : ServerTest
 	}
 
 	[Fact]
-	public void FromTheStartToTheLobbyAndTheSecondRunSkipsTheTerms()
+	public void FromTheStartToTheLobbyWithThePlayersDataAndTheSecondRunSkipsTheTerms()
 	{
 		for ( int run = 0; run < 2; run++ )
 		{
@@ -166,6 +158,21 @@ public class LoginTests : ServerTest
 			}, 30f ) );
 			Assert.Equal( run == 0, termsShown );
 			Assert.NotEqual( 0, PacketManager.Instance.accessToken );
+
+			// The lobby shows the player's data as the login kept it; the top menu counts its amounts up.
+			Engine.RunFor( 5f );
+			LevelBox level = Panel_MainGlobal.instance.levelbox;
+			CommonTopMenuGlobal menu = Object.FindObjectOfType<CommonTopMenuGlobal>();
+			Assert.Equal( new[] { "Golfer", "Lv.1", "1,000", "20", "5/20" }, new[] { level.Label_NickName.text, level.Label_Level.text, menu.Text_Gold.text, menu.Text_Gem.text, menu.Text_Teepeg.text } );
+			Assert.Equal( 2, CommonDataCenter.m_GlobalStageModeData.get_license_info( 11000 ).progress );
+			Assert.Equal( 4, CommonDataCenter.m_Inventory.GetPlayerBaseClubs().Count );
+			Assert.Same( CommonDataCenter.m_Inventory.GetClubSkin( 100 ).instance, CommonDataCenter.GetCharacterDetail().club_skin_instance );
+			Assert.True( ChatConnector.Instance.IsAlive );
+
+			// Sent back to the login (as by a maintenance pop-up), which turns chat off: the login reads the settings afresh.
+			SceneChanger.instance.GoToLoginScene();
+			Assert.False( ChatConnector.Instance.IsAlive );
+			Assert.True( Engine.RunUntil( () => Application.loadedLevelName == Scenes.LOBBY && ChatConnector.Instance.IsAlive, 30f ) );
 			Relaunch();
 			Scenes.BuildKeptObjects();
 		}

@@ -22,8 +22,7 @@ public abstract class ServerTest : EngineTest
 	protected ServerTest()
 	{
 		Server.Start();
-		GameServerInfo.Load();
-		GameServerInfo.ServerAddress = Server.ServerAddress;
+		EditSettings( "http://127.0.0.1:8080/", Server.ServerAddress, "127.0.0.1:8081", Server.Chat.Endpoint, "127.0.0.1:8082", Server.Pvp.Endpoint );
 		NMSession.GetInstance().playerID = Server.Player.playerID;
 		Scenes.BuildKeptObjects();
 		SceneChanger.instance.Initialize();
@@ -32,7 +31,22 @@ public abstract class ServerTest : EngineTest
 	public override void Dispose()
 	{
 		Server.Dispose();
+		Environment.SetEnvironmentVariable( "GAME_SERVER_INFO", null );
 		base.Dispose();
+	}
+
+	/// <summary>The game's settings file, the shipped one with each text of the pairs replaced by the next, read again at each login's start.</summary>
+	protected void EditSettings( params string[] pairs )
+	{
+		string path = Environment.GetEnvironmentVariable( "GAME_SERVER_INFO" ) ?? System.IO.Path.Combine( AppContext.BaseDirectory, GameServerInfo.SETTINGS_FILE );
+		string text = System.IO.File.ReadAllText( path );
+		for ( int i = 0; i + 1 < pairs.Length; i += 2 )
+			text = text.Replace( pairs[ i ], pairs[ i + 1 ] );
+		System.IO.Directory.CreateDirectory( DataFolder );
+		path = System.IO.Path.Combine( DataFolder, "GameServerInfo.json" );
+		System.IO.File.WriteAllText( path, text );
+		Environment.SetEnvironmentVariable( "GAME_SERVER_INFO", path );
+		GameServerInfo.Load();
 	}
 
 	/// <summary>Sends a request as the game's code does and runs frames until its reply is decoded.</summary>

@@ -34,14 +34,9 @@ public class StageTests : ServerTest
 	/// <summary>Records a cleared step of the player, with its cleared missions, and opens the next step of its licence.</summary>
 	static void Clear( int step, params int[] missions )
 	{
-		int licenceIdx = GlobalStageModeData.transfer_gameidx( step, GlobalStageModeData.StageGameDigit.LICENSE );
-		Global_StageLicence licence = CommonDataCenter.m_GlobalStageModeData.get_license_info( licenceIdx ) ?? new Global_StageLicence { index = licenceIdx };
-		var record = new Global_StageStep { index = step, isClear = true };
+		CommonDataCenter.m_GlobalStageModeData.set_step_clear( step );
 		foreach ( int m in missions )
-			record.missions.Add( new Global_StageMission { id = m, isClear = true, star = 1 } );
-		licence.steps[ step ] = record;
-		licence.progress = (byte)( licence.steps.Count + 1 );
-		CommonDataCenter.m_GlobalStageModeData.set_license_info( licence );
+			CommonDataCenter.m_GlobalStageModeData.get_step_info( step ).missions.Add( new Global_StageMission { id = m, isClear = true, star = 1 } );
 	}
 
 	static StageGlobal_Main OpenMap()
