@@ -139,7 +139,10 @@ public static class Scenes
 		MailPanels.MailBox();
 		MailPanels.RewardPopups();
 		MailPanels.AchievementList( "Main_Achievement" );
-		LobbyPanel<Panel_LobbyChat>( "Main_LobbyChat" );
+		// The chat panel wakes with the scene, to hear the chat, and waits hidden to be shown.
+		GameObject chat = LobbyPanel<Panel_LobbyChat>( "Main_LobbyChat" ).gameObject;
+		chat.SetActive( true );
+		chat.SetActive( false );
 
 		Panel_MainGlobal main = Panel<Panel_MainGlobal>( "Panel_MainGlobal", false );
 		main.Sprite_CharNotiBG.gameObject.AddComponent<TweenScale>();

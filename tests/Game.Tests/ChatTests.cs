@@ -78,44 +78,6 @@ public class ChatTests : ServerTest
 	}
 
 	[Fact]
-	public void MainChatReachesEveryClientOfTheChannel()
-	{
-		ChatConnector chat = LogIn();
-		var bob = new ChatPeer( Server.Chat.Endpoint, BOB );
-
-		chat.SendMainChat( "hello everyone" );
-		SC_BroadcastChatNotiAll atBob = bob.Read<SC_BroadcastChatNotiAll>( bob.Wait( ChatPacket.SUB.SC_BroadcastChatNotiAll ) );
-		Assert.Equal( "Golfer", atBob.m_Nickname );
-		Assert.StartsWith( "[CHAT]\tGolfer : hello everyone\t", atBob.m_Message );
-
-		bob.Send( ChatPacket.SUB.CS_SendChatReq, new CS_SendChatReq { m_Message = "hi Alice" } );
-		Assert.True( Pump( () => Received<SC_BroadcastChatNotiAll>( ChatPacket.SUB.SC_BroadcastChatNotiAll ).Count == 2, 5 ) );
-		Assert.Equal( new[] { "Golfer", "Bob" }, Received<SC_BroadcastChatNotiAll>( ChatPacket.SUB.SC_BroadcastChatNotiAll ).Select( b => b.m_Nickname ) );
-	}
-
-	[Fact]
-	public void AfterEnteringAChannelBroadcastsComeFromItOnly()
-	{
-		ChatConnector chat = LogIn();
-		var bob = new ChatPeer( Server.Chat.Endpoint, BOB );
-
-		chat.SendCS_EnterChannel( 7 );
-		Assert.True( Pump( () => Received<SC_EnterChannelRes>( ChatPacket.SUB.SC_EnterChannelRes ).Any( r => r.m_ChannelID == 7 ), 5 ) );
-
-		bob.Send( ChatPacket.SUB.CS_SendChatReq, new CS_SendChatReq { m_Message = "in channel 1" } );
-		Assert.NotNull( bob.Wait( ChatPacket.SUB.SC_BroadcastChatNotiAll ) );
-		chat.SendMainChat( "in channel 7" );
-		Assert.True( Pump( () => Received<SC_BroadcastChatNotiAll>( ChatPacket.SUB.SC_BroadcastChatNotiAll ).Count == 1, 5 ) );
-		Assert.Equal( "Golfer", Received<SC_BroadcastChatNotiAll>( ChatPacket.SUB.SC_BroadcastChatNotiAll )[ 0 ].m_Nickname );
-
-		bob.Send( ChatPacket.SUB.CS_EnterChannelReq, new CS_EnterChannelReq { m_ChannelID = 7 } );
-		Assert.NotNull( bob.Wait( ChatPacket.SUB.SC_EnterChannelRes ) );
-		bob.Send( ChatPacket.SUB.CS_SendChatReq, new CS_SendChatReq { m_Message = "now in 7" } );
-		Assert.True( Pump( () => Received<SC_BroadcastChatNotiAll>( ChatPacket.SUB.SC_BroadcastChatNotiAll ).Count == 2, 5 ) );
-		Assert.Contains( "now in 7", Received<SC_BroadcastChatNotiAll>( ChatPacket.SUB.SC_BroadcastChatNotiAll )[ 1 ].m_Message );
-	}
-
-	[Fact]
 	public void KeepAliveTakesTheServerListAndSilenceDropsTheLink()
 	{
 		UseChatServers( Server.Chat.Endpoint, "127.0.0.1:1" );

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using ChatServer;
 using JALMETEC_PACKET;
 using Shared;
 using UnityEngine;
@@ -320,7 +321,7 @@ public class LobbyTests : ServerTest
 	}
 
 	[Fact]
-	public void ChatLinesShowInTheTickerAndTheChatButtonOpensTheChatOrSaysItIsOff()
+	public void TheChatPanelSendsAndShowsTheLinesOfItsChannelBesideTheTickerAndTheChatButtonLightsOpensOrSaysChatIsOff()
 	{
 		PacketManager pm = PacketManager.Instance;
 		Server.Chat.Users[ pm.accessToken ] = new GameServer.ChatUser { Nick = "Golfer", Key = pm.asy, Compress = pm.compressCD };
@@ -329,17 +330,51 @@ public class LobbyTests : ServerTest
 		Panel_MainGlobal main = Lobby();
 		ChatConnector.Instance.ConnectToRandomServer();
 		Assert.True( Pump( () => ChatConnector.Instance.m_Initialized, 5 ) );
+		Panel_LobbyChat chat = PanelManager.GetPanel( "Main_LobbyChat" ).GetComponent<Panel_LobbyChat>();
+		var rival = new ChatPeer( Server.Chat.Endpoint, 7 );
+		Func<string> rivalHears = () => rival.Read<SC_BroadcastChatNotiAll>( rival.Wait( ChatPacket.SUB.SC_BroadcastChatNotiAll ) ).m_Message;
 
-		ChatConnector.Instance.SendMainChat( "hello" );
-		Assert.True( Pump( () => main.Label_Chat.text.Contains( "hello" ), 5 ) );
-		Assert.StartsWith( "[b4d6f6]Golfer[-] : hello", main.Label_Chat.text );
+		// The rival's line, with the panel closed: it shows in the panel and the ticker, and the chat button's notice lights.
+		rival.Send( ChatPacket.SUB.CS_SendChatReq, new CS_SendChatReq { m_Message = "hi Golfer" } );
+		rivalHears();
+		Assert.True( Pump( () => chat.m_ChatList.Count == 1, 5 ) );
+		Assert.Equal( new KeyValuePair<eChatMsgType, string>( eChatMsgType.OTHER_USER, "Rival : hi Golfer" ), chat.m_ChatList[ 0 ] );
+		Assert.Equal( "Rival : hi [deb887]Golfer[-]", main.Label_Chat.text );
+		Assert.True( main.chatNotiEffect.enabled );
 
-		Server.Chat.AnnounceAll( "Maintenance at noon" );
-		Assert.True( Pump( () => main.Label_Chat.text.Contains( "Maintenance" ), 5 ) );
-		Assert.Equal( "[dc143c]Maintenance at noon[-]", main.Label_Chat.text );
-
+		// Open, the notice goes out; two lines typed in the panel reach the rival, and come back as the player's own.
 		main.OnBtn_Chat();
 		Assert.True( Shown( "Main_LobbyChat" ) );
+		Assert.False( main.chatNotiEffect.enabled );
+		foreach ( string line in new[] { "hello", "how are you" } )
+		{
+			chat.chatInput.value = line;
+			chat.OnBtn_Send();
+			Assert.Equal( string.Empty, chat.chatInput.value );
+			Assert.StartsWith( "[CHAT]\tGolfer : " + line + "\t", rivalHears() );
+		}
+		Assert.True( Pump( () => chat.m_ChatList.Count == 3, 5 ) );
+		Assert.Equal( new KeyValuePair<eChatMsgType, string>( eChatMsgType.SELF, "Golfer : how are you" ), chat.m_ChatList[ 2 ] );
+		Assert.Equal( "[b4d6f6]Golfer[-] : how are you", main.Label_Chat.text );
+		Assert.False( main.chatNotiEffect.enabled );
+
+		// In channel 7 the player hears that channel alone, and keeps it for a reconnect.
+		chat.channelInput.value = "7";
+		chat.OnBtn_Channel();
+		Assert.True( Pump( () => ChatConnector.Instance.m_RecentlyChannelID == 7, 5 ) );
+		rival.Send( ChatPacket.SUB.CS_SendChatReq, new CS_SendChatReq { m_Message = "still in 1" } );
+		rivalHears();
+		rival.Send( ChatPacket.SUB.CS_EnterChannelReq, new CS_EnterChannelReq { m_ChannelID = 7 } );
+		Assert.NotNull( rival.Wait( ChatPacket.SUB.SC_EnterChannelRes ) );
+		rival.Send( ChatPacket.SUB.CS_SendChatReq, new CS_SendChatReq { m_Message = "now in 7" } );
+		Assert.True( Pump( () => chat.m_ChatList.Count == 4, 5 ) );
+		Assert.Equal( "Rival : now in 7", chat.m_ChatList[ 3 ].Value );
+
+		Server.Chat.AnnounceAll( "Maintenance at noon" );
+		Assert.True( Pump( () => chat.m_ChatList.Count == 5, 5 ) );
+		Assert.Equal( new KeyValuePair<eChatMsgType, string>( eChatMsgType.SYSTEM, "Maintenance at noon" ), chat.m_ChatList[ 4 ] );
+		Assert.Equal( "[dc143c]Maintenance at noon[-]", main.Label_Chat.text );
+
 		GameServerInfo.serverInfo.chatAvailable = false;
 		PanelManager.ShowPanel( "Main_LobbyChat", false );
 		main.OnBtn_Chat();
