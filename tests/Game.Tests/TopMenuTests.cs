@@ -79,17 +79,28 @@ public class TopMenuTests : ServerTest
 		Server.Chat.Users[ 2002 ] = new ChatUser { Nick = "Bob" };
 		new ChatPeer( Server.Chat.Endpoint, 2002 ).Send( ChatPacket.SUB.CS_UserNotify, new CS_UserNotify { userNotify = new UserNotifyClass { userName = "Bob", notifyType = eNotifyType.PVP_WIN, winCount = 5 } } );
 
-		Assert.True( Pump( () => CommonDataCenter.notifyQueue.Count == 1 ) );
-		Assert.Equal( "Bob won 5 matches in a row!", CommonDataCenter.notifyQueue.Peek() );
-		Assert.NotNull( PanelManager.GetPanel( "ViewEquipNotifyTop" ) );
+		Assert.True( Pump( () => PanelManager.GetPanel( "ViewEquipNotifyTop" ) != null ) );
+		Popup_InGameNotify notice = PanelManager.GetPanel( "ViewEquipNotifyTop" ).GetComponent<Popup_InGameNotify>();
+		Assert.Equal( "Bob won 5 matches in a row!", notice.contentLabel.text );
+		Assert.Empty( CommonDataCenter.notifyQueue );
 		Assert.Equal( new System.Collections.Generic.KeyValuePair<eChatMsgType, string>( eChatMsgType.SYSTEM, "Bob won 5 matches in a row!" ), chat.m_ChatList.Single() );
 
-		// At most 11 wait, the oldest going first; a kind without a text is not queued.
+		// The shown one keeps its time while at most 11 wait, the oldest going first; a kind without a text is not queued.
 		for ( int i = 0; i < 12; i++ )
 			menu.SetNotifyText( new UserNotifyClass { userName = "N" + i, notifyType = eNotifyType.PVP_WIN, winCount = i } );
 		menu.SetNotifyText( new UserNotifyClass { userName = "X", notifyType = eNotifyType.GET_LEGEND_CLOTHES } );
 		Assert.Equal( 11, CommonDataCenter.notifyQueue.Count );
 		Assert.Equal( "N1 won 1 matches in a row!", CommonDataCenter.notifyQueue.Peek() );
+		Engine.RunFor( 14.5f );
+		Assert.Equal( "Bob won 5 matches in a row!", notice.contentLabel.text );
+		// Each then shows in turn for 15 s, and the notice goes when none is left.
+		Engine.RunFor( 1f );
+		Assert.Equal( "N1 won 1 matches in a row!", notice.contentLabel.text );
+		Engine.RunFor( 150f );
+		Assert.Equal( "N11 won 11 matches in a row!", notice.contentLabel.text );
+		Assert.Empty( CommonDataCenter.notifyQueue );
+		Engine.RunFor( 15f );
+		Assert.Null( PanelManager.GetPanel( "ViewEquipNotifyTop" ) );
 		ChatConnector.Instance.Reset();
 	}
 
