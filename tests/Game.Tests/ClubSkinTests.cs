@@ -52,7 +52,7 @@ public class ClubSkinTests : ServerTest
 		Assert.Null( Object.FindObjectOfType<Popup_AskTutorial>() );
 
 		// Worn skin in the middle, the others around it, wrapping at the ends.
-		Assert.Equal( "LOCKER_TITLE_BUTTON_EQUIPPED_CLUB_SKIN", m_panel.Label_OKButton.text );
+		Assert.Equal( Localization.Get( "LOCKER_TITLE_BUTTON_EQUIPPED_CLUB_SKIN" ), m_panel.Label_OKButton.text );
 		Assert.False( m_panel.Button_OK.isEnabled );
 		Assert.Equal( new Vector3( 100.5f, 76.5f, 0f ), Card( 1001 ).transform.localPosition );
 		Assert.Equal( new Vector3( -100.5f, 76.5f, 0f ), Card( 1004 ).transform.localPosition );
@@ -68,33 +68,33 @@ public class ClubSkinTests : ServerTest
 		Assert.Equal( "12", m_panel.Label_AcqStarCount.text );
 		Assert.Equal( "4", m_panel.Label_AcqGearScore.text );
 		Assert.Equal( "SKILL_NAME_501\nSKILL_NAME_502", Card( 1001 ).Label_Skills.text );
-		Assert.Equal( "LOCKER_TITLE_BUTTON_OBTAIN_CLUB_SKIN", m_panel.Label_OKButton.text );
+		Assert.Equal( Localization.Get( "LOCKER_TITLE_BUTTON_OBTAIN_CLUB_SKIN" ), m_panel.Label_OKButton.text );
 		Assert.True( m_panel.Button_OK.isEnabled );
 		var details = Ui.Build<Popup_ClubSkinSkillInfo>( "Popup_ClubSkinSkillInfo", null, false );
 		m_panel.OnButton_ClubSkinCard( Card( 1001 ) );
 		Assert.Equal( "SKILL_NAME_501\nSKILL_NAME_502", details.Label_Skills.text );
 		var help = Ui.Build<Panel_TotalHelp>( "Panel_TotalHelp", null, false );
 		m_panel.OnButton_GearScoreHelp();
-		Assert.Equal( "HELP_CLUB_3", help.Label_Help.text );
+		Assert.Equal( Localization.Get( "HELP_CLUB_3" ), help.Label_Help.text );
 		m_panel.OnButton_Right();
 		m_panel.OnButton_Right();
 		m_panel.OnButton_Right();
-		Assert.Equal( "LOCKER_TITLE_BUTTON_OBTAIN_CLUB_SKIN", m_panel.Label_OKButton.text );
+		Assert.Equal( Localization.Get( "LOCKER_TITLE_BUTTON_OBTAIN_CLUB_SKIN" ), m_panel.Label_OKButton.text );
 		Assert.False( m_panel.Button_OK.isEnabled );
 		m_panel.OnButton_Right();
 		m_panel.OnButton_Right();
 
 		m_panel.OnButton_OK();
 		Popup2 equip = TopPopup<Popup2>();
-		Assert.Equal( "LOCKER_DESC_POPUP_CLUB_SKIN_OBTAINED_QUESTION", equip.contentLabel.text );
+		Assert.Equal( Localization.Get( "LOCKER_DESC_POPUP_CLUB_SKIN_OBTAINED_QUESTION" ), equip.contentLabel.text );
 		Assert.True( Card( 1001 ).IsPossessedClubSkin );
 		Assert.Equal( 1001, Server.Player.clubSkins[ 1 ].item_index );
 		equip.OnButton_Confirm();
-		Assert.Equal( "LOCKER_DESC_POPUP_CLUB_SKIN_CHANGED", TopPopup<Popup1>().contentLabel.text );
+		Assert.Equal( Localization.Get( "LOCKER_DESC_POPUP_CLUB_SKIN_CHANGED" ), TopPopup<Popup1>().contentLabel.text );
 		Assert.Equal( 1001, CommonDataCenter.GetCharacterDetail().club_skin_instance.item_index );
 		Assert.Equal( 1001, Server.Player.character.club_skin.index );
 		Assert.Equal( 1001, m_changedTo );
-		Assert.Equal( "LOCKER_TITLE_BUTTON_EQUIPPED_CLUB_SKIN", m_panel.Label_OKButton.text );
+		Assert.Equal( Localization.Get( "LOCKER_TITLE_BUTTON_EQUIPPED_CLUB_SKIN" ), m_panel.Label_OKButton.text );
 		m_panel.OnButton_ShowDetail();
 		Assert.Equal( "SKILL_NAME_501 Lv.1\nSKILL_NAME_502 Lv.1", details.Label_Skills.text );
 	}
@@ -108,7 +108,7 @@ public class ClubSkinTests : ServerTest
 		Assert.Equal( "gold", m_panel.Sprite_OKTrophy.spriteName );
 		Assert.Equal( "5,000", m_panel.Label_OKButton.text );
 		m_panel.OnButton_OK();
-		Assert.Equal( "POPUP1_13", TopPopup<Popup1>().contentLabel.text );
+		Assert.Equal( Localization.Get( "POPUP1_13" ), TopPopup<Popup1>().contentLabel.text );
 		TopPopup<Popup1>().OnButton_Confirm();
 
 		Server.Player.gold = 6000;
@@ -119,16 +119,16 @@ public class ClubSkinTests : ServerTest
 		Assert.True( confirm.GameObject_NotEnoughGearScore.activeSelf );
 		confirm.OnButton_OK();
 		Popup2 next = TopPopup<Popup2>();
-		Assert.Equal( "LOCKER_DESC_POPUP_CLUB_SKIN_OBTAINED\nLOCKER_DESC_MOVE_CLUB_ENCHANT", next.contentLabel.text );
+		Assert.Equal( Localization.Get( "LOCKER_DESC_POPUP_CLUB_SKIN_OBTAINED" ) + "\n" + Localization.Get( "LOCKER_DESC_MOVE_CLUB_ENCHANT" ), next.contentLabel.text );
 		Assert.Equal( 1000, CommonDataCenter.GetGOLD() );
-		Assert.Equal( "LOCKER_TITLE_BUTTON_EQUIP_CLUB_SKIN", m_panel.Label_OKButton.text );
+		Assert.Equal( Localization.Get( "LOCKER_TITLE_BUTTON_EQUIP_CLUB_SKIN" ), m_panel.Label_OKButton.text );
 		next.OnButton_Cancel();
 
 		Object.Destroy( confirm.gameObject );
 		m_panel.OnButton_Right();
 		Assert.Equal( "trohpy", m_panel.Sprite_OKTrophy.spriteName );
 		m_panel.OnButton_OK();
-		Assert.Equal( "POPUP1_86", TopPopup<Popup1>().contentLabel.text );
+		Assert.Equal( Localization.Get( "POPUP1_86" ), TopPopup<Popup1>().contentLabel.text );
 		TopPopup<Popup1>().OnButton_Confirm();
 		Server.Player.cash = 60;
 		CommonDataCenter.SetCASH( 60 );
@@ -153,7 +153,7 @@ public class ClubSkinTests : ServerTest
 
 		popup.ShowPopup( new Global_BaseClubItemInstance { item_index = 100001, club_level = 2 }, 1 );
 		UILabel[] rows = popup.WrapContent_Passive.GetComponentsInChildren<UILabel>();
-		Assert.Equal( new[] { ( (eEnchantBonusType)30 ) + " +6", ( (eEnchantBonusType)40 ) + " +4.5" }, System.Array.ConvertAll( rows, r => r.text ) );
+		Assert.Equal( new[] { Localization.Get( ( (eEnchantBonusType)30 ).ToString() ) + " +6", Localization.Get( ( (eEnchantBonusType)40 ).ToString() ) + " +4.5" }, System.Array.ConvertAll( rows, r => r.text ) );
 		Assert.Same( camera, popup.Viewport_PassiveWrapContent.sourceCamera );
 		popup.OnButton_Close();
 		Assert.False( popup.gameObject.activeSelf );

@@ -242,7 +242,7 @@ public class InGameTests : ServerTest
 		InGameUI_MissionInfo toast = GameManager.GetInGameUI().MissionInfo;
 		HoleOutWithAPutt();
 		Assert.True( Engine.RunUntil( () => toast.Obj_MissionBox.activeSelf, 20f ) );
-		Assert.Equal( "MISSION_DESC_1101001 MISSION_DATACENTER_COMPLETE", toast.Text_MissionDesc.text );
+		Assert.Equal( "MISSION_DESC_1101001 " + Localization.Get( "MISSION_DATACENTER_COMPLETE" ), toast.Text_MissionDesc.text );
 		Assert.True( toast.Sprite_NoticeNew.gameObject.activeSelf );
 		Engine.RunFor( 2.5f );
 		Assert.False( toast.Obj_MissionBox.activeSelf );

@@ -302,7 +302,7 @@ public class LobbyTests : ServerTest
 		main.OnBtn_GameCenter1();
 		Assert.True( AppManager.Instance.IsSignedGooglePlay );
 		Assert.Contains( NMChannel.GooglePlus, session.connectedChannels );
-		Assert.Equal( "LOGIN_MSG_SUCCESS_CHANNEL_CHANGE_NO_RESTART", TopPopup<Popup1>().contentLabel.text );
+		Assert.Equal( Localization.Get( "LOGIN_MSG_SUCCESS_CHANNEL_CHANGE_NO_RESTART" ), TopPopup<Popup1>().contentLabel.text );
 
 		GooglePlayGames.PlayGamesPlatform.deviceAccount = string.Empty;
 		GooglePlayManager.Instance.Authenticate( ok => { } );
@@ -344,7 +344,7 @@ public class LobbyTests : ServerTest
 		PanelManager.ShowPanel( "Main_LobbyChat", false );
 		main.OnBtn_Chat();
 		Assert.False( Shown( "Main_LobbyChat" ) );
-		Assert.Equal( "MAIN_CHATTING_AVAILABLE_FAILED", TopPopup<Popup1>().contentLabel.text );
+		Assert.Equal( Localization.Get( "MAIN_CHATTING_AVAILABLE_FAILED" ), TopPopup<Popup1>().contentLabel.text );
 		ChatConnector.Instance.Reset();
 		GameServerInfo.Load();
 	}

@@ -203,7 +203,7 @@ public class MailTests : ServerTest
 		Server.Player.mails.RemoveAll( m => m.seqMailID == 104 );
 
 		Row( "Gold" ).OnBtn_OK();
-		Assert.Equal( "ERR_WRONG_PARAMS", TopPopup<Popup1>().contentLabel.text );
+		Assert.Equal( Localization.Get( "ERR_WRONG_PARAMS" ), TopPopup<Popup1>().contentLabel.text );
 		Assert.Equal( 1000, CommonDataCenter.GetGOLD() );
 		Assert.False( box.Popup_ReceiveAll.activeSelf );
 		Assert.Equal( 7, Rows().Count );

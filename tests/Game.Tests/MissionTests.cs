@@ -35,7 +35,7 @@ public class MissionTests : ServerTest
 		Assert.True( popup.Sprite_DailyNewIcon.gameObject.activeSelf );
 		Assert.False( popup.Sprite_WeeklyNewIcon.gameObject.activeSelf );
 		Assert.True( popup.Sprite_ProgressNewIcon.gameObject.activeSelf );
-		Assert.Matches( @"^\d\d:\d\d:\d\d MAIN_FRIENDS_DESC_TIME_LEFT$", popup.Label_RemainTime.text );
+		Assert.Matches( @"^\d\d:\d\d:\d\d " + Localization.Get( "MAIN_FRIENDS_DESC_TIME_LEFT" ) + "$", popup.Label_RemainTime.text );
 		string countdown = popup.Label_RemainTime.text;
 		Time_Handler.ServerTime = Time_Handler.ServerTime.AddHours( 1 );
 		Engine.RunFor( 1.1f );
@@ -43,13 +43,13 @@ public class MissionTests : ServerTest
 
 		popup.OnClick_WeeklyMButton();
 		Assert.Equal( new List<int> { 201, 202 }, Shown() );
-		Assert.Matches( @"^(\dd )?\d\d:\d\d:\d\d MAIN_FRIENDS_DESC_TIME_LEFT$", popup.Label_RemainTime.text );
+		Assert.Matches( @"^(\dd )?\d\d:\d\d:\d\d " + Localization.Get( "MAIN_FRIENDS_DESC_TIME_LEFT" ) + "$", popup.Label_RemainTime.text );
 
 		// Progress: the player's cleared mission waiting for its reward, then the first steps not yet started.
 		popup.OnClick_ProgressMButton();
 		Assert.Equal( new List<int> { 1001, 2001 }, Shown() );
 		Engine.RunFor( 1.1f );
-		Assert.Equal( "SHOP_ALL_TITLE_NONE", popup.Label_RemainTime.text );
+		Assert.Equal( Localization.Get( "SHOP_ALL_TITLE_NONE" ), popup.Label_RemainTime.text );
 		Assert.True( popup.isProgressMissionCleared( 1001 ) );
 		Assert.False( popup.isProgressMissionRewarded( 1001 ) );
 		Assert.False( popup.isProgressMissionCleared( 2001 ) );

@@ -63,11 +63,11 @@ public class PvpLobbyTests : ServerTest
 		Assert.NotNull( PanelManager.GetPanel( "CashShopPopup" ) );
 		Assert.Equal( "grade_02", main.Sprite_Grade.spriteName );
 		Assert.Equal( "grade_lv_02", main.Sprite_GradeLevel.spriteName );
-		Assert.Equal( "GRADE_NAME_AMATEUR 2", main.Text_GradeName.text );
+		Assert.Equal( Localization.Get( "GRADE_NAME_AMATEUR" ) + " 2", main.Text_GradeName.text );
 		Assert.Equal( "Golfer", main.Text_NickName.text );
 		Assert.Equal( "30,000", main.Text_CumulativePrize.text );
 		Assert.Equal( "3", main.Text_WinningSteake.text );
-		Assert.Equal( "PVP_MAIN_WIN", main.Text_WinCount.text );
+		Assert.Equal( string.Format( Localization.Get( "PVP_MAIN_WIN" ), 7, "[FFFF00]35.0%[FFFFFF]" ), main.Text_WinCount.text );
 		Assert.True( main.unlockObjects[ 1 ].gameObject.activeSelf );
 		Assert.False( main.unlockObjects[ 0 ].gameObject.activeSelf );
 		Assert.True( main.gameObject_SeasonPrize.activeSelf );
@@ -156,7 +156,7 @@ public class PvpLobbyTests : ServerTest
 		CommonDataCenter.SetTEEPEG( 1 );
 		main.OnClick_3HoleStart();
 		Popup2 popup = Object.FindObjectOfType<Popup2>();
-		Assert.Equal( "POPUP2_03", popup.contentLabel.text );
+		Assert.Equal( Localization.Get( "POPUP2_03" ), popup.contentLabel.text );
 		popup.OnButton_Confirm();
 		Engine.Step();
 		Assert.Equal( eGlobal_ItemType.PLAY_TOKEN, Panel<Panel_CashShop>( "CashShopPopup" ).m_CurrentTab );
@@ -205,7 +205,7 @@ public class PvpLobbyTests : ServerTest
 		room.friendItems[ 0 ].OnClick_Invite();
 		Assert.True( Pump( () => room.m_InviteNicknames[ 1 ] == "Bob" ) );
 		Engine.RunFor( 5f );
-		Assert.Equal( "PVP_FRIENDLY_BEING_INVITED", room.inviteSlots[ 1 ].label_SlotState.text );
+		Assert.Equal( string.Format( Localization.Get( "PVP_FRIENDLY_BEING_INVITED" ), 6 ), room.inviteSlots[ 1 ].label_SlotState.text );
 		Assert.Equal( USER_STATUS.US_INVITE, room.friendItems[ 0 ].user_invite_status );
 		Engine.RunFor( 5.5f );
 		Assert.Equal( USER_STATUS.US_LOBBY, room.friendItems[ 0 ].user_invite_status );
@@ -266,7 +266,7 @@ public class PvpLobbyTests : ServerTest
 		Assert.Equal( 40, CommonDataCenter.GetCASH() );
 		Assert.Equal( 300, room.m_NextRewardQty );
 		Assert.Equal( 3, room.matchInfo.wrapContentMatchStreak.GetComponentsInChildren<PVP_MatchStreakItem>( true ).Length );
-		Assert.Equal( "PVP_FRIENDLY_MATCH_TOTAL_WIN", room.matchInfo.label_Streak.text );
+		Assert.Equal( string.Format( Localization.Get( "PVP_FRIENDLY_MATCH_TOTAL_WIN" ), 2 ), room.matchInfo.label_Streak.text );
 		Assert.Equal( "x 200", room.matchInfo.label_StreakPrize.text );
 		Assert.Equal( -1, room.failedProductionIndex );
 	}

@@ -237,7 +237,7 @@ public class StageTests : ServerTest
 		Assert.True( panel.Slot_AllClear.Button.isEnabled );
 
 		panel.OnBtn_AllClear();
-		Assert.Equal( "SELECT_STEP_ALL_CLEAR_SUCCESS", TopPopup<Popup1>().contentLabel.text );
+		Assert.Equal( Localization.Get( "SELECT_STEP_ALL_CLEAR_SUCCESS" ), TopPopup<Popup1>().contentLabel.text );
 		TopPopup<Popup1>().OnButton_Confirm();
 		Assert.True( CommonDataCenter.m_GlobalStageModeData.get_license_info( 11000 ).isReceiveAllClearReward );
 		Assert.False( panel.Slot_AllClear.Button.isEnabled );
@@ -245,7 +245,7 @@ public class StageTests : ServerTest
 		Assert.Equal( new[] { 11000 }, Server.Player.allClearRewards );
 
 		panel.OnBtn_AllClear();
-		Assert.Equal( "ERR_WRONG_PARAMS", TopPopup<Popup1>().contentLabel.text );
+		Assert.Equal( Localization.Get( "ERR_WRONG_PARAMS" ), TopPopup<Popup1>().contentLabel.text );
 		Assert.Single( Server.Player.allClearRewards );
 	}
 
