@@ -67,12 +67,12 @@ public class ClubSkinTests : ServerTest
 		Assert.Equal( "10", m_panel.Label_ReqStarCount.text );
 		Assert.Equal( "12", m_panel.Label_AcqStarCount.text );
 		Assert.Equal( "4", m_panel.Label_AcqGearScore.text );
-		Assert.Equal( "SKILL_NAME_501\nSKILL_NAME_502", Card( 1001 ).Label_Skills.text );
+		Assert.Equal( Localization.Get( "SKILL_NAME_501" ) + "\n" + Localization.Get( "SKILL_NAME_502" ), Card( 1001 ).Label_Skills.text );
 		Assert.Equal( Localization.Get( "LOCKER_TITLE_BUTTON_OBTAIN_CLUB_SKIN" ), m_panel.Label_OKButton.text );
 		Assert.True( m_panel.Button_OK.isEnabled );
 		var details = Ui.Build<Popup_ClubSkinSkillInfo>( "Popup_ClubSkinSkillInfo", null, false );
 		m_panel.OnButton_ClubSkinCard( Card( 1001 ) );
-		Assert.Equal( "SKILL_NAME_501\nSKILL_NAME_502", details.Label_Skills.text );
+		Assert.Equal( Localization.Get( "SKILL_NAME_501" ) + "\n" + Localization.Get( "SKILL_NAME_502" ), details.Label_Skills.text );
 		var help = Ui.Build<Panel_TotalHelp>( "Panel_TotalHelp", null, false );
 		m_panel.OnButton_GearScoreHelp();
 		Assert.Equal( Localization.Get( "HELP_CLUB_3" ), help.Label_Help.text );
@@ -96,7 +96,7 @@ public class ClubSkinTests : ServerTest
 		Assert.Equal( 1001, m_changedTo );
 		Assert.Equal( Localization.Get( "LOCKER_TITLE_BUTTON_EQUIPPED_CLUB_SKIN" ), m_panel.Label_OKButton.text );
 		m_panel.OnButton_ShowDetail();
-		Assert.Equal( "SKILL_NAME_501 Lv.1\nSKILL_NAME_502 Lv.1", details.Label_Skills.text );
+		Assert.Equal( Localization.Get( "SKILL_NAME_501" ) + " Lv.1\n" + Localization.Get( "SKILL_NAME_502" ) + " Lv.1", details.Label_Skills.text );
 	}
 
 	[Fact]

@@ -242,15 +242,15 @@ public class InGameTests : ServerTest
 		InGameUI_MissionInfo toast = GameManager.GetInGameUI().MissionInfo;
 		HoleOutWithAPutt();
 		Assert.True( Engine.RunUntil( () => toast.Obj_MissionBox.activeSelf, 20f ) );
-		Assert.Equal( "MISSION_DESC_1101001 " + Localization.Get( "MISSION_DATACENTER_COMPLETE" ), toast.Text_MissionDesc.text );
+		Assert.Equal( Localization.Get( "MISSION_DESC_1101001" ) + " " + Localization.Get( "MISSION_DATACENTER_COMPLETE" ), toast.Text_MissionDesc.text );
 		Assert.True( toast.Sprite_NoticeNew.gameObject.activeSelf );
 		Engine.RunFor( 2.5f );
 		Assert.False( toast.Obj_MissionBox.activeSelf );
 
 		InGameUI_Popup_MissionInfo popup = PanelManager.GetPanel( "Popup_MissionInfo" ).GetComponent<InGameUI_Popup_MissionInfo>();
 		popup.Show();
-		Assert.Equal( "MISSION_DESC_1101001", popup.MissionSlot[ 0 ].label_Desc.text );
-		Assert.Equal( "MISSION_DESC_1101002", popup.MissionSlot[ 1 ].label_Desc.text );
+		Assert.Equal( Localization.Get( "MISSION_DESC_1101001" ), popup.MissionSlot[ 0 ].label_Desc.text );
+		Assert.Equal( Localization.Get( "MISSION_DESC_1101002" ), popup.MissionSlot[ 1 ].label_Desc.text );
 		Assert.True( popup.MissionSlot[ 1 ].sprite_ClearBox.gameObject.activeSelf );
 		Assert.Equal( eMissionSlotState.EMPTY, popup.MissionSlot[ 2 ].state );
 

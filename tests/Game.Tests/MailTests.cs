@@ -67,7 +67,7 @@ public class MailTests : ServerTest
 		box.OnBtn_TeeTap();
 		Assert.True( box.Sprite_CategoryNewMail[ 3 ].gameObject.activeSelf );
 		Assert.Equal( 2, Rows().Count );
-		Assert.Equal( "ALL_NAME_MAIL_TEE", Rows()[ 1 ].Label_Title.text );
+		Assert.Equal( Localization.Get( "ALL_NAME_MAIL_TEE" ), Rows()[ 1 ].Label_Title.text );
 		Assert.True( box.Btn_GetAll.gameObject.activeSelf && box.Btn_GetAll.isEnabled );
 
 		box.OnBtn_GiftTap();

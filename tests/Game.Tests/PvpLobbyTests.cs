@@ -310,18 +310,18 @@ public class PvpLobbyTests : ServerTest
 		main.OnClick_TourGameStart();
 		Popup_TourGameList list = Panel<Popup_TourGameList>( "Popup_PVPTourGameList" );
 		Slot_TourGame[] slots = list.WrapContent_GameList.GetComponentsInChildren<Slot_TourGame>( true );
-		Assert.True( Pump( () => slots[ 0 ].Label_TourTitle.text == "PVP_TOUR_NAME_1" ) );
+		Assert.True( Pump( () => slots[ 0 ].Label_TourTitle.text == Localization.Get( "PVP_TOUR_NAME_1" ) ) );
 		Engine.Step();
 		Assert.True( slots[ 0 ].GameObject_Available.activeSelf );
 		Assert.StartsWith( "01 : 29", slots[ 0 ].Label_Button_Info.text );
-		Assert.Equal( "PVP_TOUR_NAME_2", slots[ 1 ].Label_TourTitle.text );
+		Assert.Equal( Localization.Get( "PVP_TOUR_NAME_2" ), slots[ 1 ].Label_TourTitle.text );
 		Assert.True( slots[ 2 ].GameObject_Finished.activeSelf );
 		Assert.False( slots[ 3 ].gameObject.activeSelf );
 
 		slots[ 1 ].OnButton_Go();
 		Popup_PVPTourGameInfo info = Panel<Popup_PVPTourGameInfo>( "Popup_PVPTourGameInfo" );
 		Assert.True( info.gameObject.activeSelf );
-		Assert.Equal( "PVP_TOUR_NAME_2", info.Label_TourTitle.text );
+		Assert.Equal( Localization.Get( "PVP_TOUR_NAME_2" ), info.Label_TourTitle.text );
 		Assert.Equal( "X 3,000", info.Label_Gold.text );
 		Assert.True( info.GameObject_Button_GoToMatch.activeSelf );
 	}

@@ -85,7 +85,7 @@ public class StageTests : ServerTest
 		Assert.Equal( StageGlobal_HoleItemNew.Stage_State.Lock, Node( 13000 ).Get_State() );
 		Assert.Equal( StageGlobal_HoleItemNew.Stage_State.Invisible, Node( 14000 ).Get_State() );
 		Assert.False( Node( 14000 ).sprite_HoleImg.gameObject.activeSelf );
-		Assert.Equal( "STAGE_THEME_1 1", first.label_Name.text );
+		Assert.Equal( Localization.Get( "STAGE_THEME_1" ) + " 1", first.label_Name.text );
 		Assert.Equal( "20%", first.label_Progress.text );
 		Assert.Equal( "event_icon", first.sprite_desc.spriteName );
 		Assert.Equal( "level_02", second.sprite_desc.spriteName );
@@ -116,13 +116,13 @@ public class StageTests : ServerTest
 		Engine.Step( 3 );
 
 		Assert.True( Shown( "Panel_ClassicMode" ) );
-		Assert.Equal( "STAGE_THEME_1", StepPanel().Text_Title.text );
-		Assert.Equal( "STORY_CLEAR_11020_1", StoryScriptManager.Instance.Text_Story.text );
+		Assert.Equal( Localization.Get( "STAGE_THEME_1" ), StepPanel().Text_Title.text );
+		Assert.Equal( Localization.Get( "STORY_CLEAR_11020_1" ), StoryScriptManager.Instance.Text_Story.text );
 		Assert.False( Shown( "Popup_GetLicense" ) );
 
 		StoryScriptManager.Instance.OnBtn_Next();
 		Assert.True( Shown( "Popup_GetLicense" ) );
-		Assert.Equal( "STAGE_THEME_1 1", PanelManager.GetPanel( "Popup_GetLicense" ).GetComponent<Popup_GetLicense>().Text_Name.text );
+		Assert.Equal( Localization.Get( "STAGE_THEME_1" ) + " 1", PanelManager.GetPanel( "Popup_GetLicense" ).GetComponent<Popup_GetLicense>().Text_Name.text );
 		Assert.Equal( 11000, CommonDataCenter.m_licence_idx );
 		PanelManager.GetPanel( "Popup_GetLicense" ).GetComponent<Popup_GetLicense>().OnBtn_Close();
 		Assert.Equal( 0, CommonDataCenter.m_licence_idx );
@@ -144,16 +144,16 @@ public class StageTests : ServerTest
 		Assert.True( buttons[ 0 ].Obj_Complete.activeSelf && buttons[ 0 ].EF_Complete.activeSelf );
 		Assert.True( buttons[ 1 ].Obj_Now.activeSelf && buttons[ 1 ].EF_LockOpen.activeSelf && buttons[ 1 ].Obj_Select.activeSelf );
 		Assert.True( buttons[ 2 ].Obj_Lock.activeSelf );
-		Assert.Equal( "STEP 2. STEP_DESC_11020", panel.Text_StepTitle.text );
+		Assert.Equal( "STEP 2. " + Localization.Get( "STEP_DESC_11020" ), panel.Text_StepTitle.text );
 		Assert.Equal( "2", panel.Text_PlayHoleNum.text );
 		Assert.Equal( "1", panel.Btn_StartStep.Text_Token.text );
 		Assert.True( panel.Btn_StartStep.Button.isEnabled );
-		Assert.Equal( "MISSION_DESC_1102001", panel.MissionSlot[ 0 ].Text_Desc.text );
+		Assert.Equal( Localization.Get( "MISSION_DESC_1102001" ), panel.MissionSlot[ 0 ].Text_Desc.text );
 		Assert.False( panel.MissionSlot[ 2 ].Obj_Mission.activeSelf );
 
 		// Tapping a step shows it; a mission seen cleared for the first time plays its effect once.
 		buttons[ 0 ].SendMessage( "OnClick" );
-		Assert.Equal( "STEP 1. STEP_DESC_11010", panel.Text_StepTitle.text );
+		Assert.Equal( "STEP 1. " + Localization.Get( "STEP_DESC_11010" ), panel.Text_StepTitle.text );
 		Assert.True( panel.MissionSlot[ 0 ].Obj_Clear.activeSelf && panel.MissionSlot[ 0 ].EF_Clear.activeSelf );
 		Assert.False( panel.MissionSlot[ 1 ].Obj_Clear.activeSelf );
 		buttons[ 2 ].SendMessage( "OnClick" );
@@ -162,13 +162,13 @@ public class StageTests : ServerTest
 		Assert.False( panel.MissionSlot[ 0 ].EF_Clear.activeSelf );
 
 		// The first visit's story plays once; the next visit plays the visit story, and the effects are gone.
-		Assert.Equal( "STORY_FIRST_VISIT_11000_1", StoryScriptManager.Instance.Text_Story.text );
+		Assert.Equal( Localization.Get( "STORY_FIRST_VISIT_11000_1" ), StoryScriptManager.Instance.Text_Story.text );
 		StoryScriptManager.Instance.OnBtn_Next();
 		StoryScriptManager.Instance.OnBtn_Next();
 		Assert.False( StoryScriptManager.Instance.IsStoryActive() );
 		panel.OnBtn_Close();
 		Node( 11000 ).OnBtn_Stage();
-		Assert.Equal( "STORY_VISIT_11000_1", StoryScriptManager.Instance.Text_Story.text );
+		Assert.Equal( Localization.Get( "STORY_VISIT_11000_1" ), StoryScriptManager.Instance.Text_Story.text );
 		Assert.False( buttons[ 0 ].EF_Complete.activeSelf || buttons[ 1 ].EF_LockOpen.activeSelf );
 	}
 
