@@ -10,6 +10,7 @@ namespace UnityEngine
 		Vector3 m_velocity;
 		bool m_sleeping;
 		int m_restFrames;
+		bool m_airborne;
 
 		public bool useGravity = true;
 		public bool isKinematic;
@@ -46,13 +47,7 @@ namespace UnityEngine
 				RaycastHit hit = Physics.Cast(new Ray(p, move), move.magnitude + radius, Physics.DefaultRaycastLayers, own, true).FirstOrDefault();
 				if (hit.collider != null && Vector3.Dot(m_velocity, hit.normal) < 0f)
 				{
-					Vector3 vn = Vector3.Project(m_velocity, hit.normal), vt = m_velocity - vn;
-					PhysicMaterial m = hit.collider.material;
-					float impact = vn.magnitude;
-					vn = impact > Physics.bounceThreshold ? -vn * m.bounciness : Vector3.zero;
-					float loss = m.impactFriction * (1f + m.bounciness) * impact, speed = vt.magnitude;
-					if (impact > Physics.bounceThreshold) vt = speed > loss ? vt * (1f - loss / speed) : Vector3.zero;
-					m_velocity = vn + vt;
+					m_velocity = Impact(m_velocity, hit);
 					p = hit.point + hit.normal * radius;
 					move = Vector3.zero;
 				}
@@ -61,21 +56,33 @@ namespace UnityEngine
 			bool contact = false;
 			if (solid)
 			{
-				// The contact: a surface just under the body holds it and slows its rolling by friction × g.
+				// The contact: a surface just under the body holds it and slows its rolling by friction × g; a body that comes down from the air in a step that ends just above it, short of the sweep, lands on it as in the sweep.
 				Vector3 down = Physics.gravity.sqrMagnitude > 0f ? Physics.gravity.normalized : Vector3.down;
 				RaycastHit ground = Physics.Cast(new Ray(p - down * 0.01f, down), radius + 0.02f, Physics.DefaultRaycastLayers, own, true).FirstOrDefault();
 				if (ground.collider != null)
 				{
 					contact = true;
 					p = ground.point + ground.normal * radius;
-					if (Vector3.Dot(m_velocity, ground.normal) < 0f) m_velocity -= Vector3.Project(m_velocity, ground.normal);
+					if (Vector3.Dot(m_velocity, ground.normal) < 0f) m_velocity = m_airborne ? Impact(m_velocity, ground) : m_velocity - Vector3.Project(m_velocity, ground.normal);
 					float speed = m_velocity.magnitude, slow = ground.collider.material.dynamicFriction * Physics.gravity.magnitude * dt;
 					m_velocity = speed > slow ? m_velocity * (1f - slow / speed) : Vector3.zero;
 				}
 			}
 			transform.position = p;
+			m_airborne = !contact;
 			if (contact && m_velocity.magnitude < sleepVelocity) { if (++m_restFrames >= 3) Sleep(); }
 			else m_restFrames = 0;
+		}
+
+		/// <summary>A surface met: the speed into it bounces back by its bounciness past the bounce threshold (else it is stopped), and the speed along it loses the landing's friction.</summary>
+		static Vector3 Impact(Vector3 velocity, RaycastHit hit)
+		{
+			Vector3 vn = Vector3.Project(velocity, hit.normal), vt = velocity - vn;
+			PhysicMaterial m = hit.collider.material;
+			float impact = vn.magnitude;
+			if (impact <= Physics.bounceThreshold) return vt;
+			float loss = m.impactFriction * (1f + m.bounciness) * impact, speed = vt.magnitude;
+			return -vn * m.bounciness + (speed > loss ? vt * (1f - loss / speed) : Vector3.zero);
 		}
 	}
 }

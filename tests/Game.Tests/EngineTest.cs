@@ -42,6 +42,7 @@ public abstract class EngineTest : IDisposable
 		CommonDataCenter.m_GlobalEventInfoList.Clear();
 		CommonDataCenter.m_GlobalPremiumOwnList.Clear();
 		CommonDataCenter.m_GlobalStageModeData = new Shared.GlobalStageModeData();
+		CommonDataCenter.abilityData = new AbilityData();
 	}
 
 	/// <summary>The tables the game ships, copied beside the tests.</summary>

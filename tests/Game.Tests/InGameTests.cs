@@ -163,6 +163,38 @@ public class InGameTests : ServerTest
 		Assert.Equal( 0f, NSUtils.GetDistance2D( Gm.ball.transform.position, rest ), 2 );
 	}
 
+	[Fact]
+	public void ATeeShotWhoseLastStepInTheAirEndsJustAboveTheGroundBouncesLosesSpeedAndRollsOutNearItsDistance()
+	{
+		StartStage();
+		SkipToAim();
+		// A perfect full swing: 230 × 0.99 × 1.05, scattered to 242.5.
+		Swing( 0.99f, 0f );
+		// The landing step: where it would end, from the ball's place and speed a step before, and the speed after it.
+		Vector3 before = Vector3.zero, speed = Vector3.zero, after = Vector3.zero;
+		float stepEnd = 0f;
+		Engine.FixedStep += () =>
+		{
+			Vector3 v = Gm.ball.rigidbody.velocity;
+			if ( after == Vector3.zero && speed.y < -10f && v.y > -1f )
+			{
+				stepEnd = before.y + ( speed.y + Physics.gravity.y * Time.fixedDeltaTime ) * Time.fixedDeltaTime;
+				after = v;
+			}
+			before = Gm.ball.transform.position;
+			speed = v;
+		};
+		Assert.True( Engine.RunUntil( () => Gm.GetState() == InGameState.FLYING_END, 30f ) );
+		Assert.Equal( 242.5f, Gm.ShotInfo.decided_shot_distance, 1 );
+		Vector3 rest = Gm.ball.transform.position;
+		// That step ends above where the ball lies, short of the sweep ahead and within the contact's reach.
+		Assert.InRange( stepEnd - rest.y, 0f, 0.01f );
+		// The landing bounces and takes most of the speed along the ground, as a landing the sweep meets.
+		Assert.True( after.y > 0f );
+		Assert.InRange( new Vector2( after.x, after.z ).magnitude, 0f, 10f );
+		Assert.InRange( NSUtils.GetDistance2D( rest, Ground.TEE_POSITION ), Gm.ShotInfo.decided_shot_distance, Gm.ShotInfo.decided_shot_distance + 15f );
+	}
+
 	/// <summary>A putt: the shot button, then a tap when the gauge has the power.</summary>
 	void Putt( float power )
 	{
