@@ -49,7 +49,8 @@ public static class InGameScene
 
 		GameObject landingArea = gm.ShotPredictor.landingArea;
 		landingArea.AddComponent<MeshRenderer>();
-		landingArea.AddComponent<BoxCollider>();
+		// The aim marker: the player's touch finds it, the ball passes through it.
+		landingArea.AddComponent<BoxCollider>().isTrigger = true;
 		Child( landingArea, "Inner", true ).AddComponent<MeshRenderer>().gameObject.AddComponent<TweenScale>();
 		Child( landingArea, "Arrow", true );
 		gm.ShotPredictor.lineRenderer = gm.ShotPredictor.gameObject.AddComponent<LineRenderer>();

@@ -139,12 +139,12 @@ public class InGameTests : ServerTest
 	{
 		StartStage();
 		SkipToAim();
-		Swing( 0.8f, 0.5f );
-		// A nice shot off the tee: the swing freezes at the hit, then the ball flies.
+		Swing( 0.86f, 0.5f );
+		// A nice shot off the tee: the swing freezes at the hit, then the ball flies (over the aim marker, which stays on).
 		Assert.True( Engine.RunUntil( () => Gm.GetState() == InGameState.NICESHOT_STOP, 5f ) );
 		// The server's answer: 230 × the gauge, scattered within the landing area's radius (3).
 		Assert.Equal( 1, Server.Stage.shots );
-		Assert.InRange( Gm.ShotInfo.decided_shot_distance, 230f * 0.8f - 3f, 230f * 0.82f + 3f );
+		Assert.InRange( Gm.ShotInfo.decided_shot_distance, 230f * 0.86f - 3f, 230f * 0.88f + 3f );
 		float carry = Gm.ShotInfo.decided_shot_distance;
 
 		Assert.True( Engine.RunUntil( () => Gm.GetState() == InGameState.FLYING, 5f ) );
