@@ -8,6 +8,8 @@ public class CameraManager : StateMachine<eCameraState, eCameraMessage>
 {
 	public const float CAM_FOV_NORMAL = 45f;
 	public const float AUTOZOOM_DIST = 4f;
+	/// <summary>How long the PVP intro shows the players before the hole's fly-over.</summary>
+	public const float INTRO_PVP_TIME = 3f;
 
 	public static CameraManager instance;
 
@@ -100,6 +102,11 @@ public class CameraManager : StateMachine<eCameraState, eCameraMessage>
 			case eCameraState.Intro:
 				if (introTarget != null && introTarget.gameObject.activeInHierarchy)
 					LookFrom(introTarget.position + Vector3.up * 15f - behind * -20f, introTarget.position);
+				break;
+			case eCameraState.Intro_PVP:
+				LookFrom(GameManager.shot_start_pos + behind * -6f + Vector3.up * 2f, GameManager.shot_start_pos);
+				if (GetElapsedTimeInState() >= INTRO_PVP_TIME)
+					GameManager.instance.is_pvp_intro_end = true;
 				break;
 			case eCameraState.ReadyToShot_Normal:
 			case eCameraState.Before_Fly:

@@ -890,6 +890,7 @@ public class CommonTopMenuGlobal : MonoBehaviour
 
       {
          CommonDataCenter.GameModeGlobal = eGameModeGlobal.PVP;
+         CommonDataCenter.GameMode = spacket.m_PlayMode;
          CommonDataCenter.m_PVPModeData.Init();
          CommonDataCenter.Provider.FinishHoleCount = 0;
          CommonDataCenter.Provider.SetMapIndices(spacket.m_MapIDs);
@@ -1019,6 +1020,7 @@ public class CommonTopMenuGlobal : MonoBehaviour
          cachedSocialPacket = spacket;
 
          CommonDataCenter.GameModeGlobal = eGameModeGlobal.PVP;
+         CommonDataCenter.GameMode = cachedSocialPacket.m_PlayMode;
          CommonDataCenter.m_PVPModeData.Init();
          CommonDataCenter.Provider.FinishHoleCount = 0;
          CommonDataCenter.Provider.SetMapIndices(cachedSocialPacket.m_MapIDs);

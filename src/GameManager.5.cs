@@ -104,7 +104,8 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 	bool is_in_green;
 	bool is_start_green;
 	bool is_order_draw_pass;
-	bool is_pvp_intro_end;
+	/// <summary>Set by the camera when its PVP intro has played.</summary>
+	public bool is_pvp_intro_end;
 	bool is_my_current_hole_end;
 	bool is_character_enter;
 	bool bPVPUpdateCheck;
@@ -223,7 +224,7 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 		SetShotStart(shot_start_pos);
 		is_in_green = is_start_green = Ground.IsInGreen(shot_start_pos);
 
-		userData = new InGameUserMeta { slotNum = 0, currentOrder = 1, isMe = true, character = character, mainChar = mainChar, ball = ball };
+		userData = new InGameUserMeta { slotNum = 0, currentOrder = 1, isMe = true, character = character, mainChar = mainChar, ball = ball.gameObject };
 		pvpUserData.Clear();
 		pvpUserData.Add(userData);
 
@@ -232,8 +233,33 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 		InGameUI.ClubChanger.SelectTool((byte)(is_start_green ? eClubDetailType.PUTT_LONG : eClubDetailType.DRIVER), false);
 		PacketResult = new int[6];
 		if (CommonDataCenter.GameModeGlobal == eGameModeGlobal.PVP)
+		{
 			m_Processor = new PVPInGameProcessor();
+			InitPvpUsers();
+		}
 		SetState(InGameState.GAME_SETTING);
+	}
+
+	/// <summary>
+	/// The other players of the match get a character and a ball of their own, hidden until their shots are shown,
+	/// and the turn order is drawn. The match's packets that nothing else handles wait for the game from now on.
+	/// </summary>
+	void InitPvpUsers()
+	{
+		foreach (PVPUserInfoUI_Item item in CommonDataCenter.m_PVPUserInfoUI_ItemList)
+		{
+			if (item.self)
+			{
+				userData.slotNum = item.slotNum;
+				continue;
+			}
+			InGameUserMeta other = new InGameUserMeta { slotNum = item.slotNum, character = new GameObject("Character_" + item.slotNum).AddComponent<Character>(), ball = new GameObject("Ball_" + item.slotNum) };
+			other.SetMetaActive(false);
+			pvpUserData.Add(other);
+		}
+		GetUsersShotOrder();
+		PVPConnector.RemoveProcessCallBack(CommonDataCenter.PvpPacketProcessFunc);
+		PVPConnector.AddProcessCallBack(CommonDataCenter.PvpPacketProcessFunc);
 	}
 
 	private void OnEnter_GAME_SETTING()
@@ -311,8 +337,16 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 		if (GetElapsedTimeInState() < 2.0f)
 			return;
 
+		bool isPvp = CommonDataCenter.GameModeGlobal == eGameModeGlobal.PVP;
 		if (shot_result != eShotResultType.HOLE_IN)
 		{
+			// In PVP the players whose turn comes after this shot are shown before the next one.
+			if (isPvp && GetUsersShotOrder(true) && GetUserData(cur_pvp_user_order + 1, true) != null && !GetUserData(cur_pvp_user_order + 1, true).isMe)
+			{
+				++cur_pvp_user_order;
+				SetState(InGameState.PVP_USER_SHOT_SCENE);
+				return;
+			}
 			SetState(is_in_green ? InGameState.READY_TO_PUTT : InGameState.READY_TO_SHOT);
 			return;
 		}
@@ -321,6 +355,13 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 		if (PacketResult[2] == 0)
 		{
 			PacketResult[2] = 1;
+			// A PVP hole is left for the next one from its tee, or for the lobby after the last.
+			if (isPvp)
+			{
+				ResetShotStart();
+				ExitGame();
+				return;
+			}
 			if (CommonDataCenter.Provider.CurrentHoleOrder < CommonDataCenter.Provider.TotalHoleCount)
 			{
 				LoadHole(CommonDataCenter.m_GlobalStageModeData.maplist_idx + 1);
@@ -351,9 +392,15 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 		CommonDataCenter.Provider.FinishHoleCount = maplistIdx;
 		CommonDataCenter.m_GlobalStageModeData.maplist_idx = maplistIdx;
 		CommonDataCenter.m_progressHoleScore.Reset(maplistIdx);
+		ResetShotStart();
+		SceneChanger.instance.LoadLevel("Scene_InGameGlobal");
+	}
+
+	/// <summary>The next hole's first shot is from the tee.</summary>
+	static void ResetShotStart()
+	{
 		CommonDataCenter.m_progressGameInfo.shot_init.start_x = CommonDataCenter.m_progressGameInfo.shot_init.start_y = CommonDataCenter.m_progressGameInfo.shot_init.start_z = 0f;
 		CommonDataCenter.m_progressGameInfo.shot_init.shot_number = 1;
-		SceneChanger.instance.LoadLevel("Scene_InGameGlobal");
 	}
 
 	void SetShotStart(Vector3 pos)
@@ -386,6 +433,7 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 	{
 		if (GetElapsedTimeInState() < 2.0f)
 			return;
+		GetUserData(cur_pvp_user_order, true).SetMetaActive(false);
 		if (cur_pvp_user_order < cur_pvp_user_max_order)
 		{
 			++cur_pvp_user_order;
@@ -395,7 +443,7 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 				return;
 			}
 		}
-		SetState(is_start_green ? InGameState.READY_TO_PUTT : InGameState.READY_TO_SHOT);
+		SetState(is_in_green ? InGameState.READY_TO_PUTT : InGameState.READY_TO_SHOT);
 	}
 
 	/// <summary>The player gives the game up: the retire is sent and its reply leaves the game.</summary>
@@ -414,10 +462,22 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 
 	JALMETEC_PACKET.SC_StageModeShotResult m_lastShotResult;
 
-	/// <summary>Sends where the ball came to rest, its lie and the coins it took; the reply updates the missions.</summary>
+	/// <summary>
+	/// Sends where the ball came to rest, its lie and the coins it took; the reply updates the missions. In PVP the
+	/// shot goes to the PVP server (the last hole's hole-in ends the player's game), whose reply the game reads.
+	/// </summary>
 	public void SendPK_CS_SHOT_RESULT(Vector3 pos, eShotResultType result, List<int> eatList, bool isCheat)
 	{
 		PacketResult[4] = 0;
+		if (CommonDataCenter.GameModeGlobal == eGameModeGlobal.PVP)
+		{
+			isShotNotiRecv = false;
+			CharacterInstanceDetail detail = CommonDataCenter.GetCharacterDetail();
+			byte endGame = (byte)(result == eShotResultType.HOLE_IN && CommonDataCenter.Provider.CurrentHoleOrder >= CommonDataCenter.Provider.TotalHoleCount ? 1 : 0);
+			PVPConnector.Instance.SendUserShotResult(shot_start_pos, pos, is_in_green ? eShotResultType.GREEN : eShotResultType.FAIRWAY, result, eShotType.NORMALSHOT, used_buff_idx, ShotInfo.shot_init.used_skill_idx, 0,
+				detail.base_club_instance.item_index, (int)selected_club_kind_detail, detail.ball_instance.item_index, 0, endGame, new List<int> { shot_number }, isCheat);
+			return;
+		}
 		JALMETEC_PACKET.CS_StageShotResult packet = new JALMETEC_PACKET.CS_StageShotResult();
 		packet.hole_number = (byte)CommonDataCenter.Provider.CurrentHoleOrder;
 		packet.shot_number = shot_number;
@@ -481,6 +541,53 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 		result.InitStageResult();
 		panel.gameObject.SetActive(true);
 		PacketResult[2] = 2;
+	}
+
+	/// <summary>
+	/// In PVP the match's packets that nothing else handled are read (the shot's reply, the players' shots and finished
+	/// holes), and the game is given up once its time is over.
+	/// </summary>
+	void LateUpdate()
+	{
+		if (CommonDataCenter.GameModeGlobal != eGameModeGlobal.PVP)
+			return;
+		while (CommonDataCenter.m_PvpPacketQueue.Count > 0)
+			ProcessPvpPacket(CommonDataCenter.m_PvpPacketQueue.Dequeue());
+		if (!isTimeOver && DateTime.Now >= CommonDataCenter.m_PVPLimitDateTime)
+		{
+			isTimeOver = true;
+			RetirePVPGameOverTime();
+		}
+	}
+
+	bool isTimeOver;
+
+	void ProcessPvpPacket(NetLib.Packet packet)
+	{
+		switch ((PVPServer.ePVPCommand)packet.m_SUB)
+		{
+			case PVPServer.ePVPCommand.PVPCMD_USER_SHOT_RESULT_RES:
+				PVPServer.SC_PVPResult result = JsonMapper.ToPacketObject<PVPServer.SC_PVPResult>(packet.m_Message, PacketManager.Instance.asy, PacketManager.Instance.compressCD);
+				PacketResult[4] = result.m_ErrorCode == PVPServer.ePVPErrorCode.NO_ERROR ? 1 : -1;
+				break;
+			case PVPServer.ePVPCommand.PVPCMD_USER_SHOT_RESULT_NOTI:
+				SC_UserShotResultNotify shot = JsonMapper.ToPacketObject<SC_UserShotResultNotify>(packet.m_Message, PacketManager.Instance.asy, PacketManager.Instance.compressCD);
+				PVPUserInfoUI_Item shooter = CommonDataCenter.m_PVPUserInfoUI_ItemList.Find(x => x.slotNum == shot.slotnum);
+				if (shooter == null)
+					break;
+				shooter.shotResultNotifyQueue.Add(shot);
+				isShotNotiRecv |= shooter.self;
+				break;
+			case PVPServer.ePVPCommand.PVPCMD_USER_END_HOLE_NOTI:
+				PVPServer.SC_UserEndHoleNotiAll hole = JsonMapper.ToPacketObject<PVPServer.SC_UserEndHoleNotiAll>(packet.m_Message, PacketManager.Instance.asy, PacketManager.Instance.compressCD);
+				PVPUserInfoUI_Item player = CommonDataCenter.m_PVPUserInfoUI_ItemList.Find(x => x.slotNum == hole.m_RoomSlotNumber);
+				if (player == null || hole.m_CurrentHoleCount >= player.score.Count)
+					break;
+				player.score[hole.m_CurrentHoleCount] = hole.m_HoleScore;
+				player.count[hole.m_CurrentHoleCount] = hole.m_ShotScore;
+				player.playHoleCount = Math.Max(player.playHoleCount, hole.m_CurrentHoleCount + 1);
+				break;
+		}
 	}
 
 	#endregion

@@ -10,7 +10,7 @@ public class InGameUserMeta
 	public bool isMe;
 	public Character character;
 	public MainChar mainChar;
-	public Ball ball;
+	public GameObject ball;
 	public BallTrailer ballTrailer;
 
 	public void SetMetaActive(bool active)
@@ -18,6 +18,6 @@ public class InGameUserMeta
 		if (character != null)
 			character.gameObject.SetActive(active);
 		if (ball != null)
-			ball.gameObject.SetActive(active);
+			ball.SetActive(active);
 	}
 }

@@ -31,7 +31,7 @@ public class InGame_Popup_PVPProgress : MonoBehaviour
 		ranking = new List<PVPUserInfoUI_Item>(CommonDataCenter.m_PVPUserInfoUI_ItemList);
 		ranking.Sort(new PVPUserInfoUI_Score_Comparer());
 		for (int i = 0; label_Rows != null && i < label_Rows.Length; ++i)
-			label_Rows[i].text = i < ranking.Count ? string.Format("{0}. slot {1}", i + 1, ranking[i].slotNum) : string.Empty;
+			label_Rows[i].text = i < ranking.Count ? string.Format("{0}. {1}", i + 1, ranking[i].userNickname) : string.Empty;
 	}
 
 	public void OnBtn_Next()

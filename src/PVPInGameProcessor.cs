@@ -1,6 +1,7 @@
 /// <summary>
 /// Leaves a PVP game: a time-out or a retire gives the game up on the PVP server and goes back to the
-/// lobby, where the results come; a finished hole goes on to the next one, the last one to the lobby.
+/// lobby, where the results come; a finished hole goes on to the next one, the last one to the lobby,
+/// where the game no longer reads the match's packets.
 /// </summary>
 public class PVPInGameProcessor : IInGameProcessor
 {
@@ -15,6 +16,8 @@ public class PVPInGameProcessor : IInGameProcessor
 			SceneChanger.instance.LoadLevel("Scene_InGameGlobal");
 			return;
 		}
+		PVPConnector.RemoveProcessCallBack(CommonDataCenter.PvpPacketProcessFunc);
+		CommonDataCenter.m_PvpPacketQueue.Clear();
 		CommonDataCenter.TransitScenePVPMode();
 	}
 }

@@ -1,11 +1,12 @@
 namespace Shared
 {
 	/// <summary>
-	/// A player's shot in a match, as the server tells the others: hole, shot, club, ball, and where it
-	/// started and ended on which ground.
+	/// A player's shot in a match, as the server tells the others: whose (his seat), hole, shot, club, ball,
+	/// and where it started and ended on which ground.
 	/// </summary>
 	public class SC_UserShotResultNotify
 	{
+		public int slotnum;
 		public int holenum;
 		public sbyte shotnum;
 		public int shotcnt;

@@ -1,4 +1,4 @@
-// Plain stand-in for the game's PVP server: battle login by access token, keep-alive with the server list, rooms, invites between clients (also across servers), a ranked match queue whose matches bots fill up, game start, shot relay, end-game results, reconnect to a running game and operator notices, in the game's own packet envelope.
+// Plain stand-in for the game's PVP server: battle login by access token, keep-alive with the server list, rooms, invites between clients (also across servers), a ranked match queue whose matches bots fill up, the entry fee from the game's fee table, game start, shot relay and each hole's score, end-game results that become the players' records, reconnect to a running game and operator notices, in the game's own packet envelope.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -13,9 +13,10 @@ namespace GameServer
 	public class PvpService : IDisposable
 	{
 		public const int MATCH_SIZE = 2;
-		public const int MATCH_FEE_GOLD = 100;
 		public const int GAME_TIME_MINS = 10;
 		public const int WIN_PRIZE = 100;
+		/// <summary>The item a ranked match's reward is paid in (gold).</summary>
+		const int GOLD_ITEM = 1;
 		static readonly int[] s_mapPool = { 1001, 1002, 1003 };
 		static readonly List<PvpService> s_running = new List<PvpService>();
 		static readonly object s_lock = new object();
@@ -92,7 +93,7 @@ namespace GameServer
 					SendRoomInfo(room, peer);
 					break;
 				case ePVPCommand.PVPCMD_JOIN_ROOM_REQ: Join(peer, peer.Read<CS_JoinRoomReq>(message)); break;
-				case ePVPCommand.PVPCMD_FRIEND_INVITE_REQ: Invite(peer, room, peer.Read<CS_FriendInviteReq>(message)); break;
+				case ePVPCommand.PVPCMD_FRIEND_INVITE_REQ: Invite(peer, room, master, peer.Read<CS_FriendInviteReq>(message)); break;
 				case ePVPCommand.PVPCMD_INVITE_REJECT_REQ:
 					Send(peer, ePVPCommand.PVPCMD_INVITE_REJECT_RES, new SC_PVPResult());
 					if (peer.Invite != null)
@@ -150,20 +151,23 @@ namespace GameServer
 						SendRoom(room, ePVPCommand.PVPCMD_ROOM_CHAT_NOTI, new SC_RoomChatNotiAll { m_Message = chat, m_ChatUserCode = user.UserCode });
 					break;
 				case ePVPCommand.PVPCMD_START_GAME_REQ:
+					BattleFeeValue roomFee = room == null ? null : Fee(room.Type, room.HoleCount);
 					ePVPErrorCode startError = !master ? ePVPErrorCode.ERR_ROOM_NOTMASTER
 						: room.Playing ? ePVPErrorCode.ERR_ROOM_ALREADY_STARTGAME
 						: room.Members.Count() < 2 ? ePVPErrorCode.ERR_ROOM_EMPTY
 						: room.Members.Any(m => m.Peer != peer && !m.Ready) ? ePVPErrorCode.ERR_ROOM_NOT_ALLREADYUSER
-						: room.Humans.Any(m => m.User.Tee < 1) ? ePVPErrorCode.ERR_GAME_NOT_ENOUGH_TEE : ePVPErrorCode.NO_ERROR;
+						: room.Humans.Any(m => m.User.Tee < roomFee.teePegFee) ? ePVPErrorCode.ERR_GAME_NOT_ENOUGH_TEE
+						: room.Humans.Any(m => m.User.Gold < roomFee.goldFee) ? ePVPErrorCode.ERR_GAME_NOT_ENOUGH_GOLD : ePVPErrorCode.NO_ERROR;
 					Send(peer, ePVPCommand.PVPCMD_START_GAME_RES, new SC_StartGameRes { m_ErrorCode = startError });
 					if (startError == ePVPErrorCode.NO_ERROR)
 						StartGame(room);
 					break;
 				case ePVPCommand.PVPCMD_MATCH_ENTRANCE_REQ:
 					var entrance = peer.Read<CS_MatchEntranceReq>(message);
+					BattleFeeValue fee = Fee(BattleGameType.MATCH, entrance.m_HoleCount);
 					ePVPErrorCode entranceError = room != null || m_matchQueue.Any(w => w.Key == peer) ? ePVPErrorCode.ERR_STATE_NOT_ALLOW
-						: user.Tee < 1 ? ePVPErrorCode.ERR_GAME_NOT_ENOUGH_TEE
-						: user.Gold < MATCH_FEE_GOLD ? ePVPErrorCode.ERR_GAME_NOT_ENOUGH_GOLD : ePVPErrorCode.NO_ERROR;
+						: user.Tee < fee.teePegFee ? ePVPErrorCode.ERR_GAME_NOT_ENOUGH_TEE
+						: user.Gold < fee.goldFee ? ePVPErrorCode.ERR_GAME_NOT_ENOUGH_GOLD : ePVPErrorCode.NO_ERROR;
 					Send(peer, ePVPCommand.PVPCMD_MATCH_ENTRANCE_RES, new SC_MatchEntranceRes { m_ErrorCode = entranceError });
 					if (entranceError != ePVPErrorCode.NO_ERROR)
 						break;
@@ -179,7 +183,7 @@ namespace GameServer
 					Send(peer, ePVPCommand.PVPCMD_RETIRE_GAME_RES, new SC_PVPResult { m_ErrorCode = room != null && room.Playing ? ePVPErrorCode.NO_ERROR : ePVPErrorCode.ERR_STATE_NOT_ALLOW });
 					if (room != null && room.Playing)
 					{
-						room.Slots[slot].Finished = true;
+						room.Slots[slot].Finished = room.Slots[slot].GaveUp = true;
 						EndGameIfOver(room);
 					}
 					break;
@@ -221,14 +225,27 @@ namespace GameServer
 			SendRoomInfo(room, peer);
 		}
 
-		void Invite(Peer peer, PvpRoom room, CS_FriendInviteReq req)
+		/// <summary>
+		/// The master asks a friend into an empty seat: the friend must be an account that is logged in and in no room;
+		/// he is told on whichever PVP server he is.
+		/// </summary>
+		void Invite(Peer peer, PvpRoom room, bool master, CS_FriendInviteReq req)
 		{
 			PvpService[] services;
 			lock (s_running) services = s_running.ToArray();
 			var found = services.SelectMany(LoggedIn, (s, p) => new { Service = s, Peer = p }).FirstOrDefault(f => User(f.Peer).Nick == req.m_FriendNickname);
-			if (room == null || found == null || req.m_SlotNum < 0 || req.m_SlotNum >= PvpRoom.SLOTS)
+			PvpRoom friendRoom = found == null ? null : found.Service.m_rooms.FirstOrDefault(r => r.SlotOf(found.Peer) >= 0);
+			ePVPErrorCode error = room == null ? ePVPErrorCode.ERR_STATE_NOT_ALLOW
+				: !master ? ePVPErrorCode.ERR_ROOM_NOTMASTER
+				: req.m_SlotNum < 0 || req.m_SlotNum >= PvpRoom.SLOTS ? ePVPErrorCode.ERR_INCORRECT_PARAM
+				: room.Slots[req.m_SlotNum] != null ? ePVPErrorCode.ERR_ROOM_SLOT_FULL
+				: !Users.Values.Any(u => u.Nick == req.m_FriendNickname) ? ePVPErrorCode.ERR_COULD_NOT_FOUND_USER
+				: found == null ? ePVPErrorCode.ERR_ROOM_USERLOGOUTED
+				: friendRoom == room ? ePVPErrorCode.ERR_ROOM_ENTER_ALREADY
+				: friendRoom != null ? ePVPErrorCode.ERR_ROOM_COULD_NOT_INVITE_BUSY : ePVPErrorCode.NO_ERROR;
+			if (error != ePVPErrorCode.NO_ERROR)
 			{
-				Send(peer, ePVPCommand.PVPCMD_FRIEND_INVITE_RES, new SC_FriendInviteRes { m_ErrorCode = room == null ? ePVPErrorCode.ERR_STATE_NOT_ALLOW : ePVPErrorCode.ERR_USER_NOT_FOUND, m_ReqSlotNum = req.m_SlotNum, m_FriendNickname = req.m_FriendNickname });
+				Send(peer, ePVPCommand.PVPCMD_FRIEND_INVITE_RES, new SC_FriendInviteRes { m_ErrorCode = error, m_ReqSlotNum = req.m_SlotNum, m_FriendNickname = req.m_FriendNickname });
 				return;
 			}
 			Peer friend = found.Peer;
@@ -280,12 +297,11 @@ namespace GameServer
 			for (int i = 0; i < players.Count; i++)
 				room.Slots[i] = Member(players[i]);
 			for (int i = players.Count; i < MATCH_SIZE; i++)
-				room.Slots[i] = new PvpMember { Bot = BotOf(i, holes) };
+				room.Slots[i] = new PvpMember { Bot = new PVPServer.RoomUserInfo { slotnum = i, ucode = -1 - i, nick = "Bot" + i, bot = true, countryCode = "US" } };
 			m_rooms.Add(room);
 			Prepare(room);
 			foreach (PvpMember m in room.Humans)
 			{
-				m.User.Gold -= MATCH_FEE_GOLD;
 				var notice = new SC_StartMatchNoti { m_Assets = new List<int> { m.User.Cash, m.User.Gold, m.User.Tee } };
 				Fill(room, m.Peer, notice.m_MapIDs, notice.m_Players, notice.m_PlayerOrder);
 				notice.m_SeqRoomID = room.Id;
@@ -301,31 +317,60 @@ namespace GameServer
 			After(GameStartWait, () => { if (m_rooms.Contains(room) && room.Humans.Any()) StartGame(room, false); });
 		}
 
-		static PVPServer.RoomUserInfo BotOf(int slot, int holes)
+		/// <summary>The entry fee of the game, from the game's own fee table (a friendly match's whatever its holes).</summary>
+		static BattleFeeValue Fee(BattleGameType type, int holes)
 		{
-			var bot = new PVPServer.RoomUserInfo { slotnum = slot, ucode = -1 - slot, nick = "Bot" + slot, bot = true, countryCode = "US", sumscore = s_random.Next(-1, 3), prizemoney = 0 };
-			for (int h = 0; h < holes; h++)
-				bot.shots.Add(new SC_UserShotResultNotify { holenum = h, shotcnt = 4, ground = eShotResultType.HOLE_IN });
-			bot.sumshotcount = holes * 4 + bot.sumscore;
-			return bot;
+			return Global_BattleFeeRewardTable.Instance.GetFeeValue(new BattleFeeKey(type, type == BattleGameType.MATCH ? holes : -1));
 		}
 
-		/// <summary>Deals the game's maps, wind and player order, and charges each player a tee.</summary>
+		static int Par(int map)
+		{
+			GlobalMapInfo info = Global_MapTable.GetGlobalMapInfo(map);
+			return info != null ? info.par : 4;
+		}
+
+		/// <summary>A hole's points: 30 at par, 10 more for each stroke under it and 10 less for each over, 10 at the least.</summary>
+		static int HolePoints(int par, int strokes)
+		{
+			return Math.Max(1, par - strokes + 3) * 10;
+		}
+
+		/// <summary>
+		/// Deals the game's maps, wind and player order (the bots, who have played already, first) and charges each
+		/// player the fee; a bot plays every hole at once, a stroke either side of par, holing out at the cup.
+		/// </summary>
 		void Prepare(PvpRoom room)
 		{
 			room.GameId = ++s_nextGame;
 			room.Maps = Enumerable.Range(0, room.HoleCount).Select(i => s_mapPool[(i + s_random.Next(s_mapPool.Length)) % s_mapPool.Length]).ToList();
 			room.Wind = new GameEnvironment { wind_dir = (eWindDir)s_random.Next(8), wind_speed = s_random.Next(0, 50) / 10f };
-			room.Order = room.Members.Select(m => Array.IndexOf(room.Slots, m)).OrderBy(_ => s_random.Next()).ToList();
+			room.Order = room.Members.OrderBy(m => m.Bot == null).ThenBy(_ => s_random.Next()).Select(m => Array.IndexOf(room.Slots, m)).ToList();
+			BattleFeeValue fee = Fee(room.Type, room.HoleCount);
 			foreach (PvpMember m in room.Members)
 			{
 				m.Finished = m.Bot != null;
-				m.Score = m.Bot != null ? m.Bot.sumscore : 0;
-				m.Shots = m.Bot != null ? m.Bot.sumshotcount : 0;
-				m.Holes = m.Bot != null ? room.HoleCount : 0;
+				m.GaveUp = false;
+				m.Strokes.Clear();
+				m.Points.Clear();
+				m.HoleShots = 0;
 				m.Started = DateTime.Now;
 				if (m.Bot == null)
-					m.User.Tee--;
+				{
+					m.User.Tee -= fee.teePegFee;
+					m.User.Gold -= fee.goldFee;
+					continue;
+				}
+				m.Bot.shots.Clear();
+				for (int h = 0; h < room.HoleCount; h++)
+				{
+					GlobalMapInfo map = Global_MapTable.GetGlobalMapInfo(room.Maps[h]);
+					int par = Par(room.Maps[h]), strokes = par + s_random.Next(-1, 2);
+					m.Strokes.Add(strokes);
+					m.Points.Add(HolePoints(par, strokes));
+					m.Bot.shots.Add(new SC_UserShotResultNotify { slotnum = m.Bot.slotnum, holenum = h + 1, shotnum = (sbyte)strokes, shotcnt = m.Strokes.Sum(), groundbefore = eShotResultType.GREEN, ground = eShotResultType.HOLE_IN, epos = new PVector3 { x = map != null ? map.centerX : 0f, z = map != null ? map.centerZ : 0f } });
+				}
+				m.Bot.sumshotcount = m.Strokes.Sum();
+				m.Bot.sumscore = m.Points.Sum();
 			}
 		}
 
@@ -361,6 +406,7 @@ namespace GameServer
 			}
 		}
 
+		/// <summary>A player's shot: everyone in the room is told of it, the shooter too; a holed ball ends his hole.</summary>
 		void Shot(Peer peer, PvpRoom room, CS_UserShotResultReq req)
 		{
 			if (room == null || !room.Playing)
@@ -368,28 +414,41 @@ namespace GameServer
 				Send(peer, ePVPCommand.PVPCMD_USER_SHOT_RESULT_RES, new SC_PVPResult { m_ErrorCode = ePVPErrorCode.ERR_STATE_NOT_ALLOW });
 				return;
 			}
-			PvpMember me = room.Slots[room.SlotOf(peer)];
-			me.Shots++;
+			int slot = room.SlotOf(peer);
+			PvpMember me = room.Slots[slot];
+			me.HoleShots++;
 			Send(peer, ePVPCommand.PVPCMD_USER_SHOT_RESULT_RES, new SC_PVPResult());
-			var notice = new SC_UserShotResultNotify { holenum = me.Holes, shotcnt = me.Shots, clubIndex = req.m_ClubIndex, ballIndex = req.m_BallIndex, groundbefore = req.m_BeforeGroundType, ground = req.m_GroundType, spos = req.m_StartPos, epos = req.m_EndPos };
-			foreach (PvpMember m in room.Humans.Where(m => m.Peer != null && m.Peer != peer))
-				Send(m.Peer, ePVPCommand.PVPCMD_USER_SHOT_RESULT_NOTI, notice);
-			if (req.m_GroundType == eShotResultType.HOLE_IN)
-				me.Holes++;
+			SendRoom(room, ePVPCommand.PVPCMD_USER_SHOT_RESULT_NOTI, new SC_UserShotResultNotify { slotnum = slot, holenum = me.Holes + 1, shotnum = (sbyte)me.HoleShots, shotcnt = me.Strokes.Sum() + me.HoleShots, clubIndex = req.m_ClubIndex, ballIndex = req.m_BallIndex, groundbefore = req.m_BeforeGroundType, ground = req.m_GroundType, spos = req.m_StartPos, epos = req.m_EndPos });
+			if (req.m_GroundType == eShotResultType.HOLE_IN && me.Holes < room.HoleCount)
+				EndHole(room, me);
 			if (req.m_EndGame == 1)
 			{
 				me.Finished = true;
-				me.Score = req.m_ShotScores.Sum();
 				EndGameIfOver(room);
 			}
 		}
 
-		/// <summary>Once every player finished or gave up, each is told the results: the best score wins the prize.</summary>
+		/// <summary>The player holed out: the room is told his strokes and points on the hole, and the bots' on the same hole.</summary>
+		void EndHole(PvpRoom room, PvpMember me)
+		{
+			int hole = me.Holes;
+			me.Strokes.Add(me.HoleShots);
+			me.Points.Add(HolePoints(Par(room.Maps[hole]), me.HoleShots));
+			me.HoleShots = 0;
+			foreach (PvpMember m in room.Members.Where(m => m == me || m.Bot != null))
+				SendRoom(room, ePVPCommand.PVPCMD_USER_END_HOLE_NOTI, new SC_UserEndHoleNotiAll { m_EndHoleUserCode = m.UserCode, m_RoomSlotNumber = Array.IndexOf(room.Slots, m), m_CurrentHoleCount = hole, m_CurrentMapIndex = hole, m_HoleScore = m.Points[hole], m_ShotScore = m.Strokes[hole] });
+		}
+
+		/// <summary>
+		/// Once every player finished or gave up, each is told the results: fewest strokes wins (then most points), one
+		/// who gave up loses. The game becomes a record of each of its players.
+		/// </summary>
 		void EndGameIfOver(PvpRoom room)
 		{
 			if (room.Members.Any(m => !m.Finished))
 				return;
-			PvpMember winner = room.Members.OrderBy(m => m.Score).First();
+			List<PvpMember> ranked = room.Members.OrderBy(m => m.GaveUp).ThenBy(m => m.Strokes.Sum()).ThenByDescending(m => m.Points.Sum()).ToList();
+			PvpMember winner = ranked[0].GaveUp ? null : ranked[0];
 			var results = new List<UserGameResult>();
 			foreach (PvpMember m in room.Members)
 			{
@@ -411,12 +470,50 @@ namespace GameServer
 					m_Consecutive = m.Bot == null ? new[] { m.User.Consecutive } : new int[1],
 				});
 			}
+			var detail = new PvpLobbyState.RecordDetail { seqGameID = room.GameId, themeCode = room.Theme, mapIDs = room.Maps };
+			for (int i = 0; i < ranked.Count; i++)
+			{
+				PvpMember m = ranked[i];
+				detail.records.AddRange(m.Strokes.Select((strokes, hole) => new Global_BattleHoleRecord { nickName = m.Nick, holeIndex = hole, shotCnt = strokes }));
+				detail.statistics.Add(new Global_BattleStatistics { nickName = m.Nick, gameRank = i + 1, totalShotCnt = m.Strokes.Sum(), totalScore = m.Points.Sum() });
+			}
+			foreach (PvpMember m in room.Humans)
+				Record(room, m, ranked.IndexOf(m) + 1, m == winner, detail);
 			room.Playing = false;
 			foreach (PvpMember m in room.Members)
 				m.Ready = false;
 			SendRoom(room, ePVPCommand.PVPCMD_END_GAME_NOTI, new SC_EndGameNotiAll { m_ListGameResults = results });
 			if (room.Type == BattleGameType.MATCH)
 				m_rooms.Remove(room);
+		}
+
+		/// <summary>
+		/// The player's record of the game, newest last, with its scoreboard: a ranked match played through pays its points in
+		/// gold, to be taken from the record; a friendly match goes on his streak (a win adds to it, last place ends it) and his
+		/// row of the friendly ranking.
+		/// </summary>
+		static void Record(PvpRoom room, PvpMember m, int rank, bool won, PvpLobbyState.RecordDetail detail)
+		{
+			PvpLobbyState lobby = m.User.Lobby;
+			int points = m.Points.Sum(), reward = room.Type == BattleGameType.MATCH && !m.GaveUp ? points : 0;
+			lock (m.User.Player)
+			{
+				lobby.records.Add(new Global_BattleRecord { seqGameID = room.GameId, order = lobby.records.Select(r => r.order).DefaultIfEmpty().Max() + 1, gameType = (byte)room.Type, holeCnt = (byte)room.HoleCount, gameRank = (byte)rank, totalScore = points, totalShotCnt = m.Strokes.Sum(), battleResult = (byte)(m.GaveUp ? 1 : 0), takeEnable = reward > 0, finishDT = DateTime.Now });
+				if (reward > 0)
+					lobby.rewards.Add(new Global_BattleReward { seqGameID = room.GameId, rewardItemIndex = GOLD_ITEM, rewardItemQty = reward });
+				lobby.details.Add(detail);
+				if (room.Type != BattleGameType.SOCIAL)
+					return;
+				int streak = lobby.streak.Count > 0 ? Math.Max(0, lobby.streak[lobby.streak.Count - 1].curWin) : 0;
+				int curWin = won ? streak + 1 : rank == room.Members.Count() || m.GaveUp ? -1 : 0;
+				lobby.streak.Add(new FriendlyMatchRecord { curWin = curWin, gameOrder = lobby.streak.Count + 1, resultGrade = rank });
+				Global_FriendlyMatchRankData row = lobby.ranks.FirstOrDefault(x => x.nickName == m.Nick);
+				if (row == null)
+					lobby.ranks.Add(row = new Global_FriendlyMatchRankData { nickName = m.Nick, countryCode = "US" });
+				row.curWin = Math.Max(row.curWin, curWin);
+				row.totalPlayNum++;
+				row.score += points;
+			}
 		}
 
 		void Reconnect(Peer peer, CS_BattleReconnectReq req)
@@ -429,7 +526,7 @@ namespace GameServer
 				return;
 			}
 			me.Peer = peer;
-			var res = new SC_BattleReconnectRes { m_GameType = room.Type, m_GameTime = GAME_TIME_MINS, m_Theme = room.Theme, m_HoleCount = room.HoleCount, m_FinishHoleCount = me.Holes, m_SumShotCount = me.Shots, m_SumShotScore = me.Score, m_MapIDs = room.Maps, m_GameState = eRoomGameState.GAME };
+			var res = new SC_BattleReconnectRes { m_GameType = room.Type, m_GameTime = GAME_TIME_MINS, m_Theme = room.Theme, m_HoleCount = room.HoleCount, m_FinishHoleCount = me.Holes, m_SumShotCount = me.Strokes.Sum(), m_SumShotScore = me.Points.Sum(), m_MapIDs = room.Maps, m_GameState = eRoomGameState.GAME };
 			res.m_HoleScore = new int[room.HoleCount + 1];
 			res.m_ShotCount = new int[room.HoleCount + 1];
 			foreach (PvpMember m in room.Members)

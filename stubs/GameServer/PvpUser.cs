@@ -2,10 +2,12 @@
 namespace GameServer
 {
 	/// <summary>The chat account with what the PVP server needs besides: its money and tees are the player's state's,
-	/// so what a game charges shows in the later replies; an account made without one keeps its own.</summary>
+	/// so what a game charges shows in the later replies; an account made without one keeps its own. A finished game
+	/// goes into its lobby state's records.</summary>
 	public class PvpUser : ChatUser
 	{
 		public PlayerState Player = new PlayerState();
+		public PvpLobbyState Lobby = new PvpLobbyState();
 		public int UserCode;
 		public int PrizeMoney;
 		public int Plays;

@@ -36,7 +36,7 @@ namespace GameServer
 			Player.accessToken = s_random.NextInt64(1, long.MaxValue);
 			Player.sharedNode = 1;
 			Player.asy = Guid.NewGuid().ToString("N");
-			var user = new PvpUser { Nick = Player.gameNick, Key = Player.asy, Compress = Player.compress, UserCode = Player.userCode, Player = Player };
+			var user = new PvpUser { Nick = Player.gameNick, Key = Player.asy, Compress = Player.compress, UserCode = Player.userCode, Player = Player, Lobby = Lobby };
 			Chat.Users[Player.accessToken] = user;
 			PvpService.Users[Player.accessToken] = user;
 			return new SC_Login(r.packet_sequence)

@@ -115,13 +115,14 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The ranking of a kind, best streak first: everyone, the player's country, or the player and the friends named
-		/// (comma-separated). Ranks count within the list; the player's own row comes with it.
+		/// The ranking of a kind, best streak first: everyone, the player's country, the player and his friends, or the
+		/// player and the Facebook friends named (comma-separated). Ranks count within the list; the player's own row comes
+		/// with it.
 		/// </summary>
 		SCPacket FriendlyMatchRank(CS_GetFriendlyMatchRank r)
 		{
 			Global_FriendlyMatchRankData me = Lobby.ranks.FirstOrDefault(x => x.nickName == Player.gameNick);
-			string[] friends = (r.friendsNicknames ?? string.Empty).Split(',');
+			List<string> friends = r.rankType == RankType.FRIEND ? Player.friends : (r.friendsNicknames ?? string.Empty).Split(',').ToList();
 			IEnumerable<Global_FriendlyMatchRankData> list = Lobby.ranks;
 			if (r.rankType == RankType.LOCAL)
 				list = list.Where(x => me != null && x.countryCode == me.countryCode);

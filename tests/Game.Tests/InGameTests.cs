@@ -409,7 +409,7 @@ public class InGameTests : ServerTest
 
 	static PVPUserInfoUI_Item Player( int slot, bool self, params Vector3[] shots )
 	{
-		var item = new PVPUserInfoUI_Item { slotNum = slot, self = self, score = new System.Collections.Generic.List<int>( new int[ 9 ] ), count = new System.Collections.Generic.List<int>( new int[ 9 ] ) };
+		var item = new PVPUserInfoUI_Item { slotNum = slot, self = self, userNickname = self ? "tester" : "Bob", score = new System.Collections.Generic.List<int>( new int[ 9 ] ), count = new System.Collections.Generic.List<int>( new int[ 9 ] ) };
 		for ( int i = 0; i < shots.Length - 1; i++ )
 		{
 			item.shotResultNotifyQueue.Add( new SC_UserShotResultNotify
@@ -472,6 +472,6 @@ public class InGameTests : ServerTest
 		InGame_Popup_PVPProgress progress = PanelManager.GetPanel( "InGame_PVPProgress" ).GetComponent<InGame_Popup_PVPProgress>();
 		Assert.True( progress.gameObject.activeSelf );
 		Assert.Equal( new[] { 1, 0, 2 }, progress.ranking.ConvertAll( x => x.slotNum ) );
-		Assert.Equal( "1. slot 1", progress.label_Rows[ 0 ].text );
+		Assert.Equal( "1. Bob", progress.label_Rows[ 0 ].text );
 	}
 }

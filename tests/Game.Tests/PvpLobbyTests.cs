@@ -195,7 +195,8 @@ public class PvpLobbyTests : ServerTest
 		Assert.True( room.friendListObject.activeSelf );
 		UIButton inviteButton = room.friendItems[ 0 ].sprite_InviteButton.GetComponent<UIButton>();
 		room.friendItems[ 0 ].OnClick_Invite();
-		Assert.True( Pump( () => room.m_InviteErrors[ 1 ] == "Bob: ERR_USER_NOT_FOUND" ) );
+		Assert.True( Pump( () => room.m_InviteErrors[ 1 ] == "Bob: ERR_ROOM_USERLOGOUTED" ) );
+		Assert.Equal( "ERR_ROOM_USERLOGOUTED", room.friendItems[ 0 ].text_ErrorMessage.text );
 		Assert.False( inviteButton.isEnabled );
 		Engine.RunFor( 4.1f );
 		Assert.True( inviteButton.isEnabled );
@@ -287,8 +288,10 @@ public class PvpLobbyTests : ServerTest
 		Assert.True( Pump( () => names( ranking.wrapContentOther ).Length == 2 ) );
 		Assert.Equal( new[] { "Birdie", "Golfer" }, names( ranking.wrapContentOther ) );
 
+		// The friends' tab: the player's friends in the ranking (Birdie, Eagle; Bogey has no row) and himself.
 		ranking.OnClick_Friend();
-		Assert.True( Pump( () => names( ranking.wrapContentFriends ).Length == 1 ) );
+		Assert.True( Pump( () => names( ranking.wrapContentFriends ).Length == 3 ) );
+		Assert.Equal( new[] { "Eagle", "Birdie", "Golfer" }, names( ranking.wrapContentFriends ) );
 		Assert.False( ranking.wrapContentOther.gameObject.activeSelf );
 
 		ranking.OnClick_Facebook();

@@ -100,48 +100,89 @@ public class PvpTests : ServerTest
 	}
 
 	[Fact]
-	public void RankedMatchFillsTheGameWithABotAndStartsIt()
+	public void ARankedMatchShortOfTheTablesFeeOffersTheShop()
 	{
 		Application.LoadLevel( "Scene_PVPMainGlobal" );
 		Engine.Step( 2 );
 		LogIn();
 
-		// Not enough tees, then not enough gold: the popup's button opens the shop at that tab.
+		// The 3-hole match costs 2 tees and 500 gold (Global_BattleFeeReward): one tee short, then gold short, the popup's button opens the shop at that tab.
 		PvpUser me = PvpService.Users[ PacketManager.Instance.accessToken ];
-		me.Tee = 0;
+		me.Tee = 1;
 		Assert.True( pvp.SendMatchEntrance( 3 ) );
 		Assert.True( Pump( () => Object.FindObjectOfType<Popup2>() != null ) );
 		Object.FindObjectOfType<Popup2>().OnButton_Confirm();
 		Engine.Step();
 		Assert.Equal( eGlobal_ItemType.PLAY_TOKEN, Object.FindObjectOfType<Panel_CashShop>().m_CurrentTab );
 		me.Tee = 20;
-		me.Gold = 0;
+		me.Gold = 499;
 		pvp.SendMatchEntrance( 3 );
 		Assert.True( Pump( () => Object.FindObjectOfType<Popup2>() != null ) );
 		Object.FindObjectOfType<Popup2>().OnButton_Confirm();
 		Assert.Equal( eGlobal_ItemType.GOLD, Object.FindObjectOfType<Panel_CashShop>().m_CurrentTab );
-		me.Gold = 1000;
+		Assert.Equal( 0, Server.Pvp.Waiting );
+	}
 
-		pvp.SendMatchEntrance( 3 );
-		Assert.True( Pump( () => CommonDataCenter.m_PVPUserInfoUI_ItemList.Count == 2 ) );
-		PvpRoom room = Server.Pvp.Rooms.Single();
-		List<PVPUserInfoUI_Item> players = CommonDataCenter.m_PVPUserInfoUI_ItemList;
-		Assert.True( players[ 0 ].self && players[ 0 ].userNickname == Server.Player.gameNick );
-		Assert.True( players[ 1 ].bot && players[ 1 ].game_clear );
-		Assert.Equal( 3, players[ 1 ].shotResultNotifyQueue.Count );
-		Assert.Equal( room.Maps, CommonDataCenter.Provider.GetMapIndices( 0, -1 ) );
-		Assert.Equal( room.Theme, CommonDataCenter.Provider.GetThemeCode() );
-		Assert.Equal( room.Wind.wind_speed, CommonDataCenter.m_progressGameInfo.shot_init.wind_speed );
-		Assert.Equal( room.Order, CommonDataCenter.m_PlayerOrder );
-		Assert.Equal( eFriendlyMatchState.WithChallengers, PVP_FriendlyMatch.instance.GetMatchState() );
-		Assert.Equal( 19, CommonDataCenter.GetTEEPEG() );
-		Assert.Equal( 900, CommonDataCenter.GetGOLD() );
-		Assert.True( Server.Player.teepeg == 19 && Server.Player.gold == 900 );
-		Assert.Equal( room.GameId, CommonDataCenter.m_PVPModeData.gameIndex );
+	/// <summary>Runs the game's frames (no real waits: the servers answer on their own threads meanwhile) until the condition holds.</summary>
+	static void Play( Func<bool> condition, float seconds = 600f )
+	{
+		Assert.True( Engine.RunUntil( condition, seconds ) );
+	}
 
+	[Fact]
+	public void ARankedThreeHoleMatchAgainstABotIsPlayedThroughToItsResultAndRecord()
+	{
+		LoadTables();
+		Scenes.Register();
+		CommonDataCenter.SetCharacterDetailInstance( new CharacterInstance() );
+		int tees = Server.Player.teepeg, gold = Server.Player.gold;
+		Application.LoadLevel( PvpLobbyScene.NAME );
+		Assert.True( Pump( () => PVP_MainGlobal.instance != null ) );
+		Engine.Step();
+		PVP_MainGlobal.instance.OnClick_3HoleStart();
 		Arrive( "Scene_InGameGlobal" );
-		Assert.Equal( eGameModeGlobal.PVP, CommonDataCenter.GameModeGlobal );
-		Assert.Equal( pvp.m_ServerID, CommonDataCenter.m_ConnectedServerIP );
+
+		// The match: the player and a bot, who has played already and tees off first; the fee (2 tees, 500 gold) is taken.
+		List<PVPUserInfoUI_Item> players = CommonDataCenter.m_PVPUserInfoUI_ItemList;
+		Assert.True( players[ 0 ].self && players[ 1 ].bot );
+		Assert.Equal( new[] { 1, 0 }, CommonDataCenter.m_PlayerOrder );
+		Assert.Equal( eGameMode.PvpModeGame, CommonDataCenter.GameMode );
+		Assert.Equal( tees - 2, CommonDataCenter.GetTEEPEG() );
+		Assert.Equal( gold - 500, CommonDataCenter.GetGOLD() );
+		Assert.True( Server.Player.teepeg == tees - 2 && Server.Player.gold == gold - 500 );
+		List<int> maps = Server.Pvp.Rooms.Single().Maps;
+
+		// The PVP intro ends by itself; the bot's shot is shown: its ball where it holed out.
+		Play( () => GameManager.instance != null && GameManager.instance.GetState() == InGameState.PVP_USER_SHOT_SCENE );
+		InGameUserMeta bot = GameManager.instance.GetUserData( 1, false );
+		Assert.True( bot.ball.activeSelf );
+		Assert.Equal( Ground.HOLECUP_POSITION.x, bot.ball.transform.position.x, 3 );
+		Assert.Equal( Ground.HOLECUP_POSITION.z, bot.ball.transform.position.z, 3 );
+
+		// The player plays the three holes of the room's maps; each shot goes to the PVP server, each hole is scored for both.
+		AutoGameManager.Instance.SetAutoGameType( eAutoGameType.FULL_AUTO );
+		for ( int hole = 1; hole <= 3; hole++ )
+		{
+			Play( () => GameManager.instance != null && GameManager.hole_number == hole && GameManager.instance.GetState() == InGameState.READY_TO_SHOT );
+			Assert.Equal( maps[ hole - 1 ], CommonDataCenter.Provider.CurrentMapID() );
+			if ( hole > 1 )
+				Assert.True( players.All( p => p.count[ hole - 2 ] > 0 && p.score[ hole - 2 ] > 0 ) );
+		}
+		Play( () => Application.loadedLevelName == PvpLobbyScene.NAME && CommonDataCenter.m_PVPEndGame != null );
+		AutoGameManager.Instance.SetAutoGameType( eAutoGameType.AUTO_OFF );
+		PvpLobbyState.RecordDetail detail = Server.Lobby.details.Last();
+		Assert.Equal( Server.Pvp.Received.Count( c => c == ePVPCommand.PVPCMD_USER_SHOT_RESULT_REQ ), detail.records.Where( r => r.nickName == Server.Player.gameNick ).Sum( r => r.shotCnt ) );
+		foreach ( PVPUserInfoUI_Item p in players )
+			Assert.Equal( detail.records.Where( r => r.nickName == p.userNickname ).Select( r => r.shotCnt ), p.count );
+		Assert.Equal( 3, CommonDataCenter.m_PVPEndGame.m_ListGameResults.Single( r => r.m_UserNick == Server.Player.gameNick ).m_PlayHoleCount );
+
+		// Back in the lobby the match is the newest record; played through, its points can be taken in gold.
+		Assert.True( Pump( () => PVP_MainGlobal.instance != null && PVP_MainGlobal.instance.pvpRecordList != null ) );
+		Global_BattleRecord record = PVP_MainGlobal.instance.pvpRecordList.First();
+		Assert.Equal( CommonDataCenter.m_PVPModeData.gameIndex, record.seqGameID );
+		Assert.Equal( detail.statistics.Single( r => r.nickName == Server.Player.gameNick ).gameRank, record.gameRank );
+		Assert.True( record.takeEnable && record.totalScore > 0 );
+		Assert.Equal( players[ 0 ].score.Sum(), record.totalScore );
 	}
 
 	[Fact]
@@ -244,7 +285,7 @@ public class PvpTests : ServerTest
 			Assert.Equal( ePVPErrorCode.NO_ERROR, bob.Wait<SC_StartGameRes>( ePVPCommand.PVPCMD_START_GAME_RES ).m_ErrorCode );
 			Arrive( "Scene_InGameGlobal" );
 			Assert.Equal( new[] { "Bob", "Golfer" }, CommonDataCenter.m_PVPUserInfoUI_ItemList.Select( i => i.userNickname ) );
-			Assert.Equal( tees - 1, CommonDataCenter.GetTEEPEG() );
+			Assert.Equal( tees, CommonDataCenter.GetTEEPEG() );
 			Assert.Equal( BattleGameType.SOCIAL, CommonDataCenter.m_BattleGameType );
 			pvp.Reset();
 		}
@@ -277,37 +318,33 @@ public class PvpTests : ServerTest
 	}
 
 	[Fact]
-	public void HolesFollowTheRoomsMapsAndATimeOutRetiresTheGameBackToTheLobbyWhereTheResultsCome()
+	public void AGameLeftIdleIsGivenUpAtItsTimeLimitAndLost()
 	{
 		LoadTables();
 		Scenes.Register();
 		CommonDataCenter.SetCharacterDetailInstance( new CharacterInstance() );
 		StartGame( 3 );
-		Assert.True( Pump( () => GameManager.instance != null && GameManager.instance.GetState() != InGameState.INIT && SceneChanger.instance.m_strDestLevel == null ) );
-		// The holes are the room's maps, the first one first.
-		List<int> maps = Server.Pvp.Rooms.Single().Maps;
-		Assert.Equal( 1, GameManager.hole_number );
-		Assert.Equal( maps[ 0 ], CommonDataCenter.Provider.CurrentMapID() );
+		Play( () => GameManager.instance != null && GameManager.instance.GetState() == InGameState.READY_TO_SHOT );
 
-		// A finished hole goes on to the next map.
-		GameManager.instance.ExitGame();
-		Assert.True( Pump( () => GameManager.hole_number == 2 && GameManager.instance.GetState() != InGameState.INIT && SceneChanger.instance.m_strDestLevel == null ) );
-		Assert.Equal( 3, CommonDataCenter.Provider.TotalHoleCount );
-		Assert.Equal( maps[ 1 ], CommonDataCenter.Provider.CurrentMapID() );
-
-		// The game's time is over: the game is given up on the PVP server, and the player goes back to the lobby.
-		GameManager.instance.SendMessage( "RetirePVPGameOverTime" );
+		// The game's ten minutes are over: it is given up on the PVP server, and the player goes back to the lobby where the results come.
+		CommonDataCenter.m_PVPLimitDateTime = DateTime.Now;
 		Assert.True( Pump( () => Server.Pvp.Received.Contains( ePVPCommand.PVPCMD_RETIRE_GAME_REQ ) ) );
 		Arrive( "Scene_PVPMainGlobal" );
 		Assert.True( Pump( () => CommonDataCenter.m_IsGetResultInGame ) );
-		Assert.Equal( 2, CommonDataCenter.Provider.FinishHoleCount );
+
+		// Given up, the game is lost whatever the bot scored, and its record has no reward.
+		Assert.Equal( 0, CommonDataCenter.m_userInfo.rankPoint );
+		Assert.Equal( new[] { 1, 0 }, CommonDataCenter.m_userInfo.golfTournament.playcount );
+		Global_BattleRecord record = Server.Lobby.records.Last();
+		Assert.Equal( 1, record.battleResult );
+		Assert.Equal( 2, record.gameRank );
+		Assert.False( record.takeEnable );
 	}
 
 	[Fact]
 	public void ALostLinkInAGameRejoinsItOnTheSameServer()
 	{
 		StartGame( 1 );
-		CommonDataCenter.GameMode = eGameMode.PvpModeGame;
 		CommonDataCenter.m_PVPUserInfoUI_ItemList.Clear();
 
 		Server.Pvp.DropLinks();
