@@ -1,3 +1,7 @@
+using System.Collections;
+using System.Collections.Generic;
+using JALMETEC_PACKET;
+using LitJson;
 using UnityEngine;
 using Shared;
 
@@ -43,9 +47,33 @@ public class PVP_FriendlyMatch : MonoBehaviour
 		get { return m_MySlot >= 0 && m_Slots[m_MySlot] != null && m_Slots[m_MySlot].is_master; }
 	}
 
+	/// <summary>The room's state; the friendly match info opening asks for the player's streak.</summary>
 	public void SetMatchState(eFriendlyMatchState state)
 	{
 		m_MatchState = state;
+		if (state == eFriendlyMatchState.MatchInfo)
+		{
+			string packet = JsonMapper.ToPacketJson(new CS_GetFriendlyMatchInfo(), PacketManager.Instance.asy, PacketManager.Instance.compressCD);
+			PacketManager.Instance.SendMsgAndWaitResponse(GameServerInfo.ServerAddress + "FRIENDLY/GetFriendlyMatchInfo.aspx", packet, GetFriendlyMatchInfoResponseFunc);
+		}
+	}
+
+	/// <summary>The streak fills the info panel, and the streak popup shows it: the wins in a row, or the lost streak to win back.</summary>
+	IEnumerator GetFriendlyMatchInfoResponseFunc(WWW www)
+	{
+		yield return www;
+		if (www.error != null)
+			yield break;
+		SC_GetFriendlyMatchInfo packet = JsonMapper.ToPacketObject<SC_GetFriendlyMatchInfo>(www.text, PacketManager.Instance.asy, PacketManager.Instance.compressCD);
+		if (packet == null || packet.error_info.error_code != eErrorCode.SUCCESS)
+			yield break;
+		List<FriendlyMatchRecord> records = packet.friendlyMatchRecord;
+		bool lost = records.Count > 0 && records[records.Count - 1].curWin < 0;
+		bool isFreeRecover = packet.isFreeRecover == 1;
+		matchInfo.SetData(lost, packet.curWinGame, packet.rewardItemIndex, packet.rewardItemQty, packet.recoverTrophyCount, isFreeRecover, records);
+		int lostWins = lost && records.Count > 1 ? records[records.Count - 2].curWin : 0;
+		PanelManager.GetPanel("Popup_WinStreak").GetComponent<PVP_Popup_WinStreak>().SetData(lostWins, lost ? -1 : packet.curWinGame, isFreeRecover, packet.recoverTrophyCount);
+		PanelManager.ShowPanel("Popup_WinStreak", true);
 	}
 
 	public void SetUserInfo(PVPUserInfoUI_Item item)

@@ -10,6 +10,7 @@ public class PVP_ResultListItem : MonoBehaviour
     public UISprite sprite_Grade;
     public UILabel text_GameKind;
     public UILabel text_GameScore;
+    public GameObject rewardButton;
 
     private readonly string[]  strSpriteNameRanks = new string[]{"icon_rank_01", "icon_rank_02", "icon_rank_03", "icon_rank_04"};
     private readonly string    strSpriteDisable   = "bt_04";
@@ -51,6 +52,7 @@ public class PVP_ResultListItem : MonoBehaviour
 
         gameId = record.seqGameID;
         holeCount = record.holeCnt;
+        rewardButton.SetActive(record.takeEnable);
     }
 
     /// <summary>
@@ -80,6 +82,17 @@ public class PVP_ResultListItem : MonoBehaviour
 
         this.gameId = gameId;
         holeCount = holeCnt;
+        rewardButton.SetActive(takeEnable);
+    }
+
+    public void OnButton_Reward()
+    {
+        SoundManager.PlayEffectSound(eEffectSound.BASIC_BUTTON, 0.0f);
+
+        if(PVP_MainGlobal.instance != null)
+        {
+            PVP_MainGlobal.instance.GetPVPReward(gameId.ToString(), () => rewardButton.SetActive(false));
+        }
     }
 
     public void OnButton_ShowResult()

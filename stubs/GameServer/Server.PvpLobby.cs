@@ -1,4 +1,4 @@
-// Plain stand-in for the game's servers: the PVP lobby's pages — match records and rewards, daily missions, the friendly match streak and its ranking, and the tours — from the player's lobby state (Data/PvpLobby.json).
+// Plain stand-in for the game's servers: the PVP lobby's pages — match records and rewards, daily missions, the friendly match streak (and its recovery) and ranking, and the tours — from the player's lobby state (Data/PvpLobby.json), which the PVP server adds finished matches to.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -69,6 +69,11 @@ namespace GameServer
 			Handle<CS_GetBattleReward>(PACKET_URL.GET_BATTLE_REWARD, TakeBattleReward);
 			Handle<CS_PVPMissionInfoGet>("MISSION/PVPMissionInfoGet.aspx", r => new SC_PVPMissionInfoGet { missions = Lobby.missions, refresh_datetime = DateTime.UtcNow.Date.AddDays(1) });
 			Handle<CS_FriendlyMatchRecover>("FRIENDLY/FriendlyMatchRecover.aspx", RecoverStreak);
+			Handle<CS_GetFriendlyMatchInfo>("FRIENDLY/GetFriendlyMatchInfo.aspx", r =>
+			{
+				int curWin = Lobby.streak.Count > 0 ? Math.Max(0, Lobby.streak[Lobby.streak.Count - 1].curWin) : 0;
+				return new SC_GetFriendlyMatchInfo { curWinGame = curWin, rewardItemIndex = Lobby.rewardItemIndex, rewardItemQty = curWin * Lobby.rewardQtyPerWin, recoverTrophyCount = Lobby.recoverTrophyCount, isFreeRecover = (byte)(Lobby.freeRecover ? 1 : 0), friendlyMatchRecord = Lobby.streak };
+			});
 			Handle<CS_GetFriendlyMatchRank>("FRIENDLY/GetFriendlyMatchRank.aspx", FriendlyMatchRank);
 			Handle<CS_GetTourList>("GAME/GetTourList.aspx", r => new SC_GetTourList
 			{

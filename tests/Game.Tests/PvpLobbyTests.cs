@@ -234,24 +234,23 @@ public class PvpLobbyTests : ServerTest
 	}
 
 	[Fact]
-	public void ALostStreakIsWonBackWithTrophiesOrSendsToTheShop()
+	public void TheFriendlyMatchInfoShowsTheStreakAndALostOneIsWonBackWithTrophiesOrSendsToTheShop()
 	{
+		// Opening the info asks for the streak: a win, two in a row, then a loss.
 		OpenLobby().OnClick_1HoleStart();
 		PVP_FriendlyMatch room = PVP_FriendlyMatch.instance;
-		var streak = new List<FriendlyMatchRecord> { new FriendlyMatchRecord { curWin = 1, gameOrder = 1, resultGrade = 1 }, new FriendlyMatchRecord { curWin = 0, gameOrder = 2, resultGrade = 2 }, new FriendlyMatchRecord { curWin = 2, gameOrder = 3, resultGrade = 1 }, new FriendlyMatchRecord { curWin = -1, gameOrder = 4, resultGrade = 3 } };
-		room.matchInfo.SetData( true, 0, 1, 0, 10, false, streak );
+		PVP_Popup_WinStreak popup = Panel<PVP_Popup_WinStreak>( "Popup_WinStreak" );
+		Assert.True( Pump( () => popup.gameObject.activeSelf ) );
 		Engine.Step();
 		PVP_MatchStreakItem[] items = room.matchInfo.wrapContentMatchStreak.GetComponentsInChildren<PVP_MatchStreakItem>( true );
-		Assert.Equal( 4, items.Length );
-		Assert.Equal( 4, room.streakCount );
-		Assert.Equal( 1f, room.streakScrollBar.value );
-		Assert.Equal( new[] { "WIN", "HOLD", "WIN", "LOSE" }, items.Select( i => i.label_Outcome.text ) );
-		Assert.Equal( 3, room.failedProductionIndex );
+		Assert.Equal( new[] { "WIN", "WIN", "LOSE" }, items.Select( i => i.label_Outcome.text ) );
+		Assert.Equal( 3, room.streakCount );
+		Assert.Equal( 2, room.failedProductionIndex );
+		Assert.Equal( "fm_02", room.matchInfo.sprite_StreakTitle.spriteName );
 
-		// Not enough trophies: the shop opens at them.
-		PanelManager.ShowPanel( "Popup_WinStreak", true );
-		PVP_Popup_WinStreak popup = Panel<PVP_Popup_WinStreak>( "Popup_WinStreak" );
-		popup.SetData( 2, -1, false, 10 );
+		// The popup offers to win the lost streak back; with too few trophies the shop opens at them.
+		Assert.Equal( "fm_11", popup.sprite_WinStreakIcon.spriteName );
+		Assert.Equal( "X 10", popup.label_RecoverCount.text );
 		Assert.True( popup.buttonObjs[ 0 ].activeSelf );
 		Server.Player.cash = 5;
 		popup.OnClick_Recover();
@@ -266,7 +265,7 @@ public class PvpLobbyTests : ServerTest
 		Assert.True( Pump( () => !popup.gameObject.activeSelf ) );
 		Assert.Equal( 40, CommonDataCenter.GetCASH() );
 		Assert.Equal( 300, room.m_NextRewardQty );
-		Assert.Equal( 3, room.matchInfo.wrapContentMatchStreak.GetComponentsInChildren<PVP_MatchStreakItem>( true ).Length );
+		Assert.Equal( 2, room.matchInfo.wrapContentMatchStreak.GetComponentsInChildren<PVP_MatchStreakItem>( true ).Length );
 		Assert.Equal( "PVP_FRIENDLY_MATCH_TOTAL_WIN", room.matchInfo.label_Streak.text );
 		Assert.Equal( "x 200", room.matchInfo.label_StreakPrize.text );
 		Assert.Equal( -1, room.failedProductionIndex );
@@ -330,19 +329,22 @@ public class PvpLobbyTests : ServerTest
 	}
 
 	[Fact]
-	public void BadgesShowWhatIsLeftToTakeAndAPvpRewardIsTaken()
+	public void BadgesShowWhatIsLeftToTakeAndARecordsRowTakesItsReward()
 	{
 		PVP_MainGlobal main = OpenLobby();
 		Assert.True( main.newRecordObject.activeSelf );
 		Assert.True( main.newMissionRewardObject.activeSelf );
 
-		bool done = false;
-		main.GetPVPReward( "502", () => done = true );
-		Assert.True( Pump( () => done ) );
+		// Of the records only the 9-hole match's reward is left: its row offers it.
+		main.OnClick_Result();
+		PVP_ResultListItem[] rows = Panel<PVP_Popup_ViewResult>( "Popup_ViewResult" ).wrapContent.GetComponentsInChildren<PVP_ResultListItem>();
+		Assert.Equal( new[] { false, true, false }, rows.Select( r => r.rewardButton.activeSelf ) );
+		rows[ 1 ].OnButton_Reward();
 		Popup_PVPReward popup = Panel<Popup_PVPReward>( "Popup_PvpReward" );
-		Assert.True( popup.gameObject.activeSelf );
+		Assert.True( Pump( () => popup.gameObject.activeSelf ) );
 		Assert.Equal( "Gold X 300", popup.label_Reward.text.Trim() );
 		Assert.Equal( 1300, CommonDataCenter.GetGOLD() );
+		Assert.False( rows[ 1 ].rewardButton.activeSelf );
 		Assert.False( main.newRecordObject.activeSelf );
 
 		// A reward is taken once.

@@ -183,6 +183,10 @@ public class PvpTests : ServerTest
 		Assert.Equal( detail.statistics.Single( r => r.nickName == Server.Player.gameNick ).gameRank, record.gameRank );
 		Assert.True( record.takeEnable && record.totalScore > 0 );
 		Assert.Equal( players[ 0 ].score.Sum(), record.totalScore );
+		PVP_MainGlobal.instance.OnClick_Result();
+		PVP_ResultListItem row = PanelManager.GetPanel( "Popup_ViewResult" ).GetComponent<PVP_Popup_ViewResult>().wrapContent.GetComponentInChildren<PVP_ResultListItem>();
+		Assert.Equal( record.order + " ROUND", row.text_order.text );
+		Assert.True( row.rewardButton.activeSelf );
 	}
 
 	[Fact]
