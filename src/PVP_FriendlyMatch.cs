@@ -107,6 +107,7 @@ public class PVP_FriendlyMatch : MonoBehaviour
 		foreach (PVPUserInfoUI_Item item in m_Slots)
 			if (item != null)
 				item.is_master = item.slotNum == slot && item.userCode == userCode;
+		ShowSeats();
 	}
 
 	public void SetReadyGame(bool isReady, int slot)
@@ -166,7 +167,10 @@ public class PVP_FriendlyMatch : MonoBehaviour
 		m_ChatList.Add(type == eChatMsgType.SYSTEM ? chat : string.Format("{0} > {1}", nickname, chat));
 	}
 
-	/// <summary>The room's widgets: a player card and an invite slot for each seat, the friend rows to invite from, and the win streak panel.</summary>
+	/// <summary>
+	/// The room's widgets: a player card and an invite slot for each seat, the friend rows to invite from, the win streak
+	/// panel, the ready button of the players and the master's buttons (the start and the hole counts).
+	/// </summary>
 	public PVP_FriendlyUserInfo[] userInfos = new PVP_FriendlyUserInfo[0];
 	public PVP_FriendlyMatchSlot[] inviteSlots = new PVP_FriendlyMatchSlot[0];
 	public PVP_FriendItem[] friendItems = new PVP_FriendItem[0];
@@ -175,6 +179,8 @@ public class PVP_FriendlyMatch : MonoBehaviour
 	public UIScrollBar streakScrollBar;
 	public int streakCount;
 	public int failedProductionIndex = -1;
+	public GameObject readyButton;
+	public GameObject masterButtons;
 
 	/// <summary>The friend row each seat's invite went out from (-1 for none).</summary>
 	int[] m_InviteIndexes = new int[] { -1, -1, -1, -1 };
@@ -199,6 +205,8 @@ public class PVP_FriendlyMatch : MonoBehaviour
 	/// <summary>Each seat shows its player's card, or an empty slot that the room's master can invite into.</summary>
 	void ShowSeats()
 	{
+		readyButton.SetActive(m_MySlot >= 0 && !isMeAndMaster);
+		masterButtons.SetActive(isMeAndMaster);
 		for (int i = 0; i < userInfos.Length && i < MAX_SLOT; i++)
 		{
 			PVPUserInfoUI_Item item = m_Slots[i];
@@ -216,13 +224,38 @@ public class PVP_FriendlyMatch : MonoBehaviour
 		}
 	}
 
-	/// <summary>The empty seat was tapped: the friend rows open to invite someone into it.</summary>
+	/// <summary>The empty seat was tapped: the rows open on the player's friends to invite one of them into it (a row whose invite is out stays so).</summary>
 	public void InviteFriend(int slot)
 	{
+		List<FriendInfo> friends = CommonDataCenter.m_FriendInfoList != null ? CommonDataCenter.m_FriendInfoList.friendInfoList : new List<FriendInfo>();
 		for (int i = 0; i < friendItems.Length; i++)
-			friendItems[i].SetData(i, slot, ePVPRank.NONE, friendItems[i].text_NickName.text, friendItems[i].user_invite_status);
+		{
+			friendItems[i].gameObject.SetActive(i < friends.Count);
+			if (i < friends.Count)
+				friendItems[i].SetData(i, slot, friends[i].pvpRank, friends[i].nickName, System.Array.IndexOf(m_InviteIndexes, i) >= 0 ? USER_STATUS.US_INVITE : friends[i].userStatus);
+		}
 		if (friendListObject != null)
 			friendListObject.SetActive(true);
+	}
+
+	public void OnClick_Ready()
+	{
+		SoundManager.PlayEffectSound(eEffectSound.BASIC_BUTTON);
+		PVPConnector.Instance.SendReadyGame();
+	}
+
+	/// <summary>The master starts the game once the others are ready.</summary>
+	public void OnClick_Start()
+	{
+		SoundManager.PlayEffectSound(eEffectSound.BASIC_BUTTON);
+		PVPConnector.Instance.SendStartGame();
+	}
+
+	/// <summary>The master chooses how many holes the game has.</summary>
+	public void OnClick_HoleCount(int holeCount)
+	{
+		SoundManager.PlayEffectSound(eEffectSound.BASIC_BUTTON);
+		PVPConnector.Instance.SendChangeRoomInfo(m_Theme, holeCount);
 	}
 
 	/// <summary>The friend of the row was invited into the seat.</summary>

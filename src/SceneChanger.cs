@@ -135,6 +135,8 @@ public class SceneChanger : MonoBehaviour
         {
             if (Application.loadedLevelName == "Scene_InGameGlobal" || Application.loadedLevelName == "Scene_Login")
                 m_bBegin = true;
+            else
+                SendFriendInfoList();
         }
         else
         {
@@ -1022,6 +1024,12 @@ public class SceneChanger : MonoBehaviour
 
     }
     
+
+    void SendFriendInfoList()
+    {
+        string json = LitJson.JsonMapper.ToPacketJson(new JALMETEC_PACKET.CS_GetFriendInfoList(), PacketManager.Instance.asy, PacketManager.Instance.compressCD, true);
+        PacketManager.Instance.SendMsgAndWaitResponse(GameServerInfo.ServerAddress + "SOCIAL/GetFriendInfoList.aspx", json, FriendInfoListResponseFunc);
+    }
 
     // 친구목록 서버에서 갱신받음.
     IEnumerator FriendInfoListResponseFunc(WWW www)

@@ -5,8 +5,16 @@ using UnityEngine;
 /// </summary>
 public class Time_Handler : SingletonMonoBehaviour<Time_Handler>
 {
-	/// <summary>Set when the friend list is to be fetched before a scene loads.</summary>
-	public bool m_is_new_frnd = false;
+	/// <summary>The friend list is fetched again this long after the last fetch.</summary>
+	public const float FRIEND_LIST_PERIOD = 300f;
+	float m_frndListDue;
+
+	/// <summary>Set when the friend list is to be fetched before a scene loads: once the player is signed in, and again FRIEND_LIST_PERIOD after each fetch.</summary>
+	public bool m_is_new_frnd
+	{
+		get { return PacketManager.Instance.accessToken != 0 && Time.realtimeSinceStartup >= m_frndListDue; }
+		set { m_frndListDue = value ? 0f : Time.realtimeSinceStartup + FRIEND_LIST_PERIOD; }
+	}
 
 	/// <summary>A shot is sent and its reply awaited; the reply came well.</summary>
 	public bool m_isSendDoShot = false;
@@ -20,9 +28,6 @@ public class Time_Handler : SingletonMonoBehaviour<Time_Handler>
 		get { return System.DateTime.Now + serverTimeOffset; }
 		set { serverTimeOffset = value - System.DateTime.Now; }
 	}
-
-	/// <summary>Set when the friend list is to be fetched before a scene loads.</summary>
-
 
 	public override void Init()
 	{

@@ -1,6 +1,7 @@
-// Plain stand-in for the game's servers: the friends pages (Facebook friends, friends list, search, recommendation) and the club-skin pages (obtain, buy, equip), from the player's state.
+// Plain stand-in for the game's servers: the friends pages (Facebook friends, friends list and the friendly room's friend rows, search, recommendation) and the club-skin pages (obtain, buy, equip), from the player's state.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using JALMETEC_PACKET;
 using Shared;
 
@@ -11,6 +12,7 @@ namespace GameServer
 		void HandleFriendsAndSkins()
 		{
 			Handle<CS_GetSocialFriendInfo>("SOCIAL/GetSocialFriendInfo.aspx", GetSocialFriendInfo);
+			Handle<CS_GetFriendInfoList>("SOCIAL/GetFriendInfoList.aspx", r => new SC_GetFriendInfoList { friendInfoList = Player.friends.Select(PvpService.FriendInfoOf).ToList() });
 			Handle<CS_SocialGetInfo>("SOCIAL/GetInfo.aspx", r => new SC_SocialGetInfo { m_acceptedFriendList = Friends(), to_reward_count = Player.recommendedNick == string.Empty ? 0 : 1, from_reward_count = Player.recommendedByCount });
 			Handle<CS_SocialDeleteFriend>("SOCIAL/DeleteFriend.aspx", DeleteFriend);
 			Handle<CS_SocialFindUser>("SOCIAL/FindUser.aspx", FindUser);

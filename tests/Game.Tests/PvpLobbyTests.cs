@@ -174,37 +174,114 @@ public class PvpLobbyTests : ServerTest
 		Assert.False( match.gameObject.activeSelf );
 	}
 
-	[Fact]
-	public void FriendlyRoomInvitesCountsDownKicksAndFiltersItsChat()
-	{
-		const long BOB = 3003;
-		PvpService.Users[ BOB ] = new PvpUser { Nick = "Bob", UserCode = 2002, Key = PacketManager.Instance.asy, Compress = PacketManager.Instance.compressCD };
-		UsePvpServers( Server.Pvp.Endpoint );
-		PVP_MainGlobal main = OpenLobby();
-		main.OnClick_FriendlyStart();
-		PVP_FriendlyMatch room = PVP_FriendlyMatch.instance;
-		Assert.True( Pump( () => room.isMeAndMaster ) );
-		Assert.True( room.userInfos[ 0 ].gameObject.activeSelf );
-		Assert.Equal( "Golfer", room.userInfos[ 0 ].text_NickName.text );
-		Assert.False( room.userInfos[ 1 ].gameObject.activeSelf );
-		Assert.True( room.inviteSlots[ 1 ].gameObject.activeSelf );
+	const long BIRDIE = 3004;
 
-		// The empty seat opens the friends; Bob isn't online, so the invite fails: the row says why and is back after 4 s.
-		room.friendItems[ 0 ].SetData( 0, -1, (ePVPRank)21, "Bob", USER_STATUS.US_LOBBY );
+	/// <summary>
+	/// The player's friend Birdie, logged in on the PVP server through his own link; the player opens his friendly room
+	/// from the PVP lobby, which he reaches from another scene (so his friend list comes first), and taps its second seat.
+	/// </summary>
+	PvpPeer OpenRoomWithBirdieOnline( out PVP_FriendlyMatch room )
+	{
+		PvpService.Users[ BIRDIE ] = new PvpUser { Nick = "Birdie", UserCode = 2001, Key = PacketManager.Instance.asy, Compress = PacketManager.Instance.compressCD };
+		var birdie = new PvpPeer( Server.Pvp.Endpoint, BIRDIE );
+		UsePvpServers( Server.Pvp.Endpoint );
+		SceneChanger.instance.LoadLevel( PvpLobbyScene.NAME );
+		Assert.True( Pump( () => PVP_MainGlobal.instance != null ) );
+		Engine.Step();
+		PVP_MainGlobal.instance.OnClick_FriendlyStart();
+		room = PVP_FriendlyMatch.instance;
+		PVP_FriendlyMatch r = room;
+		Assert.True( Pump( () => r.isMeAndMaster ) );
+		Assert.True( room.masterButtons.activeSelf );
+		Assert.False( room.readyButton.activeSelf );
 		room.inviteSlots[ 1 ].OnClick_Invite();
 		Assert.True( room.friendListObject.activeSelf );
+		return birdie;
+	}
+
+	[Fact]
+	public void AFriendlyMatchIsSetUpInTheRoomWithAFriendAndPlayedThroughToItsResult()
+	{
+		Scenes.Register();
+		CommonDataCenter.SetCharacterDetailInstance( new CharacterInstance() );
+		PVP_FriendlyMatch room;
+		PvpPeer birdie = OpenRoomWithBirdieOnline( out room );
+
+		// The rows are the player's friends: Birdie is online, the others not.
+		Assert.Equal( new[] { "Birdie", "Eagle", "Bogey" }, room.friendItems.Select( f => f.text_NickName.text ) );
+		Assert.Equal( new[] { USER_STATUS.US_LOBBY, USER_STATUS.US_NONE, USER_STATUS.US_NONE }, room.friendItems.Select( f => f.user_invite_status ) );
+		Assert.Equal( "grade_01", room.friendItems[ 0 ].sprite_Grade.spriteName );
+
+		// Invited, he joins the seat; the player's chat goes out with the banned words starred.
+		room.friendItems[ 0 ].OnClick_Invite();
+		SC_FriendInviteNoti invite = birdie.Wait<SC_FriendInviteNoti>( ePVPCommand.PVPCMD_FRIEND_INVITE_NOTI );
+		birdie.client.SendCS_JoinRoom( invite.m_InviteRoomNum, invite.m_InviteSlotIndex );
+		Assert.True( Pump( () => room.userInfos[ 1 ].gameObject.activeSelf ) );
+		Assert.Equal( "Birdie", room.userInfos[ 1 ].text_NickName.text );
+		Assert.Equal( "[FFFFFF]WAITING", room.userInfos[ 1 ].text_Info.text );
+		room.userInfos[ 0 ].chattingInput.value = "you IDIOT";
+		room.userInfos[ 0 ].OnClick_Submit();
+		Assert.True( Pump( () => room.m_ChatList.Contains( "Golfer > you *****" ) ) );
+
+		// The master makes it a 1-hole game; Birdie gets ready; the master starts it.
+		room.OnClick_HoleCount( 1 );
+		Assert.True( Pump( () => room.m_HoleCount == 1 ) );
+		birdie.client.SendCS_ReadyGame();
+		Assert.True( Pump( () => room.userInfos[ 1 ].text_Info.text == "[FFFFFF]READY" ) );
+		room.OnClick_Start();
+		Assert.True( Pump( () => Application.loadedLevelName == InGameScene.NAME && GameManager.instance != null ) );
+		Assert.Equal( BattleGameType.SOCIAL, CommonDataCenter.m_BattleGameType );
+
+		// Birdie plays the hole in two; the player's game shows his shots after the player's own.
+		birdie.Wait<SC_StartGameNotiAll>( ePVPCommand.PVPCMD_START_GAME_NOTI );
+		Vector3 cup = Ground.HOLECUP_POSITION;
+		birdie.client.SendCS_UserShotResult( Vector3.zero, cup * 0.9f, eShotResultType.FAIRWAY, eShotResultType.GREEN, eShotType.NORMALSHOT, 0, 0, 0, 0, 0, 0, 0, 0, new List<int> { 1 }, false );
+		birdie.client.SendCS_UserShotResult( cup * 0.9f, cup, eShotResultType.GREEN, eShotResultType.HOLE_IN, eShotType.NORMALSHOT, 0, 0, 0, 0, 0, 0, 0, 1, new List<int> { 2 }, false );
+		AutoGameManager.Instance.SetAutoGameType( eAutoGameType.FULL_AUTO );
+		Assert.True( Engine.RunUntil( () => GameManager.instance.GetState() == InGameState.PVP_USER_SHOT_SCENE, 300f ) );
+		InGameUserMeta other = GameManager.instance.GetUserData( 1, false );
+		Assert.True( other.ball.activeSelf );
+		Assert.Equal( cup.x, other.ball.transform.position.x, 3 );
+		Assert.Equal( 2, CommonDataCenter.m_PVPUserInfoUI_ItemList.Single( p => p.slotNum == 1 ).shotResultNotifyQueue.Count );
+
+		// The player holes out: both are scored and the results come back in the lobby.
+		Assert.True( Engine.RunUntil( () => Application.loadedLevelName == PvpLobbyScene.NAME && CommonDataCenter.m_PVPEndGame != null, 600f ) );
+		AutoGameManager.Instance.SetAutoGameType( eAutoGameType.AUTO_OFF );
+		PvpLobbyState.RecordDetail detail = Server.Lobby.details.Last();
+		Assert.Equal( 2, detail.records.Single( r => r.nickName == "Birdie" ).shotCnt );
+		Assert.Equal( detail.records.Single( r => r.nickName == "Golfer" ).shotCnt, CommonDataCenter.m_PVPUserInfoUI_ItemList.Single( p => p.self ).count[ 0 ] );
+		Assert.Equal( 2, CommonDataCenter.m_PVPEndGame.m_ListGameResults.Count );
+
+		// It is the player's newest record, a friendly one, and a game of his streak.
+		Global_BattleRecord record = Server.Lobby.records.Last();
+		Assert.Equal( (byte)BattleGameType.SOCIAL, record.gameType );
+		Assert.False( record.takeEnable );
+		Assert.Equal( 4, Server.Lobby.streak.Count );
+		Assert.Equal( record.gameRank, Server.Lobby.streak.Last().resultGrade );
+	}
+
+	[Fact]
+	public void AnInviteToAFriendInARoomFailsOnItsRowAndAnUnansweredOneCountsDownThenTheMasterKicksFromTheCard()
+	{
+		PVP_FriendlyMatch room;
+		PvpPeer birdie = OpenRoomWithBirdieOnline( out room );
+
+		// Birdie is in a room of his own: the invite fails, the row says why and is back after 4 s.
+		birdie.client.SendCS_CreateRoom();
+		birdie.Wait<SC_CreateRoomRes>( ePVPCommand.PVPCMD_CREATE_ROOM_RES );
 		UIButton inviteButton = room.friendItems[ 0 ].sprite_InviteButton.GetComponent<UIButton>();
 		room.friendItems[ 0 ].OnClick_Invite();
-		Assert.True( Pump( () => room.m_InviteErrors[ 1 ] == "Bob: ERR_ROOM_USERLOGOUTED" ) );
-		Assert.Equal( "ERR_ROOM_USERLOGOUTED", room.friendItems[ 0 ].text_ErrorMessage.text );
+		Assert.True( Pump( () => room.m_InviteErrors[ 1 ] == "Birdie: ERR_ROOM_COULD_NOT_INVITE_BUSY" ) );
+		Assert.Equal( "ERR_ROOM_COULD_NOT_INVITE_BUSY", room.friendItems[ 0 ].text_ErrorMessage.text );
 		Assert.False( inviteButton.isEnabled );
 		Engine.RunFor( 4.1f );
 		Assert.True( inviteButton.isEnabled );
 
-		// Online, Bob lets the invite run out: the seat counts down from 10 and gives the row back.
-		var bob = new PvpPeer( Server.Pvp.Endpoint, BOB );
+		// Out of his room, Birdie lets the invite run out: the seat counts down from 10 and gives the row back.
+		birdie.client.SendCS_LeaveRoom();
+		birdie.Wait<SC_LeaveRoomRes>( ePVPCommand.PVPCMD_LEAVE_ROOM_RES );
 		room.friendItems[ 0 ].OnClick_Invite();
-		Assert.True( Pump( () => room.m_InviteNicknames[ 1 ] == "Bob" ) );
+		Assert.True( Pump( () => room.m_InviteNicknames[ 1 ] == "Birdie" ) );
 		Engine.RunFor( 5f );
 		Assert.Equal( "PVP_FRIENDLY_BEING_INVITED", room.inviteSlots[ 1 ].label_SlotState.text );
 		Assert.Equal( USER_STATUS.US_INVITE, room.friendItems[ 0 ].user_invite_status );
@@ -212,22 +289,11 @@ public class PvpLobbyTests : ServerTest
 		Assert.Equal( USER_STATUS.US_LOBBY, room.friendItems[ 0 ].user_invite_status );
 		Assert.Null( room.m_InviteNicknames[ 1 ] );
 
-		// Invited again he joins: his card shows him waiting, then ready.
+		// Invited again he joins; the master kicks him from his card.
 		room.friendItems[ 0 ].OnClick_Invite();
-		SC_FriendInviteNoti invite = bob.Wait<SC_FriendInviteNoti>( ePVPCommand.PVPCMD_FRIEND_INVITE_NOTI );
-		bob.client.SendCS_JoinRoom( invite.m_InviteRoomNum, invite.m_InviteSlotIndex );
+		SC_FriendInviteNoti invite = birdie.Wait<SC_FriendInviteNoti>( ePVPCommand.PVPCMD_FRIEND_INVITE_NOTI );
+		birdie.client.SendCS_JoinRoom( invite.m_InviteRoomNum, invite.m_InviteSlotIndex );
 		Assert.True( Pump( () => room.userInfos[ 1 ].gameObject.activeSelf ) );
-		Assert.Equal( "Bob", room.userInfos[ 1 ].text_NickName.text );
-		Assert.Equal( "[FFFFFF]WAITING", room.userInfos[ 1 ].text_Info.text );
-		bob.client.SendCS_ReadyGame();
-		Assert.True( Pump( () => room.userInfos[ 1 ].text_Info.text == "[FFFFFF]READY" ) );
-
-		// Chat goes out with the banned words starred.
-		room.userInfos[ 0 ].chattingInput.value = "you IDIOT";
-		room.userInfos[ 0 ].OnClick_Submit();
-		Assert.True( Pump( () => room.m_ChatList.Contains( "Golfer > you *****" ) ) );
-
-		// The master kicks Bob from his card.
 		room.userInfos[ 1 ].OnClick_Kick();
 		Assert.True( Pump( () => !room.userInfos[ 1 ].gameObject.activeSelf ) );
 		Assert.True( room.inviteSlots[ 1 ].gameObject.activeSelf );
