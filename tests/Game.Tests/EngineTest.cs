@@ -30,6 +30,7 @@ public abstract class EngineTest : IDisposable
 	{
 		CommonDataCenter.Clear();
 		CommonDataCenter.m_PVPUserInfoUI_ItemList.Clear();
+		CommonDataCenter.m_PvpPacketQueue.Clear();
 		CommonDataCenter.m_Inventory = new UserInventory();
 		CommonDataCenter.m_SocialAttendance = null;
 		CommonDataCenter.is_SocialAttendancePass = false;

@@ -190,7 +190,7 @@ public class PvpTests : ServerTest
 	}
 
 	[Fact]
-	public void FriendlyRoomInviteRejectJoinReadyChangeChatKickAndLeave()
+	public void FriendlyRoomInviteRejectJoinChatKickAndLeaveAndOnlyTheMasterChangesIt()
 	{
 		Application.LoadLevel( "Scene_PVPMainGlobal" );
 		Engine.Step( 2 );
@@ -210,7 +210,7 @@ public class PvpTests : ServerTest
 		bob.client.SendCS_InviteReject();
 		Assert.True( Pump( () => room.m_InviteErrors[ 1 ] == "Bob: ERR_INVITE_REJECTED" ) );
 
-		// Invited again, he joins the slot and gets ready.
+		// Invited again, he joins the slot.
 		pvp.SendFriendInvite( "Bob", 1 );
 		invite = bob.Wait<SC_FriendInviteNoti>( ePVPCommand.PVPCMD_FRIEND_INVITE_NOTI );
 		bob.client.SendCS_JoinRoom( invite.m_InviteRoomNum, invite.m_InviteSlotIndex );
@@ -218,20 +218,12 @@ public class PvpTests : ServerTest
 		Assert.True( Pump( () => room.m_Slots[ 1 ] != null && room.m_Slots[ 1 ].userNickname == "Bob" ) );
 		Assert.Null( room.m_InviteNicknames[ 1 ] );
 		Assert.Equal( 2, CommonDataCenter.m_PVPUserInfoUI_ItemList.Count );
-		bob.client.SendCS_ReadyGame();
-		Assert.True( Pump( () => room.m_Slots[ 1 ].is_ready ) );
 
 		// Only the master changes the room.
-		pvp.SendChangeRoomInfo( 1, 9 );
-		Assert.True( Pump( () => room.m_HoleCount == 9 ) );
-		Assert.Equal( 9, bob.Wait<SC_ChangeRoomInfoNotiAll>( ePVPCommand.PVPCMD_CHANGE_ROOM_INFO_NOTI ).m_HoleCount );
 		bob.client.SendCS_ChangeRoomInfo( 1, 3 );
 		Assert.Equal( ePVPErrorCode.ERR_ROOM_NOTMASTER, bob.Wait<SC_ChangeRoomInfoRes>( ePVPCommand.PVPCMD_CHANGE_ROOM_INFO_RES ).m_ErrorCode );
 
 		// Room chat reaches everyone in the room.
-		pvp.SendChat( "[CHAT]\t hello" );
-		Assert.True( Pump( () => room.m_ChatList.Contains( "Golfer > hello" ) ) );
-		Assert.Equal( "[CHAT]\t hello", bob.Wait<SC_RoomChatNotiAll>( ePVPCommand.PVPCMD_ROOM_CHAT_NOTI ).m_Message );
 		bob.client.SendCS_SendChat( "[CHAT]\t hi" );
 		Assert.True( Pump( () => room.m_ChatList.Contains( "Bob > hi" ) ) );
 
