@@ -115,6 +115,7 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 	bool isDoCheatEnable;
 	bool isShotSend;
 	bool isShotNotiRecv;
+	bool isTimeOver;
 	bool puttCancelFlag;
 	bool puttingGridFlag;
 	bool is_rotbtn_pressed;
@@ -560,8 +561,6 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 		}
 	}
 
-	bool isTimeOver;
-
 	void ProcessPvpPacket(NetLib.Packet packet)
 	{
 		switch ((PVPServer.ePVPCommand)packet.m_SUB)
@@ -573,16 +572,12 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 			case PVPServer.ePVPCommand.PVPCMD_USER_SHOT_RESULT_NOTI:
 				SC_UserShotResultNotify shot = JsonMapper.ToPacketObject<SC_UserShotResultNotify>(packet.m_Message, PacketManager.Instance.asy, PacketManager.Instance.compressCD);
 				PVPUserInfoUI_Item shooter = CommonDataCenter.m_PVPUserInfoUI_ItemList.Find(x => x.slotNum == shot.slotnum);
-				if (shooter == null)
-					break;
 				shooter.shotResultNotifyQueue.Add(shot);
 				isShotNotiRecv |= shooter.self;
 				break;
 			case PVPServer.ePVPCommand.PVPCMD_USER_END_HOLE_NOTI:
 				PVPServer.SC_UserEndHoleNotiAll hole = JsonMapper.ToPacketObject<PVPServer.SC_UserEndHoleNotiAll>(packet.m_Message, PacketManager.Instance.asy, PacketManager.Instance.compressCD);
 				PVPUserInfoUI_Item player = CommonDataCenter.m_PVPUserInfoUI_ItemList.Find(x => x.slotNum == hole.m_RoomSlotNumber);
-				if (player == null || hole.m_CurrentHoleCount >= player.score.Count)
-					break;
 				player.score[hole.m_CurrentHoleCount] = hole.m_HoleScore;
 				player.count[hole.m_CurrentHoleCount] = hole.m_ShotScore;
 				player.playHoleCount = Math.Max(player.playHoleCount, hole.m_CurrentHoleCount + 1);
