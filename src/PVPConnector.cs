@@ -1091,6 +1091,7 @@ public class PVPConnector : MonoBehaviour, PVPNetwork.PacketSeqAllocator
 
             CommonDataCenter.m_IsGetResultInGame = true;
             CommonDataCenter.m_PVPEndGame = packet;
+            CommonDataCenter.m_playGameCount++;
 
             Shared.UserGameResult myResult = null;
             for (int i = 0; i < packet.m_ListGameResults.Count; i++)

@@ -1,3 +1,7 @@
+using System.Collections;
+using System.Collections.Generic;
+using JALMETEC_PACKET;
+using LitJson;
 using UnityEngine;
 using Shared;
 
@@ -43,9 +47,33 @@ public class PVP_FriendlyMatch : MonoBehaviour
 		get { return m_MySlot >= 0 && m_Slots[m_MySlot] != null && m_Slots[m_MySlot].is_master; }
 	}
 
+	/// <summary>The room's state; the friendly match info opening asks for the player's streak.</summary>
 	public void SetMatchState(eFriendlyMatchState state)
 	{
 		m_MatchState = state;
+		if (state == eFriendlyMatchState.MatchInfo)
+		{
+			string packet = JsonMapper.ToPacketJson(new CS_GetFriendlyMatchInfo(), PacketManager.Instance.asy, PacketManager.Instance.compressCD);
+			PacketManager.Instance.SendMsgAndWaitResponse(GameServerInfo.ServerAddress + "FRIENDLY/GetFriendlyMatchInfo.aspx", packet, GetFriendlyMatchInfoResponseFunc);
+		}
+	}
+
+	/// <summary>The streak fills the info panel, and the streak popup shows it: the wins in a row, or the lost streak to win back.</summary>
+	IEnumerator GetFriendlyMatchInfoResponseFunc(WWW www)
+	{
+		yield return www;
+		if (www.error != null)
+			yield break;
+		SC_GetFriendlyMatchInfo packet = JsonMapper.ToPacketObject<SC_GetFriendlyMatchInfo>(www.text, PacketManager.Instance.asy, PacketManager.Instance.compressCD);
+		if (packet == null || packet.error_info.error_code != eErrorCode.SUCCESS)
+			yield break;
+		List<FriendlyMatchRecord> records = packet.friendlyMatchRecord;
+		bool lost = records.Count > 0 && records[records.Count - 1].curWin < 0;
+		bool isFreeRecover = packet.isFreeRecover == 1;
+		matchInfo.SetData(lost, packet.curWinGame, packet.rewardItemIndex, packet.rewardItemQty, packet.recoverTrophyCount, isFreeRecover, records);
+		int lostWins = lost && records.Count > 1 ? records[records.Count - 2].curWin : 0;
+		PanelManager.GetPanel("Popup_WinStreak").GetComponent<PVP_Popup_WinStreak>().SetData(lostWins, lost ? -1 : packet.curWinGame, isFreeRecover, packet.recoverTrophyCount);
+		PanelManager.ShowPanel("Popup_WinStreak", true);
 	}
 
 	public void SetUserInfo(PVPUserInfoUI_Item item)
@@ -79,6 +107,7 @@ public class PVP_FriendlyMatch : MonoBehaviour
 		foreach (PVPUserInfoUI_Item item in m_Slots)
 			if (item != null)
 				item.is_master = item.slotNum == slot && item.userCode == userCode;
+		ShowSeats();
 	}
 
 	public void SetReadyGame(bool isReady, int slot)
@@ -138,7 +167,10 @@ public class PVP_FriendlyMatch : MonoBehaviour
 		m_ChatList.Add(type == eChatMsgType.SYSTEM ? chat : string.Format("{0} > {1}", nickname, chat));
 	}
 
-	/// <summary>The room's widgets: a player card and an invite slot for each seat, the friend rows to invite from, and the win streak panel.</summary>
+	/// <summary>
+	/// The room's widgets: a player card and an invite slot for each seat, the friend rows to invite from, the win streak
+	/// panel, the ready button of the players and the master's buttons (the start and the hole counts).
+	/// </summary>
 	public PVP_FriendlyUserInfo[] userInfos = new PVP_FriendlyUserInfo[0];
 	public PVP_FriendlyMatchSlot[] inviteSlots = new PVP_FriendlyMatchSlot[0];
 	public PVP_FriendItem[] friendItems = new PVP_FriendItem[0];
@@ -147,6 +179,8 @@ public class PVP_FriendlyMatch : MonoBehaviour
 	public UIScrollBar streakScrollBar;
 	public int streakCount;
 	public int failedProductionIndex = -1;
+	public GameObject readyButton;
+	public GameObject masterButtons;
 
 	/// <summary>The friend row each seat's invite went out from (-1 for none).</summary>
 	int[] m_InviteIndexes = new int[] { -1, -1, -1, -1 };
@@ -171,6 +205,8 @@ public class PVP_FriendlyMatch : MonoBehaviour
 	/// <summary>Each seat shows its player's card, or an empty slot that the room's master can invite into.</summary>
 	void ShowSeats()
 	{
+		readyButton.SetActive(m_MySlot >= 0 && !isMeAndMaster);
+		masterButtons.SetActive(isMeAndMaster);
 		for (int i = 0; i < userInfos.Length && i < MAX_SLOT; i++)
 		{
 			PVPUserInfoUI_Item item = m_Slots[i];
@@ -188,13 +224,38 @@ public class PVP_FriendlyMatch : MonoBehaviour
 		}
 	}
 
-	/// <summary>The empty seat was tapped: the friend rows open to invite someone into it.</summary>
+	/// <summary>The empty seat was tapped: the rows open on the player's friends to invite one of them into it (a row whose invite is out stays so).</summary>
 	public void InviteFriend(int slot)
 	{
+		List<FriendInfo> friends = CommonDataCenter.m_FriendInfoList != null ? CommonDataCenter.m_FriendInfoList.friendInfoList : new List<FriendInfo>();
 		for (int i = 0; i < friendItems.Length; i++)
-			friendItems[i].SetData(i, slot, ePVPRank.NONE, friendItems[i].text_NickName.text, friendItems[i].user_invite_status);
+		{
+			friendItems[i].gameObject.SetActive(i < friends.Count);
+			if (i < friends.Count)
+				friendItems[i].SetData(i, slot, friends[i].pvpRank, friends[i].nickName, System.Array.IndexOf(m_InviteIndexes, i) >= 0 ? USER_STATUS.US_INVITE : friends[i].userStatus);
+		}
 		if (friendListObject != null)
 			friendListObject.SetActive(true);
+	}
+
+	public void OnClick_Ready()
+	{
+		SoundManager.PlayEffectSound(eEffectSound.BASIC_BUTTON);
+		PVPConnector.Instance.SendReadyGame();
+	}
+
+	/// <summary>The master starts the game once the others are ready.</summary>
+	public void OnClick_Start()
+	{
+		SoundManager.PlayEffectSound(eEffectSound.BASIC_BUTTON);
+		PVPConnector.Instance.SendStartGame();
+	}
+
+	/// <summary>The master chooses how many holes the game has.</summary>
+	public void OnClick_HoleCount(int holeCount)
+	{
+		SoundManager.PlayEffectSound(eEffectSound.BASIC_BUTTON);
+		PVPConnector.Instance.SendChangeRoomInfo(m_Theme, holeCount);
 	}
 
 	/// <summary>The friend of the row was invited into the seat.</summary>

@@ -174,36 +174,114 @@ public class PvpLobbyTests : ServerTest
 		Assert.False( match.gameObject.activeSelf );
 	}
 
-	[Fact]
-	public void FriendlyRoomInvitesCountsDownKicksAndFiltersItsChat()
-	{
-		const long BOB = 3003;
-		PvpService.Users[ BOB ] = new PvpUser { Nick = "Bob", UserCode = 2002, Key = PacketManager.Instance.asy, Compress = PacketManager.Instance.compressCD };
-		UsePvpServers( Server.Pvp.Endpoint );
-		PVP_MainGlobal main = OpenLobby();
-		main.OnClick_FriendlyStart();
-		PVP_FriendlyMatch room = PVP_FriendlyMatch.instance;
-		Assert.True( Pump( () => room.isMeAndMaster ) );
-		Assert.True( room.userInfos[ 0 ].gameObject.activeSelf );
-		Assert.Equal( "Golfer", room.userInfos[ 0 ].text_NickName.text );
-		Assert.False( room.userInfos[ 1 ].gameObject.activeSelf );
-		Assert.True( room.inviteSlots[ 1 ].gameObject.activeSelf );
+	const long BIRDIE = 3004;
 
-		// The empty seat opens the friends; Bob isn't online, so the invite fails: the row says why and is back after 4 s.
-		room.friendItems[ 0 ].SetData( 0, -1, (ePVPRank)21, "Bob", USER_STATUS.US_LOBBY );
+	/// <summary>
+	/// The player's friend Birdie, logged in on the PVP server through his own link; the player opens his friendly room
+	/// from the PVP lobby, which he reaches from another scene (so his friend list comes first), and taps its second seat.
+	/// </summary>
+	PvpPeer OpenRoomWithBirdieOnline( out PVP_FriendlyMatch room )
+	{
+		PvpService.Users[ BIRDIE ] = new PvpUser { Nick = "Birdie", UserCode = 2001, Key = PacketManager.Instance.asy, Compress = PacketManager.Instance.compressCD };
+		var birdie = new PvpPeer( Server.Pvp.Endpoint, BIRDIE );
+		UsePvpServers( Server.Pvp.Endpoint );
+		SceneChanger.instance.LoadLevel( PvpLobbyScene.NAME );
+		Assert.True( Pump( () => PVP_MainGlobal.instance != null ) );
+		Engine.Step();
+		PVP_MainGlobal.instance.OnClick_FriendlyStart();
+		room = PVP_FriendlyMatch.instance;
+		PVP_FriendlyMatch r = room;
+		Assert.True( Pump( () => r.isMeAndMaster ) );
+		Assert.True( room.masterButtons.activeSelf );
+		Assert.False( room.readyButton.activeSelf );
 		room.inviteSlots[ 1 ].OnClick_Invite();
 		Assert.True( room.friendListObject.activeSelf );
+		return birdie;
+	}
+
+	[Fact]
+	public void AFriendlyMatchIsSetUpInTheRoomWithAFriendAndPlayedThroughToItsResult()
+	{
+		Scenes.Register();
+		CommonDataCenter.SetCharacterDetailInstance( new CharacterInstance() );
+		PVP_FriendlyMatch room;
+		PvpPeer birdie = OpenRoomWithBirdieOnline( out room );
+
+		// The rows are the player's friends: Birdie is online, the others not.
+		Assert.Equal( new[] { "Birdie", "Eagle", "Bogey" }, room.friendItems.Select( f => f.text_NickName.text ) );
+		Assert.Equal( new[] { USER_STATUS.US_LOBBY, USER_STATUS.US_NONE, USER_STATUS.US_NONE }, room.friendItems.Select( f => f.user_invite_status ) );
+		Assert.Equal( "grade_01", room.friendItems[ 0 ].sprite_Grade.spriteName );
+
+		// Invited, he joins the seat; the player's chat goes out with the banned words starred.
+		room.friendItems[ 0 ].OnClick_Invite();
+		SC_FriendInviteNoti invite = birdie.Wait<SC_FriendInviteNoti>( ePVPCommand.PVPCMD_FRIEND_INVITE_NOTI );
+		birdie.client.SendCS_JoinRoom( invite.m_InviteRoomNum, invite.m_InviteSlotIndex );
+		Assert.True( Pump( () => room.userInfos[ 1 ].gameObject.activeSelf ) );
+		Assert.Equal( "Birdie", room.userInfos[ 1 ].text_NickName.text );
+		Assert.Equal( "[FFFFFF]WAITING", room.userInfos[ 1 ].text_Info.text );
+		room.userInfos[ 0 ].chattingInput.value = "you IDIOT";
+		room.userInfos[ 0 ].OnClick_Submit();
+		Assert.True( Pump( () => room.m_ChatList.Contains( "Golfer > you *****" ) ) );
+
+		// The master makes it a 1-hole game; Birdie gets ready; the master starts it.
+		room.OnClick_HoleCount( 1 );
+		Assert.True( Pump( () => room.m_HoleCount == 1 ) );
+		birdie.client.SendCS_ReadyGame();
+		Assert.True( Pump( () => room.userInfos[ 1 ].text_Info.text == "[FFFFFF]READY" ) );
+		room.OnClick_Start();
+		Assert.True( Pump( () => Application.loadedLevelName == InGameScene.NAME && GameManager.instance != null ) );
+		Assert.Equal( BattleGameType.SOCIAL, CommonDataCenter.m_BattleGameType );
+
+		// Birdie plays the hole in two; the player's game shows his shots after the player's own.
+		birdie.Wait<SC_StartGameNotiAll>( ePVPCommand.PVPCMD_START_GAME_NOTI );
+		Vector3 cup = Ground.HOLECUP_POSITION;
+		birdie.client.SendCS_UserShotResult( Vector3.zero, cup * 0.9f, eShotResultType.FAIRWAY, eShotResultType.GREEN, eShotType.NORMALSHOT, 0, 0, 0, 0, 0, 0, 0, 0, new List<int> { 1 }, false );
+		birdie.client.SendCS_UserShotResult( cup * 0.9f, cup, eShotResultType.GREEN, eShotResultType.HOLE_IN, eShotType.NORMALSHOT, 0, 0, 0, 0, 0, 0, 0, 1, new List<int> { 2 }, false );
+		AutoGameManager.Instance.SetAutoGameType( eAutoGameType.FULL_AUTO );
+		Assert.True( Engine.RunUntil( () => GameManager.instance.GetState() == InGameState.PVP_USER_SHOT_SCENE, 300f ) );
+		InGameUserMeta other = GameManager.instance.GetUserData( 1, false );
+		Assert.True( other.ball.activeSelf );
+		Assert.Equal( cup.x, other.ball.transform.position.x, 3 );
+		Assert.Equal( 2, CommonDataCenter.m_PVPUserInfoUI_ItemList.Single( p => p.slotNum == 1 ).shotResultNotifyQueue.Count );
+
+		// The player holes out: both are scored and the results come back in the lobby.
+		Assert.True( Engine.RunUntil( () => Application.loadedLevelName == PvpLobbyScene.NAME && CommonDataCenter.m_PVPEndGame != null, 600f ) );
+		AutoGameManager.Instance.SetAutoGameType( eAutoGameType.AUTO_OFF );
+		PvpLobbyState.RecordDetail detail = Server.Lobby.details.Last();
+		Assert.Equal( 2, detail.records.Single( r => r.nickName == "Birdie" ).shotCnt );
+		Assert.Equal( detail.records.Single( r => r.nickName == "Golfer" ).shotCnt, CommonDataCenter.m_PVPUserInfoUI_ItemList.Single( p => p.self ).count[ 0 ] );
+		Assert.Equal( 2, CommonDataCenter.m_PVPEndGame.m_ListGameResults.Count );
+
+		// It is the player's newest record, a friendly one, and a game of his streak.
+		Global_BattleRecord record = Server.Lobby.records.Last();
+		Assert.Equal( (byte)BattleGameType.SOCIAL, record.gameType );
+		Assert.False( record.takeEnable );
+		Assert.Equal( 4, Server.Lobby.streak.Count );
+		Assert.Equal( record.gameRank, Server.Lobby.streak.Last().resultGrade );
+	}
+
+	[Fact]
+	public void AnInviteToAFriendInARoomFailsOnItsRowAndAnUnansweredOneCountsDownThenTheMasterKicksFromTheCard()
+	{
+		PVP_FriendlyMatch room;
+		PvpPeer birdie = OpenRoomWithBirdieOnline( out room );
+
+		// Birdie is in a room of his own: the invite fails, the row says why and is back after 4 s.
+		birdie.client.SendCS_CreateRoom();
+		birdie.Wait<SC_CreateRoomRes>( ePVPCommand.PVPCMD_CREATE_ROOM_RES );
 		UIButton inviteButton = room.friendItems[ 0 ].sprite_InviteButton.GetComponent<UIButton>();
 		room.friendItems[ 0 ].OnClick_Invite();
-		Assert.True( Pump( () => room.m_InviteErrors[ 1 ] == "Bob: ERR_USER_NOT_FOUND" ) );
+		Assert.True( Pump( () => room.m_InviteErrors[ 1 ] == "Birdie: ERR_ROOM_COULD_NOT_INVITE_BUSY" ) );
+		Assert.Equal( Localization.Get( "ERR_ROOM_COULD_NOT_INVITE_BUSY" ), room.friendItems[ 0 ].text_ErrorMessage.text );
 		Assert.False( inviteButton.isEnabled );
 		Engine.RunFor( 4.1f );
 		Assert.True( inviteButton.isEnabled );
 
-		// Online, Bob lets the invite run out: the seat counts down from 10 and gives the row back.
-		var bob = new PvpPeer( Server.Pvp.Endpoint, BOB );
+		// Out of his room, Birdie lets the invite run out: the seat counts down from 10 and gives the row back.
+		birdie.client.SendCS_LeaveRoom();
+		birdie.Wait<SC_LeaveRoomRes>( ePVPCommand.PVPCMD_LEAVE_ROOM_RES );
 		room.friendItems[ 0 ].OnClick_Invite();
-		Assert.True( Pump( () => room.m_InviteNicknames[ 1 ] == "Bob" ) );
+		Assert.True( Pump( () => room.m_InviteNicknames[ 1 ] == "Birdie" ) );
 		Engine.RunFor( 5f );
 		Assert.Equal( string.Format( Localization.Get( "PVP_FRIENDLY_BEING_INVITED" ), 6 ), room.inviteSlots[ 1 ].label_SlotState.text );
 		Assert.Equal( USER_STATUS.US_INVITE, room.friendItems[ 0 ].user_invite_status );
@@ -211,46 +289,34 @@ public class PvpLobbyTests : ServerTest
 		Assert.Equal( USER_STATUS.US_LOBBY, room.friendItems[ 0 ].user_invite_status );
 		Assert.Null( room.m_InviteNicknames[ 1 ] );
 
-		// Invited again he joins: his card shows him waiting, then ready.
+		// Invited again he joins; the master kicks him from his card.
 		room.friendItems[ 0 ].OnClick_Invite();
-		SC_FriendInviteNoti invite = bob.Wait<SC_FriendInviteNoti>( ePVPCommand.PVPCMD_FRIEND_INVITE_NOTI );
-		bob.client.SendCS_JoinRoom( invite.m_InviteRoomNum, invite.m_InviteSlotIndex );
+		SC_FriendInviteNoti invite = birdie.Wait<SC_FriendInviteNoti>( ePVPCommand.PVPCMD_FRIEND_INVITE_NOTI );
+		birdie.client.SendCS_JoinRoom( invite.m_InviteRoomNum, invite.m_InviteSlotIndex );
 		Assert.True( Pump( () => room.userInfos[ 1 ].gameObject.activeSelf ) );
-		Assert.Equal( "Bob", room.userInfos[ 1 ].text_NickName.text );
-		Assert.Equal( "[FFFFFF]WAITING", room.userInfos[ 1 ].text_Info.text );
-		bob.client.SendCS_ReadyGame();
-		Assert.True( Pump( () => room.userInfos[ 1 ].text_Info.text == "[FFFFFF]READY" ) );
-
-		// Chat goes out with the banned words starred.
-		room.userInfos[ 0 ].chattingInput.value = "you IDIOT";
-		room.userInfos[ 0 ].OnClick_Submit();
-		Assert.True( Pump( () => room.m_ChatList.Contains( "Golfer > you *****" ) ) );
-
-		// The master kicks Bob from his card.
 		room.userInfos[ 1 ].OnClick_Kick();
 		Assert.True( Pump( () => !room.userInfos[ 1 ].gameObject.activeSelf ) );
 		Assert.True( room.inviteSlots[ 1 ].gameObject.activeSelf );
 	}
 
 	[Fact]
-	public void ALostStreakIsWonBackWithTrophiesOrSendsToTheShop()
+	public void TheFriendlyMatchInfoShowsTheStreakAndALostOneIsWonBackWithTrophiesOrSendsToTheShop()
 	{
+		// Opening the info asks for the streak: a win, two in a row, then a loss.
 		OpenLobby().OnClick_1HoleStart();
 		PVP_FriendlyMatch room = PVP_FriendlyMatch.instance;
-		var streak = new List<FriendlyMatchRecord> { new FriendlyMatchRecord { curWin = 1, gameOrder = 1, resultGrade = 1 }, new FriendlyMatchRecord { curWin = 0, gameOrder = 2, resultGrade = 2 }, new FriendlyMatchRecord { curWin = 2, gameOrder = 3, resultGrade = 1 }, new FriendlyMatchRecord { curWin = -1, gameOrder = 4, resultGrade = 3 } };
-		room.matchInfo.SetData( true, 0, 1, 0, 10, false, streak );
+		PVP_Popup_WinStreak popup = Panel<PVP_Popup_WinStreak>( "Popup_WinStreak" );
+		Assert.True( Pump( () => popup.gameObject.activeSelf ) );
 		Engine.Step();
 		PVP_MatchStreakItem[] items = room.matchInfo.wrapContentMatchStreak.GetComponentsInChildren<PVP_MatchStreakItem>( true );
-		Assert.Equal( 4, items.Length );
-		Assert.Equal( 4, room.streakCount );
-		Assert.Equal( 1f, room.streakScrollBar.value );
-		Assert.Equal( new[] { "WIN", "HOLD", "WIN", "LOSE" }, items.Select( i => i.label_Outcome.text ) );
-		Assert.Equal( 3, room.failedProductionIndex );
+		Assert.Equal( new[] { "WIN", "WIN", "LOSE" }, items.Select( i => i.label_Outcome.text ) );
+		Assert.Equal( 3, room.streakCount );
+		Assert.Equal( 2, room.failedProductionIndex );
+		Assert.Equal( "fm_02", room.matchInfo.sprite_StreakTitle.spriteName );
 
-		// Not enough trophies: the shop opens at them.
-		PanelManager.ShowPanel( "Popup_WinStreak", true );
-		PVP_Popup_WinStreak popup = Panel<PVP_Popup_WinStreak>( "Popup_WinStreak" );
-		popup.SetData( 2, -1, false, 10 );
+		// The popup offers to win the lost streak back; with too few trophies the shop opens at them.
+		Assert.Equal( "fm_11", popup.sprite_WinStreakIcon.spriteName );
+		Assert.Equal( "X 10", popup.label_RecoverCount.text );
 		Assert.True( popup.buttonObjs[ 0 ].activeSelf );
 		Server.Player.cash = 5;
 		popup.OnClick_Recover();
@@ -265,7 +331,7 @@ public class PvpLobbyTests : ServerTest
 		Assert.True( Pump( () => !popup.gameObject.activeSelf ) );
 		Assert.Equal( 40, CommonDataCenter.GetCASH() );
 		Assert.Equal( 300, room.m_NextRewardQty );
-		Assert.Equal( 3, room.matchInfo.wrapContentMatchStreak.GetComponentsInChildren<PVP_MatchStreakItem>( true ).Length );
+		Assert.Equal( 2, room.matchInfo.wrapContentMatchStreak.GetComponentsInChildren<PVP_MatchStreakItem>( true ).Length );
 		Assert.Equal( string.Format( Localization.Get( "PVP_FRIENDLY_MATCH_TOTAL_WIN" ), 2 ), room.matchInfo.label_Streak.text );
 		Assert.Equal( "x 200", room.matchInfo.label_StreakPrize.text );
 		Assert.Equal( -1, room.failedProductionIndex );
@@ -287,8 +353,10 @@ public class PvpLobbyTests : ServerTest
 		Assert.True( Pump( () => names( ranking.wrapContentOther ).Length == 2 ) );
 		Assert.Equal( new[] { "Birdie", "Golfer" }, names( ranking.wrapContentOther ) );
 
+		// The friends' tab: the player's friends in the ranking (Birdie, Eagle; Bogey has no row) and himself.
 		ranking.OnClick_Friend();
-		Assert.True( Pump( () => names( ranking.wrapContentFriends ).Length == 1 ) );
+		Assert.True( Pump( () => names( ranking.wrapContentFriends ).Length == 3 ) );
+		Assert.Equal( new[] { "Eagle", "Birdie", "Golfer" }, names( ranking.wrapContentFriends ) );
 		Assert.False( ranking.wrapContentOther.gameObject.activeSelf );
 
 		ranking.OnClick_Facebook();
@@ -327,19 +395,22 @@ public class PvpLobbyTests : ServerTest
 	}
 
 	[Fact]
-	public void BadgesShowWhatIsLeftToTakeAndAPvpRewardIsTaken()
+	public void BadgesShowWhatIsLeftToTakeAndARecordsRowTakesItsReward()
 	{
 		PVP_MainGlobal main = OpenLobby();
 		Assert.True( main.newRecordObject.activeSelf );
 		Assert.True( main.newMissionRewardObject.activeSelf );
 
-		bool done = false;
-		main.GetPVPReward( "502", () => done = true );
-		Assert.True( Pump( () => done ) );
+		// Of the records only the 9-hole match's reward is left: its row offers it.
+		main.OnClick_Result();
+		PVP_ResultListItem[] rows = Panel<PVP_Popup_ViewResult>( "Popup_ViewResult" ).wrapContent.GetComponentsInChildren<PVP_ResultListItem>();
+		Assert.Equal( new[] { false, true, false }, rows.Select( r => r.rewardButton.activeSelf ) );
+		rows[ 1 ].OnButton_Reward();
 		Popup_PVPReward popup = Panel<Popup_PVPReward>( "Popup_PvpReward" );
-		Assert.True( popup.gameObject.activeSelf );
+		Assert.True( Pump( () => popup.gameObject.activeSelf ) );
 		Assert.Equal( "Gold X 300", popup.label_Reward.text.Trim() );
 		Assert.Equal( 1300, CommonDataCenter.GetGOLD() );
+		Assert.False( rows[ 1 ].rewardButton.activeSelf );
 		Assert.False( main.newRecordObject.activeSelf );
 
 		// A reward is taken once.
