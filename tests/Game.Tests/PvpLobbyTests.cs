@@ -25,7 +25,6 @@ public class PvpLobbyTests : ServerTest
 		CommonDataCenter.SetCASH( (short)Server.Player.cash );
 		Engine.RegisterScene( PvpLobbyScene.NAME, () => PvpLobbyScene.Build() );
 		Engine.RegisterScene( "Scene_ProfileInfo", () => { } );
-		GameServerInfo.CdnAddress = Server.ServerAddress + "cdn/";
 	}
 
 	public override void Dispose()

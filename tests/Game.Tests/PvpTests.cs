@@ -24,7 +24,6 @@ public class PvpTests : ServerTest
 		CommonDataCenter.SetGOLD( Server.Player.gold );
 		PvpService.Users[ BOB ] = new PvpUser { Nick = "Bob", UserCode = 2002, Key = PacketManager.Instance.asy, Compress = PacketManager.Instance.compressCD, Tee = 5, Gold = 1000 };
 		UsePvpServers( Server.Pvp.Endpoint );
-		GameServerInfo.LogAddress = Server.ServerAddress + "log/";
 		Server.Pvp.MatchWait = Server.Pvp.GameStartWait = TimeSpan.FromSeconds( 1.5 );
 		Engine.RegisterScene( PvpLobbyScene.NAME, () => PvpLobbyScene.Build() );
 		pvp = PVPConnector.Instance;

@@ -12,7 +12,6 @@ public class StageTests : ServerTest
 		Scenes.Register();
 		LoadTables();
 		Login();
-		GameServerInfo.LogAddress = Server.ServerAddress + "log/";
 		CommonDataCenter.m_userInfo = new UserInfo { gameNick = "Golfer" };
 		CommonDataCenter.m_GlobalStageModeData = new GlobalStageModeData { aquired_license = 1, aquired_star = 3, license_reward_time = Time_Handler.ServerTime.AddHours( -2 ) };
 		CommonDataCenter.m_licence_idx = 0;
