@@ -515,8 +515,7 @@ namespace GameServer
 				lobby.details.Add(detail);
 				if (room.Type != BattleGameType.SOCIAL)
 					return;
-				int streak = lobby.streak.Count > 0 ? Math.Max(0, lobby.streak[lobby.streak.Count - 1].curWin) : 0;
-				int curWin = won ? streak + 1 : rank == room.Members.Count() || m.GaveUp ? -1 : 0;
+				int curWin = won ? lobby.CurrentWins() + 1 : rank == room.Members.Count() || m.GaveUp ? -1 : 0;
 				lobby.streak.Add(new FriendlyMatchRecord { curWin = curWin, gameOrder = lobby.streak.Count + 1, resultGrade = rank });
 				Global_FriendlyMatchRankData row = lobby.ranks.FirstOrDefault(x => x.nickName == m.Nick);
 				if (row == null)

@@ -42,6 +42,12 @@ namespace GameServer
 		public List<Global_FriendlyMatchRankData> ranks = new List<Global_FriendlyMatchRankData>();
 		public List<Tour> tours = new List<Tour>();
 
+		/// <summary>The wins in a row now: those of the streak's last game, none after a loss.</summary>
+		public int CurrentWins()
+		{
+			return streak.Count > 0 ? Math.Max(0, streak[streak.Count - 1].curWin) : 0;
+		}
+
 		/// <summary>Loads the lobby state as the server starts: each tour's close time is set from now.</summary>
 		public static PvpLobbyState Load()
 		{
@@ -71,7 +77,7 @@ namespace GameServer
 			Handle<CS_FriendlyMatchRecover>("FRIENDLY/FriendlyMatchRecover.aspx", RecoverStreak);
 			Handle<CS_GetFriendlyMatchInfo>("FRIENDLY/GetFriendlyMatchInfo.aspx", r =>
 			{
-				int curWin = Lobby.streak.Count > 0 ? Math.Max(0, Lobby.streak[Lobby.streak.Count - 1].curWin) : 0;
+				int curWin = Lobby.CurrentWins();
 				return new SC_GetFriendlyMatchInfo { curWinGame = curWin, rewardItemIndex = Lobby.rewardItemIndex, rewardItemQty = curWin * Lobby.rewardQtyPerWin, recoverTrophyCount = Lobby.recoverTrophyCount, isFreeRecover = (byte)(Lobby.freeRecover ? 1 : 0), friendlyMatchRecord = Lobby.streak };
 			});
 			Handle<CS_GetFriendlyMatchRank>("FRIENDLY/GetFriendlyMatchRank.aspx", FriendlyMatchRank);
@@ -106,7 +112,7 @@ namespace GameServer
 			else
 				Player.cash -= Lobby.recoverTrophyCount;
 			Lobby.streak.RemoveAt(Lobby.streak.Count - 1);
-			int curWin = Lobby.streak.Count > 0 ? Math.Max(0, Lobby.streak[Lobby.streak.Count - 1].curWin) : 0;
+			int curWin = Lobby.CurrentWins();
 			return new SC_FriendlyMatchRecover
 			{
 				remainTrophy = Player.cash,
