@@ -15,7 +15,10 @@ namespace GameServer
 		public bool compress;
 		public int gold;
 		public int cash;
-		public int teepeg;
+		int m_teepeg;
+		/// <summary>The tee pegs, with those the game counts as refilled so far (Time_Handler): one each TEEPEG_CHARGE_SECONDS
+		/// spent short of TEEPEG_MAX.</summary>
+		public int teepeg { get { RefillTeepegs(); return m_teepeg; } set { m_teepeg = value; } }
 		/// <summary>When the tee peg being refilled started to charge; MinValue while they are full.</summary>
 		public DateTime teepegChargeStart = DateTime.MinValue;
 		public Shared.GolfTournament golfTournament = new Shared.GolfTournament();
@@ -64,18 +67,17 @@ namespace GameServer
 		public int sharedNode;
 		public string asy = string.Empty;
 
-		/// <summary>Adds the tee pegs the game counts as refilled (Time_Handler): one each TEEPEG_CHARGE_SECONDS spent short of TEEPEG_MAX.</summary>
-		public void RefillTeepegs()
+		void RefillTeepegs()
 		{
 			DateTime now = DateTime.Now;
-			if (teepeg < Time_Handler.TEEPEG_MAX && teepegChargeStart == DateTime.MinValue)
+			if (m_teepeg < Time_Handler.TEEPEG_MAX && teepegChargeStart == DateTime.MinValue)
 				teepegChargeStart = now;
-			while (teepeg < Time_Handler.TEEPEG_MAX && (now - teepegChargeStart).TotalSeconds >= Time_Handler.TEEPEG_CHARGE_SECONDS)
+			while (m_teepeg < Time_Handler.TEEPEG_MAX && (now - teepegChargeStart).TotalSeconds >= Time_Handler.TEEPEG_CHARGE_SECONDS)
 			{
-				teepeg++;
+				m_teepeg++;
 				teepegChargeStart = teepegChargeStart.AddSeconds(Time_Handler.TEEPEG_CHARGE_SECONDS);
 			}
-			if (teepeg >= Time_Handler.TEEPEG_MAX)
+			if (m_teepeg >= Time_Handler.TEEPEG_MAX)
 				teepegChargeStart = DateTime.MinValue;
 		}
 

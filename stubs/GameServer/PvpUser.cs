@@ -16,7 +16,6 @@ namespace GameServer
 
 		public int Cash { get => Player.cash; set => Player.cash = value; }
 		public int Gold { get => Player.gold; set => Player.gold = value; }
-		/// <summary>The tees, with those refilled so far.</summary>
-		public int Tee { get { Player.RefillTeepegs(); return Player.teepeg; } set => Player.teepeg = value; }
+		public int Tee { get => Player.teepeg; set => Player.teepeg = value; }
 	}
 }

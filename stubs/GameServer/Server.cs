@@ -108,11 +108,7 @@ namespace GameServer
 					// The reply is packed as the request's envelope says it was: encrypted, compressed.
 					LitJson.JsonData envelope = LitJson.JsonMapper.ToObject(message);
 					SCPacket reply;
-					lock (Player)
-					{
-						Player.RefillTeepegs();
-						reply = handler(message);
-					}
+					lock (Player) reply = handler(message);
 					text = PacketJsonMapper.Pack(reply.GetType().Name, LitJson.JsonMapper.ToJson(reply), (int)envelope["e"] != 0 ? Player.asy : "", (int)envelope["z"] != 0, ServerStatus);
 					status = 200;
 				}
