@@ -342,7 +342,8 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 		if (shot_result != eShotResultType.HOLE_IN)
 		{
 			// In PVP the players whose turn comes after this shot are shown before the next one.
-			if (isPvp && GetUsersShotOrder(true) && GetUserData(cur_pvp_user_order + 1, true) != null && !GetUserData(cur_pvp_user_order + 1, true).isMe)
+			InGameUserMeta next = isPvp && GetUsersShotOrder(true) ? GetUserData(cur_pvp_user_order + 1, true) : null;
+			if (next != null && !next.isMe)
 			{
 				++cur_pvp_user_order;
 				SetState(InGameState.PVP_USER_SHOT_SCENE);
