@@ -260,7 +260,7 @@ public class AppManager : SingletonMonoBehaviour<AppManager>
 		CommonDataCenter.SetTEEPEG( spacket.teepeg );
 		CommonDataCenter.m_characterCustomize = spacket.customize;
 		CommonDataCenter.m_GlobalStageModeData = spacket.stage;
-		foreach ( int step in spacket.clearedSteps )
+		foreach ( Global_StageStep step in spacket.clearedSteps )
 			spacket.stage.set_step_clear( step );
 		foreach ( int licence in spacket.allClearRewards )
 			spacket.stage.get_license_info( licence ).isReceiveAllClearReward = true;

@@ -15,9 +15,10 @@ namespace JALMETEC_PACKET
 		public int teepeg;
 		public CharacterInstance character = new CharacterInstance();
 		public CharacterCustomize customize = new CharacterCustomize();
-		/// <summary>The stars and licences won; the steps cleared and the licences whose all-clear reward was taken are listed apart.</summary>
+		/// <summary>The stars and licences won; the steps cleared (each with its cleared missions) and the licences whose all-clear
+		/// reward was taken are listed apart.</summary>
 		public GlobalStageModeData stage = new GlobalStageModeData();
-		public System.Collections.Generic.List<int> clearedSteps = new System.Collections.Generic.List<int>();
+		public System.Collections.Generic.List<Global_StageStep> clearedSteps = new System.Collections.Generic.List<Global_StageStep>();
 		public System.Collections.Generic.List<int> allClearRewards = new System.Collections.Generic.List<int>();
 		public int playCount;
 	}

@@ -70,12 +70,17 @@ namespace Shared
 			themes[themeIdx].licences[licence.index] = licence;
 		}
 
-		/// <summary>Records a cleared step in its licence's record, which opens the licence's next step.</summary>
-		public void set_step_clear(int stepIdx)
+		/// <summary>Records a cleared step with its cleared missions in its licence's record, which opens the licence's next
+		/// step; the missions cleared before stay cleared.</summary>
+		public void set_step_clear(Global_StageStep step)
 		{
-			int licenceIdx = transfer_gameidx(stepIdx, StageGameDigit.LICENSE);
+			int licenceIdx = transfer_gameidx(step.index, StageGameDigit.LICENSE);
 			Global_StageLicence licence = get_license_info(licenceIdx) ?? new Global_StageLicence { index = licenceIdx };
-			licence.steps[stepIdx] = new Global_StageStep { index = stepIdx, isClear = true };
+			Global_StageStep before = get_step_info(step.index);
+			if (before != null)
+				step.missions.AddRange(before.missions.FindAll(m => !step.missions.Exists(n => n.id == m.id)));
+			step.isClear = true;
+			licence.steps[step.index] = step;
 			licence.progress = (byte)(licence.steps.Count + 1);
 			set_license_info(licence);
 		}

@@ -31,10 +31,10 @@ namespace GameServer
 		public DateTime restrictedExpireTime;
 		public List<Shared.NoticeInfo> notices = new List<Shared.NoticeInfo>();
 		public List<Shared.MailInfo> mails = new List<Shared.MailInfo>();
-		/// <summary>The stage mode: play tokens, stars, the steps cleared, the licences whose all-clear reward was taken,
+		/// <summary>The stage mode: play tokens, stars, the steps cleared with their cleared missions, the licences whose all-clear reward was taken,
 		/// the skills a stage gives, the bots it is played against, and the last game's number.</summary>
 		public int star;
-		public List<int> clearedSteps = new List<int>();
+		public List<Shared.Global_StageStep> clearedSteps = new List<Shared.Global_StageStep>();
 		public List<int> allClearRewards = new List<int>();
 		public int stageSkillCount;
 		public List<int> stageBots = new List<int>();

@@ -23,7 +23,7 @@ namespace GameServer
 				character = Player.character,
 				customize = Player.customize,
 				stage = new GlobalStageModeData { aquired_star = Player.star, aquired_license = Player.clearedSteps
-					.GroupBy(step => GlobalStageModeData.transfer_gameidx(step, GlobalStageModeData.StageGameDigit.LICENSE))
+					.GroupBy(step => GlobalStageModeData.transfer_gameidx(step.index, GlobalStageModeData.StageGameDigit.LICENSE))
 					.Count(steps => steps.Count() == Global_StageTable.Instance.GetLicenceInfo(steps.Key).step.Count) },
 				clearedSteps = Player.clearedSteps,
 				allClearRewards = Player.allClearRewards,

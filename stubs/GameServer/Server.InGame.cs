@@ -90,15 +90,22 @@ namespace GameServer
 			return Result(r.packet_sequence);
 		}
 
-		/// <summary>The stage's end: the missions' final state and the experience won (10 a hole, 20 a mission); a game played.</summary>
+		/// <summary>The stage's end: the missions' final state and the experience won (10 a hole, 20 a mission); a game played;
+		/// a completed stage's step is kept cleared with each mission cleared in it.</summary>
 		SCPacket EndStageGame(CS_EndStageGame r)
 		{
 			SC_StageModeShotResult reply = Result(r.packet_sequence);
-			reply.bonus_exp = 10 * Stage.strokes.Count + 20 * reply.missionProgress.missions.FindAll(m => m.isClear).Count;
+			List<StageMissionUnitProgress> cleared = reply.missionProgress.missions.FindAll(m => m.isClear);
+			reply.bonus_exp = 10 * Stage.strokes.Count + 20 * cleared.Count;
 			Player.exp += reply.bonus_exp;
 			Player.playCount++;
-			if (reply.mission_complete && !Player.clearedSteps.Contains(Stage.game_idx))
-				Player.clearedSteps.Add(Stage.game_idx);
+			if (reply.mission_complete)
+			{
+				Global_StageStep step = Player.clearedSteps.Find(s => s.index == Stage.game_idx);
+				if (step == null)
+					Player.clearedSteps.Add(step = new Global_StageStep { index = Stage.game_idx, isClear = true });
+				step.missions.AddRange(cleared.FindAll(m => !step.missions.Exists(c => c.id == m.id)).ConvertAll(m => new Global_StageMission { id = m.id, isClear = true }));
+			}
 			Stage = new StageGame();
 			return reply;
 		}

@@ -51,7 +51,7 @@ namespace GameServer
 		SCPacket GiveLicenceAllClearReward(CS_GiveLicenceAllClearReward r)
 		{
 			StageLicenceInfo licence = Global_StageTable.Instance.GetLicenceInfo(r.licenceIndex);
-			if (licence == null || Player.allClearRewards.Contains(r.licenceIndex) || licence.step.Keys.Any(s => !Player.clearedSteps.Contains(s)))
+			if (licence == null || Player.allClearRewards.Contains(r.licenceIndex) || licence.step.Keys.Any(s => !Player.clearedSteps.Exists(c => c.index == s)))
 				return new SC_GiveLicenceAllClearReward { error_info = Error(eErrorCode.ERR_WRONG_PARAMS) };
 
 			Player.allClearRewards.Add(r.licenceIndex);

@@ -30,12 +30,16 @@ public class StageTests : ServerTest
 		licence.progress = 2;
 	}
 
+	/// <summary>A cleared step's record with its cleared missions.</summary>
+	static Global_StageStep Step( int step, params int[] missions )
+	{
+		return new Global_StageStep { index = step, isClear = true, missions = missions.Select( m => new Global_StageMission { id = m, isClear = true } ).ToList() };
+	}
+
 	/// <summary>Records a cleared step of the player, with its cleared missions, and opens the next step of its licence.</summary>
 	static void Clear( int step, params int[] missions )
 	{
-		CommonDataCenter.m_GlobalStageModeData.set_step_clear( step );
-		foreach ( int m in missions )
-			CommonDataCenter.m_GlobalStageModeData.get_step_info( step ).missions.Add( new Global_StageMission { id = m, isClear = true, star = 1 } );
+		CommonDataCenter.m_GlobalStageModeData.set_step_clear( Step( step, missions ) );
 	}
 
 	static StageGlobal_Main OpenMap()
@@ -221,13 +225,22 @@ public class StageTests : ServerTest
 	}
 
 	[Fact]
-	public void TheAllClearRewardIsTakenOnceWithItsPopupAndEffect()
+	public void FromTheLoginALicenceWithEveryStepAndMissionClearedIsCompleteAndItsAllClearRewardIsTakenOnce()
 	{
-		Clear( 11030 );
-		Server.Player.clearedSteps.AddRange( new[] { 11020, 11030 } );
+		// The server's record, which the program's own login carries: every step of licence 11000 cleared with its missions.
+		Server.Player.clearedSteps[ 0 ].missions.Add( new Global_StageMission { id = 1101002, isClear = true } );
+		Server.Player.clearedSteps.AddRange( new[] { Step( 11020, 1102001, 1102002 ), Step( 11030, 1103001 ) } );
+		Relaunch();
+		Scenes.Register();
+		DataManager.PutData_String( AppManager.KEY_AGREEMENT, "1" );
+		Application.LoadLevel( Scenes.LOGIN );
+		Assert.True( Engine.RunUntil( () => Application.loadedLevelName == Scenes.LOBBY, 30f ) );
 		OpenMap();
+		Assert.Equal( "100%", Node( 11000 ).label_Progress.text );
 		Node( 11000 ).OnBtn_Stage();
 		Panel_SelectStep panel = StepPanel();
+		StepButtons()[ 1 ].SendMessage( "OnClick" );
+		Assert.True( panel.MissionSlot[ 0 ].Obj_Clear.activeSelf && panel.MissionSlot[ 1 ].Obj_Clear.activeSelf );
 		Assert.True( panel.Slot_AllClear.Button.isEnabled );
 
 		panel.OnBtn_AllClear();
