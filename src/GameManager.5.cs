@@ -538,6 +538,8 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 		}
 		CommonDataCenter.m_shot_progressed = true;
 		CommonDataCenter.m_playGameCount++;
+		if (packet.mission_complete)
+			CommonDataCenter.m_GlobalStageModeData.set_step_clear(new Global_StageStep { index = gameIndex, missions = packet.missionProgress.missions.FindAll(m => m.isClear).ConvertAll(m => new Global_StageMission { id = m.id, isClear = true }) });
 		UIPanel panel = PanelManager.GetPanel("InGameUI_StageResult");
 		InGameUI_StageResult result = panel.GetComponent<InGameUI_StageResult>();
 		result.SetData(packet);

@@ -300,6 +300,9 @@ public class InGameTests : ServerTest
 		Assert.Equal( "Lv.2", result.resultLevel.text_CurrentLevel.text );
 		Assert.Equal( 140, CommonDataCenter.m_userInfo.exp );
 		Assert.Equal( 50, Server.Player.exp );
+		// The step is recorded cleared with its missions, so the map opens the next step at once.
+		Assert.Equal( 2, CommonDataCenter.m_GlobalStageModeData.get_license_info( 11000 ).progress );
+		Assert.Equal( new[] { 1101001, 1101002 }, CommonDataCenter.m_GlobalStageModeData.get_step_info( 11010 ).missions.ConvertAll( m => m.id ) );
 		Assert.True( Engine.RunUntil( () => PanelManager.GetPanel( "Panel_EventNoti" ).gameObject.activeSelf, 10f ) );
 
 		result.OnClick_OK();
