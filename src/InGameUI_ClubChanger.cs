@@ -56,7 +56,7 @@ public class InGameUI_ClubChanger : MonoBehaviour
 		GameManager.selected_club_kind_detail = detail;
 		GameManager.select_club_group = group;
 		if (label_Club != null)
-			label_Club.text = detail.ToString();
+			label_Club.text = Localization.Get(Global_ItemTable.GetItemInfo(info.item_index).item_name);
 		GameManager.GetInGameUI().ShotGauge.UpdateShotGaugeValue();
 		GameManager.shotPredictor.SetLandingArea(0, false);
 		GameManager.instance.SendMessage("SetCharStanceByClubModel", m_selected.model_type, SendMessageOptions.DontRequireReceiver);

@@ -12,7 +12,7 @@ public class Popup_QuickBuy : MonoBehaviour
 	public void Initialize(string panelName, int item_idx, Shared.eGlobal_ItemType item_type)
 	{
 		m_panelName = panelName;
-		itemLabel.text = string.Format("{0} {1}", item_type, item_idx);
+		itemLabel.text = NSUtils.ToStringItemType(item_type);
 	}
 
 	public void OnButton_Cancel()

@@ -112,6 +112,7 @@ public class InGameTests : ServerTest
 		Assert.Equal( 1f, GameManager.myAbility( eAbility.POWER ) );
 		GameManager.GetInGameUI().ClubChanger.OnBtn_Wedge();
 		Assert.Equal( 90f, GameManager.shot_max_distance );
+		Assert.Equal( "Basic Wedge", GameManager.GetInGameUI().ClubChanger.label_Club.text );
 
 		// Pushed past the club's reach the landing area stays and the warning shows.
 		Engine.Call( drag, "OnDrag", new Vector2( 0f, 2000f ) );

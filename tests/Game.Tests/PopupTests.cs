@@ -50,8 +50,8 @@ public class PopupTests : EngineTest
 		Press<Popup_AskTutorial>( "tutorial?", p => p.contentLabel.text, p => p.OnButton_Confirm() );
 		PopupManager.ViewChallengeRecharge( Ok, No );
 		Press<Popup_ChallengeRecharge>( null, p => null, p => p.OnBtn_Close() );
-		PopupManager.ViewQuickBuy( 11, Shared.eGlobal_ItemType.CLOTHES );
-		Press<Popup_QuickBuy>( "CLOTHES 11", p => p.itemLabel.text, p => p.OnButton_Cancel() );
+		PopupManager.ViewQuickBuy( 4, Shared.eGlobal_ItemType.PLAY_TOKEN );
+		Press<Popup_QuickBuy>( "Tee", p => p.itemLabel.text, p => p.OnButton_Cancel() );
 		Assert.Equal( 5, m_confirmed );
 		Assert.Equal( 5, m_cancelled );
 

@@ -209,7 +209,7 @@ public class StageTests : ServerTest
 		CommonDataCenter.SetTEEPEG( 0 );
 		StepPanel().OnBtn_GameStart();
 		Engine.Step( 2 );
-		Assert.NotNull( UnityEngine.Object.FindObjectOfType<Popup_QuickBuy>() );
+		Assert.Equal( "Tee", UnityEngine.Object.FindObjectOfType<Popup_QuickBuy>().itemLabel.text );
 		UnityEngine.Object.FindObjectOfType<Popup_QuickBuy>().OnButton_Cancel();
 		Assert.Equal( 5, Server.Player.teepeg );
 
