@@ -233,6 +233,9 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 		InGameUI.MissionInfo.InitMissionUI();
 		InGameUI.ClubChanger.SelectTool((byte)(is_start_green ? eClubDetailType.PUTT_LONG : eClubDetailType.DRIVER), false);
 		PacketResult = new int[6];
+		// The stage's processor stays across the return to the stage map, which reads whether the step was completed.
+		if (CommonDataCenter.GameModeGlobal == eGameModeGlobal.STAGE)
+			(StageModeProcessor.instance ?? new GameObject("StageModeProcessor").AddComponent<StageModeProcessor>()).mission_complete = false;
 		if (CommonDataCenter.GameModeGlobal == eGameModeGlobal.PVP)
 		{
 			m_Processor = new PVPInGameProcessor();
@@ -538,8 +541,18 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 		}
 		CommonDataCenter.m_shot_progressed = true;
 		CommonDataCenter.m_playGameCount++;
+		if (StageModeProcessor.instance != null)
+			StageModeProcessor.instance.mission_complete = packet.mission_complete;
 		if (packet.mission_complete)
-			CommonDataCenter.m_GlobalStageModeData.set_step_clear(new Global_StageStep { index = gameIndex, missions = packet.missionProgress.missions.FindAll(m => m.isClear).ConvertAll(m => new Global_StageMission { id = m.id, isClear = true }) });
+		{
+			GlobalStageModeData stageData = CommonDataCenter.m_GlobalStageModeData;
+			int licenceIdx = GlobalStageModeData.transfer_gameidx(gameIndex, GlobalStageModeData.StageGameDigit.LICENSE);
+			bool stepWasCleared = stageData.get_step_info(gameIndex) != null;
+			stageData.set_step_clear(new Global_StageStep { index = gameIndex, missions = packet.missionProgress.missions.FindAll(m => m.isClear).ConvertAll(m => new Global_StageMission { id = m.id, isClear = true }) });
+			// The licence is won when its last step is cleared for the first time: the stage map shows its card.
+			if (!stepWasCleared && stageData.get_license_info(licenceIdx).steps.Count == Global_StageTable.Instance.GetLicenceInfo(licenceIdx).step.Count)
+				StageGlobal_Main.SetLicensePopup(true);
+		}
 		UIPanel panel = PanelManager.GetPanel("InGameUI_StageResult");
 		InGameUI_StageResult result = panel.GetComponent<InGameUI_StageResult>();
 		result.SetData(packet);

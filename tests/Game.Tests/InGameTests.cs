@@ -273,6 +273,10 @@ public class InGameTests : ServerTest
 	{
 		StartStage( 11010, 2f, 290f );
 		CommonDataCenter.m_userInfo.exp = 90;
+		// Licence 11000's other steps are cleared, so clearing 11010 wins it.
+		CommonDataCenter.m_licence_idx = 11000;
+		CommonDataCenter.m_GlobalStageModeData.set_step_clear( new Global_StageStep { index = 11020 } );
+		CommonDataCenter.m_GlobalStageModeData.set_step_clear( new Global_StageStep { index = 11030 } );
 		InGameUI_MissionInfo toast = GameManager.GetInGameUI().MissionInfo;
 		HoleOutWithAPutt();
 		Assert.True( Engine.RunUntil( () => toast.Obj_MissionBox.activeSelf, 20f ) );
@@ -293,6 +297,7 @@ public class InGameTests : ServerTest
 
 		// One hole holed in one on par 4: both missions of the step cleared (1 + 2 stars), 10 + 2 × 20 experience.
 		Assert.True( result.stageState_Clear.activeSelf );
+		Assert.True( StageModeProcessor.instance.mission_complete );
 		Assert.False( result.stageState_Failed.activeSelf );
 		Assert.True( Engine.RunUntil( () => result.btnObj[ 1 ].activeSelf, 10f ) );
 		Assert.All( result.starObjs, star => Assert.True( star.activeSelf ) );
@@ -302,12 +307,22 @@ public class InGameTests : ServerTest
 		Assert.Equal( 140, CommonDataCenter.m_userInfo.exp );
 		Assert.Equal( 50, Server.Player.exp );
 		// The step is recorded cleared with its missions, so the map opens the next step at once.
-		Assert.Equal( 2, CommonDataCenter.m_GlobalStageModeData.get_license_info( 11000 ).progress );
+		Assert.Equal( 4, CommonDataCenter.m_GlobalStageModeData.get_license_info( 11000 ).progress );
 		Assert.Equal( new[] { 1101001, 1101002 }, CommonDataCenter.m_GlobalStageModeData.get_step_info( 11010 ).missions.ConvertAll( m => m.id ) );
 		Assert.True( Engine.RunUntil( () => PanelManager.GetPanel( "Panel_EventNoti" ).gameObject.activeSelf, 10f ) );
 
 		result.OnClick_OK();
 		Assert.True( Engine.RunUntil( () => Application.loadedLevelName == "Scene_MainGlobal", 10f ) );
+
+		// Back on the stage map the licence's steps reopen, and after the step's story the won licence's card shows.
+		Application.LoadLevel( StageScene.NAME );
+		Engine.Step( 3 );
+		Assert.True( PanelManager.PanelVisible( "Panel_ClassicMode" ) );
+		Popup_GetLicense card = PanelManager.GetPanel( "Popup_GetLicense" ).GetComponent<Popup_GetLicense>();
+		Assert.True( PanelManager.PanelVisible( "Popup_GetLicense" ) );
+		Assert.Equal( Localization.Get( "STAGE_THEME_1" ) + " 1", card.Text_Name.text );
+		card.OnBtn_Close();
+		Assert.Equal( 0, CommonDataCenter.m_licence_idx );
 	}
 
 	[Fact]
