@@ -93,7 +93,7 @@ namespace GameServer
 				peer.SendPlain((int)ChatPacket.SUB.SC_AuthentificationRes, res);
 				return;
 			}
-			// The same account on an older link: that one is told and closed.
+			// The same account on an older link: that one is told and logged out, the client closes it.
 			SocketServer.LogIn(peer, req.m_AccessToken, user, new[] { m_socket }, (int)ChatPacket.SUB.SC_AuthentificationNoti, new SC_AuthentificationNoti { m_ErrorCode = eChatErrorCode.ERR_LOGIN_DUPPLICATED });
 			res.m_ChannelID = req.m_ChannelID >= 0 ? req.m_ChannelID : DEFAULT_CHANNEL;
 			peer.Channel = res.m_ChannelID;

@@ -208,7 +208,7 @@ namespace GameServer
 				peer.SendPlain((int)ePVPCommand.PVPCMD_LOGIN_RES, new SC_BattleLoginRes { m_ErrorCode = ePVPErrorCode.ERR_CONN_REFUSE_FAILED });
 				return;
 			}
-			// The same account on an older link, of any PVP server: that one is told and closed.
+			// The same account on an older link, of any PVP server: that one is told and logged out, the client closes it.
 			PvpService[] services;
 			lock (s_running) services = s_running.ToArray();
 			SocketServer.LogIn(peer, req.m_AccessToken, user, services.Select(s => s.m_socket), (int)ePVPCommand.PVPCMD_LOGIN_NOTI, new SC_BattleLoginNoti { m_ErrorCode = ePVPErrorCode.ERR_LOGIN_DUPPLICATED });

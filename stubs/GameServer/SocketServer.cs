@@ -37,14 +37,13 @@ namespace GameServer
 		/// <summary>The clients logged in now.</summary>
 		public Peer[] LoggedIn => Peers.Where(p => p.User != null).ToArray();
 
-		/// <summary>Logs the client in as the token's account. The same account on an older link of these servers: that one is told (sub, notice) and closed.</summary>
+		/// <summary>Logs the client in as the token's account. The same account on an older link of these servers: that one is told (sub, notice) and logged out, its link left for the client to close.</summary>
 		public static void LogIn(Peer peer, long token, ChatUser user, IEnumerable<SocketServer> servers, int sub, object notice)
 		{
 			foreach (Peer old in servers.SelectMany(s => s.LoggedIn).Where(p => p != peer && p.Token == token))
 			{
 				old.SendPacket(sub, notice);
 				old.User = null;
-				old.Close();
 			}
 			peer.Token = token;
 			peer.User = user;

@@ -99,6 +99,20 @@ public class PvpTests : ServerTest
 	}
 
 	[Fact]
+	public void ASecondLoginOfTheAccountShowsTheDuplicateLoginPopupAndLeavesPvpToIt()
+	{
+		LogIn();
+
+		// The same account logs in on another device: this one shows the popup, goes back to the login and logs in no more.
+		new PvpPeer( Server.Pvp.Endpoint, PacketManager.Instance.accessToken );
+		Assert.True( Pump( () => Object.FindObjectOfType<Popup1>() != null ) );
+		Assert.Equal( Localization.Get( "POPUP1_43" ), Object.FindObjectOfType<Popup1>().contentLabel.text );
+		Object.FindObjectOfType<Popup1>().OnButton_Confirm();
+		Arrive( "Scene_Login" );
+		Assert.Equal( 2, Server.Pvp.Received.Count( c => c == ePVPCommand.PVPCMD_LOGIN_REQ ) );
+	}
+
+	[Fact]
 	public void ARankedMatchShortOfTheTablesFeeOffersTheShop()
 	{
 		Application.LoadLevel( "Scene_PVPMainGlobal" );
