@@ -526,6 +526,7 @@ namespace GameServer
 			}
 		}
 
+		/// <summary>The player's new link takes his seat in the running game again, with each member's strokes and points of the holes played (-1 strokes for one not played).</summary>
 		void Reconnect(Peer peer, CS_BattleReconnectReq req)
 		{
 			PvpRoom room = m_rooms.FirstOrDefault(r => r.Id == req.m_SeqRoomID && r.GameId == req.m_SeqGameID && r.Playing);
@@ -542,7 +543,7 @@ namespace GameServer
 			foreach (PvpMember m in room.Members)
 			{
 				PVPServer.RoomUserInfo info = InfoOf(room, m, peer);
-				res.m_MemberList.Add(new PVPUserInfoUI_Item { slotNum = info.slotnum, userCode = info.ucode, userNickname = info.nick, bot = info.bot, self = info.self, score = new List<int>(new int[room.HoleCount]), count = new List<int>(new int[room.HoleCount]) });
+				res.m_MemberList.Add(new PVPUserInfoUI_Item { slotNum = info.slotnum, userCode = info.ucode, userNickname = info.nick, bot = info.bot, self = info.self, score = m.Points.Concat(new int[room.HoleCount - m.Holes]).ToList(), count = m.Strokes.Concat(Enumerable.Repeat(-1, room.HoleCount - m.Holes)).ToList() });
 			}
 			Send(peer, ePVPCommand.PVPCMD_RECONNECT_RES, res);
 		}

@@ -354,7 +354,10 @@ public class PvpTests : ServerTest
 	[Fact]
 	public void ALostLinkInAGameRejoinsItOnTheSameServer()
 	{
-		StartGame( 1 );
+		StartGame( 3 );
+		// The player holes the first hole in one, then the link is lost.
+		pvp.SendUserShotResult( Vector3.zero, Vector3.one, eShotResultType.GREEN, eShotResultType.HOLE_IN, eShotType.NORMALSHOT, 0, 0, 0, 0, 0, 0, 0, 0, new List<int> { -5 }, false );
+		Assert.True( Pump( () => Server.Pvp.Rooms.Single().Humans.Single().Holes == 1 ) );
 		CommonDataCenter.m_PVPUserInfoUI_ItemList.Clear();
 
 		Server.Pvp.DropLinks();
@@ -362,6 +365,12 @@ public class PvpTests : ServerTest
 		Assert.Equal( Server.Pvp.Endpoint, pvp.m_ServerID );
 		Assert.Equal( PVPServer.eRoomGameState.GAME, CommonDataCenter.m_PVPState );
 		Assert.Equal( new[] { Server.Player.gameNick, "Bot1" }, CommonDataCenter.m_PVPUserInfoUI_ItemList.Select( i => i.userNickname ) );
+		// Each player's strokes and points of the holes played come back.
+		List<PVPUserInfoUI_Item> players = CommonDataCenter.m_PVPUserInfoUI_ItemList;
+		PvpRoom game = Server.Pvp.Rooms.Single();
+		Assert.Equal( new[] { 1, -1, -1 }, players[ 0 ].count );
+		Assert.Equal( game.Slots[ 0 ].Points[ 0 ], players[ 0 ].score[ 0 ] );
+		Assert.Equal( game.Slots[ 1 ].Strokes, players[ 1 ].count );
 		Assert.Equal( Server.Pvp.Rooms.Single().Maps, CommonDataCenter.Provider.GetMapIndices( 0, -1 ) );
 		Assert.Equal( "Scene_InGameGlobal", Application.loadedLevelName );
 	}
