@@ -230,7 +230,7 @@ namespace GameServer
 			if (error != ePVPErrorCode.NO_ERROR)
 				return;
 			PvpMember member = Member(peer);
-			SendRoom(room, ePVPCommand.PVPCMD_JOIN_ROOM_NOTI, new SC_JoinUserNotiAll { m_SlotNum = slot, m_UserCode = member.UserCode, m_Nickname = member.Nick, m_PrizeMoney = member.User.PrizeMoney });
+			SendRoom(room, ePVPCommand.PVPCMD_JOIN_ROOM_NOTI, new SC_JoinUserNotiAll { m_SlotNum = slot, m_UserCode = member.UserCode, m_Exp = member.User.Player.exp, m_Nickname = member.Nick, m_PrizeMoney = member.User.PrizeMoney, m_Stats = member.User.Player.golfTournament.playcount.ToList() });
 			room.Slots[slot] = member;
 			SendRoomInfo(room, peer);
 		}
@@ -399,7 +399,7 @@ namespace GameServer
 				m.Bot.slotnum = slot;
 				return m.Bot;
 			}
-			return new PVPServer.RoomUserInfo { slotnum = slot, ucode = m.UserCode, nick = m.Nick, prizemoney = m.User.PrizeMoney, ready = m.Ready, onplay = room.Playing, self = m.Peer == to, countryCode = "US", usableSkillCount = 1 };
+			return new PVPServer.RoomUserInfo { slotnum = slot, ucode = m.UserCode, nick = m.Nick, exp = m.User.Player.exp, prizemoney = m.User.PrizeMoney, status = m.User.Player.golfTournament.playcount.ToList(), ready = m.Ready, onplay = room.Playing, self = m.Peer == to, countryCode = "US", usableSkillCount = 1 };
 		}
 
 		void StartGame(PvpRoom room, bool prepare = true)

@@ -203,8 +203,12 @@ public class PvpLobbyTests : ServerTest
 	{
 		Scenes.Register();
 		CommonDataCenter.SetCharacterDetailInstance( new CharacterInstance() );
+		Server.Player.exp = 300;
+		Server.Player.golfTournament.playcount = new[] { 5, 2 };
 		PVP_FriendlyMatch room;
 		PvpPeer birdie = OpenRoomWithBirdieOnline( out room );
+		PvpService.Users[ BIRDIE ].Player.exp = 700;
+		PvpService.Users[ BIRDIE ].Wins = 4;
 
 		// The rows are the player's friends: Birdie is online, the others not.
 		Assert.Equal( new[] { "Birdie", "Eagle", "Bogey" }, room.friendItems.Select( f => f.text_NickName.text ) );
@@ -218,6 +222,9 @@ public class PvpLobbyTests : ServerTest
 		Assert.True( Pump( () => room.userInfos[ 1 ].gameObject.activeSelf ) );
 		Assert.Equal( "Birdie", room.userInfos[ 1 ].text_NickName.text );
 		Assert.Equal( "[FFFFFF]WAITING", room.userInfos[ 1 ].text_Info.text );
+		// The cards show each player's level and wins.
+		Assert.Equal( new[] { "Level.3", "Level.4" }, room.userInfos.Take( 2 ).Select( u => u.text_Level.text ) );
+		Assert.Equal( new[] { "2", "4" }, room.userInfos.Take( 2 ).Select( u => u.text_WinCount.text ) );
 		room.userInfos[ 0 ].chattingInput.value = "you IDIOT";
 		room.userInfos[ 0 ].OnClick_Submit();
 		Assert.True( Pump( () => room.m_ChatList.Contains( "Golfer > you *****" ) ) );
