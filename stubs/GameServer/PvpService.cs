@@ -54,14 +54,15 @@ namespace GameServer
 
 		static Peer[] LoggedIn(PvpService service) => service.m_socket.LoggedIn;
 
-		/// <summary>A friend as the invite rows show him: his grade from his prize money, in the lobby while logged in on a PVP server.</summary>
-		public static FriendInfo FriendInfoOf(string nick)
+		/// <summary>A friend as the invite rows show him: his grade from his prize money once he logged in, else the one the friends pages show (rankGrade, a PVP rank); in the lobby while logged in on a PVP server.</summary>
+		public static FriendInfo FriendInfoOf(FriendInfoAccepted friend)
 		{
+			string nick = friend.nickName;
 			PvpUser user = Users.Values.FirstOrDefault(u => u.Nick == nick);
 			GradeRangeItem grade = user == null ? null : BattleGradeRange.GetGradeByPrizeMoney(user.PrizeMoney);
 			bool online;
 			lock (s_running) online = s_running.Any(s => LoggedIn(s).Any(p => User(p).Nick == nick));
-			return new FriendInfo { nickName = nick, pvpRank = grade == null ? ePVPRank.NONE : (ePVPRank)(grade.gradeCode + grade.gradeLevel), userStatus = online ? USER_STATUS.US_LOBBY : USER_STATUS.US_NONE };
+			return new FriendInfo { nickName = nick, pvpRank = grade == null ? (ePVPRank)friend.rankGrade : (ePVPRank)(grade.gradeCode + grade.gradeLevel), userStatus = online ? USER_STATUS.US_LOBBY : USER_STATUS.US_NONE };
 		}
 
 		/// <summary>The account logged in on the link: a PVP server logs in only its own.</summary>

@@ -12,7 +12,7 @@ namespace GameServer
 		void HandleFriendsAndSkins()
 		{
 			Handle<CS_GetSocialFriendInfo>("SOCIAL/GetSocialFriendInfo.aspx", GetSocialFriendInfo);
-			Handle<CS_GetFriendInfoList>("SOCIAL/GetFriendInfoList.aspx", r => new SC_GetFriendInfoList { friendInfoList = Player.friends.Select(PvpService.FriendInfoOf).ToList() });
+			Handle<CS_GetFriendInfoList>("SOCIAL/GetFriendInfoList.aspx", r => new SC_GetFriendInfoList { friendInfoList = Friends().Select(PvpService.FriendInfoOf).ToList() });
 			Handle<CS_SocialGetInfo>("SOCIAL/GetInfo.aspx", r => new SC_SocialGetInfo { m_acceptedFriendList = Friends(), to_reward_count = Player.recommendedNick == string.Empty ? 0 : 1, from_reward_count = Player.recommendedByCount });
 			Handle<CS_SocialDeleteFriend>("SOCIAL/DeleteFriend.aspx", DeleteFriend);
 			Handle<CS_SocialFindUser>("SOCIAL/FindUser.aspx", FindUser);

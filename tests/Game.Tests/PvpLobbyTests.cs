@@ -210,10 +210,10 @@ public class PvpLobbyTests : ServerTest
 		PvpService.Users[ BIRDIE ].Player.exp = 700;
 		PvpService.Users[ BIRDIE ].Wins = 4;
 
-		// The rows are the player's friends: Birdie is online, the others not.
+		// The rows are the player's friends with their grades: Birdie is online, the others not.
 		Assert.Equal( new[] { "Birdie", "Eagle", "Bogey" }, room.friendItems.Select( f => f.text_NickName.text ) );
 		Assert.Equal( new[] { USER_STATUS.US_LOBBY, USER_STATUS.US_NONE, USER_STATUS.US_NONE }, room.friendItems.Select( f => f.user_invite_status ) );
-		Assert.Equal( "grade_01", room.friendItems[ 0 ].sprite_Grade.spriteName );
+		Assert.Equal( new[] { "grade_01", "grade_01", "grade_03" }, room.friendItems.Select( f => f.sprite_Grade.spriteName ) );
 
 		// Invited, he joins the seat; the player's chat goes out with the banned words starred.
 		room.friendItems[ 0 ].OnClick_Invite();
