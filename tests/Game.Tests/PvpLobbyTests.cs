@@ -379,7 +379,7 @@ public class PvpLobbyTests : ServerTest
 	[Fact]
 	public void TourListShowsEachTourAndASlotOpensItsInfo()
 	{
-		Ui.Texts( "PVP_DESC_CLOSE_IN_TIME", "{0:D2} : {1:D2} : {2:D2}" );
+		Ui.Texts( "PVP_DESC_CLOSE_IN_TIME", "{0:D2} : {1:D2} : {2:D2}", "PVP_TOUR_DESC_GRADE_RANGE", "Grades: {0} to {1}" );
 		PVP_MainGlobal main = OpenLobby();
 		main.OnClick_TourGameStart();
 		Popup_TourGameList list = Panel<Popup_TourGameList>( "Popup_PVPTourGameList" );
@@ -397,6 +397,7 @@ public class PvpLobbyTests : ServerTest
 		Assert.True( info.gameObject.activeSelf );
 		Assert.Equal( Localization.Get( "PVP_TOUR_NAME_2" ), info.Label_TourTitle.text );
 		Assert.Equal( "X 3,000", info.Label_Gold.text );
+		Assert.Contains( "Grades: GRADE_NAME_AMATEUR to GRADE_NAME_TOUR_PRO", info.Label_TourDesc_Up.text );
 		Assert.True( info.GameObject_Button_GoToMatch.activeSelf );
 	}
 
