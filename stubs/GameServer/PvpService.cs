@@ -54,14 +54,15 @@ namespace GameServer
 
 		static Peer[] LoggedIn(PvpService service) => service.m_socket.LoggedIn;
 
-		/// <summary>A friend as the invite rows show him: his grade from his prize money, in the lobby while logged in on a PVP server.</summary>
-		public static FriendInfo FriendInfoOf(string nick)
+		/// <summary>A friend as the invite rows show him: his grade from his prize money once he logged in, else the one the friends pages show (rankGrade, a PVP rank); in the lobby while logged in on a PVP server.</summary>
+		public static FriendInfo FriendInfoOf(FriendInfoAccepted friend)
 		{
+			string nick = friend.nickName;
 			PvpUser user = Users.Values.FirstOrDefault(u => u.Nick == nick);
 			GradeRangeItem grade = user == null ? null : BattleGradeRange.GetGradeByPrizeMoney(user.PrizeMoney);
 			bool online;
 			lock (s_running) online = s_running.Any(s => LoggedIn(s).Any(p => User(p).Nick == nick));
-			return new FriendInfo { nickName = nick, pvpRank = grade == null ? ePVPRank.NONE : (ePVPRank)(grade.gradeCode + grade.gradeLevel), userStatus = online ? USER_STATUS.US_LOBBY : USER_STATUS.US_NONE };
+			return new FriendInfo { nickName = nick, pvpRank = grade == null ? (ePVPRank)friend.rankGrade : (ePVPRank)(grade.gradeCode + grade.gradeLevel), userStatus = online ? USER_STATUS.US_LOBBY : USER_STATUS.US_NONE };
 		}
 
 		/// <summary>The account logged in on the link: a PVP server logs in only its own.</summary>
@@ -208,7 +209,7 @@ namespace GameServer
 				peer.SendPlain((int)ePVPCommand.PVPCMD_LOGIN_RES, new SC_BattleLoginRes { m_ErrorCode = ePVPErrorCode.ERR_CONN_REFUSE_FAILED });
 				return;
 			}
-			// The same account on an older link, of any PVP server: that one is told and closed.
+			// The same account on an older link, of any PVP server: that one is told and logged out, the client closes it.
 			PvpService[] services;
 			lock (s_running) services = s_running.ToArray();
 			SocketServer.LogIn(peer, req.m_AccessToken, user, services.Select(s => s.m_socket), (int)ePVPCommand.PVPCMD_LOGIN_NOTI, new SC_BattleLoginNoti { m_ErrorCode = ePVPErrorCode.ERR_LOGIN_DUPPLICATED });
@@ -230,7 +231,7 @@ namespace GameServer
 			if (error != ePVPErrorCode.NO_ERROR)
 				return;
 			PvpMember member = Member(peer);
-			SendRoom(room, ePVPCommand.PVPCMD_JOIN_ROOM_NOTI, new SC_JoinUserNotiAll { m_SlotNum = slot, m_UserCode = member.UserCode, m_Nickname = member.Nick, m_PrizeMoney = member.User.PrizeMoney });
+			SendRoom(room, ePVPCommand.PVPCMD_JOIN_ROOM_NOTI, new SC_JoinUserNotiAll { m_SlotNum = slot, m_UserCode = member.UserCode, m_Exp = member.User.Player.exp, m_Nickname = member.Nick, m_PrizeMoney = member.User.PrizeMoney, m_Stats = member.User.Player.golfTournament.playcount.ToList() });
 			room.Slots[slot] = member;
 			SendRoomInfo(room, peer);
 		}
@@ -399,7 +400,7 @@ namespace GameServer
 				m.Bot.slotnum = slot;
 				return m.Bot;
 			}
-			return new PVPServer.RoomUserInfo { slotnum = slot, ucode = m.UserCode, nick = m.Nick, prizemoney = m.User.PrizeMoney, ready = m.Ready, onplay = room.Playing, self = m.Peer == to, countryCode = "US", usableSkillCount = 1 };
+			return new PVPServer.RoomUserInfo { slotnum = slot, ucode = m.UserCode, nick = m.Nick, exp = m.User.Player.exp, prizemoney = m.User.PrizeMoney, status = m.User.Player.golfTournament.playcount.ToList(), ready = m.Ready, onplay = room.Playing, self = m.Peer == to, countryCode = "US", usableSkillCount = 1 };
 		}
 
 		void StartGame(PvpRoom room, bool prepare = true)
@@ -526,6 +527,7 @@ namespace GameServer
 			}
 		}
 
+		/// <summary>The player's new link takes his seat in the running game again, with each member's strokes and points of the holes played (-1 strokes for one not played).</summary>
 		void Reconnect(Peer peer, CS_BattleReconnectReq req)
 		{
 			PvpRoom room = m_rooms.FirstOrDefault(r => r.Id == req.m_SeqRoomID && r.GameId == req.m_SeqGameID && r.Playing);
@@ -542,7 +544,7 @@ namespace GameServer
 			foreach (PvpMember m in room.Members)
 			{
 				PVPServer.RoomUserInfo info = InfoOf(room, m, peer);
-				res.m_MemberList.Add(new PVPUserInfoUI_Item { slotNum = info.slotnum, userCode = info.ucode, userNickname = info.nick, bot = info.bot, self = info.self, score = new List<int>(new int[room.HoleCount]), count = new List<int>(new int[room.HoleCount]) });
+				res.m_MemberList.Add(new PVPUserInfoUI_Item { slotNum = info.slotnum, userCode = info.ucode, userNickname = info.nick, bot = info.bot, self = info.self, score = m.Points.Concat(new int[room.HoleCount - m.Holes]).ToList(), count = m.Strokes.Concat(Enumerable.Repeat(-1, room.HoleCount - m.Holes)).ToList() });
 			}
 			Send(peer, ePVPCommand.PVPCMD_RECONNECT_RES, res);
 		}

@@ -203,13 +203,17 @@ public class PvpLobbyTests : ServerTest
 	{
 		Scenes.Register();
 		CommonDataCenter.SetCharacterDetailInstance( new CharacterInstance() );
+		Server.Player.exp = 300;
+		Server.Player.golfTournament.playcount = new[] { 5, 2 };
 		PVP_FriendlyMatch room;
 		PvpPeer birdie = OpenRoomWithBirdieOnline( out room );
+		PvpService.Users[ BIRDIE ].Player.exp = 700;
+		PvpService.Users[ BIRDIE ].Wins = 4;
 
-		// The rows are the player's friends: Birdie is online, the others not.
+		// The rows are the player's friends with their grades: Birdie is online, the others not.
 		Assert.Equal( new[] { "Birdie", "Eagle", "Bogey" }, room.friendItems.Select( f => f.text_NickName.text ) );
 		Assert.Equal( new[] { USER_STATUS.US_LOBBY, USER_STATUS.US_NONE, USER_STATUS.US_NONE }, room.friendItems.Select( f => f.user_invite_status ) );
-		Assert.Equal( "grade_01", room.friendItems[ 0 ].sprite_Grade.spriteName );
+		Assert.Equal( new[] { "grade_01", "grade_01", "grade_03" }, room.friendItems.Select( f => f.sprite_Grade.spriteName ) );
 
 		// Invited, he joins the seat; the player's chat goes out with the banned words starred.
 		room.friendItems[ 0 ].OnClick_Invite();
@@ -218,6 +222,9 @@ public class PvpLobbyTests : ServerTest
 		Assert.True( Pump( () => room.userInfos[ 1 ].gameObject.activeSelf ) );
 		Assert.Equal( "Birdie", room.userInfos[ 1 ].text_NickName.text );
 		Assert.Equal( "[FFFFFF]WAITING", room.userInfos[ 1 ].text_Info.text );
+		// The cards show each player's level and wins.
+		Assert.Equal( new[] { "Level.3", "Level.4" }, room.userInfos.Take( 2 ).Select( u => u.text_Level.text ) );
+		Assert.Equal( new[] { "2", "4" }, room.userInfos.Take( 2 ).Select( u => u.text_WinCount.text ) );
 		room.userInfos[ 0 ].chattingInput.value = "you IDIOT";
 		room.userInfos[ 0 ].OnClick_Submit();
 		Assert.True( Pump( () => room.m_ChatList.Contains( "Golfer > you *****" ) ) );
@@ -372,7 +379,7 @@ public class PvpLobbyTests : ServerTest
 	[Fact]
 	public void TourListShowsEachTourAndASlotOpensItsInfo()
 	{
-		Ui.Texts( "PVP_DESC_CLOSE_IN_TIME", "{0:D2} : {1:D2} : {2:D2}" );
+		Ui.Texts( "PVP_DESC_CLOSE_IN_TIME", "{0:D2} : {1:D2} : {2:D2}", "PVP_TOUR_DESC_GRADE_RANGE", "Grades: {0} to {1}" );
 		PVP_MainGlobal main = OpenLobby();
 		main.OnClick_TourGameStart();
 		Popup_TourGameList list = Panel<Popup_TourGameList>( "Popup_PVPTourGameList" );
@@ -390,6 +397,7 @@ public class PvpLobbyTests : ServerTest
 		Assert.True( info.gameObject.activeSelf );
 		Assert.Equal( Localization.Get( "PVP_TOUR_NAME_2" ), info.Label_TourTitle.text );
 		Assert.Equal( "X 3,000", info.Label_Gold.text );
+		Assert.Contains( "Grades: GRADE_NAME_AMATEUR to GRADE_NAME_TOUR_PRO", info.Label_TourDesc_Up.text );
 		Assert.True( info.GameObject_Button_GoToMatch.activeSelf );
 	}
 
