@@ -357,11 +357,11 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 		if (PacketResult[2] == 0)
 		{
 			PacketResult[2] = 1;
-			// A PVP hole is left for the next one from its tee, or for the lobby after the last.
+			// A PVP hole shows the standings; their Next leaves it for the next hole from its tee, or for the lobby after the last.
 			if (isPvp)
 			{
-				ResetShotStart();
-				ExitGame();
+				InGame_Popup_PVPProgress progress = PanelManager.GetPanel("InGame_PVPProgress").GetComponent<InGame_Popup_PVPProgress>();
+				progress.Activate(() => { ResetShotStart(); ExitGame(); }, InGame_Popup_PVPProgress.Popup_Type.Hole_End);
 				return;
 			}
 			if (CommonDataCenter.Provider.CurrentHoleOrder < CommonDataCenter.Provider.TotalHoleCount)

@@ -4,7 +4,7 @@ using Shared;
 
 /// <summary>
 /// The match's progress popup: the players' rows in their ranking order (PVPUserInfoUI_Score_Comparer),
-/// opened from the menu's ranking button or between holes; Next closes it.
+/// opened from the menu's ranking button or at a hole's end; Next closes it and runs what its opener gave it.
 /// </summary>
 public class InGame_Popup_PVPProgress : MonoBehaviour
 {
@@ -18,6 +18,7 @@ public class InGame_Popup_PVPProgress : MonoBehaviour
 	public Popup_Type type;
 	public List<PVPUserInfoUI_Item> ranking = new List<PVPUserInfoUI_Item>();
 	public bool m_IsPVPEnd = false;
+	System.Action m_OnNext;
 
 	public void SetPVPEnd(bool isEnd)
 	{
@@ -26,6 +27,7 @@ public class InGame_Popup_PVPProgress : MonoBehaviour
 
 	public void Activate(System.Action onNext, Popup_Type popupType)
 	{
+		m_OnNext = onNext;
 		type = popupType;
 		gameObject.SetActive(true);
 		ranking = new List<PVPUserInfoUI_Item>(CommonDataCenter.m_PVPUserInfoUI_ItemList);
@@ -37,5 +39,7 @@ public class InGame_Popup_PVPProgress : MonoBehaviour
 	public void OnBtn_Next()
 	{
 		gameObject.SetActive(false);
+		if (m_OnNext != null)
+			m_OnNext();
 	}
 }

@@ -243,7 +243,10 @@ public class PvpLobbyTests : ServerTest
 		Assert.Equal( cup.x, other.ball.transform.position.x, 3 );
 		Assert.Equal( 2, CommonDataCenter.m_PVPUserInfoUI_ItemList.Single( p => p.slotNum == 1 ).shotResultNotifyQueue.Count );
 
-		// The player holes out: both are scored and the results come back in the lobby.
+		// The player holes out: both are scored, the standings show until their Next, and the results come back in the lobby.
+		InGame_Popup_PVPProgress progress = PanelManager.GetPanel( "InGame_PVPProgress" ).GetComponent<InGame_Popup_PVPProgress>();
+		Assert.True( Engine.RunUntil( () => progress.gameObject.activeSelf, 600f ) );
+		progress.OnBtn_Next();
 		Assert.True( Engine.RunUntil( () => Application.loadedLevelName == PvpLobbyScene.NAME && CommonDataCenter.m_PVPEndGame != null, 600f ) );
 		AutoGameManager.Instance.SetAutoGameType( eAutoGameType.AUTO_OFF );
 		PvpLobbyState.RecordDetail detail = Server.Lobby.details.Last();

@@ -166,6 +166,15 @@ public class PvpTests : ServerTest
 			Assert.Equal( maps[ hole - 1 ], CommonDataCenter.Provider.CurrentMapID() );
 			if ( hole > 1 )
 				Assert.True( players.All( p => p.count[ hole - 2 ] > 0 && p.score[ hole - 2 ] > 0 ) );
+
+			// Holed, the hole's end shows the standings (fewest strokes, then most points) until its Next; after the last, the match's end.
+			InGame_Popup_PVPProgress progress = PanelManager.GetPanel( "InGame_PVPProgress" ).GetComponent<InGame_Popup_PVPProgress>();
+			Play( () => progress.gameObject.activeSelf && ( hole < 3 || CommonDataCenter.m_PVPEndGame != null ) );
+			Engine.RunFor( 5f );
+			Assert.True( progress.gameObject.activeSelf && progress.type == InGame_Popup_PVPProgress.Popup_Type.Hole_End );
+			IEnumerable<PVPUserInfoUI_Item> standings = players.OrderBy( p => p.count.Take( hole ).Sum() ).ThenByDescending( p => p.score.Take( hole ).Sum() ).ThenBy( p => p.slotNum );
+			Assert.Equal( standings.Select( ( p, i ) => ( i + 1 ) + ". " + p.userNickname ), progress.label_Rows.Take( 2 ).Select( l => l.text ) );
+			progress.OnBtn_Next();
 		}
 		Play( () => Application.loadedLevelName == PvpLobbyScene.NAME && CommonDataCenter.m_PVPEndGame != null );
 		AutoGameManager.Instance.SetAutoGameType( eAutoGameType.AUTO_OFF );
