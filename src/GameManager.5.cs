@@ -353,6 +353,9 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 			return;
 		}
 
+		// A PVP hole ends once the server has scored it (the player's end-hole notice).
+		if (isPvp && CommonDataCenter.m_PVPUserInfoUI_ItemList.Find(x => x.self).playHoleCount < hole_number)
+			return;
 		UIPanel resultPanel = PanelManager.GetPanel("InGameUI_StageResult");
 		if (PacketResult[2] == 0)
 		{

@@ -438,14 +438,14 @@ namespace GameServer
 			}
 		}
 
-		/// <summary>The player holed out: the room is told his strokes and points on the hole, and the bots' on the same hole.</summary>
+		/// <summary>The player holed out: the room is told the bots' strokes and points on the hole, which they played first, then his.</summary>
 		void EndHole(PvpRoom room, PvpMember me)
 		{
 			int hole = me.Holes;
 			me.Strokes.Add(me.HoleShots);
 			me.Points.Add(HolePoints(Par(room.Maps[hole]), me.HoleShots));
 			me.HoleShots = 0;
-			foreach (PvpMember m in room.Members.Where(m => m == me || m.Bot != null))
+			foreach (PvpMember m in room.Members.Where(m => m == me || m.Bot != null).OrderBy(m => m == me))
 				SendRoom(room, ePVPCommand.PVPCMD_USER_END_HOLE_NOTI, new SC_UserEndHoleNotiAll { m_EndHoleUserCode = m.UserCode, m_RoomSlotNumber = Array.IndexOf(room.Slots, m), m_CurrentHoleCount = hole, m_CurrentMapIndex = hole, m_HoleScore = m.Points[hole], m_ShotScore = m.Strokes[hole] });
 		}
 
