@@ -15,7 +15,8 @@ namespace Shared
 		/// <summary>The random box reward picked in the last game; 0 for none.</summary>
 		public int picked_random_box;
 		public GolfTournament golfTournament = new GolfTournament();
-		public int rankPoint;
+		/// <summary>The prize money a PVP game's end gives: the tournament record's.</summary>
+		public int rankPoint { get { return golfTournament.prizeMoney; } set { golfTournament.prizeMoney = value; } }
 
 		public int GetLevel()
 		{

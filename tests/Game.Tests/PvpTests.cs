@@ -135,6 +135,7 @@ public class PvpTests : ServerTest
 		Scenes.Register();
 		CommonDataCenter.SetCharacterDetailInstance( new CharacterInstance() );
 		int tees = Server.Player.teepeg, gold = Server.Player.gold;
+		Server.Player.golfTournament.prizeMoney = 42000;
 		Application.LoadLevel( PvpLobbyScene.NAME );
 		Assert.True( Pump( () => PVP_MainGlobal.instance != null ) );
 		Engine.Step();
@@ -184,8 +185,9 @@ public class PvpTests : ServerTest
 			Assert.Equal( detail.records.Where( r => r.nickName == p.userNickname ).Select( r => r.shotCnt ), p.count );
 		Assert.Equal( 3, CommonDataCenter.m_PVPEndGame.m_ListGameResults.Single( r => r.m_UserNick == Server.Player.gameNick ).m_PlayHoleCount );
 
-		// Back in the lobby the match is the newest record; played through, its points can be taken in gold.
+		// Back in the lobby the match is the newest record; played through, its points can be taken in gold. The lobby shows the prize the server holds after it.
 		Assert.True( Pump( () => PVP_MainGlobal.instance != null && PVP_MainGlobal.instance.pvpRecordList != null ) );
+		Assert.Equal( string.Format( "{0:n0}", Server.Player.golfTournament.prizeMoney ), PVP_MainGlobal.instance.Text_CumulativePrize.text );
 		Global_BattleRecord record = PVP_MainGlobal.instance.pvpRecordList.First();
 		Assert.Equal( CommonDataCenter.m_PVPModeData.gameIndex, record.seqGameID );
 		Assert.Equal( detail.statistics.Single( r => r.nickName == Server.Player.gameNick ).gameRank, record.gameRank );
