@@ -360,11 +360,15 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 		if (PacketResult[2] == 0)
 		{
 			PacketResult[2] = 1;
-			// A PVP hole shows the standings; their Next leaves it for the next hole from its tee, or for the lobby after the last.
+			// A PVP hole shows the standings, which are the next hole's tee order (slots, best first); their Next leaves
+			// it for the next hole from its tee, or for the lobby after the last.
 			if (isPvp)
 			{
 				InGame_Popup_PVPProgress progress = PanelManager.GetPanel("InGame_PVPProgress").GetComponent<InGame_Popup_PVPProgress>();
 				progress.Activate(() => { ResetShotStart(); ExitGame(); }, InGame_Popup_PVPProgress.Popup_Type.Hole_End);
+				CommonDataCenter.m_PVPPrevGradeList.Clear();
+				for (int i = 0; i < progress.ranking.Count; ++i)
+					CommonDataCenter.m_PVPPrevGradeList[i] = progress.ranking[i].slotNum;
 				return;
 			}
 			if (CommonDataCenter.Provider.CurrentHoleOrder < CommonDataCenter.Provider.TotalHoleCount)

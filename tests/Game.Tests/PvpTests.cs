@@ -160,13 +160,18 @@ public class PvpTests : ServerTest
 		Assert.Equal( Ground.HOLECUP_POSITION.z, bot.ball.transform.position.z, 3 );
 
 		// The player plays the three holes of the room's maps; each shot goes to the PVP server, each hole is scored for both.
+		// From hole 2 on, the tee order is the last hole's standings.
 		AutoGameManager.Instance.SetAutoGameType( eAutoGameType.FULL_AUTO );
+		IEnumerable<int> teeOrder = null;
 		for ( int hole = 1; hole <= 3; hole++ )
 		{
 			Play( () => GameManager.instance != null && GameManager.hole_number == hole && GameManager.instance.GetState() == InGameState.READY_TO_SHOT );
 			Assert.Equal( maps[ hole - 1 ], CommonDataCenter.Provider.CurrentMapID() );
 			if ( hole > 1 )
+			{
 				Assert.True( players.All( p => p.count[ hole - 2 ] > 0 && p.score[ hole - 2 ] > 0 ) );
+				Assert.Equal( new[] { 1, 2 }, teeOrder.Select( slot => GameManager.instance.GetUserData( slot, false ).currentOrder ) );
+			}
 
 			// Holed, the hole's end shows the standings (fewest strokes, then most points) until its Next; after the last, the match's end.
 			InGame_Popup_PVPProgress progress = PanelManager.GetPanel( "InGame_PVPProgress" ).GetComponent<InGame_Popup_PVPProgress>();
@@ -175,6 +180,7 @@ public class PvpTests : ServerTest
 			Assert.True( progress.gameObject.activeSelf && progress.type == InGame_Popup_PVPProgress.Popup_Type.Hole_End );
 			IEnumerable<PVPUserInfoUI_Item> standings = players.OrderBy( p => p.count.Take( hole ).Sum() ).ThenByDescending( p => p.score.Take( hole ).Sum() ).ThenBy( p => p.slotNum );
 			Assert.Equal( standings.Select( ( p, i ) => ( i + 1 ) + ". " + p.userNickname ), progress.label_Rows.Take( 2 ).Select( l => l.text ) );
+			teeOrder = standings.Select( p => p.slotNum ).ToList();
 			progress.OnBtn_Next();
 		}
 		Play( () => Application.loadedLevelName == PvpLobbyScene.NAME && CommonDataCenter.m_PVPEndGame != null );
