@@ -251,11 +251,11 @@ public class PVP_FriendlyMatch : MonoBehaviour
 		PVPConnector.Instance.SendStartGame();
 	}
 
-	/// <summary>The master chooses how many holes the game has.</summary>
+	/// <summary>The master chooses how many holes the game has, in the room's theme.</summary>
 	public void OnClick_HoleCount(int holeCount)
 	{
 		SoundManager.PlayEffectSound(eEffectSound.BASIC_BUTTON);
-		PVPConnector.Instance.SendChangeRoomInfo(m_Theme, holeCount);
+		PVPConnector.Instance.SendChangeRoomInfo(CommonDataCenter.Provider.GetThemeCode(), holeCount);
 	}
 
 	/// <summary>The friend of the row was invited into the seat.</summary>

@@ -222,7 +222,8 @@ public class PvpLobbyTests : ServerTest
 		room.userInfos[ 0 ].OnClick_Submit();
 		Assert.True( Pump( () => room.m_ChatList.Contains( "Golfer > you *****" ) ) );
 
-		// The master makes it a 1-hole game; Birdie gets ready; the master starts it.
+		// The master makes it a 1-hole game in the room's theme; Birdie gets ready; the master starts it.
+		int theme = CommonDataCenter.Provider.GetThemeCode();
 		room.OnClick_HoleCount( 1 );
 		Assert.True( Pump( () => room.m_HoleCount == 1 ) );
 		birdie.client.SendCS_ReadyGame();
@@ -250,6 +251,7 @@ public class PvpLobbyTests : ServerTest
 		Assert.True( Engine.RunUntil( () => Application.loadedLevelName == PvpLobbyScene.NAME && CommonDataCenter.m_PVPEndGame != null, 600f ) );
 		AutoGameManager.Instance.SetAutoGameType( eAutoGameType.AUTO_OFF );
 		PvpLobbyState.RecordDetail detail = Server.Lobby.details.Last();
+		Assert.Equal( theme, detail.themeCode );
 		Assert.Equal( 2, detail.records.Single( r => r.nickName == "Birdie" ).shotCnt );
 		Assert.Equal( detail.records.Single( r => r.nickName == "Golfer" ).shotCnt, CommonDataCenter.m_PVPUserInfoUI_ItemList.Single( p => p.self ).count[ 0 ] );
 		Assert.Equal( 2, CommonDataCenter.m_PVPEndGame.m_ListGameResults.Count );
