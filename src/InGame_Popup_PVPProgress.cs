@@ -4,7 +4,8 @@ using Shared;
 
 /// <summary>
 /// The match's progress popup: the players' rows in their ranking order (PVPUserInfoUI_Score_Comparer),
-/// opened from the menu's ranking button or at a hole's end; Next closes it and runs what its opener gave it.
+/// opened from the menu's ranking button or at a hole's end; Next closes it and runs what its opener gave it, or after
+/// the match's end leaves for the lobby.
 /// </summary>
 public class InGame_Popup_PVPProgress : MonoBehaviour
 {
@@ -36,10 +37,13 @@ public class InGame_Popup_PVPProgress : MonoBehaviour
 			label_Rows[i].text = i < ranking.Count ? string.Format("{0}. {1}", i + 1, ranking[i].userNickname) : string.Empty;
 	}
 
+	/// <summary>Once the match has ended (the end-game notice), Next leaves it for the lobby, whoever opened the popup.</summary>
 	public void OnBtn_Next()
 	{
 		gameObject.SetActive(false);
-		if (m_OnNext != null)
+		if (m_IsPVPEnd)
+			GameManager.instance.ExitGame("Scene_MainGlobal");
+		else if (m_OnNext != null)
 			m_OnNext();
 	}
 }

@@ -1,7 +1,7 @@
 /// <summary>
 /// Leaves a PVP game: a time-out or a retire gives the game up on the PVP server and goes back to the
-/// lobby, where the results come; a finished hole goes on to the next one, the last one to the lobby,
-/// where the game no longer reads the match's packets.
+/// lobby, where the results come; a finished hole goes on to the next one, the last one (or one left for a named scene,
+/// after the match's end) to the lobby, where the game no longer reads the match's packets.
 /// </summary>
 public class PVPInGameProcessor : IInGameProcessor
 {
@@ -11,7 +11,7 @@ public class PVPInGameProcessor : IInGameProcessor
 		{
 			PVPConnector.Instance.SendRetireGame();
 		}
-		else if (CommonDataCenter.Provider.FinishHoleCount < CommonDataCenter.Provider.TotalHoleCount)
+		else if (nextScene == null && CommonDataCenter.Provider.FinishHoleCount < CommonDataCenter.Provider.TotalHoleCount)
 		{
 			SceneChanger.instance.LoadLevel("Scene_InGameGlobal");
 			return;

@@ -181,6 +181,9 @@ public class PvpTests : ServerTest
 			IEnumerable<PVPUserInfoUI_Item> standings = players.OrderBy( p => p.count.Take( hole ).Sum() ).ThenByDescending( p => p.score.Take( hole ).Sum() ).ThenBy( p => p.slotNum );
 			Assert.Equal( standings.Select( ( p, i ) => ( i + 1 ) + ". " + p.userNickname ), progress.label_Rows.Take( 2 ).Select( l => l.text ) );
 			teeOrder = standings.Select( p => p.slotNum ).ToList();
+			// After the match's end the menu's ranking view leaves it too.
+			if ( hole == 3 )
+				UnityEngine.Object.FindObjectOfType<InGameUI_Menu>().OnBtn_Ranking();
 			progress.OnBtn_Next();
 		}
 		Play( () => Application.loadedLevelName == PvpLobbyScene.NAME && CommonDataCenter.m_PVPEndGame != null );
