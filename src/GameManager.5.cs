@@ -356,15 +356,22 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 			return;
 		}
 
+		// A PVP hole ends once the server has scored it (the player's end-hole notice).
+		if (isPvp && CommonDataCenter.m_PVPUserInfoUI_ItemList.Find(x => x.self).playHoleCount < hole_number)
+			return;
 		UIPanel resultPanel = PanelManager.GetPanel("InGameUI_StageResult");
 		if (PacketResult[2] == 0)
 		{
 			PacketResult[2] = 1;
-			// A PVP hole is left for the next one from its tee, or for the lobby after the last.
+			// A PVP hole shows the standings, which are the next hole's tee order (slots, best first); their Next leaves
+			// it for the next hole from its tee, or for the lobby after the last.
 			if (isPvp)
 			{
-				ResetShotStart();
-				ExitGame();
+				InGame_Popup_PVPProgress progress = PanelManager.GetPanel("InGame_PVPProgress").GetComponent<InGame_Popup_PVPProgress>();
+				progress.Activate(() => { ResetShotStart(); ExitGame(); }, InGame_Popup_PVPProgress.Popup_Type.Hole_End);
+				CommonDataCenter.m_PVPPrevGradeList.Clear();
+				for (int i = 0; i < progress.ranking.Count; ++i)
+					CommonDataCenter.m_PVPPrevGradeList[i] = progress.ranking[i].slotNum;
 				return;
 			}
 			if (CommonDataCenter.Provider.CurrentHoleOrder < CommonDataCenter.Provider.TotalHoleCount)

@@ -229,7 +229,8 @@ public class PvpLobbyTests : ServerTest
 		room.userInfos[ 0 ].OnClick_Submit();
 		Assert.True( Pump( () => room.m_ChatList.Contains( "Golfer > you *****" ) ) );
 
-		// The master makes it a 1-hole game; Birdie gets ready; the master starts it.
+		// The master makes it a 1-hole game in the room's theme; Birdie gets ready; the master starts it.
+		int theme = CommonDataCenter.Provider.GetThemeCode();
 		room.OnClick_HoleCount( 1 );
 		Assert.True( Pump( () => room.m_HoleCount == 1 ) );
 		birdie.client.SendCS_ReadyGame();
@@ -250,10 +251,14 @@ public class PvpLobbyTests : ServerTest
 		Assert.Equal( cup.x, other.ball.transform.position.x, 3 );
 		Assert.Equal( 2, CommonDataCenter.m_PVPUserInfoUI_ItemList.Single( p => p.slotNum == 1 ).shotResultNotifyQueue.Count );
 
-		// The player holes out: both are scored and the results come back in the lobby.
+		// The player holes out: both are scored, the standings show until their Next, and the results come back in the lobby.
+		InGame_Popup_PVPProgress progress = PanelManager.GetPanel( "InGame_PVPProgress" ).GetComponent<InGame_Popup_PVPProgress>();
+		Assert.True( Engine.RunUntil( () => progress.gameObject.activeSelf, 600f ) );
+		progress.OnBtn_Next();
 		Assert.True( Engine.RunUntil( () => Application.loadedLevelName == PvpLobbyScene.NAME && CommonDataCenter.m_PVPEndGame != null, 600f ) );
 		AutoGameManager.Instance.SetAutoGameType( eAutoGameType.AUTO_OFF );
 		PvpLobbyState.RecordDetail detail = Server.Lobby.details.Last();
+		Assert.Equal( theme, detail.themeCode );
 		Assert.Equal( 2, detail.records.Single( r => r.nickName == "Birdie" ).shotCnt );
 		Assert.Equal( detail.records.Single( r => r.nickName == "Golfer" ).shotCnt, CommonDataCenter.m_PVPUserInfoUI_ItemList.Single( p => p.self ).count[ 0 ] );
 		Assert.Equal( 2, CommonDataCenter.m_PVPEndGame.m_ListGameResults.Count );

@@ -149,6 +149,7 @@ public class PvpTests : ServerTest
 		Scenes.Register();
 		CommonDataCenter.SetCharacterDetailInstance( new CharacterInstance() );
 		int tees = Server.Player.teepeg, gold = Server.Player.gold;
+		Server.Player.golfTournament.prizeMoney = 42000;
 		Application.LoadLevel( PvpLobbyScene.NAME );
 		Assert.True( Pump( () => PVP_MainGlobal.instance != null ) );
 		Engine.Step();
@@ -173,13 +174,31 @@ public class PvpTests : ServerTest
 		Assert.Equal( Ground.HOLECUP_POSITION.z, bot.ball.transform.position.z, 3 );
 
 		// The player plays the three holes of the room's maps; each shot goes to the PVP server, each hole is scored for both.
+		// From hole 2 on, the tee order is the last hole's standings.
 		AutoGameManager.Instance.SetAutoGameType( eAutoGameType.FULL_AUTO );
+		IEnumerable<int> teeOrder = null;
 		for ( int hole = 1; hole <= 3; hole++ )
 		{
 			Play( () => GameManager.instance != null && GameManager.hole_number == hole && GameManager.instance.GetState() == InGameState.READY_TO_SHOT );
 			Assert.Equal( maps[ hole - 1 ], CommonDataCenter.Provider.CurrentMapID() );
 			if ( hole > 1 )
+			{
 				Assert.True( players.All( p => p.count[ hole - 2 ] > 0 && p.score[ hole - 2 ] > 0 ) );
+				Assert.Equal( new[] { 1, 2 }, teeOrder.Select( slot => GameManager.instance.GetUserData( slot, false ).currentOrder ) );
+			}
+
+			// Holed, the hole's end shows the standings (fewest strokes, then most points) until its Next; after the last, the match's end.
+			InGame_Popup_PVPProgress progress = PanelManager.GetPanel( "InGame_PVPProgress" ).GetComponent<InGame_Popup_PVPProgress>();
+			Play( () => progress.gameObject.activeSelf && ( hole < 3 || CommonDataCenter.m_PVPEndGame != null ) );
+			Engine.RunFor( 5f );
+			Assert.True( progress.gameObject.activeSelf && progress.type == InGame_Popup_PVPProgress.Popup_Type.Hole_End );
+			IEnumerable<PVPUserInfoUI_Item> standings = players.OrderBy( p => p.count.Take( hole ).Sum() ).ThenByDescending( p => p.score.Take( hole ).Sum() ).ThenBy( p => p.slotNum );
+			Assert.Equal( standings.Select( ( p, i ) => ( i + 1 ) + ". " + p.userNickname ), progress.label_Rows.Take( 2 ).Select( l => l.text ) );
+			teeOrder = standings.Select( p => p.slotNum ).ToList();
+			// After the match's end the menu's ranking view leaves it too.
+			if ( hole == 3 )
+				UnityEngine.Object.FindObjectOfType<InGameUI_Menu>().OnBtn_Ranking();
+			progress.OnBtn_Next();
 		}
 		Play( () => Application.loadedLevelName == PvpLobbyScene.NAME && CommonDataCenter.m_PVPEndGame != null );
 		AutoGameManager.Instance.SetAutoGameType( eAutoGameType.AUTO_OFF );
@@ -189,8 +208,9 @@ public class PvpTests : ServerTest
 			Assert.Equal( detail.records.Where( r => r.nickName == p.userNickname ).Select( r => r.shotCnt ), p.count );
 		Assert.Equal( 3, CommonDataCenter.m_PVPEndGame.m_ListGameResults.Single( r => r.m_UserNick == Server.Player.gameNick ).m_PlayHoleCount );
 
-		// Back in the lobby the match is the newest record; played through, its points can be taken in gold.
+		// Back in the lobby the match is the newest record; played through, its points can be taken in gold. The lobby shows the prize the server holds after it.
 		Assert.True( Pump( () => PVP_MainGlobal.instance != null && PVP_MainGlobal.instance.pvpRecordList != null ) );
+		Assert.Equal( string.Format( "{0:n0}", Server.Player.golfTournament.prizeMoney ), PVP_MainGlobal.instance.Text_CumulativePrize.text );
 		Global_BattleRecord record = PVP_MainGlobal.instance.pvpRecordList.First();
 		Assert.Equal( CommonDataCenter.m_PVPModeData.gameIndex, record.seqGameID );
 		Assert.Equal( detail.statistics.Single( r => r.nickName == Server.Player.gameNick ).gameRank, record.gameRank );
