@@ -275,6 +275,7 @@ public class InGameTests : ServerTest
 		CommonDataCenter.m_userInfo.exp = 90;
 		// Licence 11000's other steps are cleared, so clearing 11010 wins it.
 		CommonDataCenter.m_licence_idx = 11000;
+		int licences = CommonDataCenter.m_GlobalStageModeData.aquired_license;
 		CommonDataCenter.m_GlobalStageModeData.set_step_clear( new Global_StageStep { index = 11020 } );
 		CommonDataCenter.m_GlobalStageModeData.set_step_clear( new Global_StageStep { index = 11030 } );
 		InGameUI_MissionInfo toast = GameManager.GetInGameUI().MissionInfo;
@@ -308,6 +309,7 @@ public class InGameTests : ServerTest
 		Assert.Equal( 50, Server.Player.exp );
 		// The step is recorded cleared with its missions, so the map opens the next step at once.
 		Assert.Equal( 4, CommonDataCenter.m_GlobalStageModeData.get_license_info( 11000 ).progress );
+		Assert.Equal( licences + 1, CommonDataCenter.m_GlobalStageModeData.aquired_license );
 		Assert.Equal( new[] { 1101001, 1101002 }, CommonDataCenter.m_GlobalStageModeData.get_step_info( 11010 ).missions.ConvertAll( m => m.id ) );
 		Assert.True( Engine.RunUntil( () => PanelManager.GetPanel( "Panel_EventNoti" ).gameObject.activeSelf, 10f ) );
 
