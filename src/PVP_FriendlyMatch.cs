@@ -37,6 +37,7 @@ public class PVP_FriendlyMatch : MonoBehaviour
 	public string[] m_InviteNicknames = new string[MAX_SLOT];
 	public string[] m_InviteErrors = new string[MAX_SLOT];
 	public System.Collections.Generic.List<string> m_ChatList = new System.Collections.Generic.List<string>();
+	public int m_Theme;
 	public int m_HoleCount;
 	int m_MySlot = -1;
 
@@ -119,7 +120,7 @@ public class PVP_FriendlyMatch : MonoBehaviour
 
 	public void SetThemeChange(int theme, int holeCount)
 	{
-		CommonDataCenter.Provider.SetThemeCode(theme);
+		m_Theme = theme;
 		m_HoleCount = holeCount;
 	}
 
