@@ -26,10 +26,14 @@ public class InGame_Popup_PVPProgress : MonoBehaviour
 		m_IsPVPEnd = isEnd;
 	}
 
+	/// <summary>The menu's ranking view opened over a hole's standings keeps what their Next goes on to.</summary>
 	public void Activate(System.Action onNext, Popup_Type popupType)
 	{
-		m_OnNext = onNext;
-		type = popupType;
+		if (onNext != null || !gameObject.activeSelf)
+		{
+			m_OnNext = onNext;
+			type = popupType;
+		}
 		gameObject.SetActive(true);
 		ranking = new List<PVPUserInfoUI_Item>(CommonDataCenter.m_PVPUserInfoUI_ItemList);
 		ranking.Sort(new PVPUserInfoUI_Score_Comparer());
@@ -42,7 +46,7 @@ public class InGame_Popup_PVPProgress : MonoBehaviour
 	{
 		gameObject.SetActive(false);
 		if (m_IsPVPEnd)
-			GameManager.instance.ExitGame("Scene_MainGlobal");
+			GameManager.instance.ExitGame("Scene_PVPMainGlobal");
 		else if (m_OnNext != null)
 			m_OnNext();
 	}

@@ -54,7 +54,10 @@ namespace GameServer
 
 		static Peer[] LoggedIn(PvpService service) => service.m_socket.LoggedIn;
 
-		/// <summary>A friend as the invite rows show him: his grade from his prize money once he logged in, else the one the friends pages show (rankGrade, a PVP rank); in the lobby while logged in on a PVP server.</summary>
+		/// <summary>
+		/// A friend as the invite rows show him: his grade from his prize money once he logged in, else the one the friends
+		/// pages show (rankGrade, a PVP rank); in the lobby while logged in on a PVP server.
+		/// </summary>
 		public static FriendInfo FriendInfoOf(FriendInfoAccepted friend)
 		{
 			string nick = friend.nickName;
@@ -527,7 +530,10 @@ namespace GameServer
 			}
 		}
 
-		/// <summary>The player's new link takes his seat in the running game again, with each member's strokes and points of the holes played (-1 strokes for one not played).</summary>
+		/// <summary>
+		/// The player's new link takes his seat in the running game again, with each member's strokes and points of the
+		/// holes he was told of (-1 strokes for one not played): a bot's as far as the player got.
+		/// </summary>
 		void Reconnect(Peer peer, CS_BattleReconnectReq req)
 		{
 			PvpRoom room = m_rooms.FirstOrDefault(r => r.Id == req.m_SeqRoomID && r.GameId == req.m_SeqGameID && r.Playing);
@@ -544,7 +550,9 @@ namespace GameServer
 			foreach (PvpMember m in room.Members)
 			{
 				PVPServer.RoomUserInfo info = InfoOf(room, m, peer);
-				res.m_MemberList.Add(new PVPUserInfoUI_Item { slotNum = info.slotnum, userCode = info.ucode, userNickname = info.nick, bot = info.bot, self = info.self, score = m.Points.Concat(new int[room.HoleCount - m.Holes]).ToList(), count = m.Strokes.Concat(Enumerable.Repeat(-1, room.HoleCount - m.Holes)).ToList() });
+				int told = m.Bot != null ? me.Holes : m.Holes;
+				res.m_MemberList.Add(new PVPUserInfoUI_Item { slotNum = info.slotnum, userCode = info.ucode, userNickname = info.nick, bot = info.bot, self = info.self,
+					score = m.Points.Take(told).Concat(new int[room.HoleCount - told]).ToList(), count = m.Strokes.Take(told).Concat(Enumerable.Repeat(-1, room.HoleCount - told)).ToList() });
 			}
 			Send(peer, ePVPCommand.PVPCMD_RECONNECT_RES, res);
 		}

@@ -195,9 +195,8 @@ public class PvpTests : ServerTest
 			IEnumerable<PVPUserInfoUI_Item> standings = players.OrderBy( p => p.count.Take( hole ).Sum() ).ThenByDescending( p => p.score.Take( hole ).Sum() ).ThenBy( p => p.slotNum );
 			Assert.Equal( standings.Select( ( p, i ) => ( i + 1 ) + ". " + p.userNickname ), progress.label_Rows.Take( 2 ).Select( l => l.text ) );
 			teeOrder = standings.Select( p => p.slotNum ).ToList();
-			// After the match's end the menu's ranking view leaves it too.
-			if ( hole == 3 )
-				UnityEngine.Object.FindObjectOfType<InGameUI_Menu>().OnBtn_Ranking();
+			// The menu's ranking view opened over the standings goes on as they do.
+			UnityEngine.Object.FindObjectOfType<InGameUI_Menu>().OnBtn_Ranking();
 			progress.OnBtn_Next();
 		}
 		Play( () => Application.loadedLevelName == PvpLobbyScene.NAME && CommonDataCenter.m_PVPEndGame != null );
@@ -390,7 +389,7 @@ public class PvpTests : ServerTest
 		PvpRoom game = Server.Pvp.Rooms.Single();
 		Assert.Equal( new[] { 1, -1, -1 }, players[ 0 ].count );
 		Assert.Equal( game.Slots[ 0 ].Points[ 0 ], players[ 0 ].score[ 0 ] );
-		Assert.Equal( game.Slots[ 1 ].Strokes, players[ 1 ].count );
+		Assert.Equal( new[] { game.Slots[ 1 ].Strokes[ 0 ], -1, -1 }, players[ 1 ].count );
 		Assert.Equal( Server.Pvp.Rooms.Single().Maps, CommonDataCenter.Provider.GetMapIndices( 0, -1 ) );
 		Assert.Equal( "Scene_InGameGlobal", Application.loadedLevelName );
 	}
