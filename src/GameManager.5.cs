@@ -555,7 +555,8 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
 			GlobalStageModeData stageData = CommonDataCenter.m_GlobalStageModeData;
 			int licenceIdx = GlobalStageModeData.transfer_gameidx(gameIndex, GlobalStageModeData.StageGameDigit.LICENSE);
 			bool stepWasCleared = stageData.get_step_info(gameIndex) != null;
-			stageData.set_step_clear(new Global_StageStep { index = gameIndex, missions = packet.missionProgress.missions.FindAll(m => m.isClear).ConvertAll(m => new Global_StageMission { id = m.id, isClear = true }) });
+			List<StageMissionUnitProgress> cleared = packet.missionProgress.missions.FindAll(m => m.isClear);
+			stageData.set_step_clear(new Global_StageStep { index = gameIndex, missions = cleared.ConvertAll(m => new Global_StageMission { id = m.id, isClear = true }) });
 			// The licence is won when its last step is cleared for the first time: it counts for the licences it opens, and
 			// the stage map shows its card.
 			if (!stepWasCleared && stageData.get_license_info(licenceIdx).steps.Count == Global_StageTable.Instance.GetLicenceInfo(licenceIdx).step.Count)

@@ -30,7 +30,10 @@ public abstract class EngineTest : IDisposable
 	{
 		CommonDataCenter.Clear();
 		CommonDataCenter.m_PVPUserInfoUI_ItemList.Clear();
+		CommonDataCenter.m_PVPPrevGradeList.Clear();
 		CommonDataCenter.m_PvpPacketQueue.Clear();
+		CommonDataCenter.m_licence_idx = 0;
+		StageGlobal_Main.SetLicensePopup( false );
 		CommonDataCenter.m_Inventory = new UserInventory();
 		CommonDataCenter.m_SocialAttendance = null;
 		CommonDataCenter.is_SocialAttendancePass = false;

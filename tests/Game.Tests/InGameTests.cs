@@ -316,10 +316,12 @@ public class InGameTests : ServerTest
 		result.OnClick_OK();
 		Assert.True( Engine.RunUntil( () => Application.loadedLevelName == "Scene_MainGlobal", 10f ) );
 
-		// Back on the stage map the licence's steps reopen, and after the step's story the won licence's card shows.
+		// Back on the stage map the licence's steps reopen with the step cleared, and (the step has no clear story) the won
+		// licence's card shows.
 		Application.LoadLevel( StageScene.NAME );
 		Engine.Step( 3 );
 		Assert.True( PanelManager.PanelVisible( "Panel_ClassicMode" ) );
+		Assert.All( PanelManager.GetPanel( "Panel_ClassicMode" ).GetComponent<Panel_SelectStep>().ButtonGroup.GetComponentsInChildren<Btn_Step>(), step => Assert.True( step.Obj_Complete.activeSelf ) );
 		Popup_GetLicense card = PanelManager.GetPanel( "Popup_GetLicense" ).GetComponent<Popup_GetLicense>();
 		Assert.True( PanelManager.PanelVisible( "Popup_GetLicense" ) );
 		Assert.Equal( Localization.Get( "STAGE_THEME_1" ) + " 1", card.Text_Name.text );

@@ -104,6 +104,36 @@ public class StageTests : ServerTest
 	}
 
 	[Fact]
+	public void BackFromAClearedStageTheMapReopensItsStepsPlaysTheStoryAndTheLicenceCard()
+	{
+		CommonDataCenter.m_licence_idx = 11000;
+		CommonDataCenter.m_GlobalStageModeData.game_idx = 11020;
+		new GameObject( "StageModeProcessor" ).AddComponent<StageModeProcessor>().mission_complete = true;
+		StageGlobal_Main.SetLicensePopup( true );
+		Application.LoadLevel( StageScene.NAME );
+		Engine.Step( 3 );
+
+		Assert.True( Shown( "Panel_ClassicMode" ) );
+		Assert.Equal( Localization.Get( "STAGE_THEME_1" ), StepPanel().Text_Title.text );
+		Assert.Equal( Localization.Get( "STORY_CLEAR_11020_1" ), StoryScriptManager.Instance.Text_Story.text );
+		Assert.False( Shown( "Popup_GetLicense" ) );
+
+		StoryScriptManager.Instance.OnBtn_Next();
+		Assert.True( Shown( "Popup_GetLicense" ) );
+		Assert.Equal( Localization.Get( "STAGE_THEME_1" ) + " 1", PanelManager.GetPanel( "Popup_GetLicense" ).GetComponent<Popup_GetLicense>().Text_Name.text );
+		Assert.Equal( 11000, CommonDataCenter.m_licence_idx );
+		PanelManager.GetPanel( "Popup_GetLicense" ).GetComponent<Popup_GetLicense>().OnBtn_Close();
+		Assert.Equal( 0, CommonDataCenter.m_licence_idx );
+	}
+
+	[Fact]
+	public void AStepClearedAgainKeepsTheMissionsClearedBefore()
+	{
+		Clear( 11010, 1101002 );
+		Assert.Equal( new[] { 1101002, 1101001 }, CommonDataCenter.m_GlobalStageModeData.get_step_info( 11010 ).missions.Select( m => m.id ) );
+	}
+
+	[Fact]
 	public void TappingALicenceShowsItsStepsAndTheSelectedStepsMissionsHolesAndCost()
 	{
 		OpenMap();
