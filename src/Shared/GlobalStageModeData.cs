@@ -78,7 +78,7 @@ namespace Shared
 			Global_StageLicence licence = get_license_info(licenceIdx) ?? new Global_StageLicence { index = licenceIdx };
 			Global_StageStep before = get_step_info(step.index);
 			if (before != null)
-				step.missions.AddRange(before.missions.FindAll(m => !step.missions.Exists(n => n.id == m.id)));
+				step.AddMissions(before.missions);
 			step.isClear = true;
 			licence.steps[step.index] = step;
 			licence.progress = (byte)(licence.steps.Count + 1);

@@ -10,5 +10,11 @@ namespace Shared
 		public int index;
 		public bool isClear;
 		public List<Global_StageMission> missions = new List<Global_StageMission>();
+
+		/// <summary>Adds the missions the record doesn't hold yet.</summary>
+		public void AddMissions(List<Global_StageMission> cleared)
+		{
+			missions.AddRange(cleared.FindAll(m => !missions.Exists(n => n.id == m.id)));
+		}
 	}
 }

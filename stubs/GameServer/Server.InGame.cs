@@ -104,7 +104,7 @@ namespace GameServer
 				Global_StageStep step = Player.clearedSteps.Find(s => s.index == Stage.game_idx);
 				if (step == null)
 					Player.clearedSteps.Add(step = new Global_StageStep { index = Stage.game_idx, isClear = true });
-				step.missions.AddRange(cleared.FindAll(m => !step.missions.Exists(c => c.id == m.id)).ConvertAll(m => new Global_StageMission { id = m.id, isClear = true }));
+				step.AddMissions(cleared.ConvertAll(m => new Global_StageMission { id = m.id, isClear = true }));
 			}
 			Stage = new StageGame();
 			return reply;
