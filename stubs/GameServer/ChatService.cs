@@ -14,6 +14,9 @@ namespace GameServer
 		public string Nick;
 		public string Key = "";
 		public bool Compress;
+
+		/// <summary>Whether the other session is of this account: a chat-only account has one.</summary>
+		public virtual bool SameAccount(ChatUser other) { return other == this; }
 	}
 
 	public class ChatService : IDisposable

@@ -17,5 +17,8 @@ namespace GameServer
 		public int Cash { get => Player.cash; set => Player.cash = value; }
 		public int Gold { get => Player.gold; set => Player.gold = value; }
 		public int Tee { get => Player.teepeg; set => Player.teepeg = value; }
+
+		/// <summary>Each login of the account makes a new session over the same player's state.</summary>
+		public override bool SameAccount(ChatUser other) { return other is PvpUser user && user.Player == Player; }
 	}
 }

@@ -37,10 +37,10 @@ namespace GameServer
 		/// <summary>The clients logged in now.</summary>
 		public Peer[] LoggedIn => Peers.Where(p => p.User != null).ToArray();
 
-		/// <summary>Logs the client in as the token's account. The same account on an older link of these servers: that one is told (sub, notice) and logged out, its link left for the client to close.</summary>
+		/// <summary>Logs the client in as the token's account. The same account on an older link of these servers, by any session of its: that one is told (sub, notice) and logged out, its link left for the client to close.</summary>
 		public static void LogIn(Peer peer, long token, ChatUser user, IEnumerable<SocketServer> servers, int sub, object notice)
 		{
-			foreach (Peer old in servers.SelectMany(s => s.LoggedIn).Where(p => p != peer && p.Token == token))
+			foreach (Peer old in servers.SelectMany(s => s.LoggedIn).Where(p => p != peer && p.User.SameAccount(user)))
 			{
 				old.SendPacket(sub, notice);
 				old.User = null;

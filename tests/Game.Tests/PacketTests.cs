@@ -143,10 +143,13 @@ public abstract class ServerTest : EngineTest
 	{
 		public readonly PVPClient client = new PVPClient();
 		readonly List<Packet> packets = new List<Packet>();
+		readonly string key;
 		long seq;
 
-		public PvpPeer( string endpoint, long token )
+		/// <summary>Logs in as the token's session, whose key is the game's unless given.</summary>
+		public PvpPeer( string endpoint, long token, string key = null )
 		{
+			this.key = key ?? PacketManager.Instance.asy;
 			var socket = new Socket( AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp );
 			socket.Connect( "127.0.0.1", int.Parse( endpoint.Split( ':' )[ 1 ] ) );
 			client.SetSeqAllocator( this );
@@ -168,7 +171,7 @@ public abstract class ServerTest : EngineTest
 				packets.Remove( found );
 				return found != null;
 			} ) );
-			return JsonMapper.ToPacketObject<T>( found.m_Message, PacketManager.Instance.asy, PacketManager.Instance.compressCD, false );
+			return JsonMapper.ToPacketObject<T>( found.m_Message, key, PacketManager.Instance.compressCD, false );
 		}
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GameServer;
+using JALMETEC_PACKET;
 using PVPServer;
 using Shared;
 using UnityEngine;
@@ -103,8 +104,9 @@ public class PvpTests : ServerTest
 	{
 		LogIn();
 
-		// The same account logs in on another device: this one shows the popup, goes back to the login and logs in no more.
-		new PvpPeer( Server.Pvp.Endpoint, PacketManager.Instance.accessToken );
+		// The same account logs in on another device, a session of its own: this one shows the popup, goes back to the login and logs in no more.
+		var other = Send<SC_Login>( PACKET_URL.LOGIN, new CS_Login { fenretoPlayerID = Server.Player.playerID }, false );
+		new PvpPeer( Server.Pvp.Endpoint, other.accessToken, other.asy );
 		Assert.True( Pump( () => Object.FindObjectOfType<Popup1>() != null ) );
 		Assert.Equal( Localization.Get( "POPUP1_43" ), Object.FindObjectOfType<Popup1>().contentLabel.text );
 		Object.FindObjectOfType<Popup1>().OnButton_Confirm();
