@@ -43,6 +43,10 @@ public static class StageScene
 		step.Obj_ViewCamera.AddComponent<UIDraggableCamera>();
 		Scenes.Fill( step );
 		step.Mission.MissionSlot = Slots<MissionSlot>( step.Mission.gameObject, 3 );
+		// A slot's text, stars and clear marks stand inside its mission, which an empty slot hides.
+		foreach ( MissionSlot slot in step.Mission.MissionSlot )
+			foreach ( Component part in new Component[] { slot.Text_Desc, slot.Text_Star, slot.Obj_Clear.transform, slot.EF_Clear.transform } )
+				part.transform.SetParent( slot.Obj_Mission.transform );
 		step.MissionSlot = step.Mission.MissionSlot;
 		step.PopUp_InputBotSeq.Input_BotSeq = Slots<UIInput>( step.PopUp_InputBotSeq.gameObject, 3 );
 		step.PopUp_InputBotSeq.gameObject.SetActive( false );

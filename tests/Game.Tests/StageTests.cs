@@ -163,6 +163,7 @@ public class StageTests : ServerTest
 		Assert.False( panel.MissionSlot[ 1 ].Obj_Clear.activeSelf );
 		buttons[ 2 ].SendMessage( "OnClick" );
 		Assert.False( panel.Btn_StartStep.Button.isEnabled );
+		Assert.False( panel.MissionSlot[ 1 ].Text_Desc.gameObject.activeInHierarchy || panel.MissionSlot[ 1 ].Text_Star.gameObject.activeInHierarchy );
 		buttons[ 0 ].SendMessage( "OnClick" );
 		Assert.False( panel.MissionSlot[ 0 ].EF_Clear.activeSelf );
 
