@@ -19,7 +19,9 @@ public class FriendDetailItem : MonoBehaviour
 
 		Label_Nickname.text = info.nickName;
 		Label_Level.text = string.Format(Localization.Get("MAIN_DESC_LEVEL"), info.gameLevel);
-		Label_Grade.text = info.rankGrade.ToString();
+		// The rank holds the grade in the tens and its level in the ones, as the grade-up notice writes it: 13 is "Rookie 3".
+		int gradeLevel = info.rankGrade % 10;
+		Label_Grade.text = string.Format("{0} {1}", NSUtils.ToStringGradeCD(info.rankGrade - gradeLevel), gradeLevel);
 		Label_LastLogin.text = info.lastLoginTime.ToString("yyyy-MM-dd HH:mm");
 	}
 

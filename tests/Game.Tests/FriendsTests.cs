@@ -40,6 +40,7 @@ public class FriendsTests : ServerTest
 		tab.gameObject.SetActive( true );
 		Engine.RunUntil( () => tab.Label_Acceptance.text == "3 friends", 5f );
 		Assert.Equal( new[] { "Eagle", "Birdie", "Bogey" }, Ui.Shown( tab.WC_FriendList ) );
+		Assert.Equal( Localization.Get( "GRADE_NAME_ROOKIE" ) + " 3", tab.WC_FriendList.GetComponentsInChildren<FriendDetailItem>()[ 0 ].Label_Grade.text );
 		tab.OnButton_Sort();
 		Assert.Equal( "FRIEND_TITLE_BUTTON_SORT_GRADE", tab.Label_SortType.text );
 		Assert.Equal( new[] { "Birdie", "Eagle", "Bogey" }, Ui.Shown( tab.WC_FriendList ) );
