@@ -89,7 +89,7 @@ namespace GameServer
 			var res = new SC_AuthentificationRes { m_ErrorCode = eChatErrorCode.ERR_NONE };
 			if (!Users.TryGetValue(req.m_AccessToken, out user))
 				res.m_ErrorCode = eChatErrorCode.ERR_CONN_REFUSE_FAILED;
-			else if (LoggedIn.Count(p => p.Token != req.m_AccessToken) >= m_capacity)
+			else if (LoggedIn.Count(p => p.User?.SameAccount(user) == false) >= m_capacity)
 				res.m_ErrorCode = eChatErrorCode.ERR_CONN_EXCEED_COUNT_LIMITED;
 			if (res.m_ErrorCode != eChatErrorCode.ERR_NONE)
 			{

@@ -40,7 +40,7 @@ namespace GameServer
 		/// <summary>Logs the client in as the token's account. The same account on an older link of these servers, by any session of its: that one is told (sub, notice) and logged out, its link left for the client to close.</summary>
 		public static void LogIn(Peer peer, long token, ChatUser user, IEnumerable<SocketServer> servers, int sub, object notice)
 		{
-			foreach (Peer old in servers.SelectMany(s => s.LoggedIn).Where(p => p != peer && p.User.SameAccount(user)))
+			foreach (Peer old in servers.SelectMany(s => s.LoggedIn).Where(p => p != peer && p.User?.SameAccount(user) == true))
 			{
 				old.SendPacket(sub, notice);
 				old.User = null;
