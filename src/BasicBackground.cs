@@ -143,7 +143,10 @@ public class BasicBackground : MonoBehaviour {
 			   opt.fill_type == UIBasicSprite.Type.Filled)
 				Temp.GetComponent<UISprite>().MakePixelPerfect();
 			else
-				Temp.transform.localScale = new Vector3(opt.width,opt.height, 1);
+			{
+				Temp.GetComponent<UISprite>().width = opt.width;
+				Temp.GetComponent<UISprite>().height = opt.height;
+			}
 		}
 	}
 }
