@@ -501,6 +501,7 @@ public class CommonTopMenuGlobal : MonoBehaviour
                }
                else
                {
+                  LoadingPanelManager.HideTransparent("ProcessFriendInviteNotify");
                   PopupManager.ViewPopup2(Localization.Get("POPUP2_03"), null, null, PopupColorType.Yellow);
                }
             };
@@ -519,6 +520,7 @@ public class CommonTopMenuGlobal : MonoBehaviour
                }
                else
                {
+                  LoadingPanelManager.HideTransparent("ProcessFriendInviteNotify");
                   PopupManager.ViewPopup2(Localization.Get("POPUP2_03"), null, null, PopupColorType.Yellow);
                }
             };

@@ -294,6 +294,17 @@ public class PvpTests : ServerTest
 			Assert.Equal( ePVPErrorCode.ERR_INVITE_REJECTED, res.m_ErrorCode );
 			Engine.Step( 2 );
 
+			// Accepted with no tee peg: the popup says so and the screen is not left blocked.
+			CommonDataCenter.SetTEEPEG( 0 );
+			bob.client.SendCS_FriendInvite( Server.Player.gameNick, 2 );
+			Assert.True( Pump( () => Object.FindObjectOfType<Popup_PVPInvite>() != null ) );
+			Object.FindObjectOfType<Popup_PVPInvite>().OnButton_Accept();
+			Assert.True( Pump( () => Object.FindObjectOfType<Popup2>() != null ) );
+			Assert.False( LoadingPanelManager.Instance.loadingTransparent.activeSelf );
+			Object.FindObjectOfType<Popup2>().OnButton_Confirm();
+			CommonDataCenter.SetTEEPEG( tees );
+			Engine.Step( 2 );
+
 			// Accepted: the player moves to Bob's server and into his room.
 			bob.client.SendCS_FriendInvite( Server.Player.gameNick, 2 );
 			Assert.True( Pump( () => Object.FindObjectOfType<Popup_PVPInvite>() != null ) );
