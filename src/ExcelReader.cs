@@ -2,6 +2,7 @@ using UnityEngine;
 using System.IO;
 using System;
 using System.Text;
+using System.Globalization;
 using System.Collections.Generic;
 
 public class ExcelReader {
@@ -45,7 +46,8 @@ public class ExcelReader {
 	
 	public string GetString(int row, int col)
 	{
-		// A row or column out of range gives null, which GetNumber and GetFloat turn into 0.
+		// A row or column out of range gives null, which GetNumber and GetFloat turn into 0, as they
+		// do an empty cell.
 		if(row < 0 || row >= RowIndex) return null;
 		if(col < 0 || col >= rowDatas[row].Length) return null;
 		if(rowDatas[row].GetValue(col) == null) return string.Empty;
@@ -55,7 +57,7 @@ public class ExcelReader {
 	public int GetNumber(int row, int col)
 	{
 		string str = GetString(row, col);
-		if(str != null)
+		if(!string.IsNullOrEmpty(str))
 			return int.Parse(str);
 		return 0;
 	}
@@ -63,8 +65,8 @@ public class ExcelReader {
 	public float GetFloat(int row, int col)
 	{
 		string str = GetString(row, col);
-		if(str != null)
-			return float.Parse(str);
+		if(!string.IsNullOrEmpty(str))
+			return float.Parse(str, CultureInfo.InvariantCulture);
 		return 0;
 	}
 }
