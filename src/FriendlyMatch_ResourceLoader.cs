@@ -255,7 +255,10 @@ public class FriendlyMatch_ResourceLoader
                 m_dic_check_list[response.index] = true;
         }
         else
+        {
+            m_dic_check_list[response.index] = true;
             loadState = eLoadState.End;
+        }
     }
 
     void CostumeDownloaded(ResourceResponse response)
@@ -268,6 +271,9 @@ public class FriendlyMatch_ResourceLoader
                 m_dic_check_list[response.index] = true;
         }
         else
+        {
+            m_dic_check_list[response.index] = true;
             loadState = eLoadState.End;
+        }
     }
 }
