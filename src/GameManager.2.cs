@@ -247,10 +247,9 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
         // marked progressed so this runs only once.
         if (CommonDataCenter.m_shot_progressed == false)
         {
-            // shot_info_origin is a new, default object and is not filled by SecureToOrigin, so
-            // the copied fields come from its defaults.
-            Shared.ShotProgress shot_info_origin = new Shared.ShotProgress();
-            ShotProgress_Secure.SecureToOrigin(CommonDataCenter.m_progressGameInfo);
+            // shot_info_origin is filled from the stored game info by SecureToOrigin, so the
+            // copied fields come from the stored shot.
+            Shared.ShotProgress shot_info_origin = ShotProgress_Secure.SecureToOrigin(CommonDataCenter.m_progressGameInfo);
 
             var doshot_result = new JALMETEC_PACKET.SC_DoShot();
             doshot_result.error_info.error_code = Shared.eErrorCode.ERR_SUCCEED;
