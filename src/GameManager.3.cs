@@ -438,13 +438,11 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage> {
 	        
 
 		// If the shot progress has not arrived, a result is rebuilt locally and processed so the
-		// flow does not stall. The fields are copied from a fresh ShotProgress, not from the
-		// converted progress info.
+		// flow does not stall. The fields are copied from the converted progress info.
 		if( !CommonDataCenter.m_shot_progressed ) 
 		{
 			// 오토모드에서 결과값이 오기 전에 끝나는 버그 처리
-			Shared.ShotProgress temp_sp = new ShotProgress();
-			ShotProgress_Secure.SecureToOrigin(CommonDataCenter.m_progressGameInfo);
+			Shared.ShotProgress temp_sp = ShotProgress_Secure.SecureToOrigin(CommonDataCenter.m_progressGameInfo);
 
 			JALMETEC_PACKET.SC_DoShot do_shot = new JALMETEC_PACKET.SC_DoShot ();
 			do_shot.error_info.error_code = eErrorCode.ERR_SUCCEED;
