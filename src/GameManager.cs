@@ -652,7 +652,7 @@ public partial class GameManager : StateMachine<InGameState, InGameMessage>
             // that has finished the hole or has no shot result, gets order 0.
             for (int i = 0; i < CommonDataCenter.m_PVPUserInfoUI_ItemList.Count; ++i)
             {
-                if (!order_list.Contains(i))
+                if (!order_list.Contains(i) && GetUserData(i, false) != null)
                 {
                     GetUserData(i, false).currentOrder = 0;
                 }
