@@ -58,7 +58,7 @@ public class InGameUI_SkillChangerItem : MonoBehaviour
 		if( active_skill > 0 )
 		{
 			// When nothing is cached the skill is looked up by index on the club skin; no match
-			// leaves it null and the line below it throws.
+			// shows the empty slot instead.
 			if( m_skill_info == null )
 			{
 				Shared.Global_ClubSkinItemInstance s_item = CommonDataCenter.GetCharacterDetail().club_skin_instance;
@@ -86,11 +86,18 @@ public class InGameUI_SkillChangerItem : MonoBehaviour
 				}
 			}
 
+			if( m_skill_info == null )
+			{
+				Update_Sprite( 0 );
+				return;
+			}
+
 			Sprite_Skill.spriteName = m_skill_info.skill_icon;
 
 			Sprite_Skill.MakePixelPerfect();
 			Sprite_Skill.transform.localScale = Vector3.one * 0.5f;
 
+			Label_Name.gameObject.SetActive(true);
 			Label_Name.text = Localization.Get(m_skill_info.skill_name);
 			Label_Num.gameObject.SetActive(false);
 			Label_Level.text = string.Format("Lv.{0}", m_skill_info.skill_lv);
