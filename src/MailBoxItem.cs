@@ -37,7 +37,7 @@ public class MailBoxItem : MonoBehaviour
 	
 	/// <summary>
 	/// bg_list and bg_time_list are indexed directly by mailType, so they only cover types 0 to 2.
-	/// A mailType of 3 or more would index past the end.
+	/// A mailType of 3 or more uses the last entry.
 	/// </summary>
 	readonly string[] bg_list =
 	{
@@ -105,8 +105,8 @@ public class MailBoxItem : MonoBehaviour
 		
 		// The expiry-background sprite is set here for every type, but it is hidden later for
 		// notices.
-		Sprite_Bg.spriteName = bg_list[(int)info.mailType];
-		Sprite_Bg_time.spriteName = bg_time_list[(int)info.mailType];
+		Sprite_Bg.spriteName = bg_list[Mathf.Min((int)info.mailType, bg_list.Length - 1)];
+		Sprite_Bg_time.spriteName = bg_time_list[Mathf.Min((int)info.mailType, bg_time_list.Length - 1)];
 		
 		string title = string.Empty;
 		string desc = string.Empty;
@@ -427,6 +427,14 @@ public class MailBoxItem : MonoBehaviour
 		{
 			Button_Arrow.gameObject.SetActive(false);
 			Label_Content.overflowMethod = UILabel.Overflow.ResizeHeight;
+			// A notice row that was expanded before goes back to its short layout; other mail rows
+			// never expand and never had their layout cached by InitItem.
+			if (info.mailType == (int)eMailType.NOTICE)
+			{
+				Sprite_Bg.transform.localPosition = new Vector3(Sprite_Bg.transform.localPosition.x, default_bg_y, Sprite_Bg.transform.localPosition.z);
+				Sprite_Bg.height = default_bg_height;
+				Button_Arrow.transform.localPosition = new Vector3(Button_Arrow.transform.localPosition.x, default_arrow_y, Button_Arrow.transform.localPosition.z);
+			}
 		}
 	}
 	
