@@ -483,7 +483,7 @@ public class MissionDataCenter : MonoBehaviour
 
     public static void Clear()
     {
-        mission.Clear();
+        mission = new List<StageMissionInfo>();
         // Resets the snapshot by the game index rather than a step index.
         pre_mission_progress.Init(CommonDataCenter.m_GlobalStageModeData.game_idx);
         s_isUpdatedMissionProgress = false;
