@@ -57,12 +57,15 @@ public class PVP_FriendlyMatchInfo : MonoBehaviour
 		}
 		label_Streak.text = string.Format(Localization.Get("PVP_FRIENDLY_MATCH_TOTAL_WIN"), curWinGame);
 		label_StreakPrize.text = string.Format("x {0:n0}", rewardItemQty);
-		// Clear runs before the swap, so when the field already holds the previous caller's list,
-		// that list is emptied too.
-		matchRecordList.Clear();
+		// Clear runs only when no list is passed, so when the field already holds the previous
+		// caller's list, that list is emptied then.
 		if (friendlyMatchRecord != null)
 		{
 			matchRecordList = friendlyMatchRecord;
+		}
+		else
+		{
+			matchRecordList.Clear();
 		}
 		int count = matchRecordList.Count;
 		if (count == 0)
