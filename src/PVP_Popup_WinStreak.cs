@@ -82,6 +82,7 @@ public class PVP_Popup_WinStreak : MonoBehaviour
         if(winCount > 0)
         {
             sprite_WinStreakIcon.spriteName = "fm_10";
+            sprite_WinStreakIcon.gameObject.SetActive(true);
             label_WinStreak.text = string.Format(Localization.Get("PVP_FRIENDLY_MATCH_WIN_STREAK"), winCount);
             label_WinStreak.gameObject.SetActive(true);
             label_WinStreak.color = labelColors[0];
@@ -98,6 +99,7 @@ public class PVP_Popup_WinStreak : MonoBehaviour
         else if(winCount < 0)
         {
             sprite_WinStreakIcon.spriteName = "fm_11";
+            sprite_WinStreakIcon.gameObject.SetActive(true);
             // After a loss the title shows the lost streak from prevWinCount, because winCount is
             // negative here.
             label_WinStreak.text = string.Format(Localization.Get("PVP_FRIENDLY_MATCH_WIN_STREAK"), prev_count);
@@ -115,8 +117,8 @@ public class PVP_Popup_WinStreak : MonoBehaviour
 
         else
         {
-            // This branch hides the icon, but the win and loss branches never reactivate it, so it
-            // stays hidden if SetData is later called with a nonzero count.
+            // This branch hides the icon; the win and loss branches show it again if SetData is
+            // later called with a nonzero count.
             sprite_WinStreakIcon.gameObject.SetActive(false);
             label_WinStreak.gameObject.SetActive(false);
             label_WinStreakDesc.gameObject.SetActive(false);

@@ -346,6 +346,17 @@ public class PvpLobbyTests : ServerTest
 		Assert.Equal( string.Format( Localization.Get( "PVP_FRIENDLY_MATCH_TOTAL_WIN" ), 2 ), room.matchInfo.label_Streak.text );
 		Assert.Equal( "x 200", room.matchInfo.label_StreakPrize.text );
 		Assert.Equal( -1, room.failedProductionIndex );
+
+		// Opened with no streak the popup hides its icon; opened again after a win it shows it.
+		Server.Lobby.streak.Clear();
+		room.SetMatchState( eFriendlyMatchState.MatchInfo );
+		Assert.True( Pump( () => popup.gameObject.activeSelf && popup.label_ChallengeDesc.gameObject.activeSelf ) );
+		Assert.False( popup.sprite_WinStreakIcon.gameObject.activeSelf );
+		Assert.True( Pump( () => !popup.gameObject.activeSelf ) );
+		Server.Lobby.streak.Add( new FriendlyMatchRecord { curWin = 1, gameOrder = 1 } );
+		room.SetMatchState( eFriendlyMatchState.MatchInfo );
+		Assert.True( Pump( () => popup.gameObject.activeSelf && popup.label_WinStreak.gameObject.activeSelf ) );
+		Assert.True( popup.sprite_WinStreakIcon.gameObject.activeSelf );
 	}
 
 	[Fact]
