@@ -1234,6 +1234,10 @@ public class Panel_MailBox : MonoBehaviour
 					}
 				}
 
+				List<MailInfo> notice_tap;
+				if( mail_tap_items != null && mail_tap_items.TryGetValue( eMailCategory.NOTICE, out notice_tap ) )
+					notice_tap.Remove( info );
+
 				mail_list.RemoveAt(i);
 				break;
 			}

@@ -175,6 +175,7 @@ public class MailTests : ServerTest
 		box.OnBtn_NoticeTap();
 		LobbyUi.Active<MailBoxItem>( box.Table_Notice )[ 0 ].OnBtn_OK();
 		Assert.Equal( 10, CommonDataCenter.mail_count );
+		Assert.Empty( LobbyUi.Active<MailBoxItem>( box.Table_Notice ) );
 
 		Relaunch();
 		Scenes.BuildKeptObjects();
