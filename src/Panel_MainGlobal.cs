@@ -424,7 +424,7 @@ public class Panel_MainGlobal : MonoBehaviour {
             JALMETEC_PACKET.SC_SocialAttendance packet = LitJson.JsonMapper.ToPacketObject<JALMETEC_PACKET.SC_SocialAttendance>(www.text, PacketManager.Instance.asy, PacketManager.Instance.compressCD, true);
             if(packet != null) {
                 // ALREADY_TAKEN is treated like success, so the panels still open, but the pass
-                // flag is set. Other errors leave the flow waiting in SET_CLUB.
+                // flag is set. Other errors move the flow on to the package popup step.
                 if(packet.error_info.error_code == Shared.eErrorCode.SUCCESS || packet.error_info.error_code == Shared.eErrorCode.ERR_SOCIAL_ATTENDANCE_ALREADY_TAKEN) {
                     if(packet.error_info.error_code == Shared.eErrorCode.ERR_SOCIAL_ATTENDANCE_ALREADY_TAKEN) {
                         CommonDataCenter.is_SocialAttendancePass = true;
@@ -434,9 +434,11 @@ public class Panel_MainGlobal : MonoBehaviour {
                     }
                     CommonDataCenter.m_SocialAttendance = packet;
                     DailyBonusStep();
+                    yield break;
                 }
             }
         }
+        SetProcessState(eMainGlobalState.POPUP_PACKAGE_ENTER);
     }
 
     private void MainGlobalProcess_AttendaceReward() {

@@ -158,6 +158,14 @@ public class LobbyTests : ServerTest
 		Assert.Equal( 2, CommonDataCenter.mail_count );
 		Assert.True( Shown( "Main_Achievement" ) );
 		Assert.False( main.Sprite_NewAchievement.enabled );
+
+		// Attendance refused by the server: the entry steps go on without the daily panels.
+		CommonDataCenter.m_SocialAttendance = null;
+		CommonDataCenter.is_SocialAttendancePass = false;
+		Server.Handle<CS_SocialAttendance>( "SOCIAL/Attendance.aspx", r => new SC_SocialAttendance( r.packet_sequence ) { error_info = new ErrorInfo { error_code = eErrorCode.ERR_UNKNOWN } } );
+		main = Enter();
+		Assert.True( Engine.RunUntil( () => State( main ) == eMainGlobalState.NONE, 5f ) );
+		Assert.False( Shown( "Panel_DailyBonus" ) );
 	}
 
 	[Fact]
