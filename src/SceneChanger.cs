@@ -184,7 +184,7 @@ public class SceneChanger : MonoBehaviour
         // key is read only when no load is pending.
         if (m_bBegin == false)
         {
-            if (Input.GetKeyDown(KeyCode.Escape))
+            if (Input.GetKeyDown(KeyCode.Escape) && m_bLoadingCheck == false)
             {
                 SoundManager.PlayEffectSound(eEffectSound.BASIC_BUTTON, 0f); 
                
@@ -428,12 +428,12 @@ public class SceneChanger : MonoBehaviour
             CreateCharacterGlobal_Main createMainView = _panel1.GetComponent<CreateCharacterGlobal_Main>();
             if (createMainView != null)
             {
-                isEscapeExecuted = createMainView.OnBackKeyFunc();
+                isEscapeExecuted |= createMainView.OnBackKeyFunc();
             }
         }
 
         // The quit prompt appears only when no panel was closed and CreateCharacter_Main did not
-        // handle the key. OnBackKeyFunc's result overrides the earlier flag.
+        // handle the key. OnBackKeyFunc's result is combined with the earlier flag.
         if (isEscapeExecuted == false && m_bQuitPopupOpened == false)
         {
             PopupManager.ViewPopup2(Localization.Get("POPUP2_11"), CallBack_Quit, CallBack_Cancel, PopupColorType.Yellow);

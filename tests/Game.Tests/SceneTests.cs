@@ -134,6 +134,13 @@ public class SceneTests : EngineTest
 	{
 		SceneChanger.instance.LoadLevelAndPushStack( "Scene_ShopGlobal" );
 		Arrive( "Scene_ShopGlobal" );
+		// A back key while the next load waits to start is not read, so that load goes on.
+		SceneChanger.instance.LoadLevelAndPushStack( "Scene_LockerRoom" );
+		Engine.Step();
+		BackKey();
+		Arrive( "Scene_LockerRoom" );
+		BackKey();
+		Arrive( "Scene_ShopGlobal" );
 		BackKey();
 		Arrive( "Scene_MainGlobal" );
 
