@@ -31,16 +31,16 @@ namespace Shared
 			lock (m_itemInfoDic)
 			{
 				// The staging dictionary itself becomes the live one, so both fields point to the
-				// same object afterwards and the next OnReload clears the live data too.
+				// same object afterwards until the next OnReload starts a new staging dictionary.
 				m_itemInfoDic = m_itemInfoDicMock;
 			}
 		}
 
 		public bool OnReload()
 		{
-			// Clearing happens before the file loads, so a failed reload leaves the staging
-			// dictionary empty.
-			m_itemInfoDicMock.Clear();
+			// A new staging dictionary is created before the file loads, so a failed reload leaves
+			// the staging dictionary empty and the live one untouched.
+			m_itemInfoDicMock = new Dictionary<int, BaseEquipItemInfo>();
 
 			string[] txts;
             if (false == GetContext().LoadFile(sourceName, out txts))
