@@ -44,15 +44,14 @@ namespace Shared {
     {
       lock (m_objDic)
       {
-        // Live and staging now share one dictionary, so a later reload clears what readers are
-        // using.
+        // Live takes the staged dictionary; the next reload stages into a new one.
         m_objDic = m_objDicMock;
       }
     }
 
     public bool OnReload()
     {
-      m_objDicMock.Clear();
+      m_objDicMock = new Dictionary<int, Dictionary<int, FlyingObj>>();
 
       initialized = false;
 
@@ -110,10 +109,8 @@ namespace Shared {
           // A repeated object index within one map overwrites the earlier row.
           objDic[ flyobj.index ] = flyobj;
 
-          // A map is added only when its first row is visible. If its first row is invisible, a
-          // fresh dictionary is built for each of its rows and discarded, so the map's objects are
-          // dropped until some later row is visible.
-          if ( !contains && flyobj.isVisible )
+          // A map is added when its first row is read.
+          if ( !contains )
           {
             m_objDicMock.Add(map_index, objDic );
           }

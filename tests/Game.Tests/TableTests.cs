@@ -129,11 +129,11 @@ public class TableTests : EngineTest
 			"Global_Map.txt", "#\nDATAROW\t10\t1\t2\n", "Global_PuttingInfo.txt", "", "Global_StepbyInfo.txt", "" ) ) );
 		Assert.EndsWith( "(2번째 줄)", Global_MapTable.Instance.LastError );
 
-		// Flying objects: a map is kept only from its first visible row on.
+		// Flying objects: a map keeps its rows from the first on, an invisible first row too.
 		string obj = "\t0\t0\t0\t1\t0\t{0}\t1\t1\t1\t1\t0\t0\t0\t0\n";
 		Assert.True( Reload( FlyingObjTable.Instance, Folder( "FlyingObjTable.txt",
 			"DATAROW\t5\t1" + string.Format( obj, 0 ) + "DATAROW\t5\t2" + string.Format( obj, 1 ) + "DATAROW\t5\t3" + string.Format( obj, 0 ) ) ) );
-		Assert.Equal( new[] { 2, 3 }, FlyingObjTable.GetObjectDic( 5 ).Keys.OrderBy( x => x ).ToArray() );
+		Assert.Equal( new[] { 1, 2, 3 }, FlyingObjTable.GetObjectDic( 5 ).Keys.OrderBy( x => x ).ToArray() );
 	}
 
 	[Fact]
