@@ -37,7 +37,7 @@ namespace Shared {
 
     public bool OnReload()
     {
-      m_rewardDicMock.Clear();
+      m_rewardDicMock = new Dictionary<int, List<AttendanceMonthlyItem>>();
 
       initialized = false;
 
