@@ -34,6 +34,7 @@ namespace Shared
 			lock (m_itemInfoDic)
 			{			    
 				m_itemInfoDic = m_itemInfoDicMock;
+				m_itemInfoDicMock = new Dictionary<int, Global_BallItemInfo>();
 			}
 		}
 		
