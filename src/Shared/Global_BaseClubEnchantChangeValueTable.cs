@@ -59,7 +59,7 @@ namespace Shared
 
             // Rows are grouped by item index rather than deduplicated, so every row for a club is
             // kept in file order.
-            m_infoDicMock.Clear();
+            m_infoDicMock = new Dictionary<int, List<Global_BaseClubEnchantChangeValueInfo>>();
 
             string[] txts;
 			if (false == GetContext().LoadFile(sourceName, out txts))
