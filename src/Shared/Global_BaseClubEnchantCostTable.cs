@@ -57,7 +57,7 @@ namespace Shared
 		{
 			initialized = false;
 
-            m_infoDicMock.Clear();
+            m_infoDicMock = new Dictionary<int, List<Global_BaseClubEnchantCostInfo>>();
 
             string[] txts;
 			if (false == GetContext().LoadFile(sourceName, out txts))
