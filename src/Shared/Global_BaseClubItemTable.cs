@@ -75,7 +75,7 @@ namespace Shared
 		{
 			initialized = false;
 
-            m_baseClubItemInfoDicMock.Clear();
+            m_baseClubItemInfoDicMock = new Dictionary<int, Global_BaseClubItemInfo>();
 
             string[] txts;
 			if (false == GetContext().LoadFile(sourceName, out txts))
