@@ -29,9 +29,10 @@ namespace Shared
 		{
 			lock (m_buffItemInfoDic)
 			{
-				// Publishes by reference, so live and staging become the same instance; the next
-				// reload's Clear empties the live table too until it refills.
+				// Publishes by reference, then gives staging a fresh instance so the next
+				// reload's Clear leaves the live table untouched.
 				m_buffItemInfoDic = m_buffItemInfoDicMock;
+				m_buffItemInfoDicMock = new Dictionary<int, BuffItemInfo>();
 			}
 		}
 
