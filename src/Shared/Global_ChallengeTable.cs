@@ -75,10 +75,12 @@ namespace Shared
             lock (m_challengeInfoDic)
             {
                 m_challengeInfoDic = m_challengeInfoDicMock;
+                m_challengeInfoDicMock = new Dictionary<int, ChallengeInfo>();
             }
 			lock (m_ChallengeRechargeCostDic)
 			{
 				m_ChallengeRechargeCostDic = m_ChallengeRechargeCostDicMock;
+				m_ChallengeRechargeCostDicMock = new Dictionary<int, ChallengeRechargeCost>();
 			}
         }
 
