@@ -49,9 +49,8 @@ namespace Shared
 		public bool OnReload()
 		{
 			initialized = false;
-			// After the first swap this Clear also empties the live dictionary, since both fields
-			// share one instance.
-			m_ItemInfoDicMock.Clear();
+			// A fresh instance is filled, so the live dictionary stays untouched until the swap.
+			m_ItemInfoDicMock = new Dictionary<int, List<Global_ClothesDrawItemChanceInfo>>();
 
 
 			string[] datasMain;
