@@ -52,7 +52,7 @@ namespace Shared
 		public bool OnReload()
 		{
 			initialized = false;
-			m_ItemInfoDicMock.Clear();
+			m_ItemInfoDicMock = new Dictionary<int, Global_ClothesDrawItemInfo>();
 
 
 			string[] datasMain;
