@@ -66,7 +66,7 @@ namespace Shared
 		public bool OnReload()
 		{
 			initialized = false;
-			m_infoDicMock.Clear();
+			m_infoDicMock = new Dictionary<int, Global_ClothesItemEnchantPatternInfo>();
 
 
 			string[] datasMain;
