@@ -59,8 +59,8 @@ namespace Shared
 		{
 			lock (m_mapDic)
 			{
-				// After this assignment, live and staging refer to one dictionary. The Clear at
-				// the start of the next reload therefore also empties the live table until the new
+				// After this assignment, live and staging refer to one dictionary. The next reload
+				// gives staging a new dictionary, so the live table stays intact until the new
 				// data is applied.
 				m_mapDic = m_mapDicMock;
 			}
@@ -81,7 +81,7 @@ namespace Shared
 			m_metaDic.Clear();
 			m_optionDic.Clear();
 
-			m_mapDicMock.Clear();
+			m_mapDicMock = new Dictionary<int, GlobalMapInfo>();
 
 			string[] filelist = null;
 			if (!GetContext().LoadFile(sourceName, out filelist))
