@@ -57,8 +57,8 @@ namespace Shared
 		}
 
 		/// <summary>
-		/// After the swap, live and staging share one instance, so the next reload's Clear empties
-		/// live data until the new data is applied.
+		/// After the swap, live and staging share one instance until the next reload gives
+		/// staging fresh dictionaries, so live data stays intact until the new data is applied.
 		/// </summary>
 		public void ApplyTable()
 		{
@@ -81,9 +81,9 @@ namespace Shared
 		{
 			initialized = false;
 
-			m_itemHole3DicMock.Clear();
-			m_itemHole9DicMock.Clear();
-			m_itemHole1DicMock.Clear();
+			m_itemHole3DicMock = new Dictionary<int, Global_PVPMapGroup>();
+			m_itemHole9DicMock = new Dictionary<int, Global_PVPMapGroup>();
+			m_itemHole1DicMock = new Dictionary<int, Global_PVPMapGroup>();
 
 			string[] filelist = null;
 			if (!GetContext().LoadFile(sourceName, out filelist))
