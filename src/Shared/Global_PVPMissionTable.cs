@@ -80,8 +80,8 @@ namespace Shared
 		{
 			initialized = false;
 
-			m_MissionDicMock.Clear();
-			m_FormularDicMock.Clear();
+			m_MissionDicMock = new Dictionary<int, Global_PVPMission>();
+			m_FormularDicMock = new Dictionary<int, PVPMissionConditionGroup>();
 
 			string[] filelist = null;
 			if (!GetContext().LoadFile(sourceName, out filelist))
