@@ -60,7 +60,7 @@ namespace Shared
 		{
 			initialized = false;
 
-			m_bonusDicMock.Clear();
+			m_bonusDicMock = new Dictionary<int, Global_PvpHoleOutBonus>();
 
 			string[] filelist = null;
 			if (!GetContext().LoadFile(sourceName, out filelist))
