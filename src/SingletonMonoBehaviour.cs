@@ -40,7 +40,7 @@ public abstract class SingletonMonoBehaviour<T> : MonoBehaviour where T : Compon
 	public virtual void Awake()
 	{
 		// Make sure we got only one instance of our MonoBehaviour running in our game!
-		if (instance == null)
+		if (instance == null || instance == this)
 		{
 			instance = this as T;
 			Init();
