@@ -63,9 +63,8 @@ namespace Shared
 		public bool OnReload()
 		{
 			initialized = false;
-			// Clearing staging also clears the live table after the first ApplyTable, because both
-			// fields then point at one dictionary.
-			m_buyItemInfoDicMock.Clear();
+			// Staging gets a new dictionary, so the live table stays as it is until ApplyTable.
+			m_buyItemInfoDicMock = new Dictionary<int, BuyItemInfo>();
 			
 			
 			string[] datasMain;
