@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 ///////////////////////////////////////////////////////////////////////////////////////
 namespace Shared {
   /// <summary>
@@ -90,20 +91,20 @@ namespace Shared {
 
           FlyingObj flyobj = new FlyingObj();
           flyobj.index = byte.Parse( token[j++] );
-          flyobj.x = float.Parse( token[j++] );
-          flyobj.y = float.Parse( token[j++] );
-          flyobj.z = float.Parse( token[j++] );
+          flyobj.x = float.Parse( token[j++], CultureInfo.InvariantCulture );
+          flyobj.y = float.Parse( token[j++], CultureInfo.InvariantCulture );
+          flyobj.z = float.Parse( token[j++], CultureInfo.InvariantCulture );
           flyobj.object_type = (eFlying_ObjectType)int.Parse( token[j++] );
           flyobj.sub_type = byte.Parse( token[j++] );
           // Only the value 1 means true; any other number means false.
           flyobj.isVisible = int.Parse( token[j++] ) == 1;
           flyobj.isOnce = int.Parse( token[j++] ) == 1;
-          flyobj.Sx = float.Parse( token[j++] );
-          flyobj.Sy = float.Parse( token[j++] );
-          flyobj.Sz = float.Parse( token[j++] );
-          flyobj.Rx = float.Parse( token[j++] );
-          flyobj.Ry = float.Parse( token[j++] );
-          flyobj.Rz = float.Parse( token[j++] );
+          flyobj.Sx = float.Parse( token[j++], CultureInfo.InvariantCulture );
+          flyobj.Sy = float.Parse( token[j++], CultureInfo.InvariantCulture );
+          flyobj.Sz = float.Parse( token[j++], CultureInfo.InvariantCulture );
+          flyobj.Rx = float.Parse( token[j++], CultureInfo.InvariantCulture );
+          flyobj.Ry = float.Parse( token[j++], CultureInfo.InvariantCulture );
+          flyobj.Rz = float.Parse( token[j++], CultureInfo.InvariantCulture );
           flyobj.rewardSeq = int.Parse( token[j++] );
 
           // A repeated object index within one map overwrites the earlier row.

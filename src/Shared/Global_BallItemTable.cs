@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 ///////////////////////////////////////////////////////////////////////////////////////
 namespace Shared
 {
@@ -71,7 +72,7 @@ namespace Shared
 
 				    info.item_index = int.Parse(token[j++]);
 				    info.ball_option_cd = byte.Parse(token[j++]);
-				    info.ball_option_value = float.Parse(token[j++]);
+				    info.ball_option_value = float.Parse(token[j++], CultureInfo.InvariantCulture);
                     info.max_durability = int.Parse( token[j++] );
                     info.item_img = token[j++];
                     info.item_model = token[j++];

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 ///////////////////////////////////////////////////////////////////////////////////////
 namespace Shared
 {
@@ -86,7 +87,7 @@ namespace Shared
 				    info.item_index = int.Parse(token[j++]);
 				    info.enchant_option_cd = int.Parse(token[j++]);
 				    info.change_option_cd = int.Parse(token[j++]);
-				    info.change_value = float.Parse(token[j++]);
+				    info.change_value = float.Parse(token[j++], CultureInfo.InvariantCulture);
 					
 					if (!m_infoDicMock.ContainsKey(info.item_index))
 					{

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 ///////////////////////////////////////////////////////////////////////////////////////
 namespace Shared
 {
@@ -104,13 +105,13 @@ namespace Shared
 				    info.item_index = int.Parse(token[j++]);
 				    info.club_kind_cd = int.Parse(token[j++]);
 				    info.club_detail_kind_cd = int.Parse(token[j++]);
-				    info.driving_distance = float.Parse(token[j++]);
-				    info.landing_modify_factor = float.Parse(token[j++]);
-				    info.power_gauge_speed = float.Parse(token[j++]);
-				    info.nice_shot_zone_area_init = float.Parse(token[j++]);
-				    info.rough_bunker_penalty_decrease = float.Parse(token[j++]);
-				    info.putting_guide_length = float.Parse(token[j++]);
-				    info.auto_putting_length = float.Parse(token[j++]);
+				    info.driving_distance = float.Parse(token[j++], CultureInfo.InvariantCulture);
+				    info.landing_modify_factor = float.Parse(token[j++], CultureInfo.InvariantCulture);
+				    info.power_gauge_speed = float.Parse(token[j++], CultureInfo.InvariantCulture);
+				    info.nice_shot_zone_area_init = float.Parse(token[j++], CultureInfo.InvariantCulture);
+				    info.rough_bunker_penalty_decrease = float.Parse(token[j++], CultureInfo.InvariantCulture);
+				    info.putting_guide_length = float.Parse(token[j++], CultureInfo.InvariantCulture);
+				    info.auto_putting_length = float.Parse(token[j++], CultureInfo.InvariantCulture);
 				    info.model_file_name = token[j++];
 				    info.image_file_name = token[j++];
 

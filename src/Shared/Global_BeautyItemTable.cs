@@ -19,7 +19,7 @@ namespace Shared
 			info.skin_color.r = byte.Parse(split[2]);
 			info.skin_color.g = byte.Parse(split[3]);
 			info.skin_color.b = byte.Parse(split[4]);
-			info.skin_factor = float.Parse(split[5]);
+			info.skin_factor = float.Parse(split[5], System.Globalization.CultureInfo.InvariantCulture);
 			return info;
 		}
 

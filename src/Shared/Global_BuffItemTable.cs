@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace Shared
 {
@@ -80,7 +81,7 @@ namespace Shared
 					buffItemInfo.name				= lineData[column++];
 					buffItemInfo.name_key			= lineData[column++];
 					buffItemInfo.optionCD			= byte.Parse(lineData[column++]);
-					buffItemInfo.optionValue		= float.Parse(lineData[column++]);
+					buffItemInfo.optionValue		= float.Parse(lineData[column++], CultureInfo.InvariantCulture);
 					buffItemInfo.imgName			= lineData[column++];
 					buffItemInfo.desc_key			= lineData[column++];
 					// Any nonzero byte counts as exposed; a value outside 0-255 throws and fails

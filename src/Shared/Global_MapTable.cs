@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace Shared
 {
@@ -157,9 +158,9 @@ namespace Shared
 					metaInfo.greenMapPower = byte.Parse(split[idx++]);
 					metaInfo.distance = int.Parse(split[idx++]);
 					metaInfo.fieldLevel = (eFieldLevel)int.Parse(split[idx++]);
-					metaInfo.centerX = float.Parse(split[idx++]);
-					metaInfo.centerZ = float.Parse(split[idx++]);
-					metaInfo.radius = float.Parse(split[idx++]);
+					metaInfo.centerX = float.Parse(split[idx++], CultureInfo.InvariantCulture);
+					metaInfo.centerZ = float.Parse(split[idx++], CultureInfo.InvariantCulture);
+					metaInfo.radius = float.Parse(split[idx++], CultureInfo.InvariantCulture);
 					metaInfo.descPvpGreenLv = (eGreenLevel)(int.Parse(split[idx++]));
 
 					m_metaDic.Add(metaInfo.index, metaInfo);
@@ -202,8 +203,8 @@ namespace Shared
 					// i is only assigned here. The error message reports j, the line position.
 					i = OptionInfo.index;
 
-					OptionInfo.startX = float.Parse(split[idx++]);
-					OptionInfo.startY = float.Parse(split[idx++]);
+					OptionInfo.startX = float.Parse(split[idx++], CultureInfo.InvariantCulture);
+					OptionInfo.startY = float.Parse(split[idx++], CultureInfo.InvariantCulture);
 					OptionInfo.missionCode = (eStageMissionCode)System.Enum.Parse(typeof(eStageMissionCode), split[idx++]);
 					OptionInfo.excludeBattleMap = byte.Parse(split[idx++]); 
 					OptionInfo.introSkip = byte.Parse(split[idx++]); 
@@ -290,8 +291,8 @@ namespace Shared
 					StageModeCoursePutting info = new StageModeCoursePutting();
 					info.hole_sub_number = int.Parse(split[idx++]);
 					info.putting_number = byte.Parse(split[idx++]);
-					info.startPosX = float.Parse(split[idx++]);
-					info.startPosZ = float.Parse(split[idx++]);
+					info.startPosX = float.Parse(split[idx++], CultureInfo.InvariantCulture);
+					info.startPosZ = float.Parse(split[idx++], CultureInfo.InvariantCulture);
 					// Only the exact lowercase text "true" counts as true. "True", "1" and
 					// anything else are false.
 					info.is_consecutively = split[idx++].Equals("true") == true ? true : false;
@@ -339,8 +340,8 @@ namespace Shared
 
 					StageModeCourseStepBy info = new StageModeCourseStepBy();
 					info.step_number = byte.Parse(split[idx++]);
-					info.startPosX = float.Parse(split[idx++]);
-					info.startPosZ = float.Parse(split[idx++]);
+					info.startPosX = float.Parse(split[idx++], CultureInfo.InvariantCulture);
+					info.startPosZ = float.Parse(split[idx++], CultureInfo.InvariantCulture);
 
 					GlobalMapInfo mapInfo;
 					if (m_mapDicMock.TryGetValue(map_index, out mapInfo))

@@ -83,8 +83,8 @@ namespace Shared
 							licence.pos_x = int.Parse(split[idx++]);
 							licence.pos_y = int.Parse(split[idx++]);
 							licence.difficulty = byte.Parse(split[idx++]);
-							licence.diff_x = float.Parse(split[idx++]);
-							licence.diff_y = float.Parse(split[idx++]);
+							licence.diff_x = float.Parse(split[idx++], System.Globalization.CultureInfo.InvariantCulture);
+							licence.diff_y = float.Parse(split[idx++], System.Globalization.CultureInfo.InvariantCulture);
 							licence.show_type = byte.Parse(split[idx++]);
 							licence.infiniteMissionIndex = int.Parse(split[idx++]);
 							// The rest of the row is condition and value pairs.

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Shared;
@@ -129,11 +130,17 @@ public class TableTests : EngineTest
 			"Global_Map.txt", "#\nDATAROW\t10\t1\t2\n", "Global_PuttingInfo.txt", "", "Global_StepbyInfo.txt", "" ) ) );
 		Assert.EndsWith( "(2번째 줄)", Global_MapTable.Instance.LastError );
 
-		// Flying objects: a map keeps its rows from the first on, an invisible first row too.
-		string obj = "\t0\t0\t0\t1\t0\t{0}\t1\t1\t1\t1\t0\t0\t0\t0\n";
-		Assert.True( Reload( FlyingObjTable.Instance, Folder( "FlyingObjTable.txt",
-			"DATAROW\t5\t1" + string.Format( obj, 0 ) + "DATAROW\t5\t2" + string.Format( obj, 1 ) + "DATAROW\t5\t3" + string.Format( obj, 0 ) ) ) );
+		// Flying objects: a map keeps its rows from the first on, an invisible first row too; a device
+		// that writes a decimal comma reads the table's decimal points.
+		string obj = "\t1.5\t0\t0\t1\t0\t{0}\t1\t1\t1\t1\t0\t0\t0\t0\n";
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo( "de-DE" );
+		bool loaded = Reload( FlyingObjTable.Instance, Folder( "FlyingObjTable.txt",
+			"DATAROW\t5\t1" + string.Format( obj, 0 ) + "DATAROW\t5\t2" + string.Format( obj, 1 ) + "DATAROW\t5\t3" + string.Format( obj, 0 ) ) );
+		CultureInfo.CurrentCulture = culture;
+		Assert.True( loaded );
 		Assert.Equal( new[] { 1, 2, 3 }, FlyingObjTable.GetObjectDic( 5 ).Keys.OrderBy( x => x ).ToArray() );
+		Assert.Equal( 1.5f, FlyingObjTable.GetObjectDic( 5 )[ 1 ].x );
 	}
 
 	[Fact]
