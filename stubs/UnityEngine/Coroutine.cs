@@ -40,8 +40,7 @@ namespace UnityEngine
 					continue;
 				}
 				if (m_done) return;
-				object y = top.Current;
-				switch (y)
+				switch (top.Current)
 				{
 					case CustomYieldInstruction custom:
 						m_ready = () => !custom.keepWaiting;

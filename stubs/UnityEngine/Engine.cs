@@ -128,8 +128,7 @@ namespace UnityEngine
 		static void CallStart(MonoBehaviour mb)
 		{
 			mb.m_engineStarted = true;
-			object r = Invoke(mb, "Start", null);
-			if (r is IEnumerator e) StartCoroutine(mb, e, null);
+			if (Invoke(mb, "Start", null) is IEnumerator e) StartCoroutine(mb, e, null);
 		}
 
 		internal static void QueueDestroy(Object o) { if (!s_destroyQueue.Contains(o)) s_destroyQueue.Add(o); }
@@ -210,8 +209,7 @@ namespace UnityEngine
 		{
 			MethodInfo m = Find(mb.GetType(), name, arg == null ? 0 : 1);
 			if (m == null) return false;
-			object r = InvokeMethod(mb, m, arg);
-			if (r is IEnumerator e) StartCoroutine(mb, e, name);
+			if (InvokeMethod(mb, m, arg) is IEnumerator e) StartCoroutine(mb, e, name);
 			return true;
 		}
 
