@@ -357,7 +357,7 @@ namespace GameServer
 		{
 			room.GameId = ++s_nextGame;
 			room.Maps = Enumerable.Range(0, room.HoleCount).Select(i => s_mapPool[(i + s_random.Next(s_mapPool.Length)) % s_mapPool.Length]).ToList();
-			room.Wind = new GameEnvironment { wind_dir = (eWindDir)s_random.Next(8), wind_speed = s_random.Next(0, 50) / 10f };
+			room.Wind = new GameEnvironment { wind_dir = (eWindDir)s_random.Next((int)eWindDir.MAX), wind_speed = s_random.Next(0, 50) / 10f };
 			room.Order = room.Members.OrderBy(m => m.Bot == null).ThenBy(_ => s_random.Next()).Select(m => Array.IndexOf(room.Slots, m)).ToList();
 			BattleFeeValue fee = Fee(room.Type, room.HoleCount);
 			foreach (PvpMember m in room.Members)
