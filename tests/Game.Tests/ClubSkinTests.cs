@@ -154,7 +154,7 @@ public class ClubSkinTests : ServerTest
 
 		popup.ShowPopup( new Global_BaseClubItemInstance { item_index = 100001, club_level = 2 }, 1 );
 		UILabel[] rows = popup.WrapContent_Passive.GetComponentsInChildren<UILabel>();
-		Assert.Equal( new[] { Localization.Get( ( (eEnchantBonusType)30 ).ToString() ) + " +6", Localization.Get( ( (eEnchantBonusType)40 ).ToString() ) + " +4.5" }, System.Array.ConvertAll( rows, r => r.text ) );
+		Assert.Equal( new[] { Localization.Get( eEnchantBonusType.GB_INC_DISTANCE_METER.ToString() ) + " +6", Localization.Get( eEnchantBonusType.GB_DEC_LANDING_AREA.ToString() ) + " +4.5" }, System.Array.ConvertAll( rows, r => r.text ) );
 		Assert.Same( camera, popup.Viewport_PassiveWrapContent.sourceCamera );
 		popup.OnButton_Close();
 		Assert.False( popup.gameObject.activeSelf );
