@@ -5,7 +5,7 @@ using Shared;
 /// </summary>
 public class HoleScoreList
 {
-	public int[] shot_score_array = new int[(int)constants.MAX_HOLE_SINGLE_GAME];
+	public int[] shot_score_array = new int[constants.MAX_HOLE_SINGLE_GAME];
 
 	public bool IsValidHole(int hole)
 	{
