@@ -48,9 +48,9 @@ public class InGameUI_ClubChanger : MonoBehaviour
 		eClubDetailType detail = (eClubDetailType)clubNumber;
 		int group = GetClubGroup(detail);
 		Global_BaseClubItemInfo info = null;
-		foreach (Global_BaseClubItemInfo i in Global_BaseClubItemTable.GetAllInfos().Values)
-			if (i.club_kind_cd == group && (info == null || i.item_index < info.item_index))
-				info = i;
+		foreach (Global_BaseClubItemInfo candidate in Global_BaseClubItemTable.GetAllInfos().Values)
+			if (candidate.club_kind_cd == group && (info == null || candidate.item_index < info.item_index))
+				info = candidate;
 		m_selected = new Club { item_index = info.item_index, model_type = (eClubModelType)group, detail_type = detail, shot_vangle = group == (int)eClubModelType.WOOD ? 34f : group == (int)eClubModelType.IRON ? 40f : 50f, distance = info.driving_distance };
 		GameManager.selected_club = m_selected;
 		GameManager.selected_club_kind_detail = detail;
