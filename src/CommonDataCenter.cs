@@ -177,7 +177,6 @@ public static class CommonDataCenter
 	public static StageModeData m_StageModeData = new StageModeData();
 	public static LastShotInfo m_LastShotInfo = new LastShotInfo();
 
-	/// <summary>What the game start log reports of the player's stage play.</summary>
 	/// <summary>Set when the mailbox or the missions popup was opened by the event notices, which go on when it closes.</summary>
 	public static bool IsNeedToShowMailbox = false;
 	public static bool IsNeedToShowAchievement = false;
