@@ -49,8 +49,7 @@ public class Ground : MonoBehaviour
 		Quaternion rot = Quaternion.LookRotation(dir);
 		Vector3 side = Vector3.Cross(Vector3.up, dir);
 
-		GameObject ob = Surface(c, "OB");
-		ob.AddComponent<MeshCollider>();
+		Surface(c, "OB").AddComponent<MeshCollider>();
 		Slab(c, "Rough", TEE_POSITION + dir * (length * 0.5f), rot, new Vector3(140f, 0.001f, length + 120f), 0.6f, 0.3f);
 		Slab(c, "Fairway", TEE_POSITION + dir * ((length - greenRadius) * 0.5f - 5f), rot, new Vector3(36f, 0.002f, length - greenRadius + 10f), 0.3f, 0.35f);
 		Slab(c, "Bunker", TEE_POSITION + dir * (length * 0.6f) + side * 28f, rot, new Vector3(14f, 0.003f, 14f), 2f, 0f);
