@@ -25,7 +25,7 @@ public class SelectStep_Mission : MonoBehaviour
 			StageMissionInfo mission_info = step_info.mission[i];
 			Global_StageMission mission_clear = step_clear == null ? null : step_clear.missions.Find(m => m.id == mission_info.index);
 			bool isClear = mission_clear != null && mission_clear.isClear;
-			bool isShowEffect = isClear && DataManager.GetData_Byte("MissionEF_" + mission_info.index, (byte)0) == 0;
+			bool isShowEffect = isClear && DataManager.GetData_Byte("MissionEF_" + mission_info.index, 0) == 0;
 			if (isShowEffect)
 			{
 				if (!isPlayMissionSound)
@@ -33,7 +33,7 @@ public class SelectStep_Mission : MonoBehaviour
 					SoundManager.PlayEffectSound(eEffectSound.MISSION_CLEAR_EF);
 					isPlayMissionSound = true;
 				}
-				DataManager.PutData_Byte("MissionEF_" + mission_info.index, (byte)1);
+				DataManager.PutData_Byte("MissionEF_" + mission_info.index, 1);
 			}
 			MissionSlot[i].SetMissionSlot(mission_info, isClear, isShowEffect);
 		}
