@@ -42,7 +42,7 @@ namespace Shared
 		public static Global_GameMission GetDMInfoFromMissionID(int missionID)
 		{
 			Global_GameMission info = null;
-			m_infoDic[0].TryGetValue(missionID, out info);
+			m_infoDic[(int)eMissionType.DAILY].TryGetValue(missionID, out info);
 			return info;
 		}
 
@@ -50,7 +50,7 @@ namespace Shared
 		public static Global_GameMission GetWMInfoFromMissionID(int missionID)
 		{
 			Global_GameMission info = null;
-			m_infoDic[1].TryGetValue(missionID, out info);
+			m_infoDic[(int)eMissionType.WEEKLY].TryGetValue(missionID, out info);
 			return info;
 		}
 	}
