@@ -3,7 +3,6 @@ using UnityEngine;
 /// <summary>
 /// The package offer shown when the player enters the lobby; closing it ends the offer for this
 /// entry.
-/// The shop's offer popup.
 /// </summary>
 public class Popup_ShopNew : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 /// <summary>
 /// The events whose notices Manager_EventNotify queues: a level up, and missions cleared by kind.
-/// The kinds of event the notice panel tells of.
 /// </summary>
 public enum eEventNoti_Type
 {

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Handheld: the system's busy indicator, kept as a flag.
+// Stand-in for the Unity engine's Handheld: the system's busy indicator, which shows nothing here.
 namespace UnityEngine
 {
 	public static class Handheld

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's ParticleSystem: nothing is emitted; it plays for its duration (or until stopped, when it loops).
+// Stand-in for the Unity engine's ParticleSystem: nothing is emitted, and playing or stopping it does nothing.
 namespace UnityEngine
 {
 	public class ParticleSystem : Component
