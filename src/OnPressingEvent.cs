@@ -12,6 +12,13 @@ public class OnPressingEvent : MonoBehaviour
     /// </summary>
     public List<EventDelegate>  Event_Pressing;
     private bool isTouch = false;
+    // Update keeps a press made in a frame with no physics step for the next step.
+    private bool isPressed = false;
+
+    void Update()
+    {
+        if (Input.GetMouseButtonDown(0)) isPressed = true;
+    }
 
 	// 마우스 클릭시 Holding 처리
     void FixedUpdate()
@@ -20,8 +27,9 @@ public class OnPressingEvent : MonoBehaviour
         
         // A press starts holding only if any raycast hit, including ones behind other colliders,
         // is this object's collider.
-        if (Input.GetMouseButtonDown(0))
+        if (isPressed || Input.GetMouseButtonDown(0))
         {
+            isPressed = false;
             Ray ray = UICamera.currentCamera.ScreenPointToRay(Input.mousePosition);
             RaycastHit[] hitInfo = Physics.RaycastAll(ray, Mathf.Infinity);
 
@@ -37,7 +45,7 @@ public class OnPressingEvent : MonoBehaviour
         }
         
         // Releasing anywhere stops the hold, even off the collider.
-        if (Input.GetMouseButtonUp(0))
+        if (!Input.GetMouseButton(0))
         {
             isTouch = false;
         }

@@ -152,6 +152,15 @@ public class LobbyWidgetTests : EngineTest
 		Input.Release( KeyCode.Mouse0 );
 		Engine.RunFor( 0.2f );
 		Assert.InRange( pressed, 9, 11 );
+		// At twice the fixed rate, this press and its release fall in frames with no physics step.
+		Engine.frameDelta = 0.01f;
+		pressed = 0;
+		Input.Press( KeyCode.Mouse0 );
+		Engine.Step( 20 );
+		Input.Release( KeyCode.Mouse0 );
+		Engine.Step( 20 );
+		Assert.InRange( pressed, 10, 11 );
+		Engine.frameDelta = 0.02f;
 
 		var tip = Widget<Feedback_Item>();
 		tip.Label_LowerDesc = new[] { Widget<UILabel>(), Widget<UILabel>() };
