@@ -343,6 +343,9 @@ public class PVPConnector : MonoBehaviour, PVPNetwork.PacketSeqAllocator
             SetPVPStatus(ePVPLOGINSTATUS.LOGIN);
             return;
         }
+        // Connect has already returned, so a failed one goes through the reconnect check, as a
+        // lost link does.
+        SetPVPStatus(ePVPLOGINSTATUS.DISCONNECT);
     }
     void LoginProcessLogin()
     {

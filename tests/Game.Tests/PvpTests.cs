@@ -90,13 +90,17 @@ public class PvpTests : ServerTest
 	}
 
 	[Fact]
-	public void AConnectThatFailsLeavesTheLinkDown()
+	public void AConnectThatFailsLeavesTheLinkDownAndIsTriedAgain()
 	{
 		// No socket can take this port: the connect throws, and no client is made on the socket.
 		UsePvpServers( "127.0.0.1:70000" );
 		pvp.ConnectToRandomServer();
 		Assert.False( pvp.m_Connect );
 		Assert.Null( pvp.m_PVPClient );
+
+		// The reconnect check takes it up and logs in on a server that answers.
+		UsePvpServers( Server.Pvp.Endpoint );
+		Assert.True( Pump( () => pvp.m_Initialized ) );
 	}
 
 	[Fact]
