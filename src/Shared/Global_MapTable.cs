@@ -53,8 +53,8 @@ namespace Shared
 			
 		/// <summary>
 		/// Publishes the parsed holes. The lock is taken on the old dictionary, so it orders only
-		/// against code that locks that same instance. The constant and option tables are cleared
-		/// because each hole has already copied what it needs from them.
+		/// against code that locks that same instance. The option table is cleared because each
+		/// hole has already copied what it needs from it; the constants stay for GetGlobalMetaInfo.
 		/// </summary>
 		public void ApplyTable()
 		{
@@ -66,7 +66,6 @@ namespace Shared
 				m_mapDic = m_mapDicMock;
 			}
 
-			m_metaDic.Clear();
 			m_optionDic.Clear();
 		}
 
@@ -371,10 +370,6 @@ namespace Shared
 			return info;
 		}
 
-		/// <summary>
-		/// Constants are cleared by ApplyTable after a successful reload, so this returns null from
-		/// then on.
-		/// </summary>
 		public static GlobalMapConstantInfo GetGlobalMetaInfo(int index)
 		{
 			GlobalMapConstantInfo info = null;

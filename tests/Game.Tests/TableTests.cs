@@ -72,6 +72,7 @@ public class TableTests : EngineTest
 		Assert.False( hole.puttingInfo[2].is_consecutively );
 		Assert.Equal( 250f, hole.stepByInfo[2].startPosZ );
 		Assert.Equal( 1001, Global_MapTable.GetGlobalMapInfo( 2001 ).constantIndex );
+		Assert.Equal( "map_1001", Global_MapTable.GetGlobalMetaInfo( 1001 ).modelName );
 		Assert.Equal( eStageMissionCode.TARGET, Global_MapTable.GetGlobalMapInfo( 2001 ).option.missionCode );
 		Assert.Equal( new[] { 4, 3, 0 }, Global_MapTable.GetMapPars( new List<int> { 1001, 1002, 9999 } ) );
 		Assert.Equal( 1, Global_MapTable.GetGlobalMapInfo( 1001 ).themeCode );
