@@ -37,6 +37,7 @@ public class InGameUI_ResultLevelProduction : MonoBehaviour
         Nothing = -1,
         CalcExp = 1,
         LevelUp,
+        LevelUpWait,
     }
 
     eCalcExpProduction state = eCalcExpProduction.Nothing;
@@ -143,7 +144,8 @@ public class InGameUI_ResultLevelProduction : MonoBehaviour
                 // The message shows the final level after the whole gain, not the level just
                 // reached.
                 text_LevelUpMessage.text = string.Format(Localization.Get("INGAME_LEVEL_UP_MESSAGE"), UserInfo.GetLevelByExp(expCalc));
-                state = eCalcExpProduction.Nothing;
+                // Waits for InactiveLevelUpObject, which goes back to CalcExp after the banner.
+                state = eCalcExpProduction.LevelUpWait;
 
                 StartCoroutine("InactiveLevelUpObject");
                 break;

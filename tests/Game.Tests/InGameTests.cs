@@ -305,6 +305,9 @@ public class InGameTests : ServerTest
 		Assert.True( result.missionInfo.MissionSlot[ 0 ].sprite_ClearBox.gameObject.activeSelf );
 		Assert.True( Engine.RunUntil( () => result.resultLevel.levelUpObject.activeSelf, 10f ) );
 		Assert.Equal( "Lv.2", result.resultLevel.text_CurrentLevel.text );
+		Assert.False( result.resultLevel.isEndAnimation() );
+		Assert.True( Engine.RunUntil( () => result.resultLevel.isEndAnimation(), 10f ) );
+		Assert.False( result.resultLevel.levelUpObject.activeSelf );
 		Assert.Equal( 140, CommonDataCenter.m_userInfo.exp );
 		Assert.Equal( 50, Server.Player.exp );
 		// The step is recorded cleared with its missions, so the map opens the next step at once.
